@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class TResources : TutorialBaseItem
+{
+    /// <summary>
+    /// Only follows its target; closing relies on clickAreaToClose or a window change.
+    /// </summary>
+    public override void Update()
+    {
+        base.Update();
+    }
+}

@@ -1,0 +1,568 @@
+#pragma warning disable 1591, 0612, 3021
+using SharedLib;
+using System;
+
+public sealed partial class ProtobufTypeModel : ProtoBuf.Meta.TypeModel {
+    /// <summary>
+    /// Writes fields 378 to 399 in ascending order. Nullable and reference members are left out
+    /// when null, while value members are written even when zero. Every header here takes two
+    /// bytes: field 378 as a varint gives the tag 378 × 8 + 0 = 3024, encoded as 0xD0 0x17.
+    /// </summary>
+    private static void Write(SharedLib.RealtimeShipInFleet obj, ProtoBuf.ProtoWriter dest) {
+        var press = obj;
+        // Only the exact type is accepted; a derived instance throws before any field is written.
+        if (obj.GetType() != typeof(SharedLib.RealtimeShipInFleet)) ThrowUnexpectedSubtype(typeof(SharedLib.RealtimeShipInFleet), obj.GetType());
+        if (((press.AimedModule) != null)) {
+            var fieldValue = (System.Int32)(press.AimedModule);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(378, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteInt32((System.Int32)(fieldValue), dest);
+        }
+        if (((press.AimedShip) != null)) {
+            var fieldValue = (Entities.ShipTacticsPosition)(press.AimedShip);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(379, ProtoBuf.WireType.String, dest);
+            // Reference-type sub-items pass the instance to StartSubItem so the writer can spot an
+            // object nested inside itself. Vector and quaternion values pass null instead.
+            var token = ProtoBuf.ProtoWriter.StartSubItem((object)fieldValue, dest);
+            Write((Entities.ShipTacticsPosition)(press.AimedShip), dest);
+            ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+        }
+        // Each point is written as its own field 380, in list order, with no count. A null list
+        // and an empty list both produce no bytes, so the reader cannot tell them apart and leaves
+        // its property as it was.
+        if (((System.Collections.Generic.List<OpenTK.SVector3>)(press.DestinationPath)) != null) for (System.Collections.Generic.List<OpenTK.SVector3>.Enumerator enumerator = ((System.Collections.Generic.List<OpenTK.SVector3>)(press.DestinationPath)).GetEnumerator(); enumerator.MoveNext();) {
+            var fieldValue = default(global::OpenTK.SVector3);
+            fieldValue = (OpenTK.SVector3)(((OpenTK.SVector3)(enumerator.Current)));
+            ProtoBuf.ProtoWriter.WriteFieldHeader(380, ProtoBuf.WireType.String, dest);
+            var token = ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+            Write((OpenTK.SVector3)(((OpenTK.SVector3)(fieldValue))), dest);
+            ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+        }
+        // The point is written only when it has a value; a missing field leaves the reader's point
+        // unchanged.
+        if ((((System.Nullable<global::OpenTK.SVector3>)(press.DestinationPoint)) != null)) {
+            var fieldValue = default(global::OpenTK.SVector3);
+            fieldValue = ((System.Nullable<global::OpenTK.SVector3>)(((System.Nullable<global::OpenTK.SVector3>)(press.DestinationPoint)))).GetValueOrDefault();
+            ProtoBuf.ProtoWriter.WriteFieldHeader(381, ProtoBuf.WireType.String, dest);
+            var token = ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+            Write((OpenTK.SVector3)(((OpenTK.SVector3)(fieldValue))), dest);
+            ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+        }
+        if (((press.extraShootModule) != null)) {
+            var fieldValue = (System.Int32)(press.extraShootModule);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(382, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteInt32((System.Int32)(fieldValue), dest);
+        }
+        if (((press.extraShootShip) != null)) {
+            var fieldValue = (Entities.ShipTacticsPosition)(press.extraShootShip);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(383, ProtoBuf.WireType.String, dest);
+            var token = ProtoBuf.ProtoWriter.StartSubItem((object)fieldValue, dest);
+            Write((Entities.ShipTacticsPosition)(press.extraShootShip), dest);
+            ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+        }
+        {
+            // Int64 varint: a negative power takes the full ten bytes, while a small positive one
+            // takes as few as one.
+            var fieldValue = (System.Int64)(press.ExtraWeaponPower);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(384, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteInt64((System.Int64)(fieldValue), dest);
+        }
+        {
+            var fieldValue = (System.Single)(press.FinalSpeed);
+            // Fixed32 always costs four bytes after the header, whatever the speed.
+            ProtoBuf.ProtoWriter.WriteFieldHeader(385, ProtoBuf.WireType.Fixed32, dest);
+            ProtoBuf.ProtoWriter.WriteSingle((System.Single)(fieldValue), dest);
+        }
+        {
+            var fieldValue = (System.Int64)(press.HitPoints);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(386, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteInt64((System.Int64)(fieldValue), dest);
+        }
+        {
+            var fieldValue = default(global::OpenTK.SVector3);
+            fieldValue = (OpenTK.SVector3)(press.Position);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(387, ProtoBuf.WireType.String, dest);
+            var token = ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+            Write((OpenTK.SVector3)(((OpenTK.SVector3)(fieldValue))), dest);
+            ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+        }
+        if (((press.primaryShootModule) != null)) {
+            var fieldValue = (System.Int32)(press.primaryShootModule);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(388, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteInt32((System.Int32)(fieldValue), dest);
+        }
+        if (((press.primaryShootShip) != null)) {
+            var fieldValue = (Entities.ShipTacticsPosition)(press.primaryShootShip);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(389, ProtoBuf.WireType.String, dest);
+            var token = ProtoBuf.ProtoWriter.StartSubItem((object)fieldValue, dest);
+            Write((Entities.ShipTacticsPosition)(press.primaryShootShip), dest);
+            ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+        }
+        {
+            var fieldValue = (System.Int64)(press.PrimaryWeaponPower);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(390, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteInt64((System.Int64)(fieldValue), dest);
+        }
+        {
+            // Quantity, StartQuantity and TotalDamage are doubles written as Fixed64, eight bytes
+            // each.
+            var fieldValue = (System.Double)(press.Quantity);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(391, ProtoBuf.WireType.Fixed64, dest);
+            ProtoBuf.ProtoWriter.WriteDouble((System.Double)(fieldValue), dest);
+        }
+        {
+            var fieldValue = default(global::OpenTK.SQuaternion);
+            fieldValue = (OpenTK.SQuaternion)(press.Rotation);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(392, ProtoBuf.WireType.String, dest);
+            var token = ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+            Write((OpenTK.SQuaternion)(((OpenTK.SQuaternion)(fieldValue))), dest);
+            ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+        }
+        if (((press.secondaryShootModule) != null)) {
+            var fieldValue = (System.Int32)(press.secondaryShootModule);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(393, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteInt32((System.Int32)(fieldValue), dest);
+        }
+        if (((press.secondaryShootShip) != null)) {
+            var fieldValue = (Entities.ShipTacticsPosition)(press.secondaryShootShip);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(394, ProtoBuf.WireType.String, dest);
+            var token = ProtoBuf.ProtoWriter.StartSubItem((object)fieldValue, dest);
+            Write((Entities.ShipTacticsPosition)(press.secondaryShootShip), dest);
+            ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+        }
+        {
+            var fieldValue = (System.Int64)(press.SecondaryWeaponPower);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(395, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteInt64((System.Int64)(fieldValue), dest);
+        }
+        if (((press.ShipInFleet) != null)) {
+            var fieldValue = (Entities.ShipTacticsPosition)(press.ShipInFleet);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(396, ProtoBuf.WireType.String, dest);
+            var token = ProtoBuf.ProtoWriter.StartSubItem((object)fieldValue, dest);
+            Write((Entities.ShipTacticsPosition)(press.ShipInFleet), dest);
+            ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+        }
+        {
+            var fieldValue = (Entities.ShipType)(press.ShipType);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(397, ProtoBuf.WireType.Varint, dest);
+            // Wire numbers are given per member rather than taken from the enum's own values, so
+            // this table and the one in Read must list the same pairs. A member with no case here
+            // throws instead of being written.
+            switch (fieldValue) {
+                case Entities.ShipType.HighMobileKamikudzes: ProtoBuf.ProtoWriter.WriteInt32(0, dest); break;
+                case Entities.ShipType.HighMobileRocketeers: ProtoBuf.ProtoWriter.WriteInt32(1, dest); break;
+                case Entities.ShipType.HighMobileGunners: ProtoBuf.ProtoWriter.WriteInt32(2, dest); break;
+                case Entities.ShipType.MidMobileKamikudzes: ProtoBuf.ProtoWriter.WriteInt32(3, dest); break;
+                case Entities.ShipType.MidMobileRocketeers: ProtoBuf.ProtoWriter.WriteInt32(4, dest); break;
+                case Entities.ShipType.MidMobileGunners: ProtoBuf.ProtoWriter.WriteInt32(5, dest); break;
+                case Entities.ShipType.LowMobileKamikudzes: ProtoBuf.ProtoWriter.WriteInt32(6, dest); break;
+                case Entities.ShipType.LowMobileRocketeers: ProtoBuf.ProtoWriter.WriteInt32(7, dest); break;
+                case Entities.ShipType.LowMobileGunners: ProtoBuf.ProtoWriter.WriteInt32(8, dest); break;
+                case Entities.ShipType.UberWarships: ProtoBuf.ProtoWriter.WriteInt32(9, dest); break;
+                case Entities.ShipType.FastStrikers: ProtoBuf.ProtoWriter.WriteInt32(10, dest); break;
+                case Entities.ShipType.ArmoredPress: ProtoBuf.ProtoWriter.WriteInt32(11, dest); break;
+                case Entities.ShipType.BasmachiWaitaforaSecond: ProtoBuf.ProtoWriter.WriteInt32(12, dest); break;
+                case Entities.ShipType.CruezersSelboonLand: ProtoBuf.ProtoWriter.WriteInt32(13, dest); break;
+                case Entities.ShipType.DipShitters: ProtoBuf.ProtoWriter.WriteInt32(14, dest); break;
+                case Entities.ShipType.TheMuTants: ProtoBuf.ProtoWriter.WriteInt32(15, dest); break;
+                case Entities.ShipType.HariKarriers: ProtoBuf.ProtoWriter.WriteInt32(16, dest); break;
+                case Entities.ShipType.Casper_Ghosthips: ProtoBuf.ProtoWriter.WriteInt32(17, dest); break;
+                case Entities.ShipType.Ravenous_Equalizers: ProtoBuf.ProtoWriter.WriteInt32(18, dest); break;
+                case Entities.ShipType.Catzilla: ProtoBuf.ProtoWriter.WriteInt32(19, dest); break;
+                case Entities.ShipType.Demodragon: ProtoBuf.ProtoWriter.WriteInt32(20, dest); break;
+                case Entities.ShipType.ChainGunGrunts: ProtoBuf.ProtoWriter.WriteInt32(21, dest); break;
+                case Entities.ShipType.WreckLessExDraggers: ProtoBuf.ProtoWriter.WriteInt32(22, dest); break;
+                case Entities.ShipType.SiegeBreakers: ProtoBuf.ProtoWriter.WriteInt32(23, dest); break;
+                case Entities.ShipType.Death_Corsairs: ProtoBuf.ProtoWriter.WriteInt32(24, dest); break;
+                case Entities.ShipType.RedZoneRisers: ProtoBuf.ProtoWriter.WriteInt32(25, dest); break;
+                case Entities.ShipType.Metal_Mass: ProtoBuf.ProtoWriter.WriteInt32(26, dest); break;
+                default: ProtoBuf.ProtoWriter.ThrowEnumException(dest, fieldValue); break;
+            }
+        }
+        {
+            var fieldValue = (System.Double)(press.StartQuantity);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(398, ProtoBuf.WireType.Fixed64, dest);
+            ProtoBuf.ProtoWriter.WriteDouble((System.Double)(fieldValue), dest);
+        }
+        {
+            var fieldValue = (System.Double)(press.TotalDamage);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(399, ProtoBuf.WireType.Fixed64, dest);
+            ProtoBuf.ProtoWriter.WriteDouble((System.Double)(fieldValue), dest);
+        }
+    }
+    /// <summary>
+    /// Merges the stream into value. Fields absent from the stream keep whatever value already
+    /// holds. If value is null, the instance is created on the first field, and the check after the
+    /// loop creates one for an empty message, so null is never returned.
+    /// </summary>
+    private static SharedLib.RealtimeShipInFleet Read(SharedLib.RealtimeShipInFleet value, ProtoBuf.ProtoReader source) {
+        var snat = value;
+        int fieldNumber;
+        // ReadFieldHeader returns 0 at the end of the message or of the enclosing sub-item, which
+        // ends the loop.
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
+                case 378:
+                if (((snat) == null)) {
+                    snat = new SharedLib.RealtimeShipInFleet();
+                    // The new instance is registered with the reader before any of its fields are
+                    // filled, as at every creation point in this method.
+                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                }
+                // A present field always yields a value and an absent one leaves the current
+                // value, so merging never turns a set module id back to null.
+                snat.AimedModule = ((System.Nullable<System.Int32>)(source.ReadInt32()));
+                break;
+                case 379:
+                if (((snat) == null)) {
+                    snat = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                }
+                {
+                    var oldVal = (Entities.ShipTacticsPosition)(snat.AimedShip);
+                    // StartSubItem reads the length prefix and limits the nested Read to it;
+                    // EndSubItem restores the outer limit.
+                    var token = ProtoBuf.ProtoReader.StartSubItem(source);
+                    var newVal = Read(oldVal, source);
+                    ProtoBuf.ProtoReader.EndSubItem(token, source);
+                    // The nested Read merges into the current object. The property is replaced
+                    // only when a non-null result comes back, so a null read keeps the current
+                    // object.
+                    if (((object)newVal != null)) snat.AimedShip = (Entities.ShipTacticsPosition)(newVal);
+                }
+                break;
+                case 380:
+                if (((snat) == null)) {
+                    snat = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                }
+                {
+                    // Decoded points are appended to whatever list the target already holds.
+                    // Nothing clears it first, so reading into an object that already has a path
+                    // gives the old points followed by the new ones.
+                    var oldVal = (System.Collections.Generic.List<global::OpenTK.SVector3>)(snat.DestinationPath);
+                    var tmp = oldVal;
+                    if (((oldVal) == null)) oldVal = new System.Collections.Generic.List<global::OpenTK.SVector3>();
+                    var __pos__ = source.FieldNumber;
+                    do {
+                        // Each point starts from the default vector, so any sub-field missing from
+                        // the stream stays at its default.
+                        var oldV = default(global::OpenTK.SVector3);
+                        var v = oldV;
+                        {
+                            var token = ProtoBuf.ProtoReader.StartSubItem(source);
+                            v = Read(v, source);
+                            ProtoBuf.ProtoReader.EndSubItem(token, source);
+                        }
+                        oldVal.Add((OpenTK.SVector3)(v));
+                    } while (source.TryReadFieldHeader(__pos__));
+                    // The property is set only when a new list had to be created; an existing list
+                    // was filled in place.
+                    if (((object)(tmp) != (object)(oldVal))) snat.DestinationPath = (System.Collections.Generic.List<global::OpenTK.SVector3>)(oldVal);
+                }
+                break;
+                case 381:
+                if (((snat) == null)) {
+                    snat = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                }
+                {
+                    var oldVal = default(global::OpenTK.SVector3);
+                    // Merges into the current point, or into the default vector when none is set.
+                    // After this the property always has a value.
+                    oldVal = ((System.Nullable<global::OpenTK.SVector3>)(snat.DestinationPoint)).GetValueOrDefault();
+                    var token = ProtoBuf.ProtoReader.StartSubItem(source);
+                    var newVal = Read(oldVal, source);
+                    ProtoBuf.ProtoReader.EndSubItem(token, source);
+                    snat.DestinationPoint = ((System.Nullable<global::OpenTK.SVector3>)(newVal));
+                }
+                break;
+                case 382:
+                if (((snat) == null)) {
+                    snat = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                }
+                snat.extraShootModule = ((System.Nullable<System.Int32>)(source.ReadInt32()));
+                break;
+                case 383:
+                if (((snat) == null)) {
+                    snat = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                }
+                {
+                    var oldVal = (Entities.ShipTacticsPosition)(snat.extraShootShip);
+                    var token = ProtoBuf.ProtoReader.StartSubItem(source);
+                    var newVal = Read(oldVal, source);
+                    ProtoBuf.ProtoReader.EndSubItem(token, source);
+                    if (((object)newVal != null)) snat.extraShootShip = (Entities.ShipTacticsPosition)(newVal);
+                }
+                break;
+                case 384:
+                if (((snat) == null)) {
+                    snat = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                }
+                snat.ExtraWeaponPower = source.ReadInt64();
+                break;
+                case 385:
+                if (((snat) == null)) {
+                    snat = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                }
+                snat.FinalSpeed = source.ReadSingle();
+                break;
+                case 386:
+                if (((snat) == null)) {
+                    snat = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                }
+                snat.HitPoints = source.ReadInt64();
+                break;
+                case 387:
+                if (((snat) == null)) {
+                    snat = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                }
+                {
+                    // Position is read through a copy and assigned back, since changes made only
+                    // to the copied value would be lost.
+                    var oldVal = (OpenTK.SVector3)(snat.Position);
+                    var token = ProtoBuf.ProtoReader.StartSubItem(source);
+                    var newVal = Read(oldVal, source);
+                    ProtoBuf.ProtoReader.EndSubItem(token, source);
+                    snat.Position = (OpenTK.SVector3)(newVal);
+                }
+                break;
+                case 388:
+                if (((snat) == null)) {
+                    snat = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                }
+                snat.primaryShootModule = ((System.Nullable<System.Int32>)(source.ReadInt32()));
+                break;
+                case 389:
+                if (((snat) == null)) {
+                    snat = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                }
+                {
+                    var oldVal = (Entities.ShipTacticsPosition)(snat.primaryShootShip);
+                    var token = ProtoBuf.ProtoReader.StartSubItem(source);
+                    var newVal = Read(oldVal, source);
+                    ProtoBuf.ProtoReader.EndSubItem(token, source);
+                    if (((object)newVal != null)) snat.primaryShootShip = (Entities.ShipTacticsPosition)(newVal);
+                }
+                break;
+                case 390:
+                if (((snat) == null)) {
+                    snat = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                }
+                snat.PrimaryWeaponPower = source.ReadInt64();
+                break;
+                case 391:
+                if (((snat) == null)) {
+                    snat = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                }
+                snat.Quantity = source.ReadDouble();
+                break;
+                case 392:
+                if (((snat) == null)) {
+                    snat = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                }
+                {
+                    var oldVal = (OpenTK.SQuaternion)(snat.Rotation);
+                    var token = ProtoBuf.ProtoReader.StartSubItem(source);
+                    var newVal = Read(oldVal, source);
+                    ProtoBuf.ProtoReader.EndSubItem(token, source);
+                    snat.Rotation = (OpenTK.SQuaternion)(newVal);
+                }
+                break;
+                case 393:
+                if (((snat) == null)) {
+                    snat = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                }
+                snat.secondaryShootModule = ((System.Nullable<System.Int32>)(source.ReadInt32()));
+                break;
+                case 394:
+                if (((snat) == null)) {
+                    snat = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                }
+                {
+                    var oldVal = (Entities.ShipTacticsPosition)(snat.secondaryShootShip);
+                    var token = ProtoBuf.ProtoReader.StartSubItem(source);
+                    var newVal = Read(oldVal, source);
+                    ProtoBuf.ProtoReader.EndSubItem(token, source);
+                    if (((object)newVal != null)) snat.secondaryShootShip = (Entities.ShipTacticsPosition)(newVal);
+                }
+                break;
+                case 395:
+                if (((snat) == null)) {
+                    snat = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                }
+                snat.SecondaryWeaponPower = source.ReadInt64();
+                break;
+                case 396:
+                if (((snat) == null)) {
+                    snat = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                }
+                {
+                    var oldVal = (Entities.ShipTacticsPosition)(snat.ShipInFleet);
+                    var token = ProtoBuf.ProtoReader.StartSubItem(source);
+                    var newVal = Read(oldVal, source);
+                    ProtoBuf.ProtoReader.EndSubItem(token, source);
+                    if (((object)newVal != null)) snat.ShipInFleet = (Entities.ShipTacticsPosition)(newVal);
+                }
+                break;
+                case 397:
+                if (((snat) == null)) {
+                    snat = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                }
+                {
+                    var fieldValue = default(Entities.ShipType);
+                    var tmpValue = source.ReadInt32();
+                    switch (tmpValue) {
+                        case 0: fieldValue = Entities.ShipType.HighMobileKamikudzes; break;
+                        case 1: fieldValue = Entities.ShipType.HighMobileRocketeers; break;
+                        case 2: fieldValue = Entities.ShipType.HighMobileGunners; break;
+                        case 3: fieldValue = Entities.ShipType.MidMobileKamikudzes; break;
+                        case 4: fieldValue = Entities.ShipType.MidMobileRocketeers; break;
+                        case 5: fieldValue = Entities.ShipType.MidMobileGunners; break;
+                        case 6: fieldValue = Entities.ShipType.LowMobileKamikudzes; break;
+                        case 7: fieldValue = Entities.ShipType.LowMobileRocketeers; break;
+                        case 8: fieldValue = Entities.ShipType.LowMobileGunners; break;
+                        case 9: fieldValue = Entities.ShipType.UberWarships; break;
+                        case 10: fieldValue = Entities.ShipType.FastStrikers; break;
+                        case 11: fieldValue = Entities.ShipType.ArmoredPress; break;
+                        case 12: fieldValue = Entities.ShipType.BasmachiWaitaforaSecond; break;
+                        case 13: fieldValue = Entities.ShipType.CruezersSelboonLand; break;
+                        case 14: fieldValue = Entities.ShipType.DipShitters; break;
+                        case 15: fieldValue = Entities.ShipType.TheMuTants; break;
+                        case 16: fieldValue = Entities.ShipType.HariKarriers; break;
+                        case 17: fieldValue = Entities.ShipType.Casper_Ghosthips; break;
+                        case 18: fieldValue = Entities.ShipType.Ravenous_Equalizers; break;
+                        case 19: fieldValue = Entities.ShipType.Catzilla; break;
+                        case 20: fieldValue = Entities.ShipType.Demodragon; break;
+                        case 21: fieldValue = Entities.ShipType.ChainGunGrunts; break;
+                        case 22: fieldValue = Entities.ShipType.WreckLessExDraggers; break;
+                        case 23: fieldValue = Entities.ShipType.SiegeBreakers; break;
+                        case 24: fieldValue = Entities.ShipType.Death_Corsairs; break;
+                        case 25: fieldValue = Entities.ShipType.RedZoneRisers; break;
+                        case 26: fieldValue = Entities.ShipType.Metal_Mass; break;
+                        // An unknown ship type number throws, unlike an unknown field number,
+                        // which is skipped below.
+                        default: source.ThrowEnumException(typeof(Entities.ShipType), tmpValue); break;
+                    }
+                    snat.ShipType = (Entities.ShipType)(fieldValue);
+                }
+                break;
+                case 398:
+                if (((snat) == null)) {
+                    snat = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                }
+                snat.StartQuantity = source.ReadDouble();
+                break;
+                case 399:
+                if (((snat) == null)) {
+                    snat = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                }
+                snat.TotalDamage = source.ReadDouble();
+                break;
+                default:
+                if (((snat) == null)) {
+                    snat = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                }
+                // Unknown field numbers are skipped, so data carrying extra fields still reads.
+                // The instance is created first, so a message made only of unknown fields still
+                // yields an object.
+                source.SkipField();
+                break;
+            }
+        }
+        if (((snat) == null)) {
+            snat = new SharedLib.RealtimeShipInFleet();
+            ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+        }
+        return snat;
+    }
+    /// <summary>
+    /// Writes fields 400 to 409 in ascending order. Only FleetId and Loot are left out when null;
+    /// the flags, ids and rating points are always written.
+    /// </summary>
+    private static void Write(SharedLib.RealtimeUserFleet obj, ProtoBuf.ProtoWriter dest) {
+        var press = obj;
+        if (obj.GetType() != typeof(SharedLib.RealtimeUserFleet)) ThrowUnexpectedSubtype(typeof(SharedLib.RealtimeUserFleet), obj.GetType());
+        {
+            var fieldValue = (System.Double)(press.AdditionalDamagedRatingPts);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(400, ProtoBuf.WireType.Fixed64, dest);
+            ProtoBuf.ProtoWriter.WriteDouble((System.Double)(fieldValue), dest);
+        }
+        if (((press.FleetId) != null)) {
+            var fieldValue = (System.Int32)(press.FleetId);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(401, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteInt32((System.Int32)(fieldValue), dest);
+        }
+        {
+            // A bool is a varint 0 or 1, so even false costs three bytes: a two-byte header (402 ×
+            // 8 = 3216) plus one value byte.
+            var fieldValue = (System.Boolean)(press.IsAutopilot);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(402, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteBoolean((System.Boolean)(fieldValue), dest);
+        }
+        {
+            var fieldValue = (System.Boolean)(press.IsWantData);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(403, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteBoolean((System.Boolean)(fieldValue), dest);
+        }
+        if (((press.Loot) != null)) {
+            var fieldValue = (SharedLib.Loot)(press.Loot);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(404, ProtoBuf.WireType.String, dest);
+            var token = ProtoBuf.ProtoWriter.StartSubItem((object)fieldValue, dest);
+            Write((SharedLib.Loot)(press.Loot), dest);
+            ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+        }
+        {
+            var fieldValue = (System.Double)(press.NegativeDamagedRatingPts);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(405, ProtoBuf.WireType.Fixed64, dest);
+            ProtoBuf.ProtoWriter.WriteDouble((System.Double)(fieldValue), dest);
+        }
+        // Each module is written as its own field 406, in list order; a null or empty list writes
+        // nothing.
+        if (((System.Collections.Generic.List<SharedLib.RealtimeModule>)(press.RealtimeModules)) != null) for (System.Collections.Generic.List<SharedLib.RealtimeModule>.Enumerator enumerator = ((System.Collections.Generic.List<SharedLib.RealtimeModule>)(press.RealtimeModules)).GetEnumerator(); enumerator.MoveNext();) {
+            var fieldValue = (SharedLib.RealtimeModule)(((SharedLib.RealtimeModule)(enumerator.Current)));
+            ProtoBuf.ProtoWriter.WriteFieldHeader(406, ProtoBuf.WireType.String, dest);
+            var token = ProtoBuf.ProtoWriter.StartSubItem((object)fieldValue, dest);
+            Write((SharedLib.RealtimeModule)(((SharedLib.RealtimeModule)(fieldValue))), dest);
+            ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+        }
+        // Ships are nested as field 407 sub-messages through the Write above. A null entry
+        // therefore throws at that method's GetType check.
+        if (((System.Collections.Generic.List<SharedLib.RealtimeShipInFleet>)(press.RealtimeShips)) != null) for (System.Collections.Generic.List<SharedLib.RealtimeShipInFleet>.Enumerator enumerator = ((System.Collections.Generic.List<SharedLib.RealtimeShipInFleet>)(press.RealtimeShips)).GetEnumerator(); enumerator.MoveNext();) {
+            var fieldValue = (SharedLib.RealtimeShipInFleet)(((SharedLib.RealtimeShipInFleet)(enumerator.Current)));
+            ProtoBuf.ProtoWriter.WriteFieldHeader(407, ProtoBuf.WireType.String, dest);
+            var token = ProtoBuf.ProtoWriter.StartSubItem((object)fieldValue, dest);
+            Write((SharedLib.RealtimeShipInFleet)(((SharedLib.RealtimeShipInFleet)(fieldValue))), dest);
+            ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+        }
+        {
+            var fieldValue = (System.Int32)(press.TeamId);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(408, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteInt32((System.Int32)(fieldValue), dest);
+        }
+        {
+            var fieldValue = (System.Int32)(press.UserId);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(409, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteInt32((System.Int32)(fieldValue), dest);
+        }
+    }
+}
+#pragma warning restore 1591, 0612, 3021
