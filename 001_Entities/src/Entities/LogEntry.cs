@@ -35,6 +35,18 @@ namespace Entities
 		}
 
 		/// <summary>
+		/// For callers that hold only the user's id; Platform stays Other since no User is given.
+		/// </summary>
+		public LogEntry(int userId, LogActionType type, int productId, Type productType, double positiveValue) : this()
+		{
+			this.UserId = userId;
+			this.Type = type;
+			this.ProductId = productId;
+			this.ProductTypeName = productType.Name;
+			this.Quantity = positiveValue;
+		}
+
+		/// <summary>
 		/// ID
 		/// </summary>
 		public int Id { get; set; }
