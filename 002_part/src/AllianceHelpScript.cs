@@ -181,7 +181,7 @@ public class AllianceHelpScript : MonoBehaviour
                 long heliumRes = long.Parse(Helium.GetComponentInChildren<Text>().text);
                 // The request is sent without awaiting a result and the window closes at once; the
                 // server's answer is not checked here.
-                PhotonClient.Instance.SendRequest<bool>(RequestCode.UserHelp, null,
+                PhotonClient.Instance.SendRequest<bool>(RequestCode.SendHelpToUser, null,
                     toUserId, darkRes, silverRes, alloysRes, electrRes, heliumRes);
 
                 OnGoBackBtnClick();
@@ -206,7 +206,7 @@ public class AllianceHelpScript : MonoBehaviour
 
             bnDo.onClick.SetListener(() =>
             {
-                IUMobileApp.CurrentCardType = CardType.UserHelpBooster;
+                IUMobileApp.CurrentCardType = CardType.Booster;
                 MainCanvas mainCanvas = FindObjectOfType<MainCanvas>();
                 mainCanvas.cardSelector.Show(gameObject, BoosterCallerType.AllianceUserHelp);
             });
@@ -239,7 +239,7 @@ public class AllianceHelpScript : MonoBehaviour
 
     private long GetMaxResourcesValue()
     {
-        Module module = IUMobileApp.Repo.ModuleRepo.GetUserModulesOfType(IUMobileApp.User.Id, ModuleType.AllianceUserHelpSend).FirstOrDefault();
+        Module module = IUMobileApp.Repo.ModuleRepo.GetUserModulesOfType(IUMobileApp.User.Id, ModuleType.TradeCenter).FirstOrDefault();
         return Calculator.CalcMaxResourcesToAllianceUserHelp(module);
     }
 
@@ -301,10 +301,10 @@ public class AllianceHelpScript : MonoBehaviour
 
         UnityUtils.SetProgressBarPercentage(fillAmount, goProgressBar.GetComponent<RectTransform>(), goBar.GetComponentInChildren<LayoutElement>());
 
-        Module module = IUMobileApp.Repo.ModuleRepo.GetUserModulesOfType(IUMobileApp.User.Id, ModuleType.AllianceUserHelpSend).FirstOrDefault();
+        Module module = IUMobileApp.Repo.ModuleRepo.GetUserModulesOfType(IUMobileApp.User.Id, ModuleType.TradeCenter).FirstOrDefault();
         if (module == null)
         {
-            // Without the trade building there is no AllianceUserHelpSend module, so this message
+            // Without the trade building there is no TradeCenter module, so this message
             // replaces the amount text.
             lbProgress.text = UnityUtils.Localize("Alliances.MustBuildTreadBuilding");
         }

@@ -692,7 +692,7 @@ public class Alliances : MonoBehaviour {
 		List<Poll> aPolls = IUMobileApp.Repo.PollRepo.GetAlliancePollsForUser(IUMobileApp.User.AllianceId.Value, IUMobileApp.User.Id)
 											.OrderBy(x => x.StartDate).ToList();
 		if (aPolls.Count > 0) {
-			PhotonClient.Instance.SendRequest<AllianceStatResult>(RequestCode.VoteForPoll, null, aPolls[0].Id, true);
+			PhotonClient.Instance.SendRequest<AllianceStatResult>(RequestCode.Vote, null, aPolls[0].Id, true);
 		}
 	}
 
@@ -700,7 +700,7 @@ public class Alliances : MonoBehaviour {
 		List<Poll> aPolls = IUMobileApp.Repo.PollRepo.GetAlliancePollsForUser(IUMobileApp.User.AllianceId.Value, IUMobileApp.User.Id)
 											.OrderBy(x => x.StartDate).ToList();
 		if (aPolls.Count > 0) {
-			PhotonClient.Instance.SendRequest<AllianceStatResult>(RequestCode.VoteForPoll, null, aPolls[0].Id, false);
+			PhotonClient.Instance.SendRequest<AllianceStatResult>(RequestCode.Vote, null, aPolls[0].Id, false);
 		}
 	}
 
@@ -712,15 +712,15 @@ public class Alliances : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The embassy requirement is met by the AlliancesTechCabinet module type.
+	/// The embassy requirement is met by the Embassy module type.
 	/// </summary>
 	public void OnBuildEmbassyModuleBtnClick() {
-		ModuleComponents moduleComponents = IUMobileApp.Repo.ModuleComponentsRepo.GetByType(ModuleType.AlliancesTechCabinet);
+		ModuleComponents moduleComponents = IUMobileApp.Repo.ModuleComponentsRepo.GetByType(ModuleType.Embassy);
 		FindObjectOfType<MainCanvas>().objectInfo.Show(gameObject, moduleComponents);
 	}
 
 	public void OnBuildCongressModuleBtnClick() {
-		ModuleComponents moduleComponents = IUMobileApp.Repo.ModuleComponentsRepo.GetByType(ModuleType.AlliancesCongress);
+		ModuleComponents moduleComponents = IUMobileApp.Repo.ModuleComponentsRepo.GetByType(ModuleType.Congress);
 		FindObjectOfType<MainCanvas>().objectInfo.Show(gameObject, moduleComponents);
 	}
 }

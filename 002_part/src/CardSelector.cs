@@ -132,29 +132,14 @@ public class CardSelector : MonoBehaviour
     }
 
     /// <summary>
-    /// Only Research shows the bar, and only when the type is locked (opened from a task); then the
+    /// Only Booster shows the bar, and only when the type is locked (opened from a task); then the
     /// countdown also starts.
     /// </summary>
     private void PrintCardTypeInfo()
     {
         switch (IUMobileApp.CurrentCardType)
         {
-            case CardType.All:
-                {
-                    progressBar.gameObject.SetActive(false);
-                }
-                break;
-            case CardType.All_Infantry:
-                {
-                    progressBar.gameObject.SetActive(false);
-                }
-                break;
-            case CardType.Title:
-                {
-                    progressBar.gameObject.SetActive(false);
-                }
-                break;
-            case CardType.Research:
+            case CardType.Booster:
                 {
                     if (IsCardTypeSelectionAllowed)
                     {
@@ -168,11 +153,6 @@ public class CardSelector : MonoBehaviour
                 }
                 break;
             case CardType.Ship:
-                {
-                    progressBar.gameObject.SetActive(false);
-                }
-                break;
-            case CardType.Module:
                 {
                     progressBar.gameObject.SetActive(false);
                 }
@@ -211,12 +191,12 @@ public class CardSelector : MonoBehaviour
     }
 
     /// <summary>
-    /// Research values are shown in seconds and station protection in hours; every other type,
+    /// Booster values are shown in seconds and station protection in hours; every other type,
     /// including pirate protection, uses plain units here.
     /// </summary>
     private string GetValueByCard(Card card)
     {
-        if (card.Type == CardType.Research)
+        if (card.Type == CardType.Booster)
         {
             return UnityUtils.GetUnitsPrefix(UnitsType.sSeconds, card.Quantity);
         }
@@ -236,7 +216,7 @@ public class CardSelector : MonoBehaviour
     /// </summary>
     public static string GetCardNameWithValue(Card card)
     {
-        if (card.Type == CardType.Research)
+        if (card.Type == CardType.Booster)
         {
             return UnityUtils.Localize(card.Name) + " " + UnityUtils.GetUnitsPrefix(UnitsType.sSeconds, card.Quantity);
         }
@@ -316,9 +296,9 @@ public class CardSelector : MonoBehaviour
             cardItems[i].imperialsTxt.text = UnityUtils.NumToShortStr(card.CostImp);
 
             string errMsg = string.Empty;
-            // Research cards cannot be used when the type is freely selectable (no research task
+            // Booster cards cannot be used when the type is freely selectable (no research task
             // chosen), nor when none are owned.
-            if ((IsCardTypeSelectionAllowed && IUMobileApp.CurrentCardType == CardType.Research) || utc == null || utc.Quantity == 0)
+            if ((IsCardTypeSelectionAllowed && IUMobileApp.CurrentCardType == CardType.Booster) || utc == null || utc.Quantity == 0)
             {
                 cardItems[i].useCouponBtn.interactable = false;
             }
@@ -529,7 +509,7 @@ public class CardSelector : MonoBehaviour
 
     /// <summary>
     /// Requests are routed by the caller type; with no caller (shop), protection cards go to
-    /// BoostTitle, whose flag is true for pirate and false for station protection.
+    /// AddProtectionEndDate, whose flag is true for pirate and false for station protection.
     /// </summary>
     private void OnUseCardClick(CardItem cardItem)
     {
@@ -539,25 +519,25 @@ public class CardSelector : MonoBehaviour
                 {
                     if (cardItem.cardType == CardType.SpaceStationProtection)
                     {
-                        PhotonClient.Instance.SendRequest<bool>(RequestCode.BoostTitle, BoostCallback, new object[] { cardItem.id, false });
+                        PhotonClient.Instance.SendRequest<bool>(RequestCode.AddProtectionEndDate, BoostCallback, new object[] { cardItem.id, false });
                     }
                     else if (cardItem.cardType == CardType.PirateProtection)
                     {
-                        PhotonClient.Instance.SendRequest<bool>(RequestCode.BoostTitle, BoostCallback, new object[] { cardItem.id, true });
+                        PhotonClient.Instance.SendRequest<bool>(RequestCode.AddProtectionEndDate, BoostCallback, new object[] { cardItem.id, true });
                     }
                     else
                     {
-                        // Every other card type used from the shop is sent as BoostShip, without a
+                        // Every other card type used from the shop is sent as ApplyCard, without a
                         // callback, so the list refreshes only through the UserCard change
                         // notification.
-                        PhotonClient.Instance.SendRequest<int>(RequestCode.BoostShip, null, new object[] { cardItem.id, true });
+                        PhotonClient.Instance.SendRequest<int>(RequestCode.ApplyCard, null, new object[] { cardItem.id, true });
                     }
                 }
                 break;
 
             case BoosterCallerType.ResearchTech:
                 {
-                    PhotonClient.Instance.SendRequest<bool>(RequestCode.BoostResearch, BoostCallback, new object[] { cardItem.id });
+                    PhotonClient.Instance.SendRequest<bool>(RequestCode.BoostTechnologyResearch, BoostCallback, new object[] { cardItem.id });
                 }
                 break;
 
@@ -587,25 +567,25 @@ public class CardSelector : MonoBehaviour
 
             case BoosterCallerType.UserBaseFlying:
                 {
-                    PhotonClient.Instance.SendRequest<bool>(RequestCode.BoostSpaceStationFlying, BoostCallback, new object[] { cardItem.id });
+                    PhotonClient.Instance.SendRequest<bool>(RequestCode.BoostUserBaseFlying, BoostCallback, new object[] { cardItem.id });
                 }
                 break;
 
             case BoosterCallerType.AllianceUserHelp:
                 {
-                    PhotonClient.Instance.SendRequest<bool>(RequestCode.BoostAllianceHelp, BoostCallback, new object[] { cardItem.id, IUMobileApp.CurrentUserHelpId });
+                    PhotonClient.Instance.SendRequest<bool>(RequestCode.BoostHelpToUser, BoostCallback, new object[] { cardItem.id, IUMobileApp.CurrentUserHelpId });
                 }
                 break;
 
             case BoosterCallerType.SpaceStationProtection:
                 {
-                    PhotonClient.Instance.SendRequest<bool>(RequestCode.BoostTitle, BoostCallback, new object[] { cardItem.id, false });
+                    PhotonClient.Instance.SendRequest<bool>(RequestCode.AddProtectionEndDate, BoostCallback, new object[] { cardItem.id, false });
                 }
                 break;
 
             case BoosterCallerType.PirateProtection:
                 {
-                    PhotonClient.Instance.SendRequest<bool>(RequestCode.BoostTitle, BoostCallback, new object[] { cardItem.id, true });
+                    PhotonClient.Instance.SendRequest<bool>(RequestCode.AddProtectionEndDate, BoostCallback, new object[] { cardItem.id, true });
                 }
                 break;
         }

@@ -17,8 +17,7 @@ public class CardTypes : MonoBehaviour
         Button[] cardTypeBtns = GetComponentsInChildren<Button>(true);
         for (int i = 0; i < cardTypeBtns.Count(); i++)
         {
-            // Buttons whose index matches no enum value, as well as the hourly production type,
-            // are hidden.
+            // Buttons whose index matches no enum value are hidden.
             if (!System.Enum.IsDefined(typeof(CardType), i))
             {
                 cardTypeBtns[i].gameObject.SetActive(false);
@@ -26,11 +25,6 @@ public class CardTypes : MonoBehaviour
             }
 
             CardType cardType = (CardType)i;
-            if (cardType == CardType.ProductionHourlyResourceRate)
-            {
-                cardTypeBtns[i].gameObject.SetActive(false);
-                continue;
-            }
 
             cardTypeBtns[i].gameObject.GetComponentInChildren<Text>().text = UnityUtils.Localize(Utils.GetLName(cardType));
             // The button is renamed to the enum name because OnCardTypeBtnClick parses the type

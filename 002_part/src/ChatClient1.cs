@@ -45,79 +45,79 @@ public class ChatClient1 : MonoBehaviour
 	
 	public void PublicAcceptInvite(string roomName, string invitedBy)
 	{
-		PhotonClient.Instance.ChatOperation(ChatOperations.ChatAcceptPublicInviteRequest,
+		PhotonClient.Instance.ChatOperation(ChatOperations.PublicAcceptInvite,
 											roomName,
 											invitedBy);
 	}
 	
 	public void PrivateAcceptInvite(int privateChannelID, string invitedBy)
 	{
-		PhotonClient.Instance.ChatOperation(ChatOperations.ChatAcceptPrivateInviteRequest,
+		PhotonClient.Instance.ChatOperation(ChatOperations.PrivateAcceptInvite,
 											privateChannelID,
 											invitedBy);
 	}
 	
 	public void PublicDeclineInvite(string roomName, string invitedBy)
 	{
-		PhotonClient.Instance.ChatOperation(ChatOperations.ChatDeclinePublicInviteRequest,
+		PhotonClient.Instance.ChatOperation(ChatOperations.PublicDeclineInvite,
 											roomName,
 											invitedBy);
 	}
 	
 	public void PrivateDeclineInvite(int privateChannelID, string invitedBy)
 	{
-		PhotonClient.Instance.ChatOperation(ChatOperations.ChatDeclinePrivateInviteRequest,
+		PhotonClient.Instance.ChatOperation(ChatOperations.PrivateDeclineInvite,
 											privateChannelID,
 											invitedBy);
 	}
 	
 	public void PublicServerRoomUsersRequest(string channelName)
 	{
-		PhotonClient.Instance.ChatOperation(ChatOperations.ChatPublicUsersRequest,
+		PhotonClient.Instance.ChatOperation(ChatOperations.PublicServerRoomUsersRequest,
 											channelName);
 	}
 	
 	public void PrivateServerRoomUsersRequest(int privateChannelID)
 	{
-		PhotonClient.Instance.ChatOperation(ChatOperations.ChatPrivateUsersRequest,
+		PhotonClient.Instance.ChatOperation(ChatOperations.PrivateServerRoomUsersRequest,
 											privateChannelID);
 	}
 	
 	public void PublicSendMessageRequest(string channelName, string message)
 	{
-		PhotonClient.Instance.ChatOperation(ChatOperations.ChatPublicMessageRequest,
+		PhotonClient.Instance.ChatOperation(ChatOperations.PublicSendMessageRequest,
 											channelName,
 											message);
 	}
 
 	public void PrivateSendMessageRequest(int privateChannelID, string message)
 	{
-		PhotonClient.Instance.ChatOperation(ChatOperations.ChatPrivateMessageRequest,
+		PhotonClient.Instance.ChatOperation(ChatOperations.PrivateSendMessageRequest,
 											privateChannelID,
 											message);
 	}
 	
 	public void PublicLeaveChannelRequest(string channelName)
 	{
-		PhotonClient.Instance.ChatOperation(ChatOperations.ChatPublicLeaveChannelRequest,
+		PhotonClient.Instance.ChatOperation(ChatOperations.PublicLeaveChannelRequest,
 											channelName);
 	}
 	
 	public void PrivateLeaveChannelRequest(int privateChannelID)
 	{
-		PhotonClient.Instance.ChatOperation(ChatOperations.ChatPrivateLeaveChannelRequest,
+		PhotonClient.Instance.ChatOperation(ChatOperations.PrivateLeaveChannelRequest,
 											privateChannelID);
 	}
 	
 	public void InvitePlayerToPrivateChannelRequest(string invitedPlayerName)
 	{
-		PhotonClient.Instance.ChatOperation(ChatOperations.ChatInvitePrivateChannelRequest,
+		PhotonClient.Instance.ChatOperation(ChatOperations.InvitePlayerToPrivateChannelRequest,
 											invitedPlayerName);
 	}
 	
 	public void InvitePlayerToPublicChannelRequest(string channelName, string invitedPlayerName)
 	{
-		PhotonClient.Instance.ChatOperation(ChatOperations.ChatInvitePublicChannelRequest,
+		PhotonClient.Instance.ChatOperation(ChatOperations.InvitePlayerToPublicChannelRequest,
 											channelName,
 											invitedPlayerName);
 	}
@@ -125,7 +125,7 @@ public class ChatClient1 : MonoBehaviour
 	public void ChannelHistoryRequest(string channelName, int page)
 	{
 		PhotonClient.Instance.ChatOperation(
-			ChatOperations.ChatChannelHistoryRequest, channelName, page);
+			ChatOperations.PublicChannelHistoryRequest, channelName, page);
 	}
 	#endregion
 	

@@ -13,13 +13,13 @@ public class ClientRoom
 	}
 
 	/// <summary>
-	/// Private rooms always get type PRIVATE and group USER; Name stays null.
+	/// Private rooms always get type Private and group User; Name stays null.
 	/// </summary>
 	public ClientRoom(int channelID)
 	{
 		this.ID = channelID;
-		this.Type = RoomType.PRIVATE;
-		this.UserGroup = Group.USER;
+		this.Type = RoomType.Private;
+		this.UserGroup = Group.User;
 	}
 	
 	public string Name { get; set; }

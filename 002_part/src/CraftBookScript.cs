@@ -57,7 +57,7 @@ public class CraftBookScript : Singleton<CraftBookScript>
         // Clears any design-time buttons so each subcategory appears once, in OrderNum order.
         categoriesPlace.DeleteChildrenOnly();
 
-        foreach (var category in IUMobileApp.Repo.SubcategoryRepo.GetByCategoryType(CategoryType.Craft).OrderBy(x => x.OrderNum))
+        foreach (var category in IUMobileApp.Repo.SubcategoryRepo.GetByCategoryType(CategoryType.CraftItems).OrderBy(x => x.OrderNum))
         {
             var catButton = categoriesPlace.AddChild(categoryPrefab);
             catButton.GetComponentInChildren<Text>().text = category.Title.Localize();
@@ -87,7 +87,7 @@ public class CraftBookScript : Singleton<CraftBookScript>
         {
             // First opening defaults to the lowest OrderNum craft subcategory; stays null if none
             // exist.
-            CurrentSubcategory = IUMobileApp.Repo.SubcategoryRepo.GetByCategoryType(CategoryType.Craft).OrderBy(x => x.OrderNum).FirstOrDefault();
+            CurrentSubcategory = IUMobileApp.Repo.SubcategoryRepo.GetByCategoryType(CategoryType.CraftItems).OrderBy(x => x.OrderNum).FirstOrDefault();
         }
 
         if (_craftItemToShow != null)
@@ -176,11 +176,11 @@ public class CraftBookScript : Singleton<CraftBookScript>
     {
         switch (cItem.Type)
         {
-            case CraftItemType.Emeralds:
-            case CraftItemType.Metal:
-            case CraftItemType.Hydrogen:
-            case CraftItemType.Lithium:
-            case CraftItemType.Gold:
+            case CraftItemType.DarkMatter:
+            case CraftItemType.Alloys:
+            case CraftItemType.Helium:
+            case CraftItemType.Silver:
+            case CraftItemType.Electronics:
                 return Resources.Load<Sprite>("ResourceImages/" + cItem.Type);
 
             case CraftItemType.Card:

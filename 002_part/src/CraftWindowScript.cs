@@ -104,7 +104,7 @@ public class CraftWindowScript : MonoBehaviour
         var currentCraftings = IUMobileApp.Repo.UserCraftItemRepo.GetCurrentCrafting(IUMobileApp.User.Id).ToList();
         var verification = new Verification(IUMobileApp.Repo);
         var busyQueueCount = verification.BusyCraftQueue(IUMobileApp.Repo, IUMobileApp.User.Id, currentCraftings);
-        var maxQueue = verification.MaxCraftQueue(IUMobileApp.Repo.ModuleRepo.GetUserModulesOfType(IUMobileApp.User.Id, ModuleType.CraftQueue).FirstOrDefault());
+        var maxQueue = verification.MaxCraftQueue(IUMobileApp.Repo.ModuleRepo.GetUserModulesOfType(IUMobileApp.User.Id, ModuleType.ScienceLab).FirstOrDefault());
         // One slot per allowed queue place; the first busyQueueCount slots show items being
         // crafted, the rest are disabled.
         for (int queueNum = 0; queueNum < maxQueue; queueNum++)
@@ -143,7 +143,7 @@ public class CraftWindowScript : MonoBehaviour
             inCount.text = "0";
             this.bnCraft.interactable = false;
 
-            var taurus = IUMobileApp.Repo.ModuleRepo.GetUserModulesOfType(IUMobileApp.User.Id, ModuleType.CraftQueue).FirstOrDefault();
+            var taurus = IUMobileApp.Repo.ModuleRepo.GetUserModulesOfType(IUMobileApp.User.Id, ModuleType.ScienceLab).FirstOrDefault();
             // Without a craft queue module the button explains why crafting is impossible.
             if (taurus == null)
                 this.bnCraft.GetComponentsInChildren<Text>()[1].text = "Craft.NoModule".Localize().AddColorToText(UnityConstants.RedIconColor);
@@ -165,7 +165,7 @@ public class CraftWindowScript : MonoBehaviour
                 this.bnBoostCraft.gameObject.SetActive(true);
                 this.bnBoostCraft.onClick.SetListener(() =>
                 {
-                    IUMobileApp.CurrentCardType = CardType.Event;
+                    IUMobileApp.CurrentCardType = CardType.Booster;
                     GameObject.FindObjectOfType<MainCanvas>().cardSelector.Show(this.gameObject, BoosterCallerType.Crafting, false, false);
                 });
             }

@@ -109,7 +109,7 @@ public class CreateAlliance : MonoBehaviour
                 createAllianceBtnImperialsTxt.text = SharedConstants.AnarchyAllianceCostImp.ToString();
                 break;
 
-            case (int)AllianceType.Democracy:
+            case (int)AllianceType.Democratic:
                 createAllianceBtnImperialsTxt.text = SharedConstants.DemocraticAllianceCostImp.ToString();
                 break;
 

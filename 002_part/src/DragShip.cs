@@ -52,7 +52,7 @@ public class DragShip : MonoBehaviour, IPointerDownHandler
                         Debug.Log("colIndex:" + c);
 
                         // A new ship is always added to the cell with quantity 1.
-                        PhotonClient.Instance.SendRequest<bool>(RequestCode.AddShipTactics, null, shipId, w, c, 1);
+                        PhotonClient.Instance.SendRequest<bool>(RequestCode.SetShipTacticsPosition, null, shipId, w, c, 1);
                         GetComponentInParent<ShipsTactics>().SelectCell(item.gameObject);
                         break;
                     }

@@ -58,26 +58,26 @@ public class DragTactic : MonoBehaviour, IPointerDownHandler
                                 ShipsTactics.GetRowColByCellIndexes(index, out int w, out int c);
                                 // Moving to an empty cell: the old cell is cleared with quantity
                                 // 0, then the full quantity is written to the new one.
-                                PhotonClient.Instance.SendRequest<bool>(RequestCode.AddShipTactics, null, curTacticShip.ShipId, curTacticShip.WaveRowIndex, curTacticShip.WaveColumnIndex, 0);
-                                PhotonClient.Instance.SendRequest<bool>(RequestCode.AddShipTactics, null, curTacticShip.ShipId, w, c, curTacticShip.Quantity);
+                                PhotonClient.Instance.SendRequest<bool>(RequestCode.SetShipTacticsPosition, null, curTacticShip.ShipId, curTacticShip.WaveRowIndex, curTacticShip.WaveColumnIndex, 0);
+                                PhotonClient.Instance.SendRequest<bool>(RequestCode.SetShipTacticsPosition, null, curTacticShip.ShipId, w, c, curTacticShip.Quantity);
                             }
                             else
                                 if (curTacticShip.ShipId == positionTacticShip.ShipId)
                             {
                                 // Same ship in the target cell: the source is cleared and the
                                 // quantities merge. For example, 5 + 3 gives 8 in the target.
-                                PhotonClient.Instance.SendRequest<bool>(RequestCode.AddShipTactics, null, curTacticShip.ShipId, curTacticShip.WaveRowIndex, curTacticShip.WaveColumnIndex, 0);
-                                PhotonClient.Instance.SendRequest<bool>(RequestCode.AddShipTactics, null, curTacticShip.ShipId, positionTacticShip.WaveRowIndex, positionTacticShip.WaveColumnIndex, curTacticShip.Quantity + positionTacticShip.Quantity);
+                                PhotonClient.Instance.SendRequest<bool>(RequestCode.SetShipTacticsPosition, null, curTacticShip.ShipId, curTacticShip.WaveRowIndex, curTacticShip.WaveColumnIndex, 0);
+                                PhotonClient.Instance.SendRequest<bool>(RequestCode.SetShipTacticsPosition, null, curTacticShip.ShipId, positionTacticShip.WaveRowIndex, positionTacticShip.WaveColumnIndex, curTacticShip.Quantity + positionTacticShip.Quantity);
                             }
                             else
                             if (positionTacticShip.ShipId != curTacticShip.ShipId)
                             {
                                 // Different ships: both cells are zeroed first, then each ship is
                                 // written into the other's cell with its own quantity.
-                                PhotonClient.Instance.SendRequest<bool>(RequestCode.AddShipTactics, null, curTacticShip.ShipId, curTacticShip.WaveRowIndex, curTacticShip.WaveColumnIndex, 0);
-                                PhotonClient.Instance.SendRequest<bool>(RequestCode.AddShipTactics, null, positionTacticShip.ShipId, positionTacticShip.WaveRowIndex, positionTacticShip.WaveColumnIndex, 0);
-                                PhotonClient.Instance.SendRequest<bool>(RequestCode.AddShipTactics, null, positionTacticShip.ShipId, curTacticShip.WaveRowIndex, curTacticShip.WaveColumnIndex, positionTacticShip.Quantity);
-                                PhotonClient.Instance.SendRequest<bool>(RequestCode.AddShipTactics, null, curTacticShip.ShipId, positionTacticShip.WaveRowIndex, positionTacticShip.WaveColumnIndex, curTacticShip.Quantity);
+                                PhotonClient.Instance.SendRequest<bool>(RequestCode.SetShipTacticsPosition, null, curTacticShip.ShipId, curTacticShip.WaveRowIndex, curTacticShip.WaveColumnIndex, 0);
+                                PhotonClient.Instance.SendRequest<bool>(RequestCode.SetShipTacticsPosition, null, positionTacticShip.ShipId, positionTacticShip.WaveRowIndex, positionTacticShip.WaveColumnIndex, 0);
+                                PhotonClient.Instance.SendRequest<bool>(RequestCode.SetShipTacticsPosition, null, positionTacticShip.ShipId, curTacticShip.WaveRowIndex, curTacticShip.WaveColumnIndex, positionTacticShip.Quantity);
+                                PhotonClient.Instance.SendRequest<bool>(RequestCode.SetShipTacticsPosition, null, curTacticShip.ShipId, positionTacticShip.WaveRowIndex, positionTacticShip.WaveColumnIndex, curTacticShip.Quantity);
                             }
                             GetComponentInParent<ShipsTactics>().SelectCell(item.gameObject);
                         }
@@ -93,7 +93,7 @@ public class DragTactic : MonoBehaviour, IPointerDownHandler
                     var curTacticShip = ShipsTactics.GetTacticInCurrentCell(fleets);
                     if (curTacticShip != null)
                     {
-                        PhotonClient.Instance.SendRequest<bool>(RequestCode.AddShipTactics, null, curTacticShip.ShipId, curTacticShip.WaveRowIndex, curTacticShip.WaveColumnIndex, 0);
+                        PhotonClient.Instance.SendRequest<bool>(RequestCode.SetShipTacticsPosition, null, curTacticShip.ShipId, curTacticShip.WaveRowIndex, curTacticShip.WaveColumnIndex, 0);
                     }
                 }
                 Destroy(draggedImage.gameObject);

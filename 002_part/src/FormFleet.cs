@@ -53,21 +53,17 @@ public class FormFleet : MonoBehaviour
         {
             FleetType ftype = fleetTypes[i];
 
-            // Colonization ships are never offered in this list.
-            if (ftype == FleetType.ColonizationSpaceship) continue;
-
             string label = ftype.GetLName().Localize();
             Sprite sprite = null;
 
             bool enabled = true;
 
-            if (ftype != FleetType.ColonizationSpaceship)
             {
                 sprite = Resources.Load<Sprite>("FleetTypeImages/" + ftype.GetLName());
 
-                // Branders are always available. Every other type needs at least one user bonus of
+                // Companies are always available. Every other type needs at least one user bonus of
                 // its matching bonus type.
-                if (ftype != FleetType.Brander) //не требует проверки бонусов
+                if (ftype != FleetType.Company) //не требует проверки бонусов
                 {
                     BonusType btype = SharedLib.Calculator.GetBonusTypeOfFleetType(ftype);
                     var ubonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, btype).ToList();
@@ -93,7 +89,7 @@ public class FormFleet : MonoBehaviour
     
     private void DisplayGeneralsCountInfo()
     {
-        var maxGeneralsCount = SharedLib.Calculator.CalcMaxGenerals(IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.GeneralCount).ToList());
+        var maxGeneralsCount = SharedLib.Calculator.CalcMaxGenerals(IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.IncreaseNumberOfFleets).ToList());
         var currGeneralsCount = SharedLib.Calculator.CalcCurrentGeneralsCount(IUMobileApp.Repo.FleetRepo.GetUserFleets(IUMobileApp.User.Id).ToList());
         // For example, a maximum of 5 with 2 in use shows 3 free.
         var freeGenerals = maxGeneralsCount - currGeneralsCount;

@@ -45,8 +45,8 @@ public class GuideInfoWindow : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the id matching guideType is read: moduleId for Upgrade, modType for Build, techId for
-    /// Tech. A null in the one that is read throws InvalidOperationException from .Value.
+    /// Only the id matching guideType is read: moduleId for UpgradeModule, modType for BuildModule, techId for
+    /// StudyTechnology. A null in the one that is read throws InvalidOperationException from .Value.
     /// parentWindow is reopened when the back button is pressed.
     /// </summary>
     public void Show(GameObject parentWindow, GuideType guideType, ModuleType? modType, int? techId, int? moduleId)
@@ -56,7 +56,7 @@ public class GuideInfoWindow : MonoBehaviour
 
         switch (guideType)
         {   
-            case GuideType.Upgrade:
+            case GuideType.UpgradeModule:
                 // The upgrade targets the next level, so level is module.Level + 1. For a level 3
                 // module the title and badge both read 4.
                 var module = ModuleRepo.GetById(moduleId.Value);
@@ -92,7 +92,7 @@ public class GuideInfoWindow : MonoBehaviour
 
                 break;
 
-            case GuideType.Build:
+            case GuideType.BuildModule:
 
                 var componentsModul = ModuleComponentsRepo.GetByType(modType.Value);
 
@@ -125,7 +125,7 @@ public class GuideInfoWindow : MonoBehaviour
 
                 break;
 
-            case GuideType.Tech:
+            case GuideType.StudyTechnology:
 
                 var tech = TechnologyRepo.GetById(techId.Value);
                 // A null result means the technology has not been researched yet. The calculators

@@ -95,7 +95,7 @@ public class GuidesWindow : MonoBehaviour
                 var nextLevel = userModule.Level + 1;
                 // Re-queried per module, so the alreadyShowedRewards filter applies; the first
                 // module of a type takes the reward and the rest fall back to normal checks.
-                var guideProgress = GetGuideCompletedAndNotTakedByType(GuideType.Modules, alreadyShowedRewards).
+                var guideProgress = GetGuideCompletedAndNotTakedByType(GuideType.UpgradeModule, alreadyShowedRewards).
                     FirstOrDefault(
                         x =>
                             x.ModuleComponentType.HasValue &&
@@ -141,8 +141,8 @@ public class GuidesWindow : MonoBehaviour
                     isHasGuide,
                     GetGuidButtonText(isHasGuide),
                     nextLevel.ToString(),
-                    GetGuidButtonAction(guideProgress, GuideType.Modules, moduleComponent.Type, null, userModule.Id),
-                    GetGuidTextnAction(guideProgress, GuideType.Modules, moduleComponent.Type, null, userModule.Id));
+                    GetGuidButtonAction(guideProgress, GuideType.UpgradeModule, moduleComponent.Type, null, userModule.Id),
+                    GetGuidTextnAction(guideProgress, GuideType.UpgradeModule, moduleComponent.Type, null, userModule.Id));
 
                 result.Add(data);
 
@@ -167,7 +167,7 @@ public class GuidesWindow : MonoBehaviour
         {
             var researchedTech = researchedTechLookup[tech.Id].FirstOrDefault();
             
-            var guideProgress = GetGuideCompletedAndNotTakedByType(GuideType.Technologies, alreadyShowedRewards).
+            var guideProgress = GetGuideCompletedAndNotTakedByType(GuideType.StudyTechnology, alreadyShowedRewards).
                     FirstOrDefault(
                         x =>
                             x.TechnologyId.HasValue && 
@@ -233,8 +233,8 @@ public class GuidesWindow : MonoBehaviour
                     isHasGuide,
                     GetGuidButtonText(isHasGuide),
                     level.ToString(),
-                    GetGuidButtonAction(guideProgress, GuideType.Technologies, null, tech.Id, null),
-                    GetGuidTextnAction(guideProgress, GuideType.Technologies, null, tech.Id, null));
+                    GetGuidButtonAction(guideProgress, GuideType.StudyTechnology, null, tech.Id, null),
+                    GetGuidTextnAction(guideProgress, GuideType.StudyTechnology, null, tech.Id, null));
 
             result.Add(data);
             if (isAddVisualItems)
@@ -254,7 +254,7 @@ public class GuidesWindow : MonoBehaviour
                 continue;
             }
 
-            var guideProgress = GetGuideCompletedAndNotTakedByType(GuideType.BuildingModules, alreadyShowedRewards).
+            var guideProgress = GetGuideCompletedAndNotTakedByType(GuideType.BuildModule, alreadyShowedRewards).
                     FirstOrDefault(
                         x =>
                             x.ModuleComponentType.HasValue &&
@@ -306,8 +306,8 @@ public class GuidesWindow : MonoBehaviour
                 isHasGuide,
                 GetGuidButtonText(isHasGuide),
                 "1",
-                GetGuidButtonAction(guideProgress, GuideType.BuildingModules, moduleComponent.Type, null, null),
-                GetGuidTextnAction(guideProgress, GuideType.BuildingModules, moduleComponent.Type, null, null));
+                GetGuidButtonAction(guideProgress, GuideType.BuildModule, moduleComponent.Type, null, null),
+                GetGuidTextnAction(guideProgress, GuideType.BuildModule, moduleComponent.Type, null, null));
 
             result.Add(data);
 

@@ -152,7 +152,7 @@ public class Help : MonoBehaviour
     {
         var canvas = GameObject.FindObjectOfType<MainCanvas>();
         // The question is addressed to all active moderators and admins.
-        var users = IUMobileApp.Repo.UserRepo.GetActiveUsers().Where(x => x.Role == UserRole.Moder || x.Role == UserRole.Admin).ToArray();
+        var users = IUMobileApp.Repo.UserRepo.GetActiveUsers().Where(x => x.Role == UserRole.Moderator || x.Role == UserRole.Admin).ToArray();
            canvas.sendMail.Show(this.gameObject, "Help.AskQuestionToModerators".Localize(), null, users);
     }
 

@@ -66,7 +66,7 @@ public class Honours : MonoBehaviour {
         // Waiting for end of frame lets the loading indicator render before the request goes out.
         yield return new WaitForEndOfFrame();
         PhotonClient.Instance.SendRequest<List<HonoursItemResult>>(
-            RequestCode.GetHonours, GetHonoursItemsCallback);
+            RequestCode.GetHonoursItems, GetHonoursItemsCallback);
     }
 
     void GetHonoursItemsCallback(bool isDispatched, string msg, List<HonoursItemResult> honoursItems) {

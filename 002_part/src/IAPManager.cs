@@ -70,7 +70,7 @@ public class IAPManager : MonoBehaviour, IStoreListener
 
                 // Fire and forget: the purchase is marked complete without waiting for the server
                 // reply.
-                PhotonClient.Instance.SendRequest<int>(RequestCode.PayForShopItem, null, shopItem.Id, purchaseToken, signature, json);
+                PhotonClient.Instance.SendRequest<int>(RequestCode.ApplyShopItem, null, shopItem.Id, purchaseToken, signature, json);
                 Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
             }
             catch (System.Exception ex)

@@ -114,8 +114,6 @@ public static class IUMobileApp
             // The repositories read and write through the static entity dictionaries created just
             // above.
             Repo = new RepoContainer(new IUMoblieClientDbWorker());
-            CurrentTechType = TechnologyType.Weapon;
-            CurrentCardType = CardType.Alive;
             IsRequestInProgress = false;
             ChatOperationsEvents = new Queue<ChatEv>();
             InitLocalization();
@@ -197,7 +195,7 @@ public static class IUMobileApp
         {
             // One request per fixed entity type; the replies are handled elsewhere, so this data
             // is not ready when Init returns.
-            PhotonClient.Instance.SendRequest<bool>(RequestCode.GetFixedEntityData, null, type.Name);
+            PhotonClient.Instance.SendRequest<bool>(RequestCode.GetFixedTableDataAsList, null, type.Name);
         }
     }
 

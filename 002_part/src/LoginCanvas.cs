@@ -262,7 +262,7 @@ public class LoginCanvas : MonoBehaviour {
             case Langs.Russian:
                 OnRussianLangBtnClick();
                 break;
-            case Langs.Deutsch:
+            case Langs.German:
                 OnDeutschLangBtnClick();
                 break;
             default:
@@ -285,7 +285,7 @@ public class LoginCanvas : MonoBehaviour {
             case Langs.English:
                 englishLangBtn.GetComponent<Image>().color = Color.white;
                 break;
-            case Langs.Deutsch:
+            case Langs.German:
                 deutschLangBtn.GetComponent<Image>().color = Color.white;
                 break;
             case Langs.Russian:
@@ -336,9 +336,9 @@ public class LoginCanvas : MonoBehaviour {
     public void OnDeutschLangBtnClick() {
         System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(1031);
 
-        IUMobileApp.language = Langs.Deutsch;
+        IUMobileApp.language = Langs.German;
         IUMobileApp.currency = "EUR";
-        IUMobileSettings.PreferedLanguage = Langs.Deutsch;
+        IUMobileSettings.PreferedLanguage = Langs.German;
         SetActiveLanguageFlag();
     }
 
@@ -360,7 +360,7 @@ public class LoginCanvas : MonoBehaviour {
         }
         else {
             loading.gameObject.SetActive(true);
-            PhotonClient.Instance.SendRequest<ConnectAndGetSessionResult>(RequestCode.ConnectAndGetSession, LoginCallback,
+            PhotonClient.Instance.SendRequest<ConnectAndGetSessionResult>(RequestCode.Login, LoginCallback,
                                                                           iuUserName, GetDeviceId(), SharedSettings.Version, GetPlatform(), IUMobileSettings.PreferedLanguage.ToString());
         }
     }
@@ -418,7 +418,7 @@ public class LoginCanvas : MonoBehaviour {
     /// The result is always Android.
     /// </summary>
     public static Platform GetPlatform() {
-        Platform platform = Platform.Editor;
+        Platform platform = Platform.Other;
         platform = Platform.Android;
         return platform;
     }
@@ -434,7 +434,7 @@ public class LoginCanvas : MonoBehaviour {
             IUMobileSettings.IsShowIntroduction = true;
             IUMobileSettings.IUUserName = userNameInp.text;
 
-            PhotonClient.Instance.SendRequest<ConnectAndGetSessionResult>(RequestCode.ConnectAndGetSession, LoginCallback, iuUserName, GetDeviceId(), SharedSettings.Version, GetPlatform(), IUMobileSettings.PreferedLanguage.ToString());
+            PhotonClient.Instance.SendRequest<ConnectAndGetSessionResult>(RequestCode.Login, LoginCallback, iuUserName, GetDeviceId(), SharedSettings.Version, GetPlatform(), IUMobileSettings.PreferedLanguage.ToString());
         }
         else {
             startNewUserBtn.interactable = true;
@@ -515,7 +515,7 @@ public class LoginCanvas : MonoBehaviour {
         SetInteractableUserSettingsButtons(false);
         // Device restore sends the device id and code with an empty e-mail. The e-mail request
         // sends the same code with only the address.
-        PhotonClient.Instance.SendRequest<string>(RequestCode.RestoreUsername, RestoreAccountCallback, GetDeviceId(), string.Empty, restoreCodeInp.text);
+        PhotonClient.Instance.SendRequest<string>(RequestCode.RestoreUser, RestoreAccountCallback, GetDeviceId(), string.Empty, restoreCodeInp.text);
     }
 
     /// <summary>
@@ -544,7 +544,7 @@ public class LoginCanvas : MonoBehaviour {
 
     public void OnSendCodeBtnClick() {
         SetInteractableUserSettingsButtons(false);
-        PhotonClient.Instance.SendRequest<string>(RequestCode.RestoreUsername, RestoreAccountEmailCallback, string.Empty, emailForRestoreInp.text, string.Empty);
+        PhotonClient.Instance.SendRequest<string>(RequestCode.RestoreUser, RestoreAccountEmailCallback, string.Empty, emailForRestoreInp.text, string.Empty);
     }
 
     /// <summary>

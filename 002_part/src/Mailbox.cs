@@ -62,7 +62,7 @@ public class Mailbox : MonoBehaviour
             OnEnable();
         }
         // Only mails from users have a sender to reply to.
-        if(mail != null && mail.SenderType == MailSenderType.User)
+        if(mail != null && mail.SenderType == MailSenderType.SpaceStationOwner)
         {
             replyBtn.interactable = true;
         }
@@ -124,11 +124,11 @@ public class Mailbox : MonoBehaviour
 
             switch (item.SenderType)
             {
-                case MailSenderType.SpaceStation:
+                case MailSenderType.SpaceStationCrew:
                     mailItem.senderTxt.text = "Common.SpaceStationCrew".Localize();
                     mailItem.topicTxt.text = item.Topic.Localize();
                     break;
-                case MailSenderType.Government:
+                case MailSenderType.TheEmpire:
                     mailItem.senderTxt.text = "Common.TheEmpire".Localize();
                     mailItem.topicTxt.text = item.Topic.Localize();
                     break;
@@ -136,18 +136,15 @@ public class Mailbox : MonoBehaviour
                     mailItem.senderTxt.text = item.SenderName;
                     mailItem.topicTxt.text = item.Topic;
                     break;
-                case MailSenderType.User:
+                case MailSenderType.SpaceStationOwner:
                     mailItem.senderTxt.text = item.SenderName;
-                    // AllianceCandidatureCompleted gets a localized topic here, but the detail
-                    // panel does not list it, so its content is shown raw.
-                    if (item.SubjectType == MailSubjectType.AllianceResearchStarted
-                        || item.SubjectType == MailSubjectType.AllianceNewMember
-                        || item.SubjectType == MailSubjectType.AllianceCandidatureCompleted
-                        || item.SubjectType == MailSubjectType.AllianceInvitationRejected)
+                    if (item.SubjectType == MailSubjectType.WelcomeToAlliance
+                        || item.SubjectType == MailSubjectType.NewMember
+                        || item.SubjectType == MailSubjectType.InvitationRejected)
                     {
                         mailItem.topicTxt.text = item.Topic.Localize();
                     }
-                    else if(item.Type == MailType.AllianceInvitation)
+                    else if(item.Type == MailType.AllianceJoinOffer)
                     {
                         mailItem.topicTxt.text = "Mail.AllianceInvitationTopic".Localize();
                     }
@@ -175,7 +172,7 @@ public class Mailbox : MonoBehaviour
         {
             switch (mail.SenderType)
             {
-                case MailSenderType.SpaceStation:
+                case MailSenderType.SpaceStationCrew:
                     yesBtn.gameObject.SetActive(false);
                     noBtn.gameObject.SetActive(false);
                     senderLogoImg.sprite = Resources.Load<Sprite>("LogoImages/SpaceStationOwner");
@@ -183,14 +180,14 @@ public class Mailbox : MonoBehaviour
                     topicTxt.text = mail.Topic.Localize();
                     contentTxt.text = mail.Content.Localize();
                     break;
-                case MailSenderType.Government:
+                case MailSenderType.TheEmpire:
                     yesBtn.gameObject.SetActive(false);
                     noBtn.gameObject.SetActive(false);
                     senderLogoImg.sprite = Resources.Load<Sprite>("LogoImages/TheEmpire");
                     senderTxt.text = "Common.TheEmpire".Localize();
                     topicTxt.text = mail.Topic.Localize();
 
-                    if (mail.SubjectType == MailSubjectType.Battle)
+                    if (mail.SubjectType == MailSubjectType.BattleResult)
                     {
                         // Battle content is '='-separated: attacker, defender, winner, then
                         // attacker losses as name/count pairs ended by "-", defender losses the
@@ -282,7 +279,7 @@ public class Mailbox : MonoBehaviour
                         var addedRatingPts = Convert.ToInt32(content[index + 6]);
                         contentTxt.text += ". " + "BattleResult.AddedRatingPts".Localize() + " - " + addedRatingPts;
                     }
-                    else if(mail.SubjectType == MailSubjectType.BuyImperialsReport)
+                    else if(mail.SubjectType == MailSubjectType.BuyImperials)
                     {
                         contentTxt.text = "Mail.BuyImperialsReportContent".Localize() + " " + mail.Content;
                     }
@@ -311,7 +308,7 @@ public class Mailbox : MonoBehaviour
                             }
                         }
                     }
-                    else if (mail.SubjectType == MailSubjectType.PackagePurchaseReport)
+                    else if (mail.SubjectType == MailSubjectType.PackagePurchase)
                     {
                         var package = IUMobileApp.Repo.PackageRepo.GetById(int.Parse(mail.Content));
                         contentTxt.text = "Mail.ThePackage".Localize() + " \"" + package.Name + "\" " + "Mail.SucceselyPurchased".Localize();
@@ -331,28 +328,28 @@ public class Mailbox : MonoBehaviour
                     topicTxt.text = mail.Topic;
                     contentTxt.text = mail.Content;
                     break;
-                case MailSenderType.User:
+                case MailSenderType.SpaceStationOwner:
                     senderLogoImg.sprite = Resources.Load<Sprite>("LogoImages/SpaceStationOwner");
                     senderTxt.text = mail.SenderName;
-                    if (mail.SubjectType == MailSubjectType.AllianceResearchStarted
-                        || mail.SubjectType == MailSubjectType.AllianceNewMember
-                        || mail.SubjectType == MailSubjectType.AllianceInvitationRejected)
+                    if (mail.SubjectType == MailSubjectType.WelcomeToAlliance
+                        || mail.SubjectType == MailSubjectType.NewMember
+                        || mail.SubjectType == MailSubjectType.InvitationRejected)
                     {
                         yesBtn.gameObject.SetActive(false);
                         noBtn.gameObject.SetActive(false);
                         topicTxt.text = mail.Topic.Localize();
                         // The alliance name comes from the current user's alliance, not from the
                         // mail; without one the text falls back to a placeholder name.
-                        if (IUMobileApp.User.AllianceId != null && mail.SubjectType != MailSubjectType.AllianceNewMember && mail.SubjectType != MailSubjectType.AllianceInvitationRejected)
+                        if (IUMobileApp.User.AllianceId != null && mail.SubjectType != MailSubjectType.NewMember && mail.SubjectType != MailSubjectType.InvitationRejected)
                         {
                             var alliance = IUMobileApp.Repo.AllianceRepo.GetById((int)IUMobileApp.User.AllianceId);
                             contentTxt.text = mail.Content.Localize() + " " + alliance.Name;
                         } 
-                        else if (mail.SubjectType == MailSubjectType.AllianceNewMember)
+                        else if (mail.SubjectType == MailSubjectType.NewMember)
                         {
                             contentTxt.text = "Alliances.NewMemberContent".Localize() + " " + mail.Content;
                         }
-                        else if (mail.SubjectType == MailSubjectType.AllianceInvitationRejected)
+                        else if (mail.SubjectType == MailSubjectType.InvitationRejected)
                         {
                             contentTxt.text = "Alliance.InvitationRejectedContent".Localize() + " " + mail.Content;
                         }
@@ -361,7 +358,7 @@ public class Mailbox : MonoBehaviour
                             contentTxt.text = mail.Content.Localize() + " " + "Common.AllianceNameLostInTime".Localize();
                         }
                     }
-                    else if (mail.Type == MailType.AllianceInvitation)
+                    else if (mail.Type == MailType.AllianceJoinOffer)
                     {
                         yesBtn.gameObject.SetActive(true);
                         noBtn.gameObject.SetActive(true);
@@ -387,7 +384,7 @@ public class Mailbox : MonoBehaviour
         if (!mail.IsViewed)
         {
             mail.IsViewed = true;
-            PhotonClient.Instance.SendRequest<int>(RequestCode.SetMailAsViewed, null, mail.Id);
+            PhotonClient.Instance.SendRequest<int>(RequestCode.MarkMailAsViewed, null, mail.Id);
         }
     }
 
@@ -418,8 +415,7 @@ public class Mailbox : MonoBehaviour
                 contentTxt.textComponent.color = Color.red;
                 contentTxt.text = "Alliances.NoPlacesInAllianceTopic".Localize();
 
-                // On a full alliance the error stays visible for five seconds before the server is
-                // asked to drop the changed Mail state.
+                // On a full alliance the error stays in the content text.
                 StartCoroutine(ShowInvitationError());
             }
             FindObjectOfType<MainCanvas>().CloseWindows();
@@ -429,12 +425,11 @@ public class Mailbox : MonoBehaviour
     IEnumerator ShowInvitationError()
     {
         yield return new WaitForSeconds(5);
-        PhotonClient.Instance.SendRequest<object>(RequestCode.DeleteEntitiesChangedState, null, typeof(Mail).Name);
     }
 
     public void OnDeleteMailBtnClick()
     {
-        PhotonClient.Instance.SendRequest<int>(RequestCode.BeginMailDelete, OnDeleteMailCallback, mail.Id);
+        PhotonClient.Instance.SendRequest<int>(RequestCode.DeleteMail, OnDeleteMailCallback, mail.Id);
     }
 
     public void OnReplyBtnClick()

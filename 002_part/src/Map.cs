@@ -133,7 +133,6 @@ public class Map : Singleton<Map>
 
         foreach (FleetType value in Enum.GetValues(typeof(FleetType)).Cast<FleetType>())
         {
-            if (value != FleetType.Gate)
             {
                 fleetTypeSprite.Add(value, Resources.Load<Sprite>("FleetTypeImages/" + value.GetLName()));
             }
@@ -719,7 +718,7 @@ public class Map : Singleton<Map>
                 {
                     mainCanvas.okNotificationDialog.Show(mapModalWindow, UnityUtils.Localize("Map.DoYouWantSetDestination"), () =>
                     {
-                        PhotonClient.Instance.SendRequest<bool>(RequestCode.FleetSetDestination, null, IUMobileApp.CurrentFleetId, hitCoord.x, hitCoord.y, 0);
+                        PhotonClient.Instance.SendRequest<bool>(RequestCode.SetDestinationToFleet, null, IUMobileApp.CurrentFleetId, hitCoord.x, hitCoord.y, 0);
                     });
                 }
             }
@@ -727,7 +726,7 @@ public class Map : Singleton<Map>
             {
                 mainCanvas.okNotificationDialog.Show(mapModalWindow, UnityUtils.Localize("Map.DoYouWantSetDestination"), () =>
                 {
-                    PhotonClient.Instance.SendRequest<bool>(RequestCode.UserSetDestination, null, hitCoord.x, hitCoord.y);
+                    PhotonClient.Instance.SendRequest<bool>(RequestCode.SetDestinationToSpaceStation, null, hitCoord.x, hitCoord.y);
                 });
             }
         }
@@ -1134,15 +1133,15 @@ public class Map : Singleton<Map>
     {
         switch (starType)
         {
-            case StarType.Blue:
+            case StarType.BlueSuperGiant:
                 return 1f * starSize;
-            case StarType.Yellow:
+            case StarType.YellowGiant:
                 return 0.5f * starSize;
-            case StarType.Red:
+            case StarType.RedDwarf:
                 return 0.2f * starSize;
-            case StarType.White:
+            case StarType.WhiteDwarf:
                 return 0.33f * starSize;
-            case StarType.Black:
+            case StarType.BlackHole:
                 return 0.166f * starSize;
         }
         // Unknown star types get the largest radius, the same as blue.
@@ -1153,15 +1152,15 @@ public class Map : Singleton<Map>
     {
         switch (type)
         {
-            case StarType.Blue:
+            case StarType.BlueSuperGiant:
                 return Color.blue;
-            case StarType.Yellow:
+            case StarType.YellowGiant:
                 return Color.yellow;
-            case StarType.Red:
+            case StarType.RedDwarf:
                 return Color.red;
-            case StarType.White:
+            case StarType.WhiteDwarf:
                 return Color.white;
-            case StarType.Black:
+            case StarType.BlackHole:
                 return UnityConstants.StandardBtnColor;
             default:
                 return Color.white;
@@ -1384,7 +1383,7 @@ public class Map : Singleton<Map>
     private void OnReturnClick()
     {
         openWinndowAudioSource.Play();
-        PhotonClient.Instance.SendRequest<bool>(RequestCode.FleetSetDestination, null, IUMobileApp.CurrentFleetId, IUMobileApp.User.CoordX, IUMobileApp.User.CoordY, 0);
+        PhotonClient.Instance.SendRequest<bool>(RequestCode.SetDestinationToFleet, null, IUMobileApp.CurrentFleetId, IUMobileApp.User.CoordX, IUMobileApp.User.CoordY, 0);
     }
 
     private void OnStopClick()
@@ -1393,19 +1392,19 @@ public class Map : Singleton<Map>
         {
             openWinndowAudioSource.Play();
             // A (0,0) destination is sent as the stop request.
-            PhotonClient.Instance.SendRequest<bool>(RequestCode.UserSetDestination, null, 0, 0);
+            PhotonClient.Instance.SendRequest<bool>(RequestCode.SetDestinationToSpaceStation, null, 0, 0);
         }
         else
         {
             openWinndowAudioSource.Play();
             // Same as for the station: a destination of (0,0) stops the selected fleet.
-            PhotonClient.Instance.SendRequest<bool>(RequestCode.FleetSetDestination, null, IUMobileApp.CurrentFleetId, 0, 0, 0);
+            PhotonClient.Instance.SendRequest<bool>(RequestCode.SetDestinationToFleet, null, IUMobileApp.CurrentFleetId, 0, 0, 0);
         }
     }
 
     private void OnBoostFlyingClick()
     {
-        IUMobileApp.CurrentCardType = CardType.Speed;
+        IUMobileApp.CurrentCardType = CardType.Booster;
         if (IUMobileApp.CurrentFleetId == 0)
         {
             mainCanvas.cardSelector.Show(mapModalWindow, BoosterCallerType.UserBaseFlying);

@@ -218,7 +218,7 @@ public class ModuleInfo : MonoBehaviour {
 
     /// <summary>
     /// The window always opens with the ship button hidden. PrintInfo shows it again only for a
-    /// Shipyard.
+    /// Spaceshipyard.
     /// </summary>
     public void Show(GameObject parentWindow, int moduleId, ModuleType moduleType) {
         barLayoutElement = bar.GetComponent<LayoutElement>();
@@ -260,8 +260,8 @@ public class ModuleInfo : MonoBehaviour {
 
         nameTxt.text = UnityUtils.Localize(moduleComponents.Type.GetDescription());
 
-        // The description key comes from the type's key. For example "ModuleType.Farm" becomes
-        // "ModuleInfo.FarmDescription".
+        // The description key comes from the type's key. For example "ModuleType.ScienceLab" becomes
+        // "ModuleInfo.ScienceLabDescription".
         string key = moduleComponents.Type.GetDescription();
         key = key.Replace("ModuleType", "ModuleInfo") + "Description";
         descTxt.text = UnityUtils.Localize(key);
@@ -291,7 +291,7 @@ public class ModuleInfo : MonoBehaviour {
     }
 
     private void PrintInfo() {
-        // SetButtonsState runs first so that the Empty-type check below can override the
+        // SetButtonsState runs first so that the SpaceStation-type check below can override the
         // interactable flags it sets.
         SetButtonsState();
         UnityUtils.PrintComponents(componentsContent, module == null ? -1 : module.Level,
@@ -302,9 +302,9 @@ public class ModuleInfo : MonoBehaviour {
             Calculator.CalcModuleReqHelium(module, moduleComponents),
             tech, urt, OnBuyBtnClick, false);
 
-        // A module of the Empty type can never be demolished or bought complete, whatever the
+        // A module of the SpaceStation type can never be demolished or bought complete, whatever the
         // checks in SetButtonsState decided.
-        if (moduleComponents.Type == ModuleType.Empty) {
+        if (moduleComponents.Type == ModuleType.SpaceStation) {
             demolishBtn.interactable = false;
             buyCompletedBtn.interactable = false;
         }
@@ -315,12 +315,12 @@ public class ModuleInfo : MonoBehaviour {
         bool showInfoTxt = false;
         // Only the four mining and factory types depend on the star's stock. A value of zero or
         // less shows the warning.
-        if (moduleComponents.Type == ModuleType.SilverMine) {
+        if (moduleComponents.Type == ModuleType.SilverMinerDrone) {
             if (star == null || star.Silver <= 0) {
                 showInfoTxt = true;
             }
         }
-        else if (moduleComponents.Type == ModuleType.HeluimMine) {
+        else if (moduleComponents.Type == ModuleType.HeliumExtractor) {
             if (star == null || star.Helium <= 0) {
                 showInfoTxt = true;
             }
@@ -330,7 +330,7 @@ public class ModuleInfo : MonoBehaviour {
                 showInfoTxt = true;
             }
         }
-        else if (moduleComponents.Type == ModuleType.AlloysFactory) {
+        else if (moduleComponents.Type == ModuleType.AlloyWorks) {
             if (star == null || star.Alloys <= 0) {
                 showInfoTxt = true;
             }
@@ -369,57 +369,46 @@ public class ModuleInfo : MonoBehaviour {
 
         levelValueTxt.text = module == null ? "-" : UnityUtils.NumToShortStr(module.Level);
         quantityValueTxt.text = UnityUtils.NumToShortStr(IUMobileApp.Repo.ModuleRepo.GetUserModulesOfType(IUMobileApp.User.Id, moduleComponents.Type).Count());
-        // The first Empty-type module supplies the level that limits how many modules of each type
+        // The first SpaceStation-type module supplies the level that limits how many modules of each type
         // the user may own.
-        Module mark = IUMobileApp.Repo.ModuleRepo.GetUserModulesOfType(IUMobileApp.User.Id, ModuleType.Empty).FirstOrDefault(); // to get React level
+        Module mark = IUMobileApp.Repo.ModuleRepo.GetUserModulesOfType(IUMobileApp.User.Id, ModuleType.SpaceStation).FirstOrDefault(); // to get React level
         maxQuantityValueTxt.text = Calculator.GetModulesMaxCounts(mark.Level, moduleComponents).ToString();
 
-        List<UserBonus> userBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.ReactionTo_IncreaseModuleHitPointsLevel).ToList();
+        List<UserBonus> userBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.IncreaseModulesHitpoints).ToList();
         hitpointsValueTxt.text = UnityUtils.NumToShortStr(Calculator.CalcModuleHitPoints(module, moduleComponents, userBonuses));
 
-        userBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.IncreaseModuleWarehouseVolume).ToList();
+        userBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.IncreaseModulesWarehouses).ToList();
         warehouseVolumeValueTxt.text = UnityUtils.NumToShortStr(Calculator.CalcModuleWarehouseVolume(module, moduleComponents, userBonuses));
 
-        userBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.ReactionTo_IncreaseModuleRatingPts).ToList();
+        userBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.IncreaseAddedRatingPts).ToList();
         ratingPtsValueTxt.text = UnityUtils.NumToShortStr(Calculator.CalcModuleAddedRatingPts(module, moduleComponents, userBonuses));
 
-        userBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.ReactionTo_IncreaseModuleProductionPower).ToList();
+        userBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.IncreaseResourcesMining).ToList();
         // One production-power value is worked out once. The switch decides whether it is shown as
         // production, armament or armour, and the other two fields show "0".
         string prodPower = Calculator.CalcModuleProductionPower(module, moduleComponents, userBonuses).ToString();
         switch (moduleComponents.Type) {
-            case ModuleType.Empty:
-            case ModuleType.Cabins:
-            case ModuleType.MilitaryBase:
-            case ModuleType.ControlStation:
-            case ModuleType.Storage:
-            case ModuleType.SpaceShipHold:
-            case ModuleType.Farm:
-            case ModuleType.Hospital:
-            case ModuleType.Senate:
-            case ModuleType.PublicAdministration:
-            case ModuleType.InterplanetaryCenter:
-            case ModuleType.AstrophysicsInstitute:
-            case ModuleType.WorldShield:
-            case ModuleType.Laboratory:
-            case ModuleType.Observatory:
+            case ModuleType.SpaceStation:
+            case ModuleType.SpaceshipsDock:
+            case ModuleType.Congress:
+            case ModuleType.ScienceLab:
                 armamentPowerValueTxt.text = "0";
                 armourPowerValueTxt.text = "0";
                 productionPowerValueTxt.text = "0";
                 break;
-            case ModuleType.SilverMine:
-            case ModuleType.AlloysFactory:
+            case ModuleType.SilverMinerDrone:
+            case ModuleType.AlloyWorks:
             case ModuleType.ElectronicsFactory:
-            case ModuleType.HeluimMine:
+            case ModuleType.HeliumExtractor:
                 armamentPowerValueTxt.text = "0";
                 armourPowerValueTxt.text = "0";
                 productionPowerValueTxt.text = prodPower;
                 break;
-            case ModuleType.Shipyard:
+            case ModuleType.Spaceshipyard:
                 constructShipBtn.gameObject.SetActive(true);
                 // player can't construct ship if module COMPLETELY under construction/upgrade or we've ship under construct
                 Ship shipUnderConstr = IUMobileApp.Repo.ShipRepo.GetUserShipUnderConstruction(IUMobileApp.User.Id);
-                // Ships can be built only from a Shipyard that exists, is not in its first
+                // Ships can be built only from a Spaceshipyard that exists, is not in its first
                 // construction (level 0), and when no ship is already being built. An upgrade
                 // above level 0 still allows it.
                 if (module == null || (module.Level == 0 && module.IsUnderConstruction) || shipUnderConstr != null) {
@@ -433,18 +422,18 @@ public class ModuleInfo : MonoBehaviour {
                 armourPowerValueTxt.text = "0";
                 productionPowerValueTxt.text = prodPower;
                 break;
-            case ModuleType.MissileLauncher:
-            case ModuleType.AutoCannon:
-            case ModuleType.EletroMagneticCannon:
-            case ModuleType.LaserCannon:
+            case ModuleType.MissilesLauncher:
+            case ModuleType.GunArmament:
+            case ModuleType.BlasterArmament:
+            case ModuleType.LaserArmament:
                 armamentPowerValueTxt.text = prodPower;
                 armourPowerValueTxt.text = "0";
                 productionPowerValueTxt.text = "0";
                 break;
             case ModuleType.EnergyShield:
-            case ModuleType.WeakProtectionShield:
-            case ModuleType.MediumProtectionShield:
-            case ModuleType.StrongProtectionShield:
+            case ModuleType.ThermalShield:
+            case ModuleType.HeavyArmour:
+            case ModuleType.AntiMissileSystem:
                 armamentPowerValueTxt.text = "0";
                 armourPowerValueTxt.text = prodPower;
                 productionPowerValueTxt.text = "0";
@@ -454,13 +443,13 @@ public class ModuleInfo : MonoBehaviour {
                 break;
         }
 
-        userBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.DecreaseModuleConstructionAndUpgradeTime).ToList();
+        userBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.DecreaseModulesConstructionTime).ToList();
         timeTxt.text = Calculator.CalcModuleConstructionOrUpgradeTimeSec(module, moduleComponents, userBonuses).ConvertSecToTimeStr();
     }
 
     // Allows to buy "ActiveShield" card
     public void OnBuySpaceStationProtectionClick() {
-        IUMobileApp.CurrentCardType = CardType.SpaceStationShield;
+        IUMobileApp.CurrentCardType = CardType.SpaceStationProtection;
         cardSelector.Show(gameObject, BoosterCallerType.SpaceStationProtection, true, false);
     }
 
@@ -500,7 +489,7 @@ public class ModuleInfo : MonoBehaviour {
     }
 
     private void SetButtonsState() {
-        if (moduleComponents.Type == ModuleType.WorldShield) {
+        if (moduleComponents.Type == ModuleType.SpaceStation) {
             activateWorldShieldBtn.gameObject.SetActive(true);
             activateWorldShieldBtn.GetComponentInChildren<Text>().text = UnityUtils.Localize("ModuleInfo.ActiveShied") + Map.GetUserProtectionTimeLeftLine(IUMobileApp.User);
         }
@@ -587,19 +576,6 @@ public class ModuleInfo : MonoBehaviour {
                 buyTxtObjs[0].color = UnityConstants.HeaderTxtColor;
                 buyTxtObjs[1].gameObject.SetActive(true);
                 buyImperialsImg.gameObject.SetActive(true);
-                
-                // Modules of these three types cannot be upgraded or bought upgraded from here, so
-                // both buttons are hidden even when a check would pass.
-                if (module.Type == ModuleType.MilitaryBase
-                    || module.Type == ModuleType.ControlStation
-                    || module.Type == ModuleType.Storage) {
-                    buyCompletedBtn.gameObject.SetActive(false);
-                    constructUpgradeBtn.gameObject.SetActive(false);
-                }
-                else {
-                    buyCompletedBtn.gameObject.SetActive(true);
-                    constructUpgradeBtn.gameObject.SetActive(true);
-                }
 
                 if (verification.CanUpgradeModule(IUMobileApp.User, module)) {
                     constructUpgradeBtn.interactable = true;
@@ -630,7 +606,7 @@ public class ModuleInfo : MonoBehaviour {
                 }
             }
 
-            List<UserBonus> userBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.DecreaseModuleConstructionAndUpgradeTime).ToList();
+            List<UserBonus> userBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.DecreaseModulesConstructionTime).ToList();
             // Time and cost follow the same module and components as the checks above. With a null
             // module these are the first-construction values.
             constructTxtObjs[1].text = Calculator.CalcModuleConstructionOrUpgradeTimeSec(module, moduleComponents, userBonuses).ConvertSecToTimeStr();
@@ -656,7 +632,7 @@ public class ModuleInfo : MonoBehaviour {
         else {
             // The last argument false means a normal upgrade. OnBuyCompletedBtnClick sends true to
             // finish at once for premium currency.
-            PhotonClient.Instance.SendRequest<int>(RequestCode.ConstructOrUpdradeModule, null, module.Id, false);
+            PhotonClient.Instance.SendRequest<int>(RequestCode.UpgradeModule, null, module.Id, false);
         }
     }
 
@@ -671,7 +647,7 @@ public class ModuleInfo : MonoBehaviour {
                 }
                 else {
                     // Callback calls when Module is updated
-                    PhotonClient.Instance.SendRequest<int>(RequestCode.ConstructOrUpdradeModule, BuyCompletedCallback, module.Id, true);
+                    PhotonClient.Instance.SendRequest<int>(RequestCode.UpgradeModule, BuyCompletedCallback, module.Id, true);
                 }
             });
     }
@@ -686,7 +662,7 @@ public class ModuleInfo : MonoBehaviour {
     }
 
     public void OnBoostConstructionBtnClick() {
-        IUMobileApp.CurrentCardType = CardType.Spacedock;
+        IUMobileApp.CurrentCardType = CardType.Booster;
         // The card selector gets the object found by the name "ModuleInfo", so the window object
         // has to keep that name.
         GameObject o = GameObject.Find("ModuleInfo");

@@ -80,9 +80,9 @@ public class Modules : MonoBehaviour
         // missing from the components list makes FirstOrDefault return null and this throws.
         int connections = userModules.Sum(m => modulesComponents.FirstOrDefault(mc => mc.Type == m.Type).Connections);
 
-        // Every module except the Headquarters uses one connection, so 1 HQ with 4 connections
+        // Every module except the SpaceStation uses one connection, so 1 HQ with 4 connections
         // plus 3 other modules leaves 1 free.
-        int usedConnections = userModules.Where(x => x.Type != ModuleType.Headquarters).Count();
+        int usedConnections = userModules.Where(x => x.Type != ModuleType.SpaceStation).Count();
 
         int freeConnections = connections - usedConnections;
         // At zero or fewer free connections the count turns red and construction is blocked below.
@@ -101,47 +101,47 @@ public class Modules : MonoBehaviour
         freeValTxt.text = UnityUtils.NumToShortStr(freeConnections);
 
         var weaponModules = userModules.Where(x =>
-            x.Type == ModuleType.LaserWeapon
-            || x.Type == ModuleType.IonWeapon
-            || x.Type == ModuleType.PlasmaWeapon
-            || x.Type == ModuleType.RailWeapon
+            x.Type == ModuleType.LaserArmament
+            || x.Type == ModuleType.MissilesLauncher
+            || x.Type == ModuleType.BlasterArmament
+            || x.Type == ModuleType.GunArmament
         );
 
-        var userUserBonusesOfType = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.ModuleWeaponPower).ToList();
+        var userUserBonusesOfType = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.IncreaseWeaponsDamage).ToList();
         weaponValTxt.text = UnityUtils.NumToShortStr(weaponModules.Sum(m => Calculator.CalcModuleProductionPower(m, 
             modulesComponents.FirstOrDefault(mc => mc.Type == m.Type),
             userUserBonusesOfType
         )));
 
         var miningModules = userModules.Where(x =>
-            x.Type == ModuleType.SteelMiner
-            || x.Type == ModuleType.TitaniumMiner
-            || x.Type == ModuleType.QuadroniumMiner
-            || x.Type == ModuleType.PentaniteMiner
+            x.Type == ModuleType.SilverMinerDrone
+            || x.Type == ModuleType.AlloyWorks
+            || x.Type == ModuleType.ElectronicsFactory
+            || x.Type == ModuleType.HeliumExtractor
         );
 
-        userUserBonusesOfType = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.ModuleMiningPower).ToList();
+        userUserBonusesOfType = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.IncreaseResourcesMining).ToList();
         miningValTxt.text = UnityUtils.NumToShortStr(miningModules.Sum(m => Calculator.CalcModuleProductionPower(m,
             modulesComponents.FirstOrDefault(mc => mc.Type == m.Type),
             userUserBonusesOfType
         )));
 
         var armourModules = userModules.Where(x =>
-            x.Type == ModuleType.SteelPlate
-            || x.Type == ModuleType.TitaniumPlate
-            || x.Type == ModuleType.QuadroniumPlate
-            || x.Type == ModuleType.PentanitePlate
+            x.Type == ModuleType.EnergyShield
+            || x.Type == ModuleType.ThermalShield
+            || x.Type == ModuleType.HeavyArmour
+            || x.Type == ModuleType.AntiMissileSystem
         );
 
-        // Armour totals are computed with the ModuleWeaponPower bonuses, the same kind fetched for
+        // Armour totals are computed with the IncreaseWeaponsDamage bonuses, the same kind fetched for
         // weapons.
-        userUserBonusesOfType = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.ModuleWeaponPower).ToList();
+        userUserBonusesOfType = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.IncreaseWeaponsDamage).ToList();
         armourValTxt.text = UnityUtils.NumToShortStr(armourModules.Sum(m => Calculator.CalcModuleProductionPower(m, 
             modulesComponents.FirstOrDefault(mc => mc.Type == m.Type),
             userUserBonusesOfType
         )));
 
-        userUserBonusesOfType = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.ModuleHitPoints).ToList();
+        userUserBonusesOfType = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.IncreaseModulesHitpoints).ToList();
         hitPtsValTxt.text = UnityUtils.NumToShortStr(userModules.Sum(m => Calculator.CalcModuleHitPoints(m, 
             modulesComponents.FirstOrDefault(mc => mc.Type == m.Type),
             userUserBonusesOfType
@@ -167,12 +167,6 @@ public class Modules : MonoBehaviour
 
         foreach (var module in userModules.OrderBy(x => x.Type))
         {
-              //Hide hack-modules
-            if (module.Type == ModuleType.WarpDrive || module.Type == ModuleType.AttackDrive || module.Type == ModuleType.DefenseDrive)
-            {
-                continue;
-            }
-
             // Level is shown and quantity hidden, which is the opposite of the selector's layout
             // for the same prefab.
             var moduleItem = modulesContent.AddChild(moduleItemPrefab);

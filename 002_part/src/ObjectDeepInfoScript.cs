@@ -223,33 +223,33 @@ public class ObjectDeepInfoScript : MonoBehaviour
             TechnologyId = moduleComponents.ReqTechnologyId
         };
 
-        long prodTime = Calculator.CalcModuleConstructionOrUpgradeTimeSec(module, moduleComponents, GetUserBonusesOfType(BonusType.ConstructionTime));
+        long prodTime = Calculator.CalcModuleConstructionOrUpgradeTimeSec(module, moduleComponents, GetUserBonusesOfType(BonusType.DecreaseModulesConstructionTime));
         SetParameter(diProdTime, prodTime.GetTimeLeftString());
 
         // Connection chambers show no hit points; the row stays hidden by Clean.
         if (!Calculator.IsConnectionChamber(moduleComponents.Type))
         {
-            SetParameter(diHP, Calculator.CalcModuleHitPoints(module, moduleComponents, GetUserBonusesOfType(BonusType.ModuleHPCurrLvl)).NumToShortStr());
+            SetParameter(diHP, Calculator.CalcModuleHitPoints(module, moduleComponents, GetUserBonusesOfType(BonusType.IncreaseModulesHitpoints)).NumToShortStr());
         }
         SetParameter(diConnections, moduleComponents.Connections.ToString());
 
-        var userModuleBonuses = GetUserBonusesOfType(BonusType.SafedResources);
+        var userModuleBonuses = GetUserBonusesOfType(BonusType.IncreaseModulesWarehouses);
         // Sum of the protected storage across the five resource types; for example 100 helium plus
         // 50 metal and zero elsewhere shows 150. The row stays hidden when the sum is zero.
         long totalWarehouseVolume = Calculator.CalcModuleProtectedWarehouseVolume(module, moduleComponents, ResourceType.Helium, userModuleBonuses) +
-                                    Calculator.CalcModuleProtectedWarehouseVolume(module, moduleComponents, ResourceType.Trume, userModuleBonuses) +
-                                    Calculator.CalcModuleProtectedWarehouseVolume(module, moduleComponents, ResourceType.Gold, userModuleBonuses) +
-                                    Calculator.CalcModuleProtectedWarehouseVolume(module, moduleComponents, ResourceType.Metal, userModuleBonuses) +
-                                    Calculator.CalcModuleProtectedWarehouseVolume(module, moduleComponents, ResourceType.Silicon, userModuleBonuses);
+                                    Calculator.CalcModuleProtectedWarehouseVolume(module, moduleComponents, ResourceType.DarkMatter, userModuleBonuses) +
+                                    Calculator.CalcModuleProtectedWarehouseVolume(module, moduleComponents, ResourceType.Electronics, userModuleBonuses) +
+                                    Calculator.CalcModuleProtectedWarehouseVolume(module, moduleComponents, ResourceType.Alloys, userModuleBonuses) +
+                                    Calculator.CalcModuleProtectedWarehouseVolume(module, moduleComponents, ResourceType.Silver, userModuleBonuses);
         if (totalWarehouseVolume > 0)
         {
             SetParameter(diWarehouse, totalWarehouseVolume.NumToShortStr());
         }
-        SetParameter(diRatingPts, Calculator.CalcModuleAddedRatingPts(module, moduleComponents, GetUserBonusesOfType(BonusType.RatingPts)).NumToShortStr());
+        SetParameter(diRatingPts, Calculator.CalcModuleAddedRatingPts(module, moduleComponents, GetUserBonusesOfType(BonusType.IncreaseAddedRatingPts)).NumToShortStr());
 
         if (moduleComponents.ProductionPower > 0)
         {
-            SetParameter(diProdPower, Calculator.CalcModuleProductionPower(module, moduleComponents, GetUserBonusesOfType(BonusType.ProductionPower)).ToString() + " " + UnityUtils.Localize("ObjectInfo.UnitMinute"));
+            SetParameter(diProdPower, Calculator.CalcModuleProductionPower(module, moduleComponents, GetUserBonusesOfType(BonusType.IncreaseResourcesMining)).ToString() + " " + UnityUtils.Localize("ObjectInfo.UnitMinute"));
         }
 
         // The maximum count follows the user's real station level, whatever level is selected for
@@ -283,7 +283,7 @@ public class ObjectDeepInfoScript : MonoBehaviour
             SetParameter(diBonus, UnityUtils.GetDescription(bonus, value));
         }
 
-        if (moduleComponents.Type == ModuleType.ModuleShipyard)
+        if (moduleComponents.Type == ModuleType.ScienceLab)
         {
             // Busy slots are the user's real queue, while the maximum follows the displayed module
             // level, so "next" can show capacity above current use.
@@ -315,7 +315,7 @@ public class ObjectDeepInfoScript : MonoBehaviour
             TechnologyId = shipComponents.ReqTechnologyId
         };
 
-        long prodTime = Calculator.CalcShipConstructionTimeSec(ship, shipComponents, urs, GetUserBonusesOfType(BonusType.ShipConstructionTime));
+        long prodTime = Calculator.CalcShipConstructionTimeSec(ship, shipComponents, urs, GetUserBonusesOfType(BonusType.DecreaseShipsConstructionTime));
 
         SetParameter(diProdTime, prodTime.GetTimeLeftString());
         SetParameter(diWeapon1Type, UnityUtils.Localize(Utils.GetLName(shipComponents.PrimaryArmamentType)));
@@ -351,15 +351,15 @@ public class ObjectDeepInfoScript : MonoBehaviour
             SetParameter(diShield3, UnityUtils.Localize(Utils.GetLName(shipComponents.ExtraArmourType.Value)));
         }
 
-        SetParameter(diSpeedInSpace, Calculator.CalcShipSpeed(ship, shipComponents, urs, GetUserBonusesOfType(BonusType.FlyingTime)).NumToShortStr());
+        SetParameter(diSpeedInSpace, Calculator.CalcShipSpeed(ship, shipComponents, urs, GetUserBonusesOfType(BonusType.IncreaseShipsSpeed)).NumToShortStr());
         SetParameter(diSpeedInBattle, shipComponents.SpeedInBattle.NumToShortStr());
-        SetParameter(diMiningPower, Calculator.CalcShipMiningPower(ship, shipComponents, urs, GetUserBonusesOfType(BonusType.MiningPower)).NumToShortStr() + " " + UnityUtils.Localize("ObjectInfo.UnitHour"));
+        SetParameter(diMiningPower, Calculator.CalcShipMiningPower(ship, shipComponents, urs, GetUserBonusesOfType(BonusType.IncreaseResourcesMining)).NumToShortStr() + " " + UnityUtils.Localize("ObjectInfo.UnitHour"));
         SetParameter(diTrume, Calculator.CalcShipWarehouse(ship, shipComponents, urs).NumToShortStr());
         SetParameter(diHeliumConsumption, Calculator.CalcShipMaintenanceCostHelium(ship, shipComponents, urs).NumToShortStr() + " " + UnityUtils.Localize("ObjectInfo.UnitHour"));
         SetParameter(diReqPts, shipComponents.ReqCommandPoints.NumToShortStr());
-        SetParameter(diHP, Calculator.CalcShipHitPoints(ship, shipComponents, urs, GetUserBonusesOfType(BonusType.ShipHPIce1Lvl)).NumToShortStr());
+        SetParameter(diHP, Calculator.CalcShipHitPoints(ship, shipComponents, urs, GetUserBonusesOfType(BonusType.IncreaseShipsHitpoints)).NumToShortStr());
         // Rating points are computed for a single ship.
-        SetParameter(diRatingPts, Calculator.CalcShipAddedRatingPts(ship, 1, shipComponents, urs, GetUserBonusesOfType(BonusType.RatingPts)).NumToShortStr());
+        SetParameter(diRatingPts, Calculator.CalcShipAddedRatingPts(ship, 1, shipComponents, urs, GetUserBonusesOfType(BonusType.IncreaseAddedRatingPts)).NumToShortStr());
     }
 
     /// <summary>
@@ -382,8 +382,8 @@ public class ObjectDeepInfoScript : MonoBehaviour
 
         int spaceStationLevel = IUMobileApp.Repo.ModuleRepo.GetUserSpaceStationLevel(IUMobileApp.User.Id);
 
-        SetParameter(diRatingPts, Calculator.CalcAddedRatingPts(technology, ustr, GetUserBonusesOfType(BonusType.RatingPts)).NumToShortStr());
-        SetParameter(diStudyTime, Calculator.CalcTechResearchTimeSec(technology, lvlForShow, GetUserBonusesOfType(BonusType.ResearchTime)).GetTimeLeftString());
+        SetParameter(diRatingPts, Calculator.CalcAddedRatingPts(technology, ustr, GetUserBonusesOfType(BonusType.IncreaseAddedRatingPts)).NumToShortStr());
+        SetParameter(diStudyTime, Calculator.CalcTechResearchTimeSec(technology, lvlForShow, GetUserBonusesOfType(BonusType.DecreaseTechsResearchTime)).GetTimeLeftString());
         // The required station level is computed from the displayed tech level together with the
         // user's real station level.
         SetParameter(diReqSpaceStationLvl, Calculator.GetRequiredBaseLvl(technology, ustr, spaceStationLevel).NumToShortStr());

@@ -197,43 +197,43 @@ public class ObjectInfoScript : MonoBehaviour
 
         switch (objComp.Type)
         {
-            case ShipType.BaseScout:
-            case ShipType.ImprovedScout:
-            case ShipType.StrongScout:
-            case ShipType.BoMB1:
+            case ShipType.ScoutLS:
+            case ShipType.ScoutBL:
+            case ShipType.ScoutGN:
+            case ShipType.ScoutMS:
                 lbDesc.text = "ShipInfo.ScoutDescription".Localize();
                 break;
-            case ShipType.Fighter:
-            case ShipType.Fighter2:
-            case ShipType.Fighter3:
-            case ShipType.PirateFighter:
+            case ShipType.FighterLS_ES:
+            case ShipType.FighterBL_TH:
+            case ShipType.FighterGN_HA:
+            case ShipType.FighterMS_AMS:
                 lbDesc.text = "ShipInfo.FighterDescription".Localize();
                 break;
-            case ShipType.Destroyer:
-            case ShipType.Destroyer2:
-            case ShipType.Destroyer3:
-            case ShipType.Dronoid2000:
+            case ShipType.DestroyerLSBL_ES:
+            case ShipType.DestroyerBLGN_TH:
+            case ShipType.DestroyerGNMS_HA:
+            case ShipType.DestroyerMSLS_AMS:
                 lbDesc.text = "ShipInfo.DestroyerDescription".Localize();
                 break;
-            case ShipType.Cruiser:
-            case ShipType.Cruiser2:
-            case ShipType.Cruiser3:
-            case ShipType.Intruder:
+            case ShipType.CruiserLSGN_ESTH:
+            case ShipType.CruiserGNMS_HAAMS:
+            case ShipType.CruiserBLGN_ESHA:
+            case ShipType.CruiserBLMS_THAMS:
                 lbDesc.text = "ShipInfo.CruiserDescription".Localize();
                 break;
-            case ShipType.Battleship:
-            case ShipType.Battleship2:
-            case ShipType.Psh02:
+            case ShipType.BattleshipLSBLGN_ESTH:
+            case ShipType.BattleshipLSBLMS_HAAMS:
+            case ShipType.BattleshipLSBLGN_ESHA:
                 lbDesc.text = "ShipInfo.BattleshipDescription".Localize();
                 break;
-            case ShipType.Dreadnought:
-            case ShipType.Rob29:
+            case ShipType.DreadnoughtLSGNMS_ESHAAMS:
+            case ShipType.DreadnoughtBLGNMS_THHAAMS:
                 lbDesc.text = "ShipInfo.DreadnoughtDescription".Localize();
                 break;
-            case ShipType.BoM5:
-            case ShipType.Fighter4:
-            case ShipType.Fighter5:
-            case ShipType.Fighter6:
+            case ShipType.Wanderer:
+            case ShipType.Peacemaker:
+            case ShipType.Guardian:
+            case ShipType.Whip:
                 lbDesc.text = ("ShipInfo." + objComp.Type + "Description").Localize();
                 break;
         }
@@ -264,13 +264,13 @@ public class ObjectInfoScript : MonoBehaviour
         {
             FindObjectOfType<MainCanvas>().okNotificationDialog.Show(null, "Common.DoYouWantToSpendIMP".Localize(), () =>
             {
-                PhotonClient.Instance.SendRequest<int>(RequestCode.BuyShip, null, objComp.Type, orderedQuantity, true);
+                PhotonClient.Instance.SendRequest<int>(RequestCode.ConstructShip, null, objComp.Type, orderedQuantity, true);
             });
         });
 
         bnBoost.onClick.SetListener(() =>
         {
-            IUMobileApp.CurrentCardType = CardType.Boosters;
+            IUMobileApp.CurrentCardType = CardType.Booster;
             cardSelector.Show(this.gameObject, BoosterCallerType.ConstructShip);
         });
 
@@ -297,13 +297,13 @@ public class ObjectInfoScript : MonoBehaviour
 
             FindObjectOfType<MainCanvas>().okNotificationDialog.Show(this.gameObject, sb.ToString(), () =>
             {
-                PhotonClient.Instance.SendRequest<int>(RequestCode.DemolishShip, null, ship.Id, orderedQuantity, false);
+                PhotonClient.Instance.SendRequest<int>(RequestCode.DecommissionShip, null, ship.Id, orderedQuantity, false);
             });
         });
         
         bnMake.onClick.SetListener(() =>
         {
-            PhotonClient.Instance.SendRequest<int>(RequestCode.BuyShip, null, objComp.Type, orderedQuantity, false);
+            PhotonClient.Instance.SendRequest<int>(RequestCode.ConstructShip, null, objComp.Type, orderedQuantity, false);
         });
 
         plusMinusChanger.gameObject.SetActive(true);
@@ -328,7 +328,7 @@ public class ObjectInfoScript : MonoBehaviour
         Text[] impBtnTexts = bnBuyCompleted.GetComponentsInChildren<Text>();
 
         makeBtnTexts[0].text = "ModuleInfo.Construct".Localize();
-        var boosters = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.ModuleConstructionSpeed).ToList();
+        var boosters = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.DecreaseModulesConstructionTime).ToList();
         // The time shown is the per-ship time multiplied by the ordered quantity. For example, 120
         // s per ship × 10 ships shows 1200 s.
         makeBtnTexts[1].text = (orderedQuantity * Calculator.CalcShipConstructionTimeSec(ship, objComp, userTech, boosters)).GetTimeLeftString();
@@ -460,13 +460,13 @@ public class ObjectInfoScript : MonoBehaviour
         {
             FindObjectOfType<MainCanvas>().okNotificationDialog.Show(null, "Common.DoYouWantToSpendIMP".Localize(), () =>
             {
-                PhotonClient.Instance.SendRequest<int>(RequestCode.BuyUpgradeModule, null, moduleToShow.Id, true);
+                PhotonClient.Instance.SendRequest<int>(RequestCode.UpgradeModule, null, moduleToShow.Id, true);
             });
         });
 
         bnBoost.onClick.SetListener(() =>
         {
-            IUMobileApp.CurrentCardType = CardType.Boosters;
+            IUMobileApp.CurrentCardType = CardType.Booster;
             cardSelector.Show(this.gameObject, BoosterCallerType.ConstructModule);
         });
 
@@ -521,7 +521,7 @@ public class ObjectInfoScript : MonoBehaviour
 
         bnUpgrade.onClick.SetListener(() =>
         {
-            PhotonClient.Instance.SendRequest<int>(RequestCode.BuyUpgradeModule, null, moduleToShow.Id, false);
+            PhotonClient.Instance.SendRequest<int>(RequestCode.UpgradeModule, null, moduleToShow.Id, false);
         });
         
         #region Set Image
@@ -535,7 +535,7 @@ public class ObjectInfoScript : MonoBehaviour
             bnWorldShield.gameObject.SetActive(true);
             bnPirateShield.gameObject.SetActive(true);
         }
-        if (moduleComponents.Type == ModuleType.ShipLaboratory)
+        if (moduleComponents.Type == ModuleType.Spaceshipyard)
         {
             bnConstructShip.gameObject.SetActive(true);
         }
@@ -556,28 +556,28 @@ public class ObjectInfoScript : MonoBehaviour
         // moving, while a star whose matching resource is zero or less is reported as having too
         // little resource. Module types that mine nothing never show the notice.
         var star = IUMobileApp.Repo.StarRepo.GetById(IUMobileApp.User.StarId.GetValueOrDefault());
-        if (moduleComponents.Type == ModuleType.PirateBase)
+        if (moduleComponents.Type == ModuleType.SilverMinerDrone)
         {
             if (star == null || star.Silver <= 0)
             {
                 isSpaceStationHaveAnyResource = false;
             }
         }
-        else if (moduleComponents.Type == ModuleType.HeliumQuarry)
+        else if (moduleComponents.Type == ModuleType.HeliumExtractor)
         {
             if ((star == null || star.Helium <= 0))
             {
                 isSpaceStationHaveAnyResource = false;
             }
         }
-        else if (moduleComponents.Type == ModuleType.ElectronicFactory)
+        else if (moduleComponents.Type == ModuleType.ElectronicsFactory)
         {
             if ((star == null || star.Electronics <= 0))
             {
                 isSpaceStationHaveAnyResource = false;
             }
         }
-        else if (moduleComponents.Type == ModuleType.AlloysFactory)
+        else if (moduleComponents.Type == ModuleType.AlloyWorks)
         {
             if ((star == null || star.Alloys <= 0))
             {
@@ -637,7 +637,7 @@ public class ObjectInfoScript : MonoBehaviour
                 bnDel.gameObject.SetActive(false);
 
                 string reason;
-                if (verificator.CanConstructModule(out reason, IUMobileApp.User, 0, 0, ModuleRotation.Rotated0, moduleComponents.Type, moduleComponents, false))
+                if (verificator.CanConstructModule(out reason, IUMobileApp.User, 0, 0, ModuleRotation.Deg0, moduleComponents.Type, moduleComponents, false))
                 {
                     bnUpgrade.interactable = true;
 
@@ -668,7 +668,7 @@ public class ObjectInfoScript : MonoBehaviour
                     makeBtnClocksImage.gameObject.SetActive(false);
                 }
 
-                if (verificator.CanBuyModule(out reason, IUMobileApp.User, 0, 0, ModuleRotation.Rotated0, moduleComponents.Type, moduleComponents, false))
+                if (verificator.CanBuyModule(out reason, IUMobileApp.User, 0, 0, ModuleRotation.Deg0, moduleComponents.Type, moduleComponents, false))
                 {
                     _impBtnTexts[0].text = "ModuleInfo.BuyCompleted".Localize();
                     _impBtnTexts[0].color = UnityConstants.HeaderTxtColor;
@@ -698,14 +698,6 @@ public class ObjectInfoScript : MonoBehaviour
                 _impBtnTexts[0].color = UnityConstants.HeaderTxtColor;
                 _impBtnTexts[1].gameObject.SetActive(true);
                 instantMakeImp.gameObject.SetActive(true);
-
-                // Upgrade and instant-buy are switched on again here only for types other than
-                // Mine, Refinery and Storage.
-                if (moduleToShow.Type != ModuleType.Mine && moduleToShow.Type != ModuleType.Refinery && moduleToShow.Type != ModuleType.Storage)
-                {
-                    bnBuyCompleted.gameObject.SetActive(true);
-                    bnUpgrade.gameObject.SetActive(true);
-                }
 
                 if (verificator.CanUpgradeModule(IUMobileApp.User, moduleToShow))
                 {
@@ -741,7 +733,7 @@ public class ObjectInfoScript : MonoBehaviour
                 }
             }
 
-            var boosters = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.ModuleConstructionSpeed).ToList();
+            var boosters = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.DecreaseModulesConstructionTime).ToList();
             _makeBtnTexts[1].text = Calculator.CalcModuleConstructionOrUpgradeTimeSec(moduleToShow, moduleComponents, boosters).GetTimeLeftString();
 
             var darkMatCost = Calculator.CalcModuleCostImperials(moduleToShow, moduleComponents);
@@ -794,7 +786,7 @@ public class ObjectInfoScript : MonoBehaviour
 
         bnBoost.onClick.SetListener(() =>
         {
-            IUMobileApp.CurrentCardType = CardType.Boosters;
+            IUMobileApp.CurrentCardType = CardType.Booster;
             cardSelector.Show(this.gameObject, BoosterCallerType.ConstructModule);
         });
 
@@ -817,7 +809,7 @@ public class ObjectInfoScript : MonoBehaviour
 
         var userTech = IUMobileApp.Repo.UserResearchedTechnologyRepo.GetByUserAndTechId(IUMobileApp.User.Id, moduleComponents.ReqTechnologyId);
         var moduleUnderConstr = IUMobileApp.Repo.ModuleRepo.GetUserModuleUnderConstruction(IUMobileApp.User.Id);
-        if (moduleComponents.Type == ModuleType.ShipLaboratory)
+        if (moduleComponents.Type == ModuleType.Spaceshipyard)
         {
             bnConstructShip.gameObject.SetActive(true);
         }
@@ -849,28 +841,28 @@ public class ObjectInfoScript : MonoBehaviour
 
         bool isSpaceStationHaveAnyResource = true;
         var star = IUMobileApp.Repo.StarRepo.GetById(IUMobileApp.User.StarId.GetValueOrDefault());
-        if (moduleComponents.Type == ModuleType.PirateBase)
+        if (moduleComponents.Type == ModuleType.SilverMinerDrone)
         {
             if (star == null || star.Silver <= 0)
             {
                 isSpaceStationHaveAnyResource = false;
             }
         }
-        else if (moduleComponents.Type == ModuleType.HeliumQuarry)
+        else if (moduleComponents.Type == ModuleType.HeliumExtractor)
         {
             if (star == null || star.Helium <= 0)
             {
                 isSpaceStationHaveAnyResource = false;
             }
         }
-        else if (moduleComponents.Type == ModuleType.ElectronicFactory)
+        else if (moduleComponents.Type == ModuleType.ElectronicsFactory)
         {
             if (star == null || star.Electronics <= 0)
             {
                 isSpaceStationHaveAnyResource = false;
             }
         }
-        else if (moduleComponents.Type == ModuleType.AlloysFactory)
+        else if (moduleComponents.Type == ModuleType.AlloyWorks)
         {
             if (star == null || star.Alloys <= 0)
             {
@@ -926,7 +918,7 @@ public class ObjectInfoScript : MonoBehaviour
                 bnDel.gameObject.SetActive(false);
 
                 string reason;
-                if (verificator.CanConstructModule(out reason, IUMobileApp.User, 0, 0, ModuleRotation.Rotated0, moduleComponents.Type, moduleComponents, false))
+                if (verificator.CanConstructModule(out reason, IUMobileApp.User, 0, 0, ModuleRotation.Deg0, moduleComponents.Type, moduleComponents, false))
                 {
                     bnMake.interactable = true;
 
@@ -957,7 +949,7 @@ public class ObjectInfoScript : MonoBehaviour
                     makeBtnClocksImage.gameObject.SetActive(false);
                 }
 
-                if (verificator.CanBuyModule(out reason, IUMobileApp.User, 0, 0, ModuleRotation.Rotated0, moduleComponents.Type, moduleComponents, false))
+                if (verificator.CanBuyModule(out reason, IUMobileApp.User, 0, 0, ModuleRotation.Deg0, moduleComponents.Type, moduleComponents, false))
                 {
                     _impBtnTexts[0].text = "ModuleInfo.BuyCompleted".Localize();
                     _impBtnTexts[0].color = UnityConstants.HeaderTxtColor;
@@ -987,12 +979,6 @@ public class ObjectInfoScript : MonoBehaviour
                 _impBtnTexts[0].color = UnityConstants.HeaderTxtColor;
                 _impBtnTexts[1].gameObject.SetActive(true);
                 instantMakeImp.gameObject.SetActive(true);
-
-                if (module.Type != ModuleType.Mine && module.Type != ModuleType.Refinery && module.Type != ModuleType.Storage)
-                {
-                    bnBuyCompleted.gameObject.SetActive(true);
-                    bnMake.gameObject.SetActive(true);
-                }
 
                 if (verificator.CanUpgradeModule(IUMobileApp.User, module))
                 {
@@ -1028,7 +1014,7 @@ public class ObjectInfoScript : MonoBehaviour
                 }
             }
 
-            var boosters = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.ModuleConstructionSpeed).ToList();
+            var boosters = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.DecreaseModulesConstructionTime).ToList();
             _makeBtnTexts[1].text = Calculator.CalcModuleConstructionOrUpgradeTimeSec(module, moduleComponents, boosters).GetTimeLeftString();
 
             var darkMatCost = Calculator.CalcModuleCostImperials(module, moduleComponents);
@@ -1058,7 +1044,7 @@ public class ObjectInfoScript : MonoBehaviour
         var userTech = IUMobileApp.Repo.UserResearchedTechnologyRepo.GetByUserAndTechId(IUMobileApp.User.Id, tech.Id);
         var lvl = userTech != null ? userTech.GetTechTrueLevel() + "" : "-";
 
-        var boosters = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.TechnologyResearchSpeed).ToList();
+        var boosters = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.DecreaseTechsResearchTime).ToList();
         makeBtnTime.text = Calculator.CalcTechResearchTimeSec(tech, userTech, boosters).GetTimeLeftString();
 
         lbCaption.text = tech.Name.Localize() + string.Format(" ({0}: {1})", "Common.Level".Localize(), lvl);
@@ -1072,18 +1058,18 @@ public class ObjectInfoScript : MonoBehaviour
         {
             FindObjectOfType<MainCanvas>().okNotificationDialog.Show(null, "Common.DoYouWantToSpendIMP".Localize(), () =>
             {
-                PhotonClient.Instance.SendRequest<int>(RequestCode.BuyEvolveTechnology, null, tech.Id, true);
+                PhotonClient.Instance.SendRequest<int>(RequestCode.ResearchTechnology, null, tech.Id, true);
             });
         });
 
         bnMake.onClick.SetListener(() =>
         {
-            PhotonClient.Instance.SendRequest<int>(RequestCode.BuyEvolveTechnology, null, tech.Id, false);
+            PhotonClient.Instance.SendRequest<int>(RequestCode.ResearchTechnology, null, tech.Id, false);
         });
 
         bnBoost.onClick.SetListener(() =>
         {
-            IUMobileApp.CurrentCardType = CardType.Boosters;
+            IUMobileApp.CurrentCardType = CardType.Booster;
             cardSelector.Show(this.gameObject, BoosterCallerType.ResearchTech);
         });
 

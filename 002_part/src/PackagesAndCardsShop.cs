@@ -44,7 +44,7 @@ public class PackagesAndCardsShop : MonoBehaviour
 
         bnPMega.onClick.SetListener(() =>
         {
-            packageWindow.ShowPackagePack(gameObject, PackageType.Mega);
+            packageWindow.ShowPackagePack(gameObject, PackageType.Megapacks);
         });
 
         bnCancel.onClick.SetListener(OnGoBackBtnClick);

@@ -172,7 +172,7 @@ public class PhotonClient : IPhotonPeerListener {
 					}
 					sb.Append("} ");
 					// Ping requests go out every few seconds, so they are left out of the log.
-					if (currentUserRequest.code != RequestCode.PingRequest)
+					if (currentUserRequest.code != RequestCode.Ping)
 					{
 						Debug.Log(sb.ToString());
 					}
@@ -228,10 +228,10 @@ public class PhotonClient : IPhotonPeerListener {
     {
         foreach (var userRelatedType in SharedSettings.UserRelatedEntities)
         {
-			Instance.SendRequest<object>(RequestCode.LoadEntityData, null, userRelatedType.Name);
+			Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, userRelatedType.Name);
         }
 
-		Instance.SendRequest<User>(RequestCode.LoadUser, null);
+		Instance.SendRequest<User>(RequestCode.GetUser, null);
     }
 
     private void OnConnected()
@@ -258,7 +258,7 @@ public class PhotonClient : IPhotonPeerListener {
 
 		// This login is queued even before the new connection opens; DispatchRequests sends
 		// nothing until OnConnected sets the flag.
-		Instance.SendRequest<Entities.RequestResults.ConnectAndGetSessionResult>(SharedLib.RequestCode.ConnectAndGetSessionAndLoadFieldData, null,
+		Instance.SendRequest<Entities.RequestResults.ConnectAndGetSessionResult>(SharedLib.RequestCode.Login, null,
 			PlayerPrefs.GetString("IUUserName"), LoginCanvas.GetDeviceId(), SharedSettings.Version, LoginCanvas.GetPlatform(), IUMobileSettings.PreferedLanguage.ToString());
     }
 
@@ -278,8 +278,8 @@ public class PhotonClient : IPhotonPeerListener {
         {
             var eventCode = (EventCode)eventData.Code;
 
-            if (eventCode != EventCode.Ping && eventCode != EventCode.UpdateBattleParams
-                && eventCode != EventCode.UpdateUserEntity && eventCode != EventCode.UpdateRealtimeUserFleet)
+            if (eventCode != EventCode.RealtimeBattleResult
+                && eventCode != EventCode.UserObjectChanged && eventCode != EventCode.RealtimeBattleUpdate)
             {
                 Debug.Log("EVENT: " + eventCode);
             }
@@ -302,7 +302,7 @@ public class PhotonClient : IPhotonPeerListener {
                         Args = eventArgs.ToArray()
                     });
                 break;
-                case EventCode.UpdateUserEntity:
+                case EventCode.UserObjectChanged:
                     var updateEntityType = (Type)Utils.GetTypeByName((string)eventData.Parameters[0]);
                     var updateEntityResult = Utils.DeserializeList(updateEntityType, (byte[])eventData.Parameters[1]);
 
@@ -321,9 +321,9 @@ public class PhotonClient : IPhotonPeerListener {
                                 localEntityData.Remove(equalsObjectInLocalEntityData);
                             }
 
-                            // Inside this case eventCode is always UpdateUserEntity, so this check
+                            // Inside this case eventCode is always UserObjectChanged, so this check
                             // always passes.
-                            if (eventCode != EventCode.UpdateRealtimeUserFleet)
+                            if (eventCode != EventCode.RealtimeBattleUpdate)
                             {
                                 // The current user object is replaced as a whole instead of being
                                 // put into the list.
@@ -342,25 +342,25 @@ public class PhotonClient : IPhotonPeerListener {
 						ChangeNotifier.Notify (updateEntityType);
                     }
                     break;
-                case EventCode.UpdateRealtimeUserFleet:
+                case EventCode.RealtimeBattleUpdate:
                     var userRealTimeFleetBattleId = (string)eventData.Parameters[0];
                     var userRealTimeFleetUserId = (int)eventData.Parameters[1];
                     var serverRealtimeUserFleetList = (List<RealtimeUserFleet>)Utils.DeserializeList(typeof(RealtimeUserFleet), (byte[])eventData.Parameters[2]);
                     IUMobileApp.UpdateRealtimeUserFleets(serverRealtimeUserFleetList, userRealTimeFleetBattleId, userRealTimeFleetUserId);
                     break;
-                case EventCode.UpdateAllUserEntities:
-                    Instance.SendRequest<object>(RequestCode.LoadEntityData, null, typeof(User).Name);
-                    Instance.SendRequest<object>(RequestCode.LoadEntityData, null, typeof(UserPoll).Name);
-					Instance.SendRequest<object>(RequestCode.LoadEntityData, null, typeof(Entities.Poll).Name);
+                case EventCode.PollFinished:
+                    Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, typeof(User).Name);
+                    Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, typeof(UserPoll).Name);
+					Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, typeof(Entities.Poll).Name);
                     break;
-                case EventCode.UpdateBattleParams:
+                case EventCode.RealtimeBattleResult:
                     var updateBattleId = (string)eventData.Parameters[0];
                     var updateBattleResult = (BattleOutputParams)Utils.Deserialize(typeof(BattleOutputParams), (byte[])eventData.Parameters[1]);
-                    Instance.SendRequest<object>(RequestCode.LoadEntityData, null, typeof(Fleet).Name);
-					Instance.SendRequest<object>(RequestCode.LoadEntityData, null, typeof(Ship).Name);
-					Instance.SendRequest<object>(RequestCode.LoadEntityData, null, typeof(Module).Name);
-					Instance.SendRequest<User>(RequestCode.LoadUser, null);
-					Instance.SendRequest<object>(RequestCode.LoadEntityData, null, typeof(ShipTacticsPosition).Name);
+                    Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, typeof(Fleet).Name);
+					Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, typeof(Ship).Name);
+					Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, typeof(Module).Name);
+					Instance.SendRequest<User>(RequestCode.GetUser, null);
+					Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, typeof(ShipTacticsPosition).Name);
                     // Dictionary.Add throws if results for the same battle id arrive twice.
                     IUMobileApp.battleResults.Add(updateBattleId, updateBattleResult);
                     IUMobileApp.DeleteRealtimeBattle(updateBattleId);
@@ -380,7 +380,7 @@ public class PhotonClient : IPhotonPeerListener {
 	public void OnOperationResponse(OperationResponse operationResponse)
     {
         var operationCode = (RequestCode)operationResponse.OperationCode;
-        if (operationCode != RequestCode.PingRequest)
+        if (operationCode != RequestCode.Ping)
         {
             Debug.Log("RECEIVE: " + operationCode);
         }
@@ -418,7 +418,7 @@ public class PhotonClient : IPhotonPeerListener {
 
                 // Entity list replies stay as raw bytes here, because their element type comes
                 // from the request's type name and they are deserialized below.
-                if (data != null && data.GetType() == typeof(byte[]) && operationCode != RequestCode.LoadEntityData && operationCode != RequestCode.LoadFixedEntityData)
+                if (data != null && data.GetType() == typeof(byte[]) && operationCode != RequestCode.GetUserRelatedEntityData && operationCode != RequestCode.GetFixedTableDataAsList)
                 {
                     data = Utils.Deserialize(currentUserRequest.resultType, (byte[])data);
                 }
@@ -431,17 +431,17 @@ public class PhotonClient : IPhotonPeerListener {
 
                 switch (operationCode)
                 {
-                    case RequestCode.ConnectAndGetSessionAndLoadFieldData:
+                    case RequestCode.Login:
                         LoginCallback((Entities.RequestResults.ConnectAndGetSessionResult)data);
                         break;
-					case RequestCode.BoosterTurn:
+					case RequestCode.GetStarInfo:
 						var star = (Entities.Star)data;
 						var oldStar = IUMobileApp.GetFixedEntityData<Entities.Star>().Find(x=>x.Id == star.Id);
 						IUMobileApp.GetFixedEntityData<Entities.Star>().Remove(oldStar);
 						IUMobileApp.GetFixedEntityData<Entities.Star>().Add(star);
 
 						break;
-                    case RequestCode.LoadFixedEntityData:
+                    case RequestCode.GetFixedTableDataAsList:
                         var currentFixedEntityType = Utils.GetTypeByName((string)currentUserRequest.parameters[0]);
                         data = Utils.DeserializeList(currentFixedEntityType, (byte[])data);
                         LoadFixedEntityDataCallback(currentFixedEntityType, (IList)data);
@@ -454,51 +454,48 @@ public class PhotonClient : IPhotonPeerListener {
                         }
 
                         break;
-					case RequestCode.LoadEntityData:
+					case RequestCode.GetUserRelatedEntityData:
 						var currentEntityType = Utils.GetTypeByName ((string)currentUserRequest.parameters [0]);
 						data = Utils.DeserializeList (currentEntityType, (byte[])data);
 						LoadEntityDataCallback (currentEntityType, (IList)data);
 						if (!IUMobileApp.IsDataLoaded && currentEntityType == SharedSettings.UserRelatedEntities [SharedSettings.UserRelatedEntities.Length - 1])
 							IUMobileApp.IsDataLoaded = true;
 						break;
-					case RequestCode.LoadUser:
+					case RequestCode.GetUser:
 						IUMobileApp.User = (User)data;
 						ChangeNotifier.Notify (typeof(User));
 					break;
-                    case RequestCode.BuildShip:
+                    case RequestCode.ConstructShip:
                         // After these actions the affected data is re-requested from the server
                         // instead of being changed locally.
-                        Instance.SendRequest<User>(RequestCode.LoadUser, null);
-                        Instance.SendRequest<object>(RequestCode.LoadEntityData, null, typeof(UserCard).Name);
-                        Instance.SendRequest<object>(RequestCode.LoadEntityData, null, typeof(Ship).Name);
-                        Instance.SendRequest<object>(RequestCode.LoadEntityData, null, typeof(UserBonus).Name);
+                        Instance.SendRequest<User>(RequestCode.GetUser, null);
+                        Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, typeof(UserCard).Name);
+                        Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, typeof(Ship).Name);
+                        Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, typeof(UserBonus).Name);
                         break;
                     case RequestCode.LeaveAlliance:
                         IUMobileApp.User.AllianceId = null;
-                        Instance.SendRequest<User>(RequestCode.LoadUser, null);
-						Instance.SendRequest<object>(RequestCode.LoadEntityData, null, typeof(UserBonus).Name);
-						Instance.SendRequest<object>(RequestCode.LoadEntityData, null, typeof(Alliance).Name);
+                        Instance.SendRequest<User>(RequestCode.GetUser, null);
+						Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, typeof(UserBonus).Name);
+						Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, typeof(Alliance).Name);
                         break;
-                    case RequestCode.MakeRelogin:
-                        Instance.SendRequest<object>(RequestCode.LoadEntityData, null, typeof(User).Name);
+                    case RequestCode.JoinAlliance: //подача заявки на вступление
+						Instance.SendRequest<User>(RequestCode.GetUser, null);
+						Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, typeof(UserBonus).Name);
+						Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, typeof(Alliance).Name);
                         break;
-                    case RequestCode.AllianceRequestJoin: //подача заявки на вступление
-						Instance.SendRequest<User>(RequestCode.LoadUser, null);
-						Instance.SendRequest<object>(RequestCode.LoadEntityData, null, typeof(UserBonus).Name);
-						Instance.SendRequest<object>(RequestCode.LoadEntityData, null, typeof(Alliance).Name);
+                    case RequestCode.BuyPackage:
+                        Instance.SendRequest<User>(RequestCode.GetUser, null);
+						Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, typeof(UserBonus).Name);
+						Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, typeof(Mail).Name);
                         break;
-                    case RequestCode.OpenPackage:
-                        Instance.SendRequest<User>(RequestCode.LoadUser, null);
-						Instance.SendRequest<object>(RequestCode.LoadEntityData, null, typeof(UserBonus).Name);
-						Instance.SendRequest<object>(RequestCode.LoadEntityData, null, typeof(Mail).Name);
+                    case RequestCode.Vote:
+						Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, typeof(Entities.Poll).Name);
+                        Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, typeof(UserPoll).Name);
                         break;
-                    case RequestCode.PollAnswer:
-						Instance.SendRequest<object>(RequestCode.LoadEntityData, null, typeof(Entities.Poll).Name);
-                        Instance.SendRequest<object>(RequestCode.LoadEntityData, null, typeof(UserPoll).Name);
-                        break;
-					case RequestCode.SelectBonus:
-						Instance.SendRequest<User>(RequestCode.LoadUser, null);
-						Instance.SendRequest<object>(RequestCode.LoadEntityData, null, typeof(UserBonus).Name);
+					case RequestCode.ApplyCard:
+						Instance.SendRequest<User>(RequestCode.GetUser, null);
+						Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, typeof(UserBonus).Name);
 					break;
                     default:
                         break;

@@ -29,7 +29,7 @@ public class PhotonClientGameObj : MonoBehaviour {
         {
             if (PhotonClient.Instance.IsConnectedToServer && IUMobileApp.User != null)
             {
-                PhotonClient.Instance.SendRequest<bool>(RequestCode.PingRequest, null);
+                PhotonClient.Instance.SendRequest<bool>(RequestCode.Ping, null);
             }
 
             yield return new WaitForSeconds(4);

@@ -94,7 +94,7 @@ public class RealtimeBattleScript : MonoBehaviour
     /// </summary>
     public void Show(int? fleetId)
     {
-        PhotonClient.Instance.SendRequest<string[]>(SharedLib.RequestCode.GetUserCurrentBattle,
+        PhotonClient.Instance.SendRequest<string[]>(SharedLib.RequestCode.GetFleetBattleId,
             delegate (bool isDispatched, string msg, string[] battleIds)
             {
                 if (isDispatched)
@@ -151,13 +151,13 @@ public class RealtimeBattleScript : MonoBehaviour
         canvas.SetActiveMenuButton(canvas.shipsBtn);
         // This tells the server the battle view is open for mBattleId. OnDisable sends false for
         // the same id.
-        PhotonClient.Instance.SendRequest<bool>(SharedLib.RequestCode.OnBattleLoaded, null, mBattleId, true);
+        PhotonClient.Instance.SendRequest<bool>(SharedLib.RequestCode.IWantBattleData, null, mBattleId, true);
 
         FillBattlesButtons();
     }
     void OnDisable()
     {
-        PhotonClient.Instance.SendRequest<bool>(SharedLib.RequestCode.OnBattleLoaded, null, mBattleId, false);
+        PhotonClient.Instance.SendRequest<bool>(SharedLib.RequestCode.IWantBattleData, null, mBattleId, false);
         if (forge3dGo)
         {
             forge3dGo.SetActive(false);
@@ -368,7 +368,7 @@ public class RealtimeBattleScript : MonoBehaviour
                             foreach (var selectedBattleShip in selections)
                             {
                                 var shipScript = selectedBattleShip.Key.GetComponent<BattleShip>();
-                                PhotonClient.Instance.SendRequest<bool>(SharedLib.RequestCode.PartyAttackShip, null, mBattleId,
+                                PhotonClient.Instance.SendRequest<bool>(SharedLib.RequestCode.AttackShipInBattle, null, mBattleId,
                                         shipScript.RealtimeShip.ShipInFleet.ShipId, shipScript.RealtimeShip.ShipInFleet.WaveRowIndex, shipScript.RealtimeShip.ShipInFleet.WaveColumnIndex,
                                         battleShipToShot.RealtimeShip.ShipInFleet.ShipId, battleShipToShot.RealtimeShip.ShipInFleet.WaveRowIndex, battleShipToShot.RealtimeShip.ShipInFleet.WaveColumnIndex);
                             }
@@ -384,7 +384,7 @@ public class RealtimeBattleScript : MonoBehaviour
                             foreach (var selectedBattleShip in selections)
                             {
                                 var shipScript = selectedBattleShip.Key.GetComponent<BattleShip>();
-                                PhotonClient.Instance.SendRequest<bool>(SharedLib.RequestCode.PartyAttackModule, null, mBattleId,
+                                PhotonClient.Instance.SendRequest<bool>(SharedLib.RequestCode.AttackModuleInBattle, null, mBattleId,
                                         shipScript.RealtimeShip.ShipInFleet.ShipId, shipScript.RealtimeShip.ShipInFleet.WaveRowIndex, shipScript.RealtimeShip.ShipInFleet.WaveColumnIndex,
                                         moduleToShotModel.Id);
                             }
@@ -400,7 +400,7 @@ public class RealtimeBattleScript : MonoBehaviour
                             // The local copy is updated before the server confirms it.
                             shipScript.RealtimeShip.DestinationPoint = new SVector3(hits.First().point.x, 0, hits.First().point.z) / scale;
 
-                            PhotonClient.Instance.SendRequest<bool>(SharedLib.RequestCode.PartySetDestinationPos, null, mBattleId,
+                            PhotonClient.Instance.SendRequest<bool>(SharedLib.RequestCode.MoveShipInBattleToPoint, null, mBattleId,
                                 shipScript.RealtimeShip.ShipInFleet.ShipId, shipScript.RealtimeShip.ShipInFleet.WaveRowIndex, shipScript.RealtimeShip.ShipInFleet.WaveColumnIndex,
                                 hits.First().point.x / scale, hits.First().point.z / scale);
                         }
@@ -560,9 +560,9 @@ public class RealtimeBattleScript : MonoBehaviour
                                     moduleObj = createdModules[rModule.ModuleId];
                                 }
 
-                                if (rModule.ModuleType == Entities.ModuleType.AsteroidMiner ||
-                                    rModule.ModuleType == Entities.ModuleType.GasMiner ||
-                                    rModule.ModuleType == Entities.ModuleType.Reprocessor)
+                                if (rModule.ModuleType == Entities.ModuleType.SilverMinerDrone ||
+                                    rModule.ModuleType == Entities.ModuleType.HeliumExtractor ||
+                                    rModule.ModuleType == Entities.ModuleType.AlloyWorks)
                                 {
                                     helths[moduleObj].text = string.Empty;
                                 }
@@ -640,7 +640,7 @@ public class RealtimeBattleScript : MonoBehaviour
 
     private void ChangeAutopilotClick(PointerEventData data)
     {
-        PhotonClient.Instance.SendRequest<bool>(SharedLib.RequestCode.PartyChangeAutopilot, null, mBattleId);
+        PhotonClient.Instance.SendRequest<bool>(SharedLib.RequestCode.ChangeAutopilotInBattle, null, mBattleId);
     }
 
     private void OnSelectDeselectBtnClick()
@@ -668,11 +668,11 @@ public class RealtimeBattleScript : MonoBehaviour
 
         double enemyShipsHPs = currentUsersFleetsData.Where(x => x.TeamId == 1).SelectMany(x => x.RealtimeShips).Sum(x => x.Quantity);
         double enemyShipsModulesHPs = currentUsersFleetsData.Where(x => x.TeamId == 1).SelectMany(x => x.RealtimeModules).Where(x =>
-            x.ModuleType != ModuleType.AsteroidMiner && x.ModuleType != ModuleType.GasMiner && x.ModuleType != ModuleType.Reprocessor).Sum(x => x.Quantity * x.HitPoints);
+            x.ModuleType != ModuleType.SilverMinerDrone && x.ModuleType != ModuleType.HeliumExtractor && x.ModuleType != ModuleType.AlloyWorks).Sum(x => x.Quantity * x.HitPoints);
 
         double maxEnemyShipsHPs = currentUsersFleetsData.Where(x => x.TeamId == 1).SelectMany(x => x.RealtimeShips).Sum(x => x.StartQuantity);
         double maxEnemyShipsModulesHPs = currentUsersFleetsData.Where(x => x.TeamId == 1).SelectMany(x => x.RealtimeModules).Where(x =>
-            x.ModuleType != ModuleType.AsteroidMiner && x.ModuleType != ModuleType.GasMiner && x.ModuleType != ModuleType.Reprocessor).Sum(x => 1d * x.HitPoints);
+            x.ModuleType != ModuleType.SilverMinerDrone && x.ModuleType != ModuleType.HeliumExtractor && x.ModuleType != ModuleType.AlloyWorks).Sum(x => 1d * x.HitPoints);
 
         double enemyShips = enemyShipsHPs + enemyShipsModulesHPs;
         double maxEnemyShips = maxEnemyShipsHPs + maxEnemyShipsModulesHPs;
@@ -984,9 +984,9 @@ public class RealtimeBattleScript : MonoBehaviour
         createdModules.Add(rModule.ModuleId, go);
         GameObject canvasUI = HPPlace.AddChild(HealthPrefab);
         var resultText = canvasUI.GetComponentInChildren<Text>();
-        if (moduleComponents.Type == Entities.ModuleType.AsteroidMiner ||
-            moduleComponents.Type == Entities.ModuleType.GasMiner ||
-            moduleComponents.Type == Entities.ModuleType.Reprocessor)
+        if (moduleComponents.Type == Entities.ModuleType.SilverMinerDrone ||
+            moduleComponents.Type == Entities.ModuleType.HeliumExtractor ||
+            moduleComponents.Type == Entities.ModuleType.AlloyWorks)
         {
             resultText.text = string.Empty;
         }
@@ -1225,7 +1225,7 @@ public class RealtimeBattleScript : MonoBehaviour
             {
                 foreach (var fleetOrUserInBattle in newFleetsInBattlesIds)
                 {
-                    PhotonClient.Instance.SendRequest<string[]>(SharedLib.RequestCode.GetUserCurrentBattle,
+                    PhotonClient.Instance.SendRequest<string[]>(SharedLib.RequestCode.GetFleetBattleId,
                         delegate (bool isDispatched, string msg, string[] battleIds)
                         {
                             if (isDispatched)
@@ -1410,16 +1410,16 @@ public class RealtimeBattleScript : MonoBehaviour
         switch (weaponType)
         {
             //using forge3dBasic
-            case Entities.ArmamentType.RailGun:
+            case Entities.ArmamentType.HeavyGun:
                 F3DFXController.instance.SetWeapon(F3DFXType.RailGun);
                 break;
             case Entities.ArmamentType.Laser:
                 F3DFXController.instance.SetWeapon(F3DFXType.LaserImpulse);
                 break;
-            case Entities.ArmamentType.Plasma:
+            case Entities.ArmamentType.Blaster:
                 F3DFXController.instance.SetWeapon(F3DFXType.PlasmaGun);
                 break;
-            case Entities.ArmamentType.Seeker:
+            case Entities.ArmamentType.Missile:
                 F3DFXController.instance.SetWeapon(F3DFXType.Seeker);
                 break;
             // Any armament type without a matching effect throws here, which interrupts the rest

@@ -95,9 +95,9 @@ public class ReferralInfoWindow : MonoBehaviour
                 bnReffer.GetComponentInChildren<Text>().text = "Guide.Apply".Localize();
                 bnReffer.onClick.SetListener(() =>
                 {
-                    // SetUserMail carries the email first and the code second; each step sends an
+                    // SetEmail carries the email first and the code second; each step sends an
                     // empty string for the field it does not use.
-                    PhotonClient.Instance.SendRequest<bool>(RequestCode.SetUserMail, null, inReffer.text, string.Empty);
+                    PhotonClient.Instance.SendRequest<bool>(RequestCode.SetEmail, null, inReffer.text, string.Empty);
                 });
             }
             else
@@ -107,7 +107,7 @@ public class ReferralInfoWindow : MonoBehaviour
                 bnReffer.GetComponentInChildren<Text>().text = "Guide.Done".Localize();
                 bnReffer.onClick.SetListener(() =>
                 {
-                    PhotonClient.Instance.SendRequest<bool>(RequestCode.SetUserMail, null, string.Empty, inReffer.text);
+                    PhotonClient.Instance.SendRequest<bool>(RequestCode.SetEmail, null, string.Empty, inReffer.text);
                 });
             }
         }
@@ -118,7 +118,7 @@ public class ReferralInfoWindow : MonoBehaviour
             bnReffer.GetComponentInChildren<Text>().text = "Guide.Reffer".Localize();
             bnReffer.onClick.SetListener(() =>
             {
-                PhotonClient.Instance.SendRequest<bool>(RequestCode.SendRefferMail, null, inReffer.text);
+                PhotonClient.Instance.SendRequest<bool>(RequestCode.SendInviteToReferral, null, inReffer.text);
             });
         }
         
@@ -147,7 +147,7 @@ public class ReferralInfoWindow : MonoBehaviour
             bnApplyAffiliate.interactable = true;
             bnApplyAffiliate.onClick.SetListener(() =>
             {
-                PhotonClient.Instance.SendRequest<bool>(RequestCode.SetAffiliateUser, null, inAffiliate.text);
+                PhotonClient.Instance.SendRequest<bool>(RequestCode.SetAffiliate, null, inAffiliate.text);
             });
         }
         

@@ -81,7 +81,7 @@ public class SendMail : MonoBehaviour
         foreach (User u in receiverUsers)
         {
             PhotonClient.Instance.SendRequest<int>(RequestCode.SendMail,
-                        SendMailCallback, u.Id, topicInp.text, contentInp.text, MailType.None, 0);
+                        SendMailCallback, u.Id, topicInp.text, contentInp.text, MailType.Info, 0);
         }
     }
 

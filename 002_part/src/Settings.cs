@@ -426,8 +426,8 @@ public class Settings : MonoBehaviour
     private void OnAskQuestionBtnClick()
     {
         var mainCanvas = FindObjectOfType<MainCanvas>();
-        // The recipients are the active users with the Admin or Moder role.
-        var moders = IUMobileApp.Repo.UserRepo.GetActiveUsers().Where(x => x.Role == UserRole.Admin || x.Role == UserRole.Moder).ToArray();
+        // The recipients are the active users with the Admin or Moderator role.
+        var moders = IUMobileApp.Repo.UserRepo.GetActiveUsers().Where(x => x.Role == UserRole.Admin || x.Role == UserRole.Moderator).ToArray();
         mainCanvas.sendMail.Show(gameObject, "Help.AskQuestionToModerators".Localize(), moders: moders);
     }
 
@@ -450,7 +450,7 @@ public class Settings : MonoBehaviour
                 bnEmail.onClick.SetListener(() =>
                 {
                     // Arguments are email then code; the unused one is sent as an empty string.
-                    PhotonClient.Instance.SendRequest<bool>(RequestCode.UserChangesApply, null,
+                    PhotonClient.Instance.SendRequest<bool>(RequestCode.SetEmail, null,
                         inEmail.text, string.Empty);
                 });
             }
@@ -461,7 +461,7 @@ public class Settings : MonoBehaviour
                 bnEmail.GetComponentInChildren<Text>().text = "Guide.Done".Localize();
                 bnEmail.onClick.SetListener(() =>
                 {
-                    PhotonClient.Instance.SendRequest<bool>(RequestCode.UserChangesApply, null,
+                    PhotonClient.Instance.SendRequest<bool>(RequestCode.SetEmail, null,
                         string.Empty, inEmail.text);
                 });
             }

@@ -276,7 +276,7 @@ public class ShipInfo : MonoBehaviour
     /// </summary>
 	void PrintInfo()
 	{
-        List<Module> modules = IUMobileApp.Repo.ModuleRepo.GetUserModulesOfType(IUMobileApp.User.Id, ModuleType.HyperspaceResearchCenter).ToList();
+        List<Module> modules = IUMobileApp.Repo.ModuleRepo.GetUserModulesOfType(IUMobileApp.User.Id, ModuleType.ScienceLab).ToList();
         
         // The quantity is re-read from the label text, not from the field, so the label is the
         // single source of truth. The label is seeded with "10" in Awake. Any non-numeric text
@@ -300,7 +300,7 @@ public class ShipInfo : MonoBehaviour
 		Text[] btnTxtsBuyCompleted = buyCompletedBtn.GetComponentsInChildren<Text>();
 			
 		btnTxts[0].text = UnityUtils.Localize("ModuleInfo.Construct");
-        var bonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.BuildProcess).ToList();
+        var bonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.DecreaseShipsConstructionTime).ToList();
         // Multiplying in long avoids int overflow on the total build time. For example, 10000
         // ships at 300000 s each would not fit in an int.
         btnTxts[1].text = Extension.ConvertSecToTimeStr((long)orderedQuantity * Calculator.CalcShipConstructionTimeSec(ship, shipComponents, reqUrt, bonuses));
@@ -312,43 +312,41 @@ public class ShipInfo : MonoBehaviour
 		// Описание корабля
 		switch (shipComponents.Type)
 		{
-            case ShipType.Scout:
-            case ShipType.ScoutMk2:
-            case ShipType.ScoutMk3:
-            case ShipType.ScoutMk4:
+            case ShipType.ScoutLS:
+            case ShipType.ScoutBL:
+            case ShipType.ScoutGN:
+            case ShipType.ScoutMS:
 				descTxt.text = UnityUtils.Localize("ShipInfo.ScoutDescription");
 				break;
-            case ShipType.Fighter:
-            case ShipType.FighterMk2:
-            case ShipType.FighterMk3:
-            case ShipType.FighterMk4:
+            case ShipType.FighterLS_ES:
+            case ShipType.FighterBL_TH:
+            case ShipType.FighterGN_HA:
+            case ShipType.FighterMS_AMS:
                 descTxt.text = UnityUtils.Localize("ShipInfo.FighterDescription");
 				break;
-            case ShipType.Destroyer:
-            case ShipType.DestroyerMk2:
-            case ShipType.DestroyerMk3:
-            case ShipType.DestroyerMk4:
+            case ShipType.DestroyerLSBL_ES:
+            case ShipType.DestroyerBLGN_TH:
+            case ShipType.DestroyerGNMS_HA:
+            case ShipType.DestroyerMSLS_AMS:
                 descTxt.text = UnityUtils.Localize("ShipInfo.DestroyerDescription");
 				break;
-			case ShipType.Cruiser:
-			case ShipType.CruiserMk2:
-			case ShipType.CruiserMk3:
-			case ShipType.CruiserMk4:
+			case ShipType.CruiserLSGN_ESTH:
+			case ShipType.CruiserGNMS_HAAMS:
+			case ShipType.CruiserBLGN_ESHA:
+			case ShipType.CruiserBLMS_THAMS:
 				descTxt.text = UnityUtils.Localize("ShipInfo.CruiserDescription");
 				break;
-			case ShipType.Battleship:
-			case ShipType.BattleshipMk2:
-			case ShipType.BattleshipMk3:
+			case ShipType.BattleshipLSBLGN_ESTH:
+			case ShipType.BattleshipLSBLMS_HAAMS:
+			case ShipType.BattleshipLSBLGN_ESHA:
 				descTxt.text = UnityUtils.Localize("ShipInfo.BattleshipDescription");
 				break;
-			case ShipType.Dreadnought:
-			case ShipType.DreadnoughtMk2:
+			case ShipType.DreadnoughtLSGNMS_ESHAAMS:
+			case ShipType.DreadnoughtBLGNMS_THHAAMS:
 				descTxt.text = UnityUtils.Localize("ShipInfo.DreadnoughtDescription");
 				break;
-			case ShipType.Worker:
-			case ShipType.HeavyWorker:
-			case ShipType.Bomber:
-			case ShipType.Transport:
+			case ShipType.MiningBarge:
+			case ShipType.TransportBarge:
                 string shipTypeLocalizeId = "ShipInfo." + shipComponents.Type;
                 descTxt.text = UnityUtils.Localize("ShipInfo." + shipComponents.Type + "Description");
 				break;
@@ -358,7 +356,7 @@ public class ShipInfo : MonoBehaviour
 		
 		/// Характеристики корабля
 		// Расчитывание скорости корабля
-        bonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.ShipSpeed).ToList();
+        bonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.IncreaseShipsSpeed).ToList();
         speedValueTxt.text = UnityUtils.NumToShortStr(Calculator.CalcShipSpeed(ship, shipComponents, reqUrt, bonuses));
 
 		// Расчитывание количества кораблей такого же типа
@@ -384,26 +382,26 @@ public class ShipInfo : MonoBehaviour
         maintenanceValueTxt.text = UnityUtils.NumToShortStr((long)(quantity * Calculator.CalcShipMaintenanceCostHelium(ship, shipComponents, reqUrt)));
 
         // Расчитывание очков здоровья
-        bonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.ShipHitpoints).ToList();
+        bonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.IncreaseShipsHitpoints).ToList();
         hitpointsValueTxt.text = UnityUtils.NumToShortStr((long)(quantity * Calculator.CalcShipHitPoints(ship, shipComponents, reqUrt, bonuses)));
 
         // Расчитывание силы вооружения
-        bonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.ShipWeaponPower).ToList();
+        bonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.IncreaseWeaponsDamage).ToList();
         armamentPowerValueTxt.text = UnityUtils.NumToShortStr((long)(quantity * Calculator.CalcShipWeaponPower(ship, shipComponents, reqUrt, bonuses)));
 
         // Расчитывания силы брони корабля
-        bonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.ShipArmourPower).ToList();
+        bonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.IncreaseShipsArmourPower).ToList();
         armourPowerValueTxt.text = UnityUtils.NumToShortStr((long)(quantity * Calculator.CalcShipArmourPower(ship, shipComponents, reqUrt, bonuses)));
 		
 		// Расчитывание добычи корабля в единицу времени
-        bonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.ShipMiningPower).ToList();
+        bonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.IncreaseResourcesMining).ToList();
         miningPowerValueTxt.text = UnityUtils.NumToShortStr((long)(quantity * Calculator.CalcShipMiningPower(ship, shipComponents, reqUrt, bonuses)));
 
         // Расчитывание вместительности трюма корабля
         warehouseValueTxt.text = UnityUtils.NumToShortStr((long)(quantity * Calculator.CalcShipWarehouse(ship, shipComponents, reqUrt)));
 
         // Расчитывание очков рейтинга
-        bonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.ShipAddedRatingPts).ToList();
+        bonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.IncreaseAddedRatingPts).ToList();
         ratingPtsValueTxt.text = UnityUtils.NumToShortStr((long)(quantity * Calculator.CalcShipAddedRatingPts(ship, shipComponents, reqUrt, bonuses)));
     }
 
@@ -568,7 +566,7 @@ public class ShipInfo : MonoBehaviour
     /// </summary>
 	public void OnBoostConstructionBtnClick()
 	{
-		IUMobileApp.CurrentCardType = CardType.IncreaseShipBuildSpeed;
+		IUMobileApp.CurrentCardType = CardType.Booster;
 		// The caller window is looked up by its scene name, so the object has to stay named
 		// "ShipInfo".
 		GameObject shipInfoObj = GameObject.Find("ShipInfo");
@@ -584,23 +582,23 @@ public class ShipInfo : MonoBehaviour
         switch (componentItem.componentType)
         {
             case ComponentType.DarkMatter:
-                IUMobileApp.CurrentCardType = CardType.BuyDarkMatter;
+                IUMobileApp.CurrentCardType = CardType.DarkMatter;
                 cardSelector.Show(gameObject, BoosterCallerType.None, true);
                 break;
             case ComponentType.Silver:
-                IUMobileApp.CurrentCardType = CardType.BuySilver;
+                IUMobileApp.CurrentCardType = CardType.Silver;
                 cardSelector.Show(gameObject, BoosterCallerType.None, true);
                 break;
             case ComponentType.Alloys:
-                IUMobileApp.CurrentCardType = CardType.BuyAlloy;
+                IUMobileApp.CurrentCardType = CardType.Alloys;
                 cardSelector.Show(gameObject, BoosterCallerType.None, true);
                 break;
             case ComponentType.Electronics:
-                IUMobileApp.CurrentCardType = CardType.BuyElectronics;
+                IUMobileApp.CurrentCardType = CardType.Electronics;
                 cardSelector.Show(gameObject, BoosterCallerType.None, true);
                 break;
             case ComponentType.Heluim:
-                IUMobileApp.CurrentCardType = CardType.BuyHeluim;
+                IUMobileApp.CurrentCardType = CardType.Helium;
                 cardSelector.Show(gameObject, BoosterCallerType.None, true);
                 break;
             case ComponentType.Technology:
@@ -617,7 +615,7 @@ public class ShipInfo : MonoBehaviour
 	{
         // This sends the picked quantity as the number to scrap. It relies on the button being
         // disabled while ship is null.
-        PhotonClient.Instance.SendRequest<int>(RequestCode.DecommisionShip, null, ship.Id, orderedQuantity, false);
+        PhotonClient.Instance.SendRequest<int>(RequestCode.DecommissionShip, null, ship.Id, orderedQuantity, false);
 	}
 
     /// <summary>

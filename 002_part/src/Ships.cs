@@ -259,7 +259,7 @@ public class Ships : MonoBehaviour
 			if(fleetIdToShow == null) // If defence fleet is chosen
 			{
 				// Max commandPts
-				var maxCommandPoints = Calculator.CalcFleetMaxShips(IUMobileApp.Repo, FleetType.Defence, userUserBonuses);
+				var maxCommandPoints = Calculator.CalcFleetMaxShips(IUMobileApp.Repo, FleetType.Base, userUserBonuses);
 				// Command points of fleet
 				commandPtsValTxt.color = UnityEngine.Color.white;
 				commandPtsValTxt.text = commandPts + " (" + maxCommandPoints + ")";
@@ -289,7 +289,7 @@ public class Ships : MonoBehaviour
 				hold.ToString());
 
 			// Ship hip points
-			userUserBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(fleetUserId, BonusType.ShipHp).ToList();
+			userUserBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(fleetUserId, BonusType.IncreaseShipsHitpoints).ToList();
 			hipPtsValTxt.text = UnityUtils.NumToShortStr((int)shipsInFleet.Sum(x =>
 			{
 				var shipComponent = shipsComponents.Find(y => y.Type == x.Type);
@@ -299,11 +299,10 @@ public class Ships : MonoBehaviour
 			}));
 
 			// Ship weapon slots
-			userUserBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(fleetUserId, BonusType.ShipWeaponSlots).ToList();
 			weaponValTxt.text = "??";
 
 			// Mining
-			userUserBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(fleetUserId, BonusType.FleetMiningValue).ToList();
+			userUserBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(fleetUserId, BonusType.IncreaseResourcesMining).ToList();
 			miningValTxt.text = UnityUtils.NumToShortStr((int)shipsInFleet.Sum(x =>
 			{
 				var shipComponent = shipsComponents.Find(y => y.Type == x.Type);
@@ -313,7 +312,7 @@ public class Ships : MonoBehaviour
 			}));
 
 			// Armour
-			userUserBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(fleetUserId, BonusType.ShipArmor).ToList();
+			userUserBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(fleetUserId, BonusType.IncreaseShipsArmourPower).ToList();
 			armourValTxt.text = UnityUtils.NumToShortStr((int)shipsInFleet.Sum(x => 
 			{
 				var shipComponent = shipsComponents.Find(y => y.Type == x.Type);
@@ -605,7 +604,7 @@ public class Ships : MonoBehaviour
 
 			// message is passed by ref and overwritten by each check, so the checks below must not
 			// rely on its earlier value.
-			if(v.CanFormFleet(IUMobileApp.User, FleetType.Defence, ref message))
+			if(v.CanFormFleet(IUMobileApp.User, FleetType.Base, ref message))
 			{
 				formFleetBtn.interactable = true;
 				formFleetBtnTxt.text = UnityUtils.Localize("Ships.FormNewFleet");
@@ -649,7 +648,7 @@ public class Ships : MonoBehaviour
 		long fleetMaxShips = 0;
 		if(fleet == null)
 		{
-			fleetMaxShips = Calculator.CalcFleetMaxShips(IUMobileApp.Repo, FleetType.Defence, userBonuses);
+			fleetMaxShips = Calculator.CalcFleetMaxShips(IUMobileApp.Repo, FleetType.Base, userBonuses);
 		}
 		else
 		{
@@ -788,7 +787,7 @@ public class Ships : MonoBehaviour
 	{
 		if(IUMobileApp.CurrentFleetId != 0)
 		{
-			PhotonClient.Instance.SendRequest<int>(RequestCode.RemoveFleet, null, IUMobileApp.CurrentFleetId);
+			PhotonClient.Instance.SendRequest<int>(RequestCode.DisbandFleet, null, IUMobileApp.CurrentFleetId);
 			// Selection returns to the defence fleet as soon as the request is sent, without
 			// waiting for the reply.
 			IUMobileApp.CurrentFleetId = 0;
@@ -881,7 +880,7 @@ public class Ships : MonoBehaviour
 	void AttackFleet(Fleet fleet)
 	{
 		// Returns to the parent window once a reply arrives, whatever the result.
-		PhotonClient.Instance.SendRequest<bool>(RequestCode.AttackFleet, (isDispatched, msg, result) => { OnGoBackBtnClick(); },
+		PhotonClient.Instance.SendRequest<bool>(RequestCode.SetDestinationToFleet, (isDispatched, msg, result) => { OnGoBackBtnClick(); },
 			IUMobileApp.CurrentFleetId, fleet.CoordX, fleet.CoordY, fleet.Id);
 	}
 }

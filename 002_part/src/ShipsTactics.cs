@@ -256,16 +256,16 @@ public class ShipsTactics : MonoBehaviour
             var shipConfig = IUMobileApp.Repo.ShipComponentsRepo.GetByType(ship.Type);
             var tech = IUMobileApp.Repo.TechnologyRepo.GetById(shipConfig.ReqTechnologyId);
             var userTech = IUMobileApp.Repo.UserResearchedTechnologyRepo.GetByUserAndTechId(IUMobileApp.User.Id, tech.Id);
-            var bonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.tecnology_progress).ToList();
+            var bonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.IncreaseShipsSpeed).ToList();
             SpeedValueTxt.text = UnityUtils.NumToShortStr(Calculator.CalcShipSpeed(ship, shipConfig, userTech, bonuses));
 
             // Hit points and armour are shown for the whole cell, so they scale with the slider; a
             // slider at 0 shows 0.
             var cellShipsQuantity = slider.value;
-            bonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.stat_hitpoints).ToList();
+            bonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.IncreaseShipsHitpoints).ToList();
             HitPointsValueTxt.text = UnityUtils.NumToShortStr(cellShipsQuantity * Calculator.CalcShipHitPoints(ship, shipConfig, userTech, bonuses));
 
-            bonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.stat_armour).ToList();
+            bonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.IncreaseShipsArmourPower).ToList();
             ArmamentValueTxt.text = "??";
             bonuses = new List<UserBonus>();
             ArmourValueTxt.text = UnityUtils.NumToShortStr(cellShipsQuantity * Calculator.CalcShipHitPoints(ship, shipConfig, userTech, bonuses));
@@ -382,7 +382,7 @@ public class ShipsTactics : MonoBehaviour
 
             // The local view is not changed here; it redraws when the change checker reports new
             // data.
-            PhotonClient.Instance.SendRequest<bool>(RequestCode.ChangeShipsTactics, null, shipId, rowIndex, colIndex, newQuantity);
+            PhotonClient.Instance.SendRequest<bool>(RequestCode.SetShipTacticsPosition, null, shipId, rowIndex, colIndex, newQuantity);
         }
     }
 
@@ -390,7 +390,7 @@ public class ShipsTactics : MonoBehaviour
     {
         // A null fleet is sent as 0, the same value that stands for no fleet when the window
         // opens.
-        PhotonClient.Instance.SendRequest<int>(RequestCode.StartAutoTactics, null, fleetId == null ? 0 : (int)fleetId);
+        PhotonClient.Instance.SendRequest<int>(RequestCode.SetAutoShipsTacticsPositions, null, fleetId == null ? 0 : (int)fleetId);
     }
 
     public void OnGoBackBtnClick()

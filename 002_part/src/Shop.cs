@@ -126,7 +126,7 @@ public class Shop : MonoBehaviour
     {
         Debug.Log("OkHandler 1 " + status);
 
-        PhotonClient.Instance.SendRequest<User>(RequestCode.GetUserCommand, null);
+        PhotonClient.Instance.SendRequest<User>(RequestCode.GetUser, null);
     }
 
     void OnError(XsollaError error)
@@ -187,7 +187,7 @@ public class Shop : MonoBehaviour
     {
         switch (card.Type)
         {
-            case CardType.PremiumCurrency:
+            case CardType.Imperials:
                 return "ResourceImages/Imperials";
             case CardType.Alloys:
                 return "ResourceImages/Alloys";
@@ -195,7 +195,7 @@ public class Shop : MonoBehaviour
                 return "ResourceImages/Electronics";
             case CardType.Helium:
                 return "ResourceImages/Helium";
-            case CardType.Silicon:
+            case CardType.Silver:
                 return "ResourceImages/Silver";
             default:
                 return "ResourceImages/Alloys";

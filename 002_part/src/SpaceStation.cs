@@ -89,7 +89,7 @@ public class SpaceStation : MonoBehaviour
                 // other Id is an existing module being relocated.
                 if (ModuleForBuild.Id == 0)
                 {
-                    PhotonClient.Instance.SendRequest<int>(RequestCode.BuildModule, (bool isDispatched, string msg, int dummy) =>
+                    PhotonClient.Instance.SendRequest<int>(RequestCode.ConstructModule, (bool isDispatched, string msg, int dummy) =>
                     {
                         if (isDispatched)
                         {
@@ -108,7 +108,7 @@ public class SpaceStation : MonoBehaviour
                 }
                 else
                 {
-                    PhotonClient.Instance.SendRequest<bool>(RequestCode.ReplaceModule, (bool isDispatched, string msg, bool dummy) =>
+                    PhotonClient.Instance.SendRequest<bool>(RequestCode.RelocateModule, (bool isDispatched, string msg, bool dummy) =>
                     {
                         if (isDispatched)
                         {
@@ -338,7 +338,7 @@ public class SpaceStation : MonoBehaviour
             CoordX = (int)freePlace.x,
             CoordY = (int)freePlace.y,
             Id = 0,
-            Rotation = ModuleRotation.Rot_0,
+            Rotation = ModuleRotation.Deg0,
             Type = modType,
             UserId = IUMobileApp.User.Id,
             Level = 0
@@ -410,7 +410,7 @@ public class SpaceStation : MonoBehaviour
                     // Resource amounts for the icons come from the star, so modules are only drawn
                     // when this request answers. The UI is then re-placed after the new objects
                     // exist.
-                    PhotonClient.Instance.SendRequest<Star>(RequestCode.FightInfoForOverlay, (isDispatched, msg, star) =>
+                    PhotonClient.Instance.SendRequest<Star>(RequestCode.GetStarInfo, (isDispatched, msg, star) =>
                     {
                         FillModules(user, star, moduleForBuild);
                         this.DoAfterUpdate(UpdateUIPlaces);
@@ -497,7 +497,7 @@ public class SpaceStation : MonoBehaviour
 
             // The shield mesh is only shown while protection is still running. It must be a child
             // named "Shield", or First throws.
-            if (module.Type == ModuleType.PROTECTION_SHIELD && user.ProtectionEndDate > SharedTime.Now)
+            if (module.Type == ModuleType.SpaceStation && user.ProtectionEndDate > SharedTime.Now)
             {
                 moduleObject.gameObject.GetComponentsInChildren<Transform>(true).First(x => x.name == "Shield").gameObject.SetActive(true);
             }
@@ -515,7 +515,7 @@ public class SpaceStation : MonoBehaviour
             {
                 //UI place
                 GameObject uiObject = null;
-                if (module.Type == ModuleType.COLONIST_FACTORY)
+                if (module.Type == ModuleType.SilverMinerDrone)
                 {
                     if (star == null || star.Silver <= 0)
                     {
@@ -528,7 +528,7 @@ public class SpaceStation : MonoBehaviour
 
                     moduleUI.Add(uiObject, moduleObject.transform);
                 }
-                else if (module.Type == ModuleType.HELIUM_MINER)
+                else if (module.Type == ModuleType.HeliumExtractor)
                 {
                     if (star == null || star.Helium <= 0)
                     {
@@ -541,7 +541,7 @@ public class SpaceStation : MonoBehaviour
 
                     moduleUI.Add(uiObject, moduleObject.transform);
                 }
-                else if (module.Type == ModuleType.ELECTRONIC_FACTORY)
+                else if (module.Type == ModuleType.ElectronicsFactory)
                 {
                     if (star == null || star.Electronics <= 0)
                     {
@@ -554,7 +554,7 @@ public class SpaceStation : MonoBehaviour
 
                     moduleUI.Add(uiObject, moduleObject.transform);
                 }
-                else if (module.Type == ModuleType.POWDER_FACTORY)
+                else if (module.Type == ModuleType.AlloyWorks)
                 {
                     if (star == null || star.Alloys <= 0)
                     {
@@ -567,7 +567,7 @@ public class SpaceStation : MonoBehaviour
 
                     moduleUI.Add(uiObject, moduleObject.transform);
                 }
-                else if (module.Type == ModuleType.SHIPYARD && IUMobileApp.Repo.ShipRepo.GetUserShipUnderConstruction(user.Id) != null)
+                else if (module.Type == ModuleType.Spaceshipyard && IUMobileApp.Repo.ShipRepo.GetUserShipUnderConstruction(user.Id) != null)
                 {
                     var progressBar = BuildingsUIPlace.AddChild(ProgressBarPrefab);
                     moduleUI.Add(progressBar, moduleObject.transform);
@@ -635,7 +635,7 @@ public class SpaceStation : MonoBehaviour
                 start = pair.Key.ConstructionStartDate;
                 end = pair.Key.ConstructionEndDate;
             }
-            else if (pair.Key.Type == ModuleType.SHIPYARD && shipUnderConstruction != null)
+            else if (pair.Key.Type == ModuleType.Spaceshipyard && shipUnderConstruction != null)
             {
                 start = shipUnderConstruction.ConstructionStartDate;
                 end = shipUnderConstruction.ConstructionEndDate;
@@ -715,7 +715,7 @@ public class SpaceStation : MonoBehaviour
         ModuleRotation rot = (ModuleRotation)(int)moduleTransform.eulerAngles.y;
         if ((int)rot < 0 || (int)rot >= 360)
         {
-            rot = ModuleRotation.Rot_0;
+            rot = ModuleRotation.Deg0;
         }
 
         // Rounds to the nearest quarter turn to remove float drift, e.g. 269.99 truncates to 269,

@@ -172,7 +172,7 @@ public class StarInfo : MonoBehaviour {
     {
         if (IUMobileApp.CurrentFleetId != 0)
         {
-            PhotonClient.Instance.SendRequest<bool>(SharedLib.RequestCode.SetDestination, SetDestinationCallback, IUMobileApp.CurrentFleetId, star.CoordX, star.CoordY, /* because target type is default */ (int)FleetTargetType.Default);
+            PhotonClient.Instance.SendRequest<bool>(SharedLib.RequestCode.SetDestinationToFleet, SetDestinationCallback, IUMobileApp.CurrentFleetId, star.CoordX, star.CoordY, /* because target type is default */ (int)FleetTargetType.Default);
         }
         else
         {

@@ -27,10 +27,10 @@ public class TBuidNewShipType : TutorialBaseItem
     {
         Verification verification = new Verification(IUMobileApp.Repo);
 
-        ShipComponents light = IUMobileApp.Repo.ShipComponentsRepo.GetByType(Entities.ShipType.Light);
-        ShipComponents medium = IUMobileApp.Repo.ShipComponentsRepo.GetByType(Entities.ShipType.Medium);
-        ShipComponents heavy = IUMobileApp.Repo.ShipComponentsRepo.GetByType(Entities.ShipType.Heavy);
-        ShipComponents support = IUMobileApp.Repo.ShipComponentsRepo.GetByType(Entities.ShipType.Support);
+        ShipComponents light = IUMobileApp.Repo.ShipComponentsRepo.GetByType(Entities.ShipType.ScoutLS);
+        ShipComponents medium = IUMobileApp.Repo.ShipComponentsRepo.GetByType(Entities.ShipType.ScoutBL);
+        ShipComponents heavy = IUMobileApp.Repo.ShipComponentsRepo.GetByType(Entities.ShipType.ScoutGN);
+        ShipComponents support = IUMobileApp.Repo.ShipComponentsRepo.GetByType(Entities.ShipType.ScoutMS);
 
         return
             Canvas.ships.activeInHierarchy &&

@@ -25,6 +25,6 @@ public class TBuildDivision : TutorialBaseItem
 
         return
             Canvas.ships.activeInHierarchy &&
-            verification.CanFormFleet(IUMobileApp.User, Entities.FleetType.Attack, out msg);
+            verification.CanFormFleet(IUMobileApp.User, Entities.FleetType.Division, out msg);
     }
 }

@@ -112,7 +112,7 @@ public class TechInfo : MonoBehaviour
 		{
 			// A change to any researched-technology record reloads the bonuses, this record and
 			// the current research. InitUI runs before PrintInfo, as it does here.
-			userUserBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.Research).ToList();
+			userUserBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.DecreaseTechsResearchTime).ToList();
 			urt = IUMobileApp.Repo.UserResearchedTechnologyRepo.GetByUserAndTechId(IUMobileApp.User.Id, tech.Id);
 			currentUrt = IUMobileApp.Repo.UserResearchedTechnologyRepo.GetUserResearchingTechnology(IUMobileApp.User.Id);
 			InitUI();
@@ -140,7 +140,7 @@ public class TechInfo : MonoBehaviour
 		techId = technologyId;
 		urt =  IUMobileApp.Repo.UserResearchedTechnologyRepo.GetByUserAndTechId(IUMobileApp.User.Id, techId);
 		currentUrt =  IUMobileApp.Repo.UserResearchedTechnologyRepo.GetUserResearchingTechnology(IUMobileApp.User.Id);
-		userUserBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.Research).ToList();
+		userUserBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.DecreaseTechsResearchTime).ToList();
 		tech = IUMobileApp.Repo.TechnologyRepo.GetById(techId);
 		if (currentUrt != null) {
 			currentResearchingTech = IUMobileApp.Repo.TechnologyRepo.GetById(currentUrt.TechnologyId);
@@ -235,7 +235,7 @@ public class TechInfo : MonoBehaviour
 	      } else {
 	        levelValueTxt.text = UnityUtils.NumToShortStr(urt.Level);
 	      }
-	      List<UserBonus> userBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.RatingPoints).ToList();
+	      List<UserBonus> userBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.IncreaseAddedRatingPts).ToList();
 	      ratingValueTxt.text = UnityUtils.NumToShortStr(Calculator.CalcAddedRatingPts(tech, urt, userBonuses));
 	}
 	
@@ -313,7 +313,7 @@ public class TechInfo : MonoBehaviour
     }
 
     public void OnBoostResearchBtnClick() {
-		IUMobileApp.CurrentCardType = CardType.Technology;
+		IUMobileApp.CurrentCardType = CardType.Booster;
 		GameObject cardSelectorWin = GameObject.Find("TechInfo");
 		cardSelector.Show(cardSelectorWin, BoosterCallerType.ResearchTech, false, false);
     }

@@ -190,7 +190,7 @@ public class UIChatWindow1 : MonoBehaviour {
     //Отправляем приглашение в публичный чат
     public void InvitePlayerToPublicRequest(string playerName) {
         // Public invites are sent only from clan rooms; other rooms return without a request.
-        if (roomType != Chat.RoomType.Clan) {
+        if (roomType != Chat.RoomType.Alliance) {
             return;
         }
         chatPrefabs.ChatClient.m_ChatPanel.InvitePlayerToPublicChannel(playerName, channelName);
@@ -198,7 +198,7 @@ public class UIChatWindow1 : MonoBehaviour {
 
     public void InvitePlayer(string playerName) {
         switch (roomType) {
-            case Chat.RoomType.Clan:
+            case Chat.RoomType.Alliance:
                 InvitePlayerToPublicRequest(playerName);
                 break;
             case Chat.RoomType.Private:

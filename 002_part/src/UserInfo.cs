@@ -230,7 +230,7 @@ public class UserInfo : MonoBehaviour
         // With no current fleet (id 0), nothing is sent.
         if (IUMobileApp.CurrentFleetId != 0)
         {
-            PhotonClient.Instance.SendRequest<bool>(RequestCode.Fleet_MoveFleet,
+            PhotonClient.Instance.SendRequest<bool>(RequestCode.SetDestinationToFleet,
                 (isDispatched, msg, dummy) =>
                 {
                     // The callback opens the map on the target whatever isDispatched reports.
@@ -292,13 +292,13 @@ public class UserInfo : MonoBehaviour
         moduleTypesValTxt.text = userModules.GroupBy(x => x.Type).Select(x => x.First()).Count().ToString();
         
         //расчет максимального количества камер
-        Module module = IUMobileApp.Repo.ModuleRepo.GetUserModulesOfType(IUMobileApp.User.Id, ModuleType.ModulesRaceChanger).First();
+        Module module = IUMobileApp.Repo.ModuleRepo.GetUserModulesOfType(IUMobileApp.User.Id, ModuleType.SpaceStation).First();
         // Maximum chambers is the sum of the max counts for three component types. All three use
         // the level of the player's own race changer module, not the viewed commander's. First
         // requires the player to own at least one such module.
-        ModuleComponents energyModuleComps = IUMobileApp.Repo.ModuleComponentsRepo.GetByType(ModuleType.ModuleCoilGun);
-        ModuleComponents armorModuleComps = IUMobileApp.Repo.ModuleComponentsRepo.GetByType(ModuleType.ModuleCapacitor);
-        ModuleComponents densityModuleComps = IUMobileApp.Repo.ModuleComponentsRepo.GetByType(ModuleType.ModuleEnvelop);
+        ModuleComponents energyModuleComps = IUMobileApp.Repo.ModuleComponentsRepo.GetByType(ModuleType.ConnectionChamberCross);
+        ModuleComponents armorModuleComps = IUMobileApp.Repo.ModuleComponentsRepo.GetByType(ModuleType.ConnectionChamberTShape);
+        ModuleComponents densityModuleComps = IUMobileApp.Repo.ModuleComponentsRepo.GetByType(ModuleType.ConnectionChamberTube);
 
         int maxChambers = Calculator.GetModulesMaxCounts(Calculator.GetModuleTrueLevel(module), energyModuleComps);
         maxChambers += Calculator.GetModulesMaxCounts(Calculator.GetModuleTrueLevel(module), armorModuleComps);
@@ -412,7 +412,7 @@ public class UserInfo : MonoBehaviour
             User leader = IUMobileApp.Repo.UserRepo.GetAllianceLeaderUser(IUMobileApp.User.AllianceId.Value);
             Alliance alliance = IUMobileApp.Repo.AllianceRepo.GetById(IUMobileApp.User.AllianceId.Value);
             List<User> usersInAlliance = IUMobileApp.Repo.UserRepo.GetUsersInAlliance(IUMobileApp.User.AllianceId.Value).ToList();
-            List<UserBonus> leaderUserBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(leader.Id, BonusType.NumberOfMembers).ToList();
+            List<UserBonus> leaderUserBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(leader.Id, BonusType.IncreaseNumOfMembersInAlliance).ToList();
             long maxMembers = Calculator.CalcMaxNumberOfMembers(alliance, leaderUserBonuses);
             
             // A full alliance is checked first. When it is full, its message wins over every later
@@ -463,7 +463,7 @@ public class UserInfo : MonoBehaviour
         // Waiting one frame lets the loading overlay appear before the request goes out.
         yield return new WaitForEndOfFrame();
         
-        PhotonClient.Instance.SendRequest<UserInfoResult>(RequestCode.User_GetUserInfo, GetUserInfoCallback, 
+        PhotonClient.Instance.SendRequest<UserInfoResult>(RequestCode.GetUserInfo, GetUserInfoCallback, 
             new object[] { userId });
     }
     
@@ -496,11 +496,11 @@ public class UserInfo : MonoBehaviour
     {
         if (IUMobileApp.User.AllianceId != null)
         {
-            // The invitation is sent as alliance mail of type ToJoinAlliance with an empty subject
+            // The invitation is sent as alliance mail of type AllianceJoinOffer with an empty subject
             // and body, carrying the player's alliance id.
-            PhotonClient.Instance.SendRequest<int>(RequestCode.Mail_SendAllianceMail, 
+            PhotonClient.Instance.SendRequest<int>(RequestCode.SendMail, 
                 SendMailCallback, 
-                new object[] { userId, string.Empty, string.Empty, MailType.ToJoinAlliance, IUMobileApp.User.AllianceId });
+                new object[] { userId, string.Empty, string.Empty, MailType.AllianceJoinOffer, IUMobileApp.User.AllianceId });
         }
     }
 
