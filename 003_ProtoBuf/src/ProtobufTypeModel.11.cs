@@ -69,124 +69,124 @@ public sealed partial class ProtobufTypeModel : TypeModel
                             newBanType = BanType.None;
                             break;
                         case 1:
-                            newBanType = BanType.Help;
-                            break;
-                        case 2:
-                            newBanType = BanType.Offences;
-                            break;
-                        case 3:
-                            newBanType = BanType.Spam;
-                            break;
-                        case 4:
-                            newBanType = BanType.BadName;
-                            break;
-                        case 5:
-                            newBanType = BanType.Bugs;
-                            break;
-                        case 6:
-                            newBanType = BanType.BlockedAccount;
-                            break;
-                        case 7:
-                            newBanType = BanType.StarAccess;
-                            break;
-                        case 8:
-                            newBanType = BanType.Hack;
-                            break;
-                        case 9:
-                            newBanType = BanType.TemporaryReason;
-                            break;
-                        case 10:
-                            newBanType = BanType.Provocation;
-                            break;
-                        case 11:
-                            newBanType = BanType.Multiaccounting;
-                            break;
-                        case 12:
-                            newBanType = BanType.Discredit;
-                            break;
-                        case 13:
-                            newBanType = BanType.NoPrevBalance;
-                            break;
-                        case 14:
-                            newBanType = BanType.Descriptions;
-                            break;
-                        case 15:
-                            newBanType = BanType.NotUniqueAccount;
-                            break;
-                        case 16:
-                            newBanType = BanType.PossibleMail;
-                            break;
-                        case 17:
-                            newBanType = BanType.OutdatedClient;
-                            break;
-                        case 18:
-                            newBanType = BanType.VIPUpgrade;
-                            break;
-                        case 19:
-                            newBanType = BanType.AFK;
-                            break;
-                        case 20:
-                            newBanType = BanType.NoRestore;
-                            break;
-                        case 21:
-                            newBanType = BanType.URL;
-                            break;
-                        case 22:
-                            newBanType = BanType.Game;
-                            break;
-                        case 23:
-                            newBanType = BanType.Session;
-                            break;
-                        case 24:
-                            newBanType = BanType.RealTimeOut;
-                            break;
-                        case 25:
-                            newBanType = BanType.Shares;
-                            break;
-                        case 26:
                             newBanType = BanType.Chat;
                             break;
+                        case 2:
+                            newBanType = BanType.L_2_A;
+                            break;
+                        case 3:
+                            newBanType = BanType.L_2_B;
+                            break;
+                        case 4:
+                            newBanType = BanType.L_2_C;
+                            break;
+                        case 5:
+                            newBanType = BanType.L_3;
+                            break;
+                        case 6:
+                            newBanType = BanType.L_6_B;
+                            break;
+                        case 7:
+                            newBanType = BanType.L_6_C;
+                            break;
+                        case 8:
+                            newBanType = BanType.L_7_A;
+                            break;
+                        case 9:
+                            newBanType = BanType.L_7_B;
+                            break;
+                        case 10:
+                            newBanType = BanType.P_1_1;
+                            break;
+                        case 11:
+                            newBanType = BanType.P_1_2;
+                            break;
+                        case 12:
+                            newBanType = BanType.P_1_3;
+                            break;
+                        case 13:
+                            newBanType = BanType.P_1_4;
+                            break;
+                        case 14:
+                            newBanType = BanType.P_2_1;
+                            break;
+                        case 15:
+                            newBanType = BanType.P_2_2;
+                            break;
+                        case 16:
+                            newBanType = BanType.P_2_3;
+                            break;
+                        case 17:
+                            newBanType = BanType.P_2_4;
+                            break;
+                        case 18:
+                            newBanType = BanType.P_2_5;
+                            break;
+                        case 19:
+                            newBanType = BanType.P_3_1;
+                            break;
+                        case 20:
+                            newBanType = BanType.P_3_2;
+                            break;
+                        case 21:
+                            newBanType = BanType.P_3_3;
+                            break;
+                        case 22:
+                            newBanType = BanType.P_3_4;
+                            break;
+                        case 23:
+                            newBanType = BanType.P_4_1;
+                            break;
+                        case 24:
+                            newBanType = BanType.P_4_2;
+                            break;
+                        case 25:
+                            newBanType = BanType.P_4_3;
+                            break;
+                        case 26:
+                            newBanType = BanType.P_4_4;
+                            break;
                         case 27:
-                            newBanType = BanType.Screenshotting;
+                            newBanType = BanType.P_4_5;
                             break;
                         case 28:
-                            newBanType = BanType.Fields;
+                            newBanType = BanType.P_4_6;
                             break;
                         case 29:
-                            newBanType = BanType.Heavy;
+                            newBanType = BanType.P_4_7;
                             break;
                         case 30:
-                            newBanType = BanType.Clan;
+                            newBanType = BanType.P_4_8;
                             break;
                         case 31:
-                            newBanType = BanType.Buildings;
+                            newBanType = BanType.P_4_9;
                             break;
                         case 32:
-                            newBanType = BanType.Components;
+                            newBanType = BanType.P_4_10;
                             break;
                         case 33:
-                            newBanType = BanType.Artefacts;
+                            newBanType = BanType.P_5_1;
                             break;
                         case 34:
-                            newBanType = BanType.Ships;
+                            newBanType = BanType.P_5_2;
                             break;
                         case 35:
-                            newBanType = BanType.Fleets;
+                            newBanType = BanType.P_5_3;
                             break;
                         case 36:
-                            newBanType = BanType.Aspects;
+                            newBanType = BanType.P_5_4;
                             break;
                         case 37:
-                            newBanType = BanType.Payments;
+                            newBanType = BanType.P_5_5;
                             break;
                         case 38:
-                            newBanType = BanType.Reputational;
+                            newBanType = BanType.P_5_6;
                             break;
                         case 39:
-                            newBanType = BanType.NoReturns;
+                            newBanType = BanType.P_5_7;
                             break;
                         case 40:
-                            newBanType = BanType.NoAgreementAnymore;
+                            newBanType = BanType.P_5_8;
                             break;
                         default:
                             // An unknown ban number throws instead of storing an undefined enum
@@ -360,25 +360,25 @@ public sealed partial class ProtobufTypeModel : TypeModel
                     switch (platformValue)
                     {
                         case 0:
-                            newPlatform = Platform.Unknown;
+                            newPlatform = Platform.Other;
                             break;
                         case 1:
-                            newPlatform = Platform.Android;
+                            newPlatform = Platform.Windows;
                             break;
                         case 2:
-                            newPlatform = Platform.IOS;
+                            newPlatform = Platform.Android;
                             break;
                         case 3:
-                            newPlatform = Platform.WebTWOM;
+                            newPlatform = Platform.iOS;
                             break;
                         case 4:
-                            newPlatform = Platform.WebFB;
+                            newPlatform = Platform.PC;
                             break;
                         case 5:
-                            newPlatform = Platform.WebMAIL;
+                            newPlatform = Platform.WebGL;
                             break;
                         case 6:
-                            newPlatform = Platform.WebVK;
+                            newPlatform = Platform.Mac;
                             break;
                         default:
                             reader.ThrowEnumException(typeof(Platform), platformValue);
@@ -435,24 +435,24 @@ public sealed partial class ProtobufTypeModel : TypeModel
             case 332: {
                     if (obj == null) ProtoReader.NoteObject(obj = new User(), reader);
                     // UserRole values 0 to 4 follow the same rule. Anything else throws rather
-                    // than default to Unknown.
+                    // than default to User.
                     int roleValue = reader.ReadInt32();
                     switch (roleValue)
                     {
                         case 0:
-                            newRole = UserRole.Unknown;
+                            newRole = UserRole.User;
                             break;
                         case 1:
-                            newRole = UserRole.User;
+                            newRole = UserRole.Tester;
                             break;
                         case 2:
                             newRole = UserRole.Admin;
                             break;
                         case 3:
-                            newRole = UserRole.GameMaster;
+                            newRole = UserRole.Moderator;
                             break;
                         case 4:
-                            newRole = UserRole.Redactor;
+                            newRole = UserRole.Pirate;
                             break;
                         default:
                             reader.ThrowEnumException(typeof(UserRole), roleValue);
@@ -589,21 +589,21 @@ public sealed partial class ProtobufTypeModel : TypeModel
         // Scalars are always written. A zero MembersCurrent still costs a two-byte header for 340
         // plus one value byte, three bytes in all.
         int membersCurrentValue = obj.MembersCurrent;
-        ProtoWriter.WriteFieldHeader(340, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(340, WireType.Variant, writer);
         ProtoWriter.WriteInt32(membersCurrentValue, writer);
         // MembersMax and OverallRating are 64-bit on the wire. A reader must use a 64-bit read for
         // fields 341 and 342.
         long membersMaxValue = obj.MembersMax;
-        ProtoWriter.WriteFieldHeader(341, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(341, WireType.Variant, writer);
         ProtoWriter.WriteInt64(membersMaxValue, writer);
         long overallRatingValue = obj.OverallRating;
-        ProtoWriter.WriteFieldHeader(342, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(342, WireType.Variant, writer);
         ProtoWriter.WriteInt64(overallRatingValue, writer);
         int positionInRatingValue = obj.PositionInRating;
-        ProtoWriter.WriteFieldHeader(343, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(343, WireType.Variant, writer);
         ProtoWriter.WriteInt32(positionInRatingValue, writer);
         int starSystemValue = obj.StarSystem;
-        ProtoWriter.WriteFieldHeader(344, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(344, WireType.Variant, writer);
         ProtoWriter.WriteInt32(starSystemValue, writer);
         List<User> usersValues = obj.Users;
         if (usersValues != null)

@@ -1,4 +1,3 @@
-using Protocol.Data;
 using ProtoBuf;
 using ProtoBuf.Meta;
 using System;

@@ -229,46 +229,46 @@ public sealed partial class ProtobufTypeModel : TypeModel
         global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
         switch (obj)
         {
-            case global::Chat.ChatOperations.Chat:
+            case global::Chat.ChatOperations.PrivateAcceptInvite:
                 global::ProtoBuf.ProtoWriter.WriteInt32(0, writer);
                 break;
-            case global::Chat.ChatOperations.ApproveChatJoin:
+            case global::Chat.ChatOperations.PrivateDeclineInvite:
                 global::ProtoBuf.ProtoWriter.WriteInt32(1, writer);
                 break;
-            case global::Chat.ChatOperations.BanUser:
+            case global::Chat.ChatOperations.PrivateServerRoomUsersRequest:
                 global::ProtoBuf.ProtoWriter.WriteInt32(2, writer);
                 break;
-            case global::Chat.ChatOperations.BanIp:
+            case global::Chat.ChatOperations.PrivateSendMessageRequest:
                 global::ProtoBuf.ProtoWriter.WriteInt32(3, writer);
                 break;
-            case global::Chat.ChatOperations.UnbanUser:
+            case global::Chat.ChatOperations.PrivateLeaveChannelRequest:
                 global::ProtoBuf.ProtoWriter.WriteInt32(4, writer);
                 break;
-            case global::Chat.ChatOperations.KickUser:
+            case global::Chat.ChatOperations.InvitePlayerToPrivateChannelRequest:
                 global::ProtoBuf.ProtoWriter.WriteInt32(5, writer);
                 break;
-            case global::Chat.ChatOperations.Leave:
+            case global::Chat.ChatOperations.PublicAcceptInvite:
                 global::ProtoBuf.ProtoWriter.WriteInt32(6, writer);
                 break;
-            case global::Chat.ChatOperations.Ignore:
+            case global::Chat.ChatOperations.PublicDeclineInvite:
                 global::ProtoBuf.ProtoWriter.WriteInt32(7, writer);
                 break;
-            case global::Chat.ChatOperations.Subscribe:
+            case global::Chat.ChatOperations.PublicServerRoomUsersRequest:
                 global::ProtoBuf.ProtoWriter.WriteInt32(8, writer);
                 break;
-            case global::Chat.ChatOperations.Unsubscribe:
+            case global::Chat.ChatOperations.PublicSendMessageRequest:
                 global::ProtoBuf.ProtoWriter.WriteInt32(9, writer);
                 break;
-            case global::Chat.ChatOperations.BanIpUser:
+            case global::Chat.ChatOperations.PublicLeaveChannelRequest:
                 global::ProtoBuf.ProtoWriter.WriteInt32(10, writer);
                 break;
-            case global::Chat.ChatOperations.Join:
+            case global::Chat.ChatOperations.InvitePlayerToPublicChannelRequest:
                 global::ProtoBuf.ProtoWriter.WriteInt32(11, writer);
                 break;
-            case global::Chat.ChatOperations.CreateRequest:
+            case global::Chat.ChatOperations.AddUserToJoinToPublicRoom:
                 global::ProtoBuf.ProtoWriter.WriteInt32(12, writer);
                 break;
-            case global::Chat.ChatOperations.AcceptBuddyRequest:
+            case global::Chat.ChatOperations.PublicChannelHistoryRequest:
                 global::ProtoBuf.ProtoWriter.WriteInt32(13, writer);
                 break;
             // A value that matches no named member, such as an integer cast to the enum, reaches
@@ -290,46 +290,46 @@ public sealed partial class ProtobufTypeModel : TypeModel
         switch (num)
         {
             case 0:
-                result = global::Chat.ChatOperations.Chat;
+                result = global::Chat.ChatOperations.PrivateAcceptInvite;
                 break;
             case 1:
-                result = global::Chat.ChatOperations.ApproveChatJoin;
+                result = global::Chat.ChatOperations.PrivateDeclineInvite;
                 break;
             case 2:
-                result = global::Chat.ChatOperations.BanUser;
+                result = global::Chat.ChatOperations.PrivateServerRoomUsersRequest;
                 break;
             case 3:
-                result = global::Chat.ChatOperations.BanIp;
+                result = global::Chat.ChatOperations.PrivateSendMessageRequest;
                 break;
             case 4:
-                result = global::Chat.ChatOperations.UnbanUser;
+                result = global::Chat.ChatOperations.PrivateLeaveChannelRequest;
                 break;
             case 5:
-                result = global::Chat.ChatOperations.KickUser;
+                result = global::Chat.ChatOperations.InvitePlayerToPrivateChannelRequest;
                 break;
             case 6:
-                result = global::Chat.ChatOperations.Leave;
+                result = global::Chat.ChatOperations.PublicAcceptInvite;
                 break;
             case 7:
-                result = global::Chat.ChatOperations.Ignore;
+                result = global::Chat.ChatOperations.PublicDeclineInvite;
                 break;
             case 8:
-                result = global::Chat.ChatOperations.Subscribe;
+                result = global::Chat.ChatOperations.PublicServerRoomUsersRequest;
                 break;
             case 9:
-                result = global::Chat.ChatOperations.Unsubscribe;
+                result = global::Chat.ChatOperations.PublicSendMessageRequest;
                 break;
             case 10:
-                result = global::Chat.ChatOperations.BanIpUser;
+                result = global::Chat.ChatOperations.PublicLeaveChannelRequest;
                 break;
             case 11:
-                result = global::Chat.ChatOperations.Join;
+                result = global::Chat.ChatOperations.InvitePlayerToPublicChannelRequest;
                 break;
             case 12:
-                result = global::Chat.ChatOperations.CreateRequest;
+                result = global::Chat.ChatOperations.AddUserToJoinToPublicRoom;
                 break;
             case 13:
-                result = global::Chat.ChatOperations.AcceptBuddyRequest;
+                result = global::Chat.ChatOperations.PublicChannelHistoryRequest;
                 break;
             // An unrecognised code goes to ThrowEnumException, so a peer sending a member unknown
             // here fails the read instead of yielding the default.
@@ -349,49 +349,49 @@ public sealed partial class ProtobufTypeModel : TypeModel
         global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
         switch (obj)
         {
-            case global::Chat.ChatEvents.Create:
+            case global::Chat.ChatEvents.GetInviteToRoom:
                 global::ProtoBuf.ProtoWriter.WriteInt32(0, writer);
                 break;
-            case global::Chat.ChatEvents.Join:
+            case global::Chat.ChatEvents.GetInviteToRoomP:
                 global::ProtoBuf.ProtoWriter.WriteInt32(1, writer);
                 break;
-            case global::Chat.ChatEvents.IgnoreUser:
+            case global::Chat.ChatEvents.LeaveRoom:
                 global::ProtoBuf.ProtoWriter.WriteInt32(2, writer);
                 break;
-            case global::Chat.ChatEvents.UnignoreUser:
+            case global::Chat.ChatEvents.LeaveRoomP:
                 global::ProtoBuf.ProtoWriter.WriteInt32(3, writer);
                 break;
-            case global::Chat.ChatEvents.Close:
+            case global::Chat.ChatEvents.UserLeaveRoom:
                 global::ProtoBuf.ProtoWriter.WriteInt32(4, writer);
                 break;
-            case global::Chat.ChatEvents.KickUser:
+            case global::Chat.ChatEvents.UserLeaveRoomP:
                 global::ProtoBuf.ProtoWriter.WriteInt32(5, writer);
                 break;
-            case global::Chat.ChatEvents.BanUser:
+            case global::Chat.ChatEvents.JoinRoom:
                 global::ProtoBuf.ProtoWriter.WriteInt32(6, writer);
                 break;
-            case global::Chat.ChatEvents.BanIp:
+            case global::Chat.ChatEvents.JoinRoomP:
                 global::ProtoBuf.ProtoWriter.WriteInt32(7, writer);
                 break;
-            case global::Chat.ChatEvents.BanIpUser:
+            case global::Chat.ChatEvents.UserEnterRoom:
                 global::ProtoBuf.ProtoWriter.WriteInt32(8, writer);
                 break;
-            case global::Chat.ChatEvents.Unban:
+            case global::Chat.ChatEvents.UserEnterRoomP:
                 global::ProtoBuf.ProtoWriter.WriteInt32(9, writer);
                 break;
-            case global::Chat.ChatEvents.Leave:
+            case global::Chat.ChatEvents.GetRoomUsersCount:
                 global::ProtoBuf.ProtoWriter.WriteInt32(10, writer);
                 break;
-            case global::Chat.ChatEvents.RoomChatInvite:
+            case global::Chat.ChatEvents.GetRoomUsers:
                 global::ProtoBuf.ProtoWriter.WriteInt32(11, writer);
                 break;
-            case global::Chat.ChatEvents.RoomGroupChatInvite:
+            case global::Chat.ChatEvents.AddMessage:
                 global::ProtoBuf.ProtoWriter.WriteInt32(12, writer);
                 break;
-            case global::Chat.ChatEvents.Message:
+            case global::Chat.ChatEvents.AddMessageP:
                 global::ProtoBuf.ProtoWriter.WriteInt32(13, writer);
                 break;
-            case global::Chat.ChatEvents.RoomInvited:
+            case global::Chat.ChatEvents.GetChannelHistory:
                 global::ProtoBuf.ProtoWriter.WriteInt32(14, writer);
                 break;
             default:
@@ -401,7 +401,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
     }
 
     /// <summary>
-    /// Codes must stay in step with the ChatEvents writer: 0 is Create and 14 is RoomInvited. Any
+    /// Codes must stay in step with the ChatEvents writer: 0 is GetInviteToRoom and 14 is GetChannelHistory. Any
     /// other code goes to ThrowEnumException.
     /// </summary>
     private static global::Chat.ChatEvents Read(global::Chat.ChatEvents obj, global::ProtoBuf.ProtoReader reader)
@@ -411,49 +411,49 @@ public sealed partial class ProtobufTypeModel : TypeModel
         switch (num)
         {
             case 0:
-                result = global::Chat.ChatEvents.Create;
+                result = global::Chat.ChatEvents.GetInviteToRoom;
                 break;
             case 1:
-                result = global::Chat.ChatEvents.Join;
+                result = global::Chat.ChatEvents.GetInviteToRoomP;
                 break;
             case 2:
-                result = global::Chat.ChatEvents.IgnoreUser;
+                result = global::Chat.ChatEvents.LeaveRoom;
                 break;
             case 3:
-                result = global::Chat.ChatEvents.UnignoreUser;
+                result = global::Chat.ChatEvents.LeaveRoomP;
                 break;
             case 4:
-                result = global::Chat.ChatEvents.Close;
+                result = global::Chat.ChatEvents.UserLeaveRoom;
                 break;
             case 5:
-                result = global::Chat.ChatEvents.KickUser;
+                result = global::Chat.ChatEvents.UserLeaveRoomP;
                 break;
             case 6:
-                result = global::Chat.ChatEvents.BanUser;
+                result = global::Chat.ChatEvents.JoinRoom;
                 break;
             case 7:
-                result = global::Chat.ChatEvents.BanIp;
+                result = global::Chat.ChatEvents.JoinRoomP;
                 break;
             case 8:
-                result = global::Chat.ChatEvents.BanIpUser;
+                result = global::Chat.ChatEvents.UserEnterRoom;
                 break;
             case 9:
-                result = global::Chat.ChatEvents.Unban;
+                result = global::Chat.ChatEvents.UserEnterRoomP;
                 break;
             case 10:
-                result = global::Chat.ChatEvents.Leave;
+                result = global::Chat.ChatEvents.GetRoomUsersCount;
                 break;
             case 11:
-                result = global::Chat.ChatEvents.RoomChatInvite;
+                result = global::Chat.ChatEvents.GetRoomUsers;
                 break;
             case 12:
-                result = global::Chat.ChatEvents.RoomGroupChatInvite;
+                result = global::Chat.ChatEvents.AddMessage;
                 break;
             case 13:
-                result = global::Chat.ChatEvents.Message;
+                result = global::Chat.ChatEvents.AddMessageP;
                 break;
             case 14:
-                result = global::Chat.ChatEvents.RoomInvited;
+                result = global::Chat.ChatEvents.GetChannelHistory;
                 break;
             default:
                 reader.ThrowEnumException(typeof(global::Chat.ChatEvents), num);
@@ -463,7 +463,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
     }
 
     /// <summary>
-    /// Group is always written as field 374, even when it is User (code 0), so a serialized
+    /// Group is always written as field 374, even when it is SuperAdmin (code 0), so a serialized
     /// ChatUser always carries its group. The name is written as field 375 only when it is
     /// non-null.
     /// </summary>
@@ -477,16 +477,16 @@ public sealed partial class ProtobufTypeModel : TypeModel
         global::ProtoBuf.ProtoWriter.WriteFieldHeader(374, global::ProtoBuf.WireType.Variant, writer);
         switch (group)
         {
-            case global::Chat.Group.User:
+            case global::Chat.Group.SuperAdmin:
                 global::ProtoBuf.ProtoWriter.WriteInt32(0, writer);
                 break;
-            case global::Chat.Group.Moderator:
+            case global::Chat.Group.Admin:
                 global::ProtoBuf.ProtoWriter.WriteInt32(1, writer);
                 break;
-            case global::Chat.Group.Admin:
+            case global::Chat.Group.Moderator:
                 global::ProtoBuf.ProtoWriter.WriteInt32(2, writer);
                 break;
-            case global::Chat.Group.CM:
+            case global::Chat.Group.User:
                 global::ProtoBuf.ProtoWriter.WriteInt32(3, writer);
                 break;
             default:
@@ -521,22 +521,22 @@ public sealed partial class ProtobufTypeModel : TypeModel
                             global::ProtoBuf.ProtoReader.NoteObject(obj2, reader);
                             obj = obj2;
                         }
-                        // These codes must match every Group writer: 0 User, 1 Moderator, 2 Admin,
-                        // 3 CM.
+                        // These codes must match every Group writer: 0 SuperAdmin, 1 Admin, 2 Moderator,
+                        // 3 User.
                         int num2 = reader.ReadInt32();
                         switch (num2)
                         {
                             case 0:
-                                group = global::Chat.Group.User;
+                                group = global::Chat.Group.SuperAdmin;
                                 break;
                             case 1:
-                                group = global::Chat.Group.Moderator;
-                                break;
-                            case 2:
                                 group = global::Chat.Group.Admin;
                                 break;
+                            case 2:
+                                group = global::Chat.Group.Moderator;
+                                break;
                             case 3:
-                                group = global::Chat.Group.CM;
+                                group = global::Chat.Group.User;
                                 break;
                             default:
                                 reader.ThrowEnumException(typeof(global::Chat.Group), num2);
@@ -589,16 +589,16 @@ public sealed partial class ProtobufTypeModel : TypeModel
         global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
         switch (obj)
         {
-            case global::Chat.Group.User:
+            case global::Chat.Group.SuperAdmin:
                 global::ProtoBuf.ProtoWriter.WriteInt32(0, writer);
                 break;
-            case global::Chat.Group.Moderator:
+            case global::Chat.Group.Admin:
                 global::ProtoBuf.ProtoWriter.WriteInt32(1, writer);
                 break;
-            case global::Chat.Group.Admin:
+            case global::Chat.Group.Moderator:
                 global::ProtoBuf.ProtoWriter.WriteInt32(2, writer);
                 break;
-            case global::Chat.Group.CM:
+            case global::Chat.Group.User:
                 global::ProtoBuf.ProtoWriter.WriteInt32(3, writer);
                 break;
             default:
@@ -618,16 +618,16 @@ public sealed partial class ProtobufTypeModel : TypeModel
         switch (num)
         {
             case 0:
-                result = global::Chat.Group.User;
+                result = global::Chat.Group.SuperAdmin;
                 break;
             case 1:
-                result = global::Chat.Group.Moderator;
-                break;
-            case 2:
                 result = global::Chat.Group.Admin;
                 break;
+            case 2:
+                result = global::Chat.Group.Moderator;
+                break;
             case 3:
-                result = global::Chat.Group.CM;
+                result = global::Chat.Group.User;
                 break;
             default:
                 reader.ThrowEnumException(typeof(global::Chat.Group), num);
@@ -726,16 +726,16 @@ public sealed partial class ProtobufTypeModel : TypeModel
         global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
         switch (obj)
         {
-            case global::Chat.RoomType.Main:
+            case global::Chat.RoomType.Alliance:
                 global::ProtoBuf.ProtoWriter.WriteInt32(0, writer);
                 break;
-            case global::Chat.RoomType.Zone:
+            case global::Chat.RoomType.Private:
                 global::ProtoBuf.ProtoWriter.WriteInt32(1, writer);
                 break;
-            case global::Chat.RoomType.Private:
+            case global::Chat.RoomType.Corporation:
                 global::ProtoBuf.ProtoWriter.WriteInt32(2, writer);
                 break;
-            case global::Chat.RoomType.Guild:
+            case global::Chat.RoomType.Public:
                 global::ProtoBuf.ProtoWriter.WriteInt32(3, writer);
                 break;
             default:
@@ -745,7 +745,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
     }
 
     /// <summary>
-    /// This must mirror the writer: 0 Main, 1 Zone, 2 Private, 3 Guild. Any other code goes to
+    /// This must mirror the writer: 0 Alliance, 1 Private, 2 Corporation, 3 Public. Any other code goes to
     /// ThrowEnumException.
     /// </summary>
     private static global::Chat.RoomType Read(global::Chat.RoomType obj, global::ProtoBuf.ProtoReader reader)
@@ -755,16 +755,16 @@ public sealed partial class ProtobufTypeModel : TypeModel
         switch (num)
         {
             case 0:
-                result = global::Chat.RoomType.Main;
+                result = global::Chat.RoomType.Alliance;
                 break;
             case 1:
-                result = global::Chat.RoomType.Zone;
-                break;
-            case 2:
                 result = global::Chat.RoomType.Private;
                 break;
+            case 2:
+                result = global::Chat.RoomType.Corporation;
+                break;
             case 3:
-                result = global::Chat.RoomType.Guild;
+                result = global::Chat.RoomType.Public;
                 break;
             default:
                 reader.ThrowEnumException(typeof(global::Chat.RoomType), num);

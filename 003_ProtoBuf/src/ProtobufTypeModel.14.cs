@@ -14,7 +14,7 @@ public sealed partial class ProtobufTypeModel : ProtoBuf.Meta.TypeModel {
         if (obj.GetType() != typeof(SharedLib.RealtimeShipInFleet)) ThrowUnexpectedSubtype(typeof(SharedLib.RealtimeShipInFleet), obj.GetType());
         if (((press.AimedModule) != null)) {
             var fieldValue = (System.Int32)(press.AimedModule);
-            ProtoBuf.ProtoWriter.WriteFieldHeader(378, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(378, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteInt32((System.Int32)(fieldValue), dest);
         }
         if (((press.AimedShip) != null)) {
@@ -49,7 +49,7 @@ public sealed partial class ProtobufTypeModel : ProtoBuf.Meta.TypeModel {
         }
         if (((press.extraShootModule) != null)) {
             var fieldValue = (System.Int32)(press.extraShootModule);
-            ProtoBuf.ProtoWriter.WriteFieldHeader(382, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(382, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteInt32((System.Int32)(fieldValue), dest);
         }
         if (((press.extraShootShip) != null)) {
@@ -63,7 +63,7 @@ public sealed partial class ProtobufTypeModel : ProtoBuf.Meta.TypeModel {
             // Int64 varint: a negative power takes the full ten bytes, while a small positive one
             // takes as few as one.
             var fieldValue = (System.Int64)(press.ExtraWeaponPower);
-            ProtoBuf.ProtoWriter.WriteFieldHeader(384, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(384, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteInt64((System.Int64)(fieldValue), dest);
         }
         {
@@ -74,7 +74,7 @@ public sealed partial class ProtobufTypeModel : ProtoBuf.Meta.TypeModel {
         }
         {
             var fieldValue = (System.Int64)(press.HitPoints);
-            ProtoBuf.ProtoWriter.WriteFieldHeader(386, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(386, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteInt64((System.Int64)(fieldValue), dest);
         }
         {
@@ -87,7 +87,7 @@ public sealed partial class ProtobufTypeModel : ProtoBuf.Meta.TypeModel {
         }
         if (((press.primaryShootModule) != null)) {
             var fieldValue = (System.Int32)(press.primaryShootModule);
-            ProtoBuf.ProtoWriter.WriteFieldHeader(388, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(388, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteInt32((System.Int32)(fieldValue), dest);
         }
         if (((press.primaryShootShip) != null)) {
@@ -99,7 +99,7 @@ public sealed partial class ProtobufTypeModel : ProtoBuf.Meta.TypeModel {
         }
         {
             var fieldValue = (System.Int64)(press.PrimaryWeaponPower);
-            ProtoBuf.ProtoWriter.WriteFieldHeader(390, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(390, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteInt64((System.Int64)(fieldValue), dest);
         }
         {
@@ -119,7 +119,7 @@ public sealed partial class ProtobufTypeModel : ProtoBuf.Meta.TypeModel {
         }
         if (((press.secondaryShootModule) != null)) {
             var fieldValue = (System.Int32)(press.secondaryShootModule);
-            ProtoBuf.ProtoWriter.WriteFieldHeader(393, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(393, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteInt32((System.Int32)(fieldValue), dest);
         }
         if (((press.secondaryShootShip) != null)) {
@@ -131,7 +131,7 @@ public sealed partial class ProtobufTypeModel : ProtoBuf.Meta.TypeModel {
         }
         {
             var fieldValue = (System.Int64)(press.SecondaryWeaponPower);
-            ProtoBuf.ProtoWriter.WriteFieldHeader(395, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(395, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteInt64((System.Int64)(fieldValue), dest);
         }
         if (((press.ShipInFleet) != null)) {
@@ -143,38 +143,38 @@ public sealed partial class ProtobufTypeModel : ProtoBuf.Meta.TypeModel {
         }
         {
             var fieldValue = (Entities.ShipType)(press.ShipType);
-            ProtoBuf.ProtoWriter.WriteFieldHeader(397, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(397, ProtoBuf.WireType.Variant, dest);
             // Wire numbers are given per member rather than taken from the enum's own values, so
             // this table and the one in Read must list the same pairs. A member with no case here
             // throws instead of being written.
             switch (fieldValue) {
-                case Entities.ShipType.HighMobileKamikudzes: ProtoBuf.ProtoWriter.WriteInt32(0, dest); break;
-                case Entities.ShipType.HighMobileRocketeers: ProtoBuf.ProtoWriter.WriteInt32(1, dest); break;
-                case Entities.ShipType.HighMobileGunners: ProtoBuf.ProtoWriter.WriteInt32(2, dest); break;
-                case Entities.ShipType.MidMobileKamikudzes: ProtoBuf.ProtoWriter.WriteInt32(3, dest); break;
-                case Entities.ShipType.MidMobileRocketeers: ProtoBuf.ProtoWriter.WriteInt32(4, dest); break;
-                case Entities.ShipType.MidMobileGunners: ProtoBuf.ProtoWriter.WriteInt32(5, dest); break;
-                case Entities.ShipType.LowMobileKamikudzes: ProtoBuf.ProtoWriter.WriteInt32(6, dest); break;
-                case Entities.ShipType.LowMobileRocketeers: ProtoBuf.ProtoWriter.WriteInt32(7, dest); break;
-                case Entities.ShipType.LowMobileGunners: ProtoBuf.ProtoWriter.WriteInt32(8, dest); break;
-                case Entities.ShipType.UberWarships: ProtoBuf.ProtoWriter.WriteInt32(9, dest); break;
-                case Entities.ShipType.FastStrikers: ProtoBuf.ProtoWriter.WriteInt32(10, dest); break;
-                case Entities.ShipType.ArmoredPress: ProtoBuf.ProtoWriter.WriteInt32(11, dest); break;
-                case Entities.ShipType.BasmachiWaitaforaSecond: ProtoBuf.ProtoWriter.WriteInt32(12, dest); break;
-                case Entities.ShipType.CruezersSelboonLand: ProtoBuf.ProtoWriter.WriteInt32(13, dest); break;
-                case Entities.ShipType.DipShitters: ProtoBuf.ProtoWriter.WriteInt32(14, dest); break;
-                case Entities.ShipType.TheMuTants: ProtoBuf.ProtoWriter.WriteInt32(15, dest); break;
-                case Entities.ShipType.HariKarriers: ProtoBuf.ProtoWriter.WriteInt32(16, dest); break;
-                case Entities.ShipType.Casper_Ghosthips: ProtoBuf.ProtoWriter.WriteInt32(17, dest); break;
-                case Entities.ShipType.Ravenous_Equalizers: ProtoBuf.ProtoWriter.WriteInt32(18, dest); break;
-                case Entities.ShipType.Catzilla: ProtoBuf.ProtoWriter.WriteInt32(19, dest); break;
-                case Entities.ShipType.Demodragon: ProtoBuf.ProtoWriter.WriteInt32(20, dest); break;
-                case Entities.ShipType.ChainGunGrunts: ProtoBuf.ProtoWriter.WriteInt32(21, dest); break;
-                case Entities.ShipType.WreckLessExDraggers: ProtoBuf.ProtoWriter.WriteInt32(22, dest); break;
-                case Entities.ShipType.SiegeBreakers: ProtoBuf.ProtoWriter.WriteInt32(23, dest); break;
-                case Entities.ShipType.Death_Corsairs: ProtoBuf.ProtoWriter.WriteInt32(24, dest); break;
-                case Entities.ShipType.RedZoneRisers: ProtoBuf.ProtoWriter.WriteInt32(25, dest); break;
-                case Entities.ShipType.Metal_Mass: ProtoBuf.ProtoWriter.WriteInt32(26, dest); break;
+                case Entities.ShipType.ScoutLS: ProtoBuf.ProtoWriter.WriteInt32(0, dest); break;
+                case Entities.ShipType.ScoutBL: ProtoBuf.ProtoWriter.WriteInt32(1, dest); break;
+                case Entities.ShipType.ScoutGN: ProtoBuf.ProtoWriter.WriteInt32(2, dest); break;
+                case Entities.ShipType.ScoutMS: ProtoBuf.ProtoWriter.WriteInt32(3, dest); break;
+                case Entities.ShipType.FighterLS_ES: ProtoBuf.ProtoWriter.WriteInt32(4, dest); break;
+                case Entities.ShipType.FighterBL_TH: ProtoBuf.ProtoWriter.WriteInt32(5, dest); break;
+                case Entities.ShipType.FighterGN_HA: ProtoBuf.ProtoWriter.WriteInt32(6, dest); break;
+                case Entities.ShipType.FighterMS_AMS: ProtoBuf.ProtoWriter.WriteInt32(7, dest); break;
+                case Entities.ShipType.DestroyerLSBL_ES: ProtoBuf.ProtoWriter.WriteInt32(8, dest); break;
+                case Entities.ShipType.DestroyerBLGN_TH: ProtoBuf.ProtoWriter.WriteInt32(9, dest); break;
+                case Entities.ShipType.DestroyerGNMS_HA: ProtoBuf.ProtoWriter.WriteInt32(10, dest); break;
+                case Entities.ShipType.DestroyerMSLS_AMS: ProtoBuf.ProtoWriter.WriteInt32(11, dest); break;
+                case Entities.ShipType.CruiserLSGN_ESTH: ProtoBuf.ProtoWriter.WriteInt32(12, dest); break;
+                case Entities.ShipType.CruiserGNMS_HAAMS: ProtoBuf.ProtoWriter.WriteInt32(13, dest); break;
+                case Entities.ShipType.CruiserBLGN_ESHA: ProtoBuf.ProtoWriter.WriteInt32(14, dest); break;
+                case Entities.ShipType.CruiserBLMS_THAMS: ProtoBuf.ProtoWriter.WriteInt32(15, dest); break;
+                case Entities.ShipType.BattleshipLSBLGN_ESTH: ProtoBuf.ProtoWriter.WriteInt32(16, dest); break;
+                case Entities.ShipType.BattleshipLSBLMS_HAAMS: ProtoBuf.ProtoWriter.WriteInt32(17, dest); break;
+                case Entities.ShipType.BattleshipLSBLGN_ESHA: ProtoBuf.ProtoWriter.WriteInt32(18, dest); break;
+                case Entities.ShipType.DreadnoughtLSGNMS_ESHAAMS: ProtoBuf.ProtoWriter.WriteInt32(19, dest); break;
+                case Entities.ShipType.DreadnoughtBLGNMS_THHAAMS: ProtoBuf.ProtoWriter.WriteInt32(20, dest); break;
+                case Entities.ShipType.Wanderer: ProtoBuf.ProtoWriter.WriteInt32(21, dest); break;
+                case Entities.ShipType.Peacemaker: ProtoBuf.ProtoWriter.WriteInt32(22, dest); break;
+                case Entities.ShipType.Guardian: ProtoBuf.ProtoWriter.WriteInt32(23, dest); break;
+                case Entities.ShipType.Whip: ProtoBuf.ProtoWriter.WriteInt32(24, dest); break;
+                case Entities.ShipType.MiningBarge: ProtoBuf.ProtoWriter.WriteInt32(25, dest); break;
+                case Entities.ShipType.TransportBarge: ProtoBuf.ProtoWriter.WriteInt32(26, dest); break;
                 default: ProtoBuf.ProtoWriter.ThrowEnumException(dest, fieldValue); break;
             }
         }
@@ -428,33 +428,33 @@ public sealed partial class ProtobufTypeModel : ProtoBuf.Meta.TypeModel {
                     var fieldValue = default(Entities.ShipType);
                     var tmpValue = source.ReadInt32();
                     switch (tmpValue) {
-                        case 0: fieldValue = Entities.ShipType.HighMobileKamikudzes; break;
-                        case 1: fieldValue = Entities.ShipType.HighMobileRocketeers; break;
-                        case 2: fieldValue = Entities.ShipType.HighMobileGunners; break;
-                        case 3: fieldValue = Entities.ShipType.MidMobileKamikudzes; break;
-                        case 4: fieldValue = Entities.ShipType.MidMobileRocketeers; break;
-                        case 5: fieldValue = Entities.ShipType.MidMobileGunners; break;
-                        case 6: fieldValue = Entities.ShipType.LowMobileKamikudzes; break;
-                        case 7: fieldValue = Entities.ShipType.LowMobileRocketeers; break;
-                        case 8: fieldValue = Entities.ShipType.LowMobileGunners; break;
-                        case 9: fieldValue = Entities.ShipType.UberWarships; break;
-                        case 10: fieldValue = Entities.ShipType.FastStrikers; break;
-                        case 11: fieldValue = Entities.ShipType.ArmoredPress; break;
-                        case 12: fieldValue = Entities.ShipType.BasmachiWaitaforaSecond; break;
-                        case 13: fieldValue = Entities.ShipType.CruezersSelboonLand; break;
-                        case 14: fieldValue = Entities.ShipType.DipShitters; break;
-                        case 15: fieldValue = Entities.ShipType.TheMuTants; break;
-                        case 16: fieldValue = Entities.ShipType.HariKarriers; break;
-                        case 17: fieldValue = Entities.ShipType.Casper_Ghosthips; break;
-                        case 18: fieldValue = Entities.ShipType.Ravenous_Equalizers; break;
-                        case 19: fieldValue = Entities.ShipType.Catzilla; break;
-                        case 20: fieldValue = Entities.ShipType.Demodragon; break;
-                        case 21: fieldValue = Entities.ShipType.ChainGunGrunts; break;
-                        case 22: fieldValue = Entities.ShipType.WreckLessExDraggers; break;
-                        case 23: fieldValue = Entities.ShipType.SiegeBreakers; break;
-                        case 24: fieldValue = Entities.ShipType.Death_Corsairs; break;
-                        case 25: fieldValue = Entities.ShipType.RedZoneRisers; break;
-                        case 26: fieldValue = Entities.ShipType.Metal_Mass; break;
+                        case 0: fieldValue = Entities.ShipType.ScoutLS; break;
+                        case 1: fieldValue = Entities.ShipType.ScoutBL; break;
+                        case 2: fieldValue = Entities.ShipType.ScoutGN; break;
+                        case 3: fieldValue = Entities.ShipType.ScoutMS; break;
+                        case 4: fieldValue = Entities.ShipType.FighterLS_ES; break;
+                        case 5: fieldValue = Entities.ShipType.FighterBL_TH; break;
+                        case 6: fieldValue = Entities.ShipType.FighterGN_HA; break;
+                        case 7: fieldValue = Entities.ShipType.FighterMS_AMS; break;
+                        case 8: fieldValue = Entities.ShipType.DestroyerLSBL_ES; break;
+                        case 9: fieldValue = Entities.ShipType.DestroyerBLGN_TH; break;
+                        case 10: fieldValue = Entities.ShipType.DestroyerGNMS_HA; break;
+                        case 11: fieldValue = Entities.ShipType.DestroyerMSLS_AMS; break;
+                        case 12: fieldValue = Entities.ShipType.CruiserLSGN_ESTH; break;
+                        case 13: fieldValue = Entities.ShipType.CruiserGNMS_HAAMS; break;
+                        case 14: fieldValue = Entities.ShipType.CruiserBLGN_ESHA; break;
+                        case 15: fieldValue = Entities.ShipType.CruiserBLMS_THAMS; break;
+                        case 16: fieldValue = Entities.ShipType.BattleshipLSBLGN_ESTH; break;
+                        case 17: fieldValue = Entities.ShipType.BattleshipLSBLMS_HAAMS; break;
+                        case 18: fieldValue = Entities.ShipType.BattleshipLSBLGN_ESHA; break;
+                        case 19: fieldValue = Entities.ShipType.DreadnoughtLSGNMS_ESHAAMS; break;
+                        case 20: fieldValue = Entities.ShipType.DreadnoughtBLGNMS_THHAAMS; break;
+                        case 21: fieldValue = Entities.ShipType.Wanderer; break;
+                        case 22: fieldValue = Entities.ShipType.Peacemaker; break;
+                        case 23: fieldValue = Entities.ShipType.Guardian; break;
+                        case 24: fieldValue = Entities.ShipType.Whip; break;
+                        case 25: fieldValue = Entities.ShipType.MiningBarge; break;
+                        case 26: fieldValue = Entities.ShipType.TransportBarge; break;
                         // An unknown ship type number throws, unlike an unknown field number,
                         // which is skipped below.
                         default: source.ThrowEnumException(typeof(Entities.ShipType), tmpValue); break;
@@ -508,19 +508,19 @@ public sealed partial class ProtobufTypeModel : ProtoBuf.Meta.TypeModel {
         }
         if (((press.FleetId) != null)) {
             var fieldValue = (System.Int32)(press.FleetId);
-            ProtoBuf.ProtoWriter.WriteFieldHeader(401, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(401, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteInt32((System.Int32)(fieldValue), dest);
         }
         {
             // A bool is a varint 0 or 1, so even false costs three bytes: a two-byte header (402 ×
             // 8 = 3216) plus one value byte.
             var fieldValue = (System.Boolean)(press.IsAutopilot);
-            ProtoBuf.ProtoWriter.WriteFieldHeader(402, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(402, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteBoolean((System.Boolean)(fieldValue), dest);
         }
         {
             var fieldValue = (System.Boolean)(press.IsWantData);
-            ProtoBuf.ProtoWriter.WriteFieldHeader(403, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(403, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteBoolean((System.Boolean)(fieldValue), dest);
         }
         if (((press.Loot) != null)) {
@@ -555,12 +555,12 @@ public sealed partial class ProtobufTypeModel : ProtoBuf.Meta.TypeModel {
         }
         {
             var fieldValue = (System.Int32)(press.TeamId);
-            ProtoBuf.ProtoWriter.WriteFieldHeader(408, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(408, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteInt32((System.Int32)(fieldValue), dest);
         }
         {
             var fieldValue = (System.Int32)(press.UserId);
-            ProtoBuf.ProtoWriter.WriteFieldHeader(409, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(409, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteInt32((System.Int32)(fieldValue), dest);
         }
     }

@@ -43,202 +43,202 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		// new member needs a case here and a matching case in Read, or writing it throws.
 		switch (type)
 		{
-			case Entities.BonusType.AutoMine:
+			case Entities.BonusType.DecreaseTechsResearchTime:
 			{
 				ProtoWriter.WriteInt32(0, writer);
 				break;
 			}
-			case Entities.BonusType.AutoRepair:
+			case Entities.BonusType.IncreaseShipsHitpoints:
 			{
 				ProtoWriter.WriteInt32(1, writer);
 				break;
 			}
-			case Entities.BonusType.AutoRepairBonus:
+			case Entities.BonusType.IncreaseModulesHitpoints:
 			{
 				ProtoWriter.WriteInt32(2, writer);
 				break;
 			}
-			case Entities.BonusType.BonusDropDzeta:
+			case Entities.BonusType.IncreaseShipsSpeed:
 			{
 				ProtoWriter.WriteInt32(3, writer);
 				break;
 			}
-			case Entities.BonusType.BonusRareElementDropped:
+			case Entities.BonusType.IncreaseResourcesMining:
 			{
 				ProtoWriter.WriteInt32(4, writer);
 				break;
 			}
-			case Entities.BonusType.BossBonusGalaxyBattleCruisersDefence:
+			case Entities.BonusType.IncreaseWeaponsDamage:
 			{
 				ProtoWriter.WriteInt32(5, writer);
 				break;
 			}
-			case Entities.BonusType.BossBonusGalaxyBattleCruisersPower:
+			case Entities.BonusType.DecreaseModulesConstructionTime:
 			{
 				ProtoWriter.WriteInt32(6, writer);
 				break;
 			}
-			case Entities.BonusType.BossBonusGalaxyBattleCruisersSpeed:
+			case Entities.BonusType.IncreaseNumberOfFleets:
 			{
 				ProtoWriter.WriteInt32(7, writer);
 				break;
 			}
-			case Entities.BonusType.BossBonusGalaxyBattleDestroyersDefence:
+			case Entities.BonusType.DecreaseShipsConstructionTime:
 			{
 				ProtoWriter.WriteInt32(8, writer);
 				break;
 			}
-			case Entities.BonusType.BossBonusGalaxyBattleDestroyersPower:
+			case Entities.BonusType.IncreaseModulesWarehouses:
 			{
 				ProtoWriter.WriteInt32(9, writer);
 				break;
 			}
-			case Entities.BonusType.BossBonusGalaxyBattleDestroyersSpeed:
+			case Entities.BonusType.IncreaseModulesPower:
 			{
 				ProtoWriter.WriteInt32(10, writer);
 				break;
 			}
-			case Entities.BonusType.BossBonusGalaxyBattleDreadnoughtsDefence:
+			case Entities.BonusType.IncreaseShipsArmourPower:
 			{
 				ProtoWriter.WriteInt32(11, writer);
 				break;
 			}
-			case Entities.BonusType.BossBonusGalaxyBattleDreadnoughtsPower:
+			case Entities.BonusType.IncreaseNumOfCommanderPts:
 			{
 				ProtoWriter.WriteInt32(12, writer);
 				break;
 			}
-			case Entities.BonusType.BossBonusGalaxyBattleDreadnoughtsSpeed:
+			case Entities.BonusType.IncreaseTechsStealProbability:
 			{
 				ProtoWriter.WriteInt32(13, writer);
 				break;
 			}
-			case Entities.BonusType.BossBonusGalaxyBattleFrigatsDefence:
+			case Entities.BonusType.IncreaseShipsAndModulesWrongInfoProbability:
 			{
 				ProtoWriter.WriteInt32(14, writer);
 				break;
 			}
-			case Entities.BonusType.BossBonusGalaxyBattleFrigatsPower:
+			case Entities.BonusType.IncreaseShipsStealProbability:
 			{
 				ProtoWriter.WriteInt32(15, writer);
 				break;
 			}
-			case Entities.BonusType.BossBonusGalaxyBattleFrigatsSpeed:
+			case Entities.BonusType.IncreaseNumOfMembersInAlliance:
 			{
 				ProtoWriter.WriteInt32(16, writer);
 				break;
 			}
-			case Entities.BonusType.BossBonusGalaxyBattleScoutsDefence:
+			case Entities.BonusType.AddRatingPtsToAnarchyAlliances:
 			{
 				ProtoWriter.WriteInt32(17, writer);
 				break;
 			}
-			case Entities.BonusType.BossBonusGalaxyBattleScoutsPower:
+			case Entities.BonusType.AddRatingPtsToDemocraticAlliances:
 			{
 				ProtoWriter.WriteInt32(18, writer);
 				break;
 			}
-			case Entities.BonusType.BossBonusGalaxyBattleScoutsSpeed:
+			case Entities.BonusType.AddRatingPtsToClosedAlliances:
 			{
 				ProtoWriter.WriteInt32(19, writer);
 				break;
 			}
-			case Entities.BonusType.BossBonusGalaxyBattleWarehouseDeaterminger:
+			case Entities.BonusType.AddRatingPtsToDictatorshipAlliances:
 			{
 				ProtoWriter.WriteInt32(20, writer);
 				break;
 			}
-			case Entities.BonusType.BossBonusGalaxyBattleWarehouseMaximum:
+			case Entities.BonusType.IncreaseProbabilityOfWrongInfoAboutTechs:
 			{
 				ProtoWriter.WriteInt32(21, writer);
 				break;
 			}
-			case Entities.BonusType.BossBonusGalaxyMining:
+			case Entities.BonusType.IncreasePreventingOfStealingProbability:
 			{
 				ProtoWriter.WriteInt32(22, writer);
 				break;
 			}
-			case Entities.BonusType.BossBonusGalaxyTransportingBicycle:
+			case Entities.BonusType.IncreaseAddedRatingPts:
 			{
 				ProtoWriter.WriteInt32(23, writer);
 				break;
 			}
-			case Entities.BonusType.BossBonusGalaxyTransportingRickshaw:
+			case Entities.BonusType.AbilityToCreateCompanyFleetType:
 			{
 				ProtoWriter.WriteInt32(24, writer);
 				break;
 			}
-			case Entities.BonusType.BossBonusPanelSpecial:
+			case Entities.BonusType.AbilityToCreateDivisionFleetType:
 			{
 				ProtoWriter.WriteInt32(25, writer);
 				break;
 			}
-			case Entities.BonusType.BossBonusPanelSurvival:
+			case Entities.BonusType.AbilityToCreateRegimentFleetType:
 			{
 				ProtoWriter.WriteInt32(26, writer);
 				break;
 			}
-			case Entities.BonusType.PermanentMiningDurability:
+			case Entities.BonusType.AbilityToCreateBrigadeFleetType:
 			{
 				ProtoWriter.WriteInt32(27, writer);
 				break;
 			}
-			case Entities.BonusType.PermanentMiningMining:
+			case Entities.BonusType.AbilityToCreateCorpsFleetType:
 			{
 				ProtoWriter.WriteInt32(28, writer);
 				break;
 			}
-			case Entities.BonusType.PermanentMiningPercentageStorageMining:
+			case Entities.BonusType.AbilityToCreateArmyFleetType:
 			{
 				ProtoWriter.WriteInt32(29, writer);
 				break;
 			}
-			case Entities.BonusType.PermanentMiningScouts:
+			case Entities.BonusType.AbilityToCreateFrontFleetType:
 			{
 				ProtoWriter.WriteInt32(30, writer);
 				break;
 			}
-			case Entities.BonusType.PremamentMiningStorageProtectiveMining:
+			case Entities.BonusType.AbilityToCreateBaseFleetType:
 			{
 				ProtoWriter.WriteInt32(31, writer);
 				break;
 			}
-			case Entities.BonusType.PremiumCard:
+			case Entities.BonusType.IncreaseWeaponsLaserDamage:
 			{
 				ProtoWriter.WriteInt32(32, writer);
 				break;
 			}
-			case Entities.BonusType.RecoveryAlloys:
+			case Entities.BonusType.IncreaseWeaponsBlasterDamage:
 			{
 				ProtoWriter.WriteInt32(33, writer);
 				break;
 			}
-			case Entities.BonusType.RecoveryAlloysOnHeavyCruisers:
+			case Entities.BonusType.IncreaseWeaponsGunDamage:
 			{
 				ProtoWriter.WriteInt32(34, writer);
 				break;
 			}
-			case Entities.BonusType.RecoveryAlloysOnShips:
+			case Entities.BonusType.IncreaseWeaponsMissleDamage:
 			{
 				ProtoWriter.WriteInt32(35, writer);
 				break;
 			}
-			case Entities.BonusType.RecoveryAlloysPlanet:
+			case Entities.BonusType.IncreaseModuleWeaponsLaserDamage:
 			{
 				ProtoWriter.WriteInt32(36, writer);
 				break;
 			}
-			case Entities.BonusType.ResearchTimeReduction:
+			case Entities.BonusType.IncreaseModuleWeaponsBlasterDamage:
 			{
 				ProtoWriter.WriteInt32(37, writer);
 				break;
 			}
-			case Entities.BonusType.ResourcesInGalaxyBattle:
+			case Entities.BonusType.IncreaseModuleWeaponsGunDamage:
 			{
 				ProtoWriter.WriteInt32(38, writer);
 				break;
 			}
-			case Entities.BonusType.StartUpBonus:
+			case Entities.BonusType.IncreaseModuleWeaponsMissleDamage:
 			{
 				ProtoWriter.WriteInt32(39, writer);
 				break;
@@ -320,208 +320,208 @@ public sealed partial class ProtobufTypeModel : TypeModel
 					// replaces it with the member's value.
 					bonusType=reader.ReadInt32();
 					// The wire number is translated back through the same table the writer uses,
-					// so 39 becomes StartUpBonus. Any number outside 0 to 39 throws rather than
+					// so 39 becomes IncreaseModuleWeaponsMissleDamage. Any number outside 0 to 39 throws rather than
 					// producing an undefined enum value.
 					switch (bonusType)
 					{
 						case 0:
 						{
-							bonusType=(int)Entities.BonusType.AutoMine;
+							bonusType=(int)Entities.BonusType.DecreaseTechsResearchTime;
 							break;
 						}
 						case 1:
 						{
-							bonusType=(int)Entities.BonusType.AutoRepair;
+							bonusType=(int)Entities.BonusType.IncreaseShipsHitpoints;
 							break;
 						}
 						case 2:
 						{
-							bonusType=(int)Entities.BonusType.AutoRepairBonus;
+							bonusType=(int)Entities.BonusType.IncreaseModulesHitpoints;
 							break;
 						}
 						case 3:
 						{
-							bonusType=(int)Entities.BonusType.BonusDropDzeta;
+							bonusType=(int)Entities.BonusType.IncreaseShipsSpeed;
 							break;
 						}
 						case 4:
 						{
-							bonusType=(int)Entities.BonusType.BonusRareElementDropped;
+							bonusType=(int)Entities.BonusType.IncreaseResourcesMining;
 							break;
 						}
 						case 5:
 						{
-							bonusType=(int)Entities.BonusType.BossBonusGalaxyBattleCruisersDefence;
+							bonusType=(int)Entities.BonusType.IncreaseWeaponsDamage;
 							break;
 						}
 						case 6:
 						{
-							bonusType=(int)Entities.BonusType.BossBonusGalaxyBattleCruisersPower;
+							bonusType=(int)Entities.BonusType.DecreaseModulesConstructionTime;
 							break;
 						}
 						case 7:
 						{
-							bonusType=(int)Entities.BonusType.BossBonusGalaxyBattleCruisersSpeed;
+							bonusType=(int)Entities.BonusType.IncreaseNumberOfFleets;
 							break;
 						}
 						case 8:
 						{
-							bonusType=(int)Entities.BonusType.BossBonusGalaxyBattleDestroyersDefence;
+							bonusType=(int)Entities.BonusType.DecreaseShipsConstructionTime;
 							break;
 						}
 						case 9:
 						{
-							bonusType=(int)Entities.BonusType.BossBonusGalaxyBattleDestroyersPower;
+							bonusType=(int)Entities.BonusType.IncreaseModulesWarehouses;
 							break;
 						}
 						case 10:
 						{
-							bonusType=(int)Entities.BonusType.BossBonusGalaxyBattleDestroyersSpeed;
+							bonusType=(int)Entities.BonusType.IncreaseModulesPower;
 							break;
 						}
 						case 11:
 						{
-							bonusType=(int)Entities.BonusType.BossBonusGalaxyBattleDreadnoughtsDefence;
+							bonusType=(int)Entities.BonusType.IncreaseShipsArmourPower;
 							break;
 						}
 						case 12:
 						{
-							bonusType=(int)Entities.BonusType.BossBonusGalaxyBattleDreadnoughtsPower;
+							bonusType=(int)Entities.BonusType.IncreaseNumOfCommanderPts;
 							break;
 						}
 						case 13:
 						{
-							bonusType=(int)Entities.BonusType.BossBonusGalaxyBattleDreadnoughtsSpeed;
+							bonusType=(int)Entities.BonusType.IncreaseTechsStealProbability;
 							break;
 						}
 						case 14:
 						{
-							bonusType=(int)Entities.BonusType.BossBonusGalaxyBattleFrigatsDefence;
+							bonusType=(int)Entities.BonusType.IncreaseShipsAndModulesWrongInfoProbability;
 							break;
 						}
 						case 15:
 						{
-							bonusType=(int)Entities.BonusType.BossBonusGalaxyBattleFrigatsPower;
+							bonusType=(int)Entities.BonusType.IncreaseShipsStealProbability;
 							break;
 						}
 						case 16:
 						{
-							bonusType=(int)Entities.BonusType.BossBonusGalaxyBattleFrigatsSpeed;
+							bonusType=(int)Entities.BonusType.IncreaseNumOfMembersInAlliance;
 							break;
 						}
 						case 17:
 						{
-							bonusType=(int)Entities.BonusType.BossBonusGalaxyBattleScoutsDefence;
+							bonusType=(int)Entities.BonusType.AddRatingPtsToAnarchyAlliances;
 							break;
 						}
 						case 18:
 						{
-							bonusType=(int)Entities.BonusType.BossBonusGalaxyBattleScoutsPower;
+							bonusType=(int)Entities.BonusType.AddRatingPtsToDemocraticAlliances;
 							break;
 						}
 						case 19:
 						{
-							bonusType=(int)Entities.BonusType.BossBonusGalaxyBattleScoutsSpeed;
+							bonusType=(int)Entities.BonusType.AddRatingPtsToClosedAlliances;
 							break;
 						}
 						case 20:
 						{
-							bonusType=(int)Entities.BonusType.BossBonusGalaxyBattleWarehouseDeaterminger;
+							bonusType=(int)Entities.BonusType.AddRatingPtsToDictatorshipAlliances;
 							break;
 						}
 						case 21:
 						{
-							bonusType=(int)Entities.BonusType.BossBonusGalaxyBattleWarehouseMaximum;
+							bonusType=(int)Entities.BonusType.IncreaseProbabilityOfWrongInfoAboutTechs;
 							break;
 						}
 						case 22:
 						{
-							bonusType=(int)Entities.BonusType.BossBonusGalaxyMining;
+							bonusType=(int)Entities.BonusType.IncreasePreventingOfStealingProbability;
 							break;
 						}
 						case 23:
 						{
-							bonusType=(int)Entities.BonusType.BossBonusGalaxyTransportingBicycle;
+							bonusType=(int)Entities.BonusType.IncreaseAddedRatingPts;
 							break;
 						}
 						case 24:
 						{
-							bonusType=(int)Entities.BonusType.BossBonusGalaxyTransportingRickshaw;
+							bonusType=(int)Entities.BonusType.AbilityToCreateCompanyFleetType;
 							break;
 						}
 						case 25:
 						{
-							bonusType=(int)Entities.BonusType.BossBonusPanelSpecial;
+							bonusType=(int)Entities.BonusType.AbilityToCreateDivisionFleetType;
 							break;
 						}
 						case 26:
 						{
-							bonusType=(int)Entities.BonusType.BossBonusPanelSurvival;
+							bonusType=(int)Entities.BonusType.AbilityToCreateRegimentFleetType;
 							break;
 						}
 						case 27:
 						{
-							bonusType=(int)Entities.BonusType.PermanentMiningDurability;
+							bonusType=(int)Entities.BonusType.AbilityToCreateBrigadeFleetType;
 							break;
 						}
 						case 28:
 						{
-							bonusType=(int)Entities.BonusType.PermanentMiningMining;
+							bonusType=(int)Entities.BonusType.AbilityToCreateCorpsFleetType;
 							break;
 						}
 						case 29:
 						{
-							bonusType=(int)Entities.BonusType.PermanentMiningPercentageStorageMining;
+							bonusType=(int)Entities.BonusType.AbilityToCreateArmyFleetType;
 							break;
 						}
 						case 30:
 						{
-							bonusType=(int)Entities.BonusType.PermanentMiningScouts;
+							bonusType=(int)Entities.BonusType.AbilityToCreateFrontFleetType;
 							break;
 						}
 						case 31:
 						{
-							bonusType=(int)Entities.BonusType.PremamentMiningStorageProtectiveMining;
+							bonusType=(int)Entities.BonusType.AbilityToCreateBaseFleetType;
 							break;
 						}
 						case 32:
 						{
-							bonusType=(int)Entities.BonusType.PremiumCard;
+							bonusType=(int)Entities.BonusType.IncreaseWeaponsLaserDamage;
 							break;
 						}
 						case 33:
 						{
-							bonusType=(int)Entities.BonusType.RecoveryAlloys;
+							bonusType=(int)Entities.BonusType.IncreaseWeaponsBlasterDamage;
 							break;
 						}
 						case 34:
 						{
-							bonusType=(int)Entities.BonusType.RecoveryAlloysOnHeavyCruisers;
+							bonusType=(int)Entities.BonusType.IncreaseWeaponsGunDamage;
 							break;
 						}
 						case 35:
 						{
-							bonusType=(int)Entities.BonusType.RecoveryAlloysOnShips;
+							bonusType=(int)Entities.BonusType.IncreaseWeaponsMissleDamage;
 							break;
 						}
 						case 36:
 						{
-							bonusType=(int)Entities.BonusType.RecoveryAlloysPlanet;
+							bonusType=(int)Entities.BonusType.IncreaseModuleWeaponsLaserDamage;
 							break;
 						}
 						case 37:
 						{
-							bonusType=(int)Entities.BonusType.ResearchTimeReduction;
+							bonusType=(int)Entities.BonusType.IncreaseModuleWeaponsBlasterDamage;
 							break;
 						}
 						case 38:
 						{
-							bonusType=(int)Entities.BonusType.ResourcesInGalaxyBattle;
+							bonusType=(int)Entities.BonusType.IncreaseModuleWeaponsGunDamage;
 							break;
 						}
 						case 39:
 						{
-							bonusType=(int)Entities.BonusType.StartUpBonus;
+							bonusType=(int)Entities.BonusType.IncreaseModuleWeaponsMissleDamage;
 							break;
 						}
 						default:
@@ -610,57 +610,57 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		// entry for entry.
 		switch (type)
 		{
-			case Entities.CardType.EmptySpacesInFlits:
+			case Entities.CardType.Alloys:
 			{
 				ProtoWriter.WriteInt32(0, writer);
 				break;
 			}
-			case Entities.CardType.EmptySpacesInTechnologies:
+			case Entities.CardType.Electronics:
 			{
 				ProtoWriter.WriteInt32(1, writer);
 				break;
 			}
-			case Entities.CardType.FasterAcceleration:
+			case Entities.CardType.Helium:
 			{
 				ProtoWriter.WriteInt32(2, writer);
 				break;
 			}
-			case Entities.CardType.HigherDefense:
+			case Entities.CardType.Silver:
 			{
 				ProtoWriter.WriteInt32(3, writer);
 				break;
 			}
-			case Entities.CardType.HighPowerReal:
+			case Entities.CardType.Ship:
 			{
 				ProtoWriter.WriteInt32(4, writer);
 				break;
 			}
-			case Entities.CardType.IncreaseHullStrength:
+			case Entities.CardType.Booster:
 			{
 				ProtoWriter.WriteInt32(5, writer);
 				break;
 			}
-			case Entities.CardType.LongerActionbars:
+			case Entities.CardType.Imperials:
 			{
 				ProtoWriter.WriteInt32(6, writer);
 				break;
 			}
-			case Entities.CardType.PermanentMining:
+			case Entities.CardType.DarkMatter:
 			{
 				ProtoWriter.WriteInt32(7, writer);
 				break;
 			}
-			case Entities.CardType.ShortenTimeReseach:
+			case Entities.CardType.SpaceStationProtection:
 			{
 				ProtoWriter.WriteInt32(8, writer);
 				break;
 			}
-			case Entities.CardType.Storage:
+			case Entities.CardType.PirateProtection:
 			{
 				ProtoWriter.WriteInt32(9, writer);
 				break;
 			}
-			case Entities.CardType.WastePercentage:
+			case Entities.CardType.Bonus:
 			{
 				ProtoWriter.WriteInt32(10, writer);
 				break;
@@ -760,57 +760,57 @@ public sealed partial class ProtobufTypeModel : TypeModel
 					{
 						case 0:
 						{
-							cardType=(int)Entities.CardType.EmptySpacesInFlits;
+							cardType=(int)Entities.CardType.Alloys;
 							break;
 						}
 						case 1:
 						{
-							cardType=(int)Entities.CardType.EmptySpacesInTechnologies;
+							cardType=(int)Entities.CardType.Electronics;
 							break;
 						}
 						case 2:
 						{
-							cardType=(int)Entities.CardType.FasterAcceleration;
+							cardType=(int)Entities.CardType.Helium;
 							break;
 						}
 						case 3:
 						{
-							cardType=(int)Entities.CardType.HigherDefense;
+							cardType=(int)Entities.CardType.Silver;
 							break;
 						}
 						case 4:
 						{
-							cardType=(int)Entities.CardType.HighPowerReal;
+							cardType=(int)Entities.CardType.Ship;
 							break;
 						}
 						case 5:
 						{
-							cardType=(int)Entities.CardType.IncreaseHullStrength;
+							cardType=(int)Entities.CardType.Booster;
 							break;
 						}
 						case 6:
 						{
-							cardType=(int)Entities.CardType.LongerActionbars;
+							cardType=(int)Entities.CardType.Imperials;
 							break;
 						}
 						case 7:
 						{
-							cardType=(int)Entities.CardType.PermanentMining;
+							cardType=(int)Entities.CardType.DarkMatter;
 							break;
 						}
 						case 8:
 						{
-							cardType=(int)Entities.CardType.ShortenTimeReseach;
+							cardType=(int)Entities.CardType.SpaceStationProtection;
 							break;
 						}
 						case 9:
 						{
-							cardType=(int)Entities.CardType.Storage;
+							cardType=(int)Entities.CardType.PirateProtection;
 							break;
 						}
 						case 10:
 						{
-							cardType=(int)Entities.CardType.WastePercentage;
+							cardType=(int)Entities.CardType.Bonus;
 							break;
 						}
 						default:
@@ -890,42 +890,42 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		// Writing an unlisted value throws after header 77 is already out.
 		switch (fleetType)
 		{
-			case Entities.FleetType.Battle:
+			case Entities.FleetType.Company:
 			{
 				ProtoWriter.WriteInt32(0, writer);
 				break;
 			}
-			case Entities.FleetType.BattleAlliances:
+			case Entities.FleetType.Division:
 			{
 				ProtoWriter.WriteInt32(1, writer);
 				break;
 			}
-			case Entities.FleetType.Depot:
+			case Entities.FleetType.Regiment:
 			{
 				ProtoWriter.WriteInt32(2, writer);
 				break;
 			}
-			case Entities.FleetType.Galaxy:
+			case Entities.FleetType.Brigade:
 			{
 				ProtoWriter.WriteInt32(3, writer);
 				break;
 			}
-			case Entities.FleetType.GalaxyBattle:
+			case Entities.FleetType.Corps:
 			{
 				ProtoWriter.WriteInt32(4, writer);
 				break;
 			}
-			case Entities.FleetType.Scouts:
+			case Entities.FleetType.Army:
 			{
 				ProtoWriter.WriteInt32(5, writer);
 				break;
 			}
-			case Entities.FleetType.Transporter:
+			case Entities.FleetType.Front:
 			{
 				ProtoWriter.WriteInt32(6, writer);
 				break;
 			}
-			case Entities.FleetType.TransporterWithEspionage:
+			case Entities.FleetType.Base:
 			{
 				ProtoWriter.WriteInt32(7, writer);
 				break;
@@ -981,27 +981,27 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		// Mined resources map to wire numbers 0 to 4. The reading side must use the same table.
 		switch (minedResource)
 		{
-			case Entities.ResourceType.Ali:
+			case Entities.ResourceType.DarkMatter:
 			{
 				ProtoWriter.WriteInt32(0, writer);
 				break;
 			}
-			case Entities.ResourceType.DarkMatter:
+			case Entities.ResourceType.Silver:
 			{
 				ProtoWriter.WriteInt32(1, writer);
 				break;
 			}
-			case Entities.ResourceType.Electronics:
+			case Entities.ResourceType.Alloys:
 			{
 				ProtoWriter.WriteInt32(2, writer);
 				break;
 			}
-			case Entities.ResourceType.Helium:
+			case Entities.ResourceType.Electronics:
 			{
 				ProtoWriter.WriteInt32(3, writer);
 				break;
 			}
-			case Entities.ResourceType.Silver:
+			case Entities.ResourceType.Helium:
 			{
 				ProtoWriter.WriteInt32(4, writer);
 				break;

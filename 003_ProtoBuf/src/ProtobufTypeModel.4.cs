@@ -319,18 +319,18 @@ private static void Write(Entities.Poll obj, ProtoBuf.ProtoWriter writer) {
     int num = nullable.GetValueOrDefault();
     // Field 128 with wire type Varint gives the key (128 << 3) | 0 = 1024, which encodes in two
     // bytes. Every field number up to 2047 fits in a two-byte key.
-    ProtoBuf.ProtoWriter.WriteFieldHeader(128, ProtoBuf.WireType.Varint, writer);
+    ProtoBuf.ProtoWriter.WriteFieldHeader(128, ProtoBuf.WireType.Variant, writer);
     ProtoBuf.ProtoWriter.WriteInt32(num, writer);
   }
   nullable = obj.CandidateUserId;
   if (nullable != null) {
     int num2 = nullable.GetValueOrDefault();
-    ProtoBuf.ProtoWriter.WriteFieldHeader(129, ProtoBuf.WireType.Varint, writer);
+    ProtoBuf.ProtoWriter.WriteFieldHeader(129, ProtoBuf.WireType.Variant, writer);
     ProtoBuf.ProtoWriter.WriteInt32(num2, writer);
   }
   // Id, StartDate, Type and both vote counts are always written, even when zero.
   int id = obj.Id;
-  ProtoBuf.ProtoWriter.WriteFieldHeader(130, ProtoBuf.WireType.Varint, writer);
+  ProtoBuf.ProtoWriter.WriteFieldHeader(130, ProtoBuf.WireType.Variant, writer);
   ProtoBuf.ProtoWriter.WriteInt32(id, writer);
   System.DateTime startDate = obj.StartDate;
   // StartDate goes out with the String (length-delimited) wire type because BclHelpers writes the
@@ -338,7 +338,7 @@ private static void Write(Entities.Poll obj, ProtoBuf.ProtoWriter writer) {
   ProtoBuf.ProtoWriter.WriteFieldHeader(131, ProtoBuf.WireType.String, writer);
   ProtoBuf.BclHelpers.WriteDateTime(startDate, writer);
   Entities.PollType pollType = obj.Type;
-  ProtoBuf.ProtoWriter.WriteFieldHeader(132, ProtoBuf.WireType.Varint, writer);
+  ProtoBuf.ProtoWriter.WriteFieldHeader(132, ProtoBuf.WireType.Variant, writer);
   Entities.PollType key = pollType;
   // PollType 0 is the only value this model accepts. Any other value throws here, and it would
   // also throw when read.
@@ -348,10 +348,10 @@ private static void Write(Entities.Poll obj, ProtoBuf.ProtoWriter writer) {
     ProtoBuf.ProtoWriter.ThrowEnumException(writer, key);
   }
   int voicesNo = obj.VoicesNo;
-  ProtoBuf.ProtoWriter.WriteFieldHeader(133, ProtoBuf.WireType.Varint, writer);
+  ProtoBuf.ProtoWriter.WriteFieldHeader(133, ProtoBuf.WireType.Variant, writer);
   ProtoBuf.ProtoWriter.WriteInt32(voicesNo, writer);
   int voicesYes = obj.VoicesYes;
-  ProtoBuf.ProtoWriter.WriteFieldHeader(134, ProtoBuf.WireType.Varint, writer);
+  ProtoBuf.ProtoWriter.WriteFieldHeader(134, ProtoBuf.WireType.Variant, writer);
   ProtoBuf.ProtoWriter.WriteInt32(voicesYes, writer);
 }
 /// <summary>
@@ -472,15 +472,15 @@ private static void Write(Entities.ShipTacticsPosition obj, ProtoBuf.ProtoWriter
   ProtoBuf.ProtoWriter.WriteFieldHeader(135, ProtoBuf.WireType.Fixed64, writer);
   ProtoBuf.ProtoWriter.WriteDouble(quantity, writer);
   int shipId = obj.ShipId;
-  ProtoBuf.ProtoWriter.WriteFieldHeader(136, ProtoBuf.WireType.Varint, writer);
+  ProtoBuf.ProtoWriter.WriteFieldHeader(136, ProtoBuf.WireType.Variant, writer);
   ProtoBuf.ProtoWriter.WriteInt32(shipId, writer);
   // Column and row indexes use Varint Int32. In that encoding a negative index takes ten bytes,
   // while 0 to 127 takes one.
   int waveColumnIndex = obj.WaveColumnIndex;
-  ProtoBuf.ProtoWriter.WriteFieldHeader(137, ProtoBuf.WireType.Varint, writer);
+  ProtoBuf.ProtoWriter.WriteFieldHeader(137, ProtoBuf.WireType.Variant, writer);
   ProtoBuf.ProtoWriter.WriteInt32(waveColumnIndex, writer);
   int waveRowIndex = obj.WaveRowIndex;
-  ProtoBuf.ProtoWriter.WriteFieldHeader(138, ProtoBuf.WireType.Varint, writer);
+  ProtoBuf.ProtoWriter.WriteFieldHeader(138, ProtoBuf.WireType.Variant, writer);
   ProtoBuf.ProtoWriter.WriteInt32(waveRowIndex, writer);
 }
 /// <summary>
@@ -573,11 +573,11 @@ private static void Write(Entities.Galaxy obj, ProtoBuf.ProtoWriter writer) {
   ProtoBuf.ProtoWriter.WriteFieldHeader(143, ProtoBuf.WireType.Fixed32, writer);
   ProtoBuf.ProtoWriter.WriteSingle(heliumKoeff, writer);
   int id = obj.Id;
-  ProtoBuf.ProtoWriter.WriteFieldHeader(144, ProtoBuf.WireType.Varint, writer);
+  ProtoBuf.ProtoWriter.WriteFieldHeader(144, ProtoBuf.WireType.Variant, writer);
   ProtoBuf.ProtoWriter.WriteInt32(id, writer);
   // A bool is written as a one-byte Varint, 0 or 1.
   bool isForNewUsers = obj.IsForNewUsers;
-  ProtoBuf.ProtoWriter.WriteFieldHeader(145, ProtoBuf.WireType.Varint, writer);
+  ProtoBuf.ProtoWriter.WriteFieldHeader(145, ProtoBuf.WireType.Variant, writer);
   ProtoBuf.ProtoWriter.WriteBoolean(isForNewUsers, writer);
   // A null Name is left out of the stream. The reader then keeps whatever Name the target object
   // already has.
@@ -588,16 +588,16 @@ private static void Write(Entities.Galaxy obj, ProtoBuf.ProtoWriter writer) {
   }
   // OffsetX and OffsetY are signed Varint Int32, so negative offsets take ten bytes each.
   int offsetX = obj.OffsetX;
-  ProtoBuf.ProtoWriter.WriteFieldHeader(147, ProtoBuf.WireType.Varint, writer);
+  ProtoBuf.ProtoWriter.WriteFieldHeader(147, ProtoBuf.WireType.Variant, writer);
   ProtoBuf.ProtoWriter.WriteInt32(offsetX, writer);
   int offsetY = obj.OffsetY;
-  ProtoBuf.ProtoWriter.WriteFieldHeader(148, ProtoBuf.WireType.Varint, writer);
+  ProtoBuf.ProtoWriter.WriteFieldHeader(148, ProtoBuf.WireType.Variant, writer);
   ProtoBuf.ProtoWriter.WriteInt32(offsetY, writer);
   float silverKoeff = obj.SilverKoeff;
   ProtoBuf.ProtoWriter.WriteFieldHeader(149, ProtoBuf.WireType.Fixed32, writer);
   ProtoBuf.ProtoWriter.WriteSingle(silverKoeff, writer);
   Entities.GalaxyType type = obj.Type;
-  ProtoBuf.ProtoWriter.WriteFieldHeader(150, ProtoBuf.WireType.Varint, writer);
+  ProtoBuf.ProtoWriter.WriteFieldHeader(150, ProtoBuf.WireType.Variant, writer);
   Entities.GalaxyType key = type;
   // GalaxyType is limited to 0 through 3 on both write and read. A value such as 4 throws here.
   int typeValue = (int)key;

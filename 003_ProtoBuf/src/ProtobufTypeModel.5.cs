@@ -4,7 +4,6 @@ using ProtoBuf.Meta;
 using SharedLib;
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 public sealed partial class ProtobufTypeModel : TypeModel
 {
@@ -80,16 +79,16 @@ public sealed partial class ProtobufTypeModel : TypeModel
         ProtoWriter.WriteFieldHeader(161, WireType.Variant, dest);
         switch (senderType)
         {
-            case MailSenderType.Alliance:
+            case MailSenderType.SpaceStationCrew:
                 ProtoWriter.WriteInt32((int)0, dest);
                 break;
-            case MailSenderType.Commander:
+            case MailSenderType.TheEmpire:
                 ProtoWriter.WriteInt32((int)1, dest);
                 break;
-            case MailSenderType.Npc:
+            case MailSenderType.Alliance:
                 ProtoWriter.WriteInt32((int)2, dest);
                 break;
-            case MailSenderType.SuperAdmin:
+            case MailSenderType.SpaceStationOwner:
                 ProtoWriter.WriteInt32((int)3, dest);
                 break;
             default:
@@ -103,43 +102,43 @@ public sealed partial class ProtobufTypeModel : TypeModel
         ProtoWriter.WriteFieldHeader(162, WireType.Variant, dest);
         switch (subjectType)
         {
-            case MailSubjectType.Alliance:
+            case MailSubjectType.Default:
                 ProtoWriter.WriteInt32((int)0, dest);
                 break;
-            case MailSubjectType.Armor:
+            case MailSubjectType.BattleResult:
                 ProtoWriter.WriteInt32((int)1, dest);
                 break;
-            case MailSubjectType.Battle:
+            case MailSubjectType.BuyImperials:
                 ProtoWriter.WriteInt32((int)2, dest);
                 break;
-            case MailSubjectType.Equipment:
+            case MailSubjectType.CommanderWeeklyRatingsCompetitionResult:
                 ProtoWriter.WriteInt32((int)3, dest);
                 break;
-            case MailSubjectType.Expedition:
+            case MailSubjectType.CommanderOverallRatingsCompetitionResult:
                 ProtoWriter.WriteInt32((int)4, dest);
                 break;
-            case MailSubjectType.Fuel:
+            case MailSubjectType.AllianceWeeklyRatingsCompetitionResult:
                 ProtoWriter.WriteInt32((int)5, dest);
                 break;
-            case MailSubjectType.ItemPack:
+            case MailSubjectType.AllianceOverallRatingsCompetitionResult:
                 ProtoWriter.WriteInt32((int)6, dest);
                 break;
-            case MailSubjectType.Massif:
+            case MailSubjectType.PackagePurchase:
                 ProtoWriter.WriteInt32((int)7, dest);
                 break;
-            case MailSubjectType.Module:
+            case MailSubjectType.WelcomeToAlliance:
                 ProtoWriter.WriteInt32((int)8, dest);
                 break;
-            case MailSubjectType.Ore:
+            case MailSubjectType.NewMember:
                 ProtoWriter.WriteInt32((int)9, dest);
                 break;
-            case MailSubjectType.Payment:
+            case MailSubjectType.InvitationRejected:
                 ProtoWriter.WriteInt32((int)10, dest);
                 break;
-            case MailSubjectType.Peace:
+            case MailSubjectType.ApplicationRejected:
                 ProtoWriter.WriteInt32((int)11, dest);
                 break;
-            case MailSubjectType.Spy:
+            case MailSubjectType.NoPlacesInAlliance:
                 ProtoWriter.WriteInt32((int)12, dest);
                 break;
             default:
@@ -154,13 +153,13 @@ public sealed partial class ProtobufTypeModel : TypeModel
         }
         MailType mailType = value.Type;
         ProtoWriter.WriteFieldHeader(164, WireType.Variant, dest);
-        // MessageBox is sent as 0 and ToAllianceMessageBox as 1; any other value throws as above.
+        // Info is sent as 0 and AllianceJoinOffer as 1; any other value throws as above.
         switch (mailType)
         {
-            case MailType.MessageBox:
+            case MailType.Info:
                 ProtoWriter.WriteInt32((int)0, dest);
                 break;
-            case MailType.ToAllianceMessageBox:
+            case MailType.AllianceJoinOffer:
                 ProtoWriter.WriteInt32((int)1, dest);
                 break;
             default:
@@ -206,16 +205,16 @@ public sealed partial class ProtobufTypeModel : TypeModel
         // matches on these same angles, so both switches must change together.
         switch (rotation)
         {
-            case ModuleRotation.Degrees0:
+            case ModuleRotation.Deg0:
                 ProtoWriter.WriteInt32((int)0, dest);
                 break;
-            case ModuleRotation.Degrees90:
+            case ModuleRotation.Deg90:
                 ProtoWriter.WriteInt32((int)90, dest);
                 break;
-            case ModuleRotation.Degrees180:
+            case ModuleRotation.Deg180:
                 ProtoWriter.WriteInt32((int)180, dest);
                 break;
-            case ModuleRotation.Degrees270:
+            case ModuleRotation.Deg270:
                 ProtoWriter.WriteInt32((int)270, dest);
                 break;
             default:
@@ -229,94 +228,94 @@ public sealed partial class ProtobufTypeModel : TypeModel
             // Module types are sent as consecutive codes 0 to 29, in this listed order. The
             // reader's table uses the same codes, and inserting a member in the middle changes the
             // meaning of every later code.
-            case ModuleType.Artilery:
+            case ModuleType.SpaceStation:
                 ProtoWriter.WriteInt32((int)0, dest);
                 break;
-            case ModuleType.ArtileryProject:
+            case ModuleType.ConnectionChamberCross:
                 ProtoWriter.WriteInt32((int)1, dest);
                 break;
-            case ModuleType.ArtileryProjectWall:
+            case ModuleType.ConnectionChamberTShape:
                 ProtoWriter.WriteInt32((int)2, dest);
                 break;
-            case ModuleType.ArtileryProjectWallYard:
+            case ModuleType.ConnectionChamberTube:
                 ProtoWriter.WriteInt32((int)3, dest);
                 break;
-            case ModuleType.ArtileryYard:
+            case ModuleType.SilverDepository:
                 ProtoWriter.WriteInt32((int)4, dest);
                 break;
-            case ModuleType.ArtileryYardWall:
+            case ModuleType.AlloysWarehouse:
                 ProtoWriter.WriteInt32((int)5, dest);
                 break;
-            case ModuleType.ArtileryYardWallProject:
+            case ModuleType.ElectronicsWarehouse:
                 ProtoWriter.WriteInt32((int)6, dest);
                 break;
-            case ModuleType.ArtileryYardWallProjectReactor:
+            case ModuleType.HeliumReservoir:
                 ProtoWriter.WriteInt32((int)7, dest);
                 break;
-            case ModuleType.ArtileryYardWallProjectReactorAssembly:
+            case ModuleType.SilverMinerDrone:
                 ProtoWriter.WriteInt32((int)8, dest);
                 break;
-            case ModuleType.Lab:
+            case ModuleType.AlloyWorks:
                 ProtoWriter.WriteInt32((int)9, dest);
                 break;
-            case ModuleType.Massif:
+            case ModuleType.ElectronicsFactory:
                 ProtoWriter.WriteInt32((int)10, dest);
                 break;
-            case ModuleType.MassifArtilery:
+            case ModuleType.HeliumExtractor:
                 ProtoWriter.WriteInt32((int)11, dest);
                 break;
-            case ModuleType.MassifArteriProject:
+            case ModuleType.Spaceshipyard:
                 ProtoWriter.WriteInt32((int)12, dest);
                 break;
-            case ModuleType.MassifArteriProjectConvertor:
+            case ModuleType.SpaceshipsDock:
                 ProtoWriter.WriteInt32((int)13, dest);
                 break;
-            case ModuleType.MassifAssembly:
+            case ModuleType.ModulesWorkshop:
                 ProtoWriter.WriteInt32((int)14, dest);
                 break;
-            case ModuleType.MassifConvertor:
+            case ModuleType.SpaceshipsWorkshop:
                 ProtoWriter.WriteInt32((int)15, dest);
                 break;
-            case ModuleType.MassifConvertorYard:
+            case ModuleType.LaserArmament:
                 ProtoWriter.WriteInt32((int)16, dest);
                 break;
-            case ModuleType.MassifMechos:
+            case ModuleType.BlasterArmament:
                 ProtoWriter.WriteInt32((int)17, dest);
                 break;
-            case ModuleType.MassifMechosArmor:
+            case ModuleType.GunArmament:
                 ProtoWriter.WriteInt32((int)18, dest);
                 break;
-            case ModuleType.MassifMechosProject:
+            case ModuleType.MissilesLauncher:
                 ProtoWriter.WriteInt32((int)19, dest);
                 break;
-            case ModuleType.MassifMechosProjectLab:
+            case ModuleType.EnergyShield:
                 ProtoWriter.WriteInt32((int)20, dest);
                 break;
-            case ModuleType.MassifMechosYard:
+            case ModuleType.ThermalShield:
                 ProtoWriter.WriteInt32((int)21, dest);
                 break;
-            case ModuleType.MassifMechosYardArmor:
+            case ModuleType.HeavyArmour:
                 ProtoWriter.WriteInt32((int)22, dest);
                 break;
-            case ModuleType.MassifMechosYardProject:
+            case ModuleType.AntiMissileSystem:
                 ProtoWriter.WriteInt32((int)23, dest);
                 break;
-            case ModuleType.MassifMechosYardProjectFactory:
+            case ModuleType.ScienceLab:
                 ProtoWriter.WriteInt32((int)24, dest);
                 break;
-            case ModuleType.MassifMine:
+            case ModuleType.EspionageBureau:
                 ProtoWriter.WriteInt32((int)25, dest);
                 break;
-            case ModuleType.MassifMintMetane:
+            case ModuleType.TradeCenter:
                 ProtoWriter.WriteInt32((int)26, dest);
                 break;
-            case ModuleType.MassifMintMetaneKatalist:
+            case ModuleType.Embassy:
                 ProtoWriter.WriteInt32((int)27, dest);
                 break;
-            case ModuleType.MassifMintMetaneProject:
+            case ModuleType.Congress:
                 ProtoWriter.WriteInt32((int)28, dest);
                 break;
-            case ModuleType.MassifMintMetaneProjectCollector:
+            case ModuleType.InterstellarPropagandaEmmiter:
                 ProtoWriter.WriteInt32((int)29, dest);
                 break;
             default:
@@ -402,16 +401,16 @@ public sealed partial class ProtobufTypeModel : TypeModel
                     switch (enumValue)
                     {
                         case 0:
-                            value.SenderType = MailSenderType.Alliance;
+                            value.SenderType = MailSenderType.SpaceStationCrew;
                             break;
                         case 1:
-                            value.SenderType = MailSenderType.Commander;
+                            value.SenderType = MailSenderType.TheEmpire;
                             break;
                         case 2:
-                            value.SenderType = MailSenderType.Npc;
+                            value.SenderType = MailSenderType.Alliance;
                             break;
                         case 3:
-                            value.SenderType = MailSenderType.SuperAdmin;
+                            value.SenderType = MailSenderType.SpaceStationOwner;
                             break;
                         default:
                             // An unknown code throws and aborts the whole read. There is no
@@ -426,43 +425,43 @@ public sealed partial class ProtobufTypeModel : TypeModel
                     switch (enumValue)
                     {
                         case 0:
-                            value.SubjectType = MailSubjectType.Alliance;
+                            value.SubjectType = MailSubjectType.Default;
                             break;
                         case 1:
-                            value.SubjectType = MailSubjectType.Armor;
+                            value.SubjectType = MailSubjectType.BattleResult;
                             break;
                         case 2:
-                            value.SubjectType = MailSubjectType.Battle;
+                            value.SubjectType = MailSubjectType.BuyImperials;
                             break;
                         case 3:
-                            value.SubjectType = MailSubjectType.Equipment;
+                            value.SubjectType = MailSubjectType.CommanderWeeklyRatingsCompetitionResult;
                             break;
                         case 4:
-                            value.SubjectType = MailSubjectType.Expedition;
+                            value.SubjectType = MailSubjectType.CommanderOverallRatingsCompetitionResult;
                             break;
                         case 5:
-                            value.SubjectType = MailSubjectType.Fuel;
+                            value.SubjectType = MailSubjectType.AllianceWeeklyRatingsCompetitionResult;
                             break;
                         case 6:
-                            value.SubjectType = MailSubjectType.ItemPack;
+                            value.SubjectType = MailSubjectType.AllianceOverallRatingsCompetitionResult;
                             break;
                         case 7:
-                            value.SubjectType = MailSubjectType.Massif;
+                            value.SubjectType = MailSubjectType.PackagePurchase;
                             break;
                         case 8:
-                            value.SubjectType = MailSubjectType.Module;
+                            value.SubjectType = MailSubjectType.WelcomeToAlliance;
                             break;
                         case 9:
-                            value.SubjectType = MailSubjectType.Ore;
+                            value.SubjectType = MailSubjectType.NewMember;
                             break;
                         case 10:
-                            value.SubjectType = MailSubjectType.Payment;
+                            value.SubjectType = MailSubjectType.InvitationRejected;
                             break;
                         case 11:
-                            value.SubjectType = MailSubjectType.Peace;
+                            value.SubjectType = MailSubjectType.ApplicationRejected;
                             break;
                         case 12:
-                            value.SubjectType = MailSubjectType.Spy;
+                            value.SubjectType = MailSubjectType.NoPlacesInAlliance;
                             break;
                         default:
                             source.ThrowEnumException(typeof(MailSubjectType), enumValue);
@@ -480,10 +479,10 @@ public sealed partial class ProtobufTypeModel : TypeModel
                     switch (enumValue)
                     {
                         case 0:
-                            value.Type = MailType.MessageBox;
+                            value.Type = MailType.Info;
                             break;
                         case 1:
-                            value.Type = MailType.ToAllianceMessageBox;
+                            value.Type = MailType.AllianceJoinOffer;
                             break;
                         default:
                             source.ThrowEnumException(typeof(MailType), enumValue);
@@ -552,16 +551,16 @@ public sealed partial class ProtobufTypeModel : TypeModel
                     switch (enumValue)
                     {
                         case 0:
-                            value.Rotation = ModuleRotation.Degrees0;
+                            value.Rotation = ModuleRotation.Deg0;
                             break;
                         case 90:
-                            value.Rotation = ModuleRotation.Degrees90;
+                            value.Rotation = ModuleRotation.Deg90;
                             break;
                         case 180:
-                            value.Rotation = ModuleRotation.Degrees180;
+                            value.Rotation = ModuleRotation.Deg180;
                             break;
                         case 270:
-                            value.Rotation = ModuleRotation.Degrees270;
+                            value.Rotation = ModuleRotation.Deg270;
                             break;
                         default:
                             // Any angle other than the four multiples of 90 throws.
@@ -577,94 +576,94 @@ public sealed partial class ProtobufTypeModel : TypeModel
                     switch (enumValue)
                     {
                         case 0:
-                            value.Type = ModuleType.Artilery;
+                            value.Type = ModuleType.SpaceStation;
                             break;
                         case 1:
-                            value.Type = ModuleType.ArtileryProject;
+                            value.Type = ModuleType.ConnectionChamberCross;
                             break;
                         case 2:
-                            value.Type = ModuleType.ArtileryProjectWall;
+                            value.Type = ModuleType.ConnectionChamberTShape;
                             break;
                         case 3:
-                            value.Type = ModuleType.ArtileryProjectWallYard;
+                            value.Type = ModuleType.ConnectionChamberTube;
                             break;
                         case 4:
-                            value.Type = ModuleType.ArtileryYard;
+                            value.Type = ModuleType.SilverDepository;
                             break;
                         case 5:
-                            value.Type = ModuleType.ArtileryYardWall;
+                            value.Type = ModuleType.AlloysWarehouse;
                             break;
                         case 6:
-                            value.Type = ModuleType.ArtileryYardWallProject;
+                            value.Type = ModuleType.ElectronicsWarehouse;
                             break;
                         case 7:
-                            value.Type = ModuleType.ArtileryYardWallProjectReactor;
+                            value.Type = ModuleType.HeliumReservoir;
                             break;
                         case 8:
-                            value.Type = ModuleType.ArtileryYardWallProjectReactorAssembly;
+                            value.Type = ModuleType.SilverMinerDrone;
                             break;
                         case 9:
-                            value.Type = ModuleType.Lab;
+                            value.Type = ModuleType.AlloyWorks;
                             break;
                         case 10:
-                            value.Type = ModuleType.Massif;
+                            value.Type = ModuleType.ElectronicsFactory;
                             break;
                         case 11:
-                            value.Type = ModuleType.MassifArtilery;
+                            value.Type = ModuleType.HeliumExtractor;
                             break;
                         case 12:
-                            value.Type = ModuleType.MassifArteriProject;
+                            value.Type = ModuleType.Spaceshipyard;
                             break;
                         case 13:
-                            value.Type = ModuleType.MassifArteriProjectConvertor;
+                            value.Type = ModuleType.SpaceshipsDock;
                             break;
                         case 14:
-                            value.Type = ModuleType.MassifAssembly;
+                            value.Type = ModuleType.ModulesWorkshop;
                             break;
                         case 15:
-                            value.Type = ModuleType.MassifConvertor;
+                            value.Type = ModuleType.SpaceshipsWorkshop;
                             break;
                         case 16:
-                            value.Type = ModuleType.MassifConvertorYard;
+                            value.Type = ModuleType.LaserArmament;
                             break;
                         case 17:
-                            value.Type = ModuleType.MassifMechos;
+                            value.Type = ModuleType.BlasterArmament;
                             break;
                         case 18:
-                            value.Type = ModuleType.MassifMechosArmor;
+                            value.Type = ModuleType.GunArmament;
                             break;
                         case 19:
-                            value.Type = ModuleType.MassifMechosProject;
+                            value.Type = ModuleType.MissilesLauncher;
                             break;
                         case 20:
-                            value.Type = ModuleType.MassifMechosProjectLab;
+                            value.Type = ModuleType.EnergyShield;
                             break;
                         case 21:
-                            value.Type = ModuleType.MassifMechosYard;
+                            value.Type = ModuleType.ThermalShield;
                             break;
                         case 22:
-                            value.Type = ModuleType.MassifMechosYardArmor;
+                            value.Type = ModuleType.HeavyArmour;
                             break;
                         case 23:
-                            value.Type = ModuleType.MassifMechosYardProject;
+                            value.Type = ModuleType.AntiMissileSystem;
                             break;
                         case 24:
-                            value.Type = ModuleType.MassifMechosYardProjectFactory;
+                            value.Type = ModuleType.ScienceLab;
                             break;
                         case 25:
-                            value.Type = ModuleType.MassifMine;
+                            value.Type = ModuleType.EspionageBureau;
                             break;
                         case 26:
-                            value.Type = ModuleType.MassifMintMetane;
+                            value.Type = ModuleType.TradeCenter;
                             break;
                         case 27:
-                            value.Type = ModuleType.MassifMintMetaneKatalist;
+                            value.Type = ModuleType.Embassy;
                             break;
                         case 28:
-                            value.Type = ModuleType.MassifMintMetaneProject;
+                            value.Type = ModuleType.Congress;
                             break;
                         case 29:
-                            value.Type = ModuleType.MassifMintMetaneProjectCollector;
+                            value.Type = ModuleType.InterstellarPropagandaEmmiter;
                             break;
                         default:
                             source.ThrowEnumException(typeof(ModuleType), enumValue);

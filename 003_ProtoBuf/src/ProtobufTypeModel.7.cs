@@ -50,14 +50,14 @@ public sealed partial class ProtobufTypeModel : TypeModel {
                         ProtoReader.NoteObject(value, source);
                     }
                     int tmp6 = (int)source.ReadInt32();
-                    // The mapping is explicit: wire 0 to 3 become Laser, Torpedo, Mass and Plasma,
+                    // The mapping is explicit: wire 0 to 3 become Laser, Blaster, HeavyGun and Missile,
                     // whatever their underlying enum values. A wire value of 4 or -1 throws
                     // instead of producing an undefined enum.
                     switch(tmp6) {
                         case 0: tmp1 = global::Entities.ArmamentType.Laser; break;
-                        case 1: tmp1 = global::Entities.ArmamentType.Torpedo; break;
-                        case 2: tmp1 = global::Entities.ArmamentType.Mass; break;
-                        case 3: tmp1 = global::Entities.ArmamentType.Plasma; break;
+                        case 1: tmp1 = global::Entities.ArmamentType.Blaster; break;
+                        case 2: tmp1 = global::Entities.ArmamentType.HeavyGun; break;
+                        case 3: tmp1 = global::Entities.ArmamentType.Missile; break;
                         default: source.ThrowEnumException(typeof(global::Entities.ArmamentType), tmp6); break;
                     }
                     // A field that is present always yields a non-null value. A null
@@ -74,10 +74,10 @@ public sealed partial class ProtobufTypeModel : TypeModel {
                     }
                     int tmp8 = (int)source.ReadInt32();
                     switch(tmp8) {
-                        case 0: tmp2 = global::Entities.ArmourType.A12; break;
-                        case 1: tmp2 = global::Entities.ArmourType.A6; break;
-                        case 2: tmp2 = global::Entities.ArmourType.DA12; break;
-                        case 3: tmp2 = global::Entities.ArmourType.DA6; break;
+                        case 0: tmp2 = global::Entities.ArmourType.EnergyShield; break;
+                        case 1: tmp2 = global::Entities.ArmourType.HeavyArmour; break;
+                        case 2: tmp2 = global::Entities.ArmourType.AntiMissileSystem; break;
+                        case 3: tmp2 = global::Entities.ArmourType.ThermalShield; break;
                         default: source.ThrowEnumException(typeof(global::Entities.ArmourType), tmp8); break;
                     }
                     global::Entities.ArmourType? tmp9 = (global::Entities.ArmourType?)(tmp2);
@@ -150,9 +150,9 @@ public sealed partial class ProtobufTypeModel : TypeModel {
                     // because the slot is reassigned before every use.
                     switch(tmp16) {
                         case 0: tmp1 = global::Entities.ArmamentType.Laser; break;
-                        case 1: tmp1 = global::Entities.ArmamentType.Torpedo; break;
-                        case 2: tmp1 = global::Entities.ArmamentType.Mass; break;
-                        case 3: tmp1 = global::Entities.ArmamentType.Plasma; break;
+                        case 1: tmp1 = global::Entities.ArmamentType.Blaster; break;
+                        case 2: tmp1 = global::Entities.ArmamentType.HeavyGun; break;
+                        case 3: tmp1 = global::Entities.ArmamentType.Missile; break;
                         default: source.ThrowEnumException(typeof(global::Entities.ArmamentType), tmp16); break;
                     }
                     // PrimaryArmamentType is not nullable, unlike the extra and secondary armament
@@ -168,10 +168,10 @@ public sealed partial class ProtobufTypeModel : TypeModel {
                     }
                     int tmp18 = (int)source.ReadInt32();
                     switch(tmp18) {
-                        case 0: tmp2 = global::Entities.ArmourType.A12; break;
-                        case 1: tmp2 = global::Entities.ArmourType.A6; break;
-                        case 2: tmp2 = global::Entities.ArmourType.DA12; break;
-                        case 3: tmp2 = global::Entities.ArmourType.DA6; break;
+                        case 0: tmp2 = global::Entities.ArmourType.EnergyShield; break;
+                        case 1: tmp2 = global::Entities.ArmourType.HeavyArmour; break;
+                        case 2: tmp2 = global::Entities.ArmourType.AntiMissileSystem; break;
+                        case 3: tmp2 = global::Entities.ArmourType.ThermalShield; break;
                         default: source.ThrowEnumException(typeof(global::Entities.ArmourType), tmp18); break;
                     }
                     // PrimaryArmourType is nullable even though PrimaryArmamentType is not.
@@ -279,9 +279,9 @@ public sealed partial class ProtobufTypeModel : TypeModel {
                     int tmp30 = (int)source.ReadInt32();
                     switch(tmp30) {
                         case 0: tmp1 = global::Entities.ArmamentType.Laser; break;
-                        case 1: tmp1 = global::Entities.ArmamentType.Torpedo; break;
-                        case 2: tmp1 = global::Entities.ArmamentType.Mass; break;
-                        case 3: tmp1 = global::Entities.ArmamentType.Plasma; break;
+                        case 1: tmp1 = global::Entities.ArmamentType.Blaster; break;
+                        case 2: tmp1 = global::Entities.ArmamentType.HeavyGun; break;
+                        case 3: tmp1 = global::Entities.ArmamentType.Missile; break;
                         default: source.ThrowEnumException(typeof(global::Entities.ArmamentType), tmp30); break;
                     }
                     global::Entities.ArmamentType? tmp31 = (global::Entities.ArmamentType?)(tmp1);
@@ -295,10 +295,10 @@ public sealed partial class ProtobufTypeModel : TypeModel {
                     }
                     int tmp32 = (int)source.ReadInt32();
                     switch(tmp32) {
-                        case 0: tmp2 = global::Entities.ArmourType.A12; break;
-                        case 1: tmp2 = global::Entities.ArmourType.A6; break;
-                        case 2: tmp2 = global::Entities.ArmourType.DA12; break;
-                        case 3: tmp2 = global::Entities.ArmourType.DA6; break;
+                        case 0: tmp2 = global::Entities.ArmourType.EnergyShield; break;
+                        case 1: tmp2 = global::Entities.ArmourType.HeavyArmour; break;
+                        case 2: tmp2 = global::Entities.ArmourType.AntiMissileSystem; break;
+                        case 3: tmp2 = global::Entities.ArmourType.ThermalShield; break;
                         default: source.ThrowEnumException(typeof(global::Entities.ArmourType), tmp32); break;
                     }
                     global::Entities.ArmourType? tmp33 = (global::Entities.ArmourType?)(tmp2);
@@ -351,33 +351,33 @@ public sealed partial class ProtobufTypeModel : TypeModel {
                     // listed. Inserting a member in the middle of this list shifts every later
                     // code and breaks stored data.
                     switch(tmp38) {
-                        case 0: tmp3 = global::Entities.ShipType.A; break;
-                        case 1: tmp3 = global::Entities.ShipType.Aa; break;
-                        case 2: tmp3 = global::Entities.ShipType.Aaa; break;
-                        case 3: tmp3 = global::Entities.ShipType.Ab; break;
-                        case 4: tmp3 = global::Entities.ShipType.Ac; break;
-                        case 5: tmp3 = global::Entities.ShipType.B; break;
-                        case 6: tmp3 = global::Entities.ShipType.Ba; break;
-                        case 7: tmp3 = global::Entities.ShipType.Bb; break;
-                        case 8: tmp3 = global::Entities.ShipType.Bc; break;
-                        case 9: tmp3 = global::Entities.ShipType.Ca; break;
-                        case 10: tmp3 = global::Entities.ShipType.Cb; break;
-                        case 11: tmp3 = global::Entities.ShipType.Cc; break;
-                        case 12: tmp3 = global::Entities.ShipType.D; break;
-                        case 13: tmp3 = global::Entities.ShipType.E; break;
-                        case 14: tmp3 = global::Entities.ShipType.Ea; break;
-                        case 15: tmp3 = global::Entities.ShipType.Eaa; break;
-                        case 16: tmp3 = global::Entities.ShipType.Eab; break;
-                        case 17: tmp3 = global::Entities.ShipType.Eac; break;
-                        case 18: tmp3 = global::Entities.ShipType.F; break;
-                        case 19: tmp3 = global::Entities.ShipType.Fa; break;
-                        case 20: tmp3 = global::Entities.ShipType.Fb; break;
-                        case 21: tmp3 = global::Entities.ShipType.Fc; break;
-                        case 22: tmp3 = global::Entities.ShipType.Ga; break;
-                        case 23: tmp3 = global::Entities.ShipType.Gaa; break;
-                        case 24: tmp3 = global::Entities.ShipType.Gab; break;
-                        case 25: tmp3 = global::Entities.ShipType.Gac; break;
-                        case 26: tmp3 = global::Entities.ShipType.Transport; break;
+                        case 0: tmp3 = global::Entities.ShipType.ScoutLS; break;
+                        case 1: tmp3 = global::Entities.ShipType.ScoutBL; break;
+                        case 2: tmp3 = global::Entities.ShipType.ScoutGN; break;
+                        case 3: tmp3 = global::Entities.ShipType.ScoutMS; break;
+                        case 4: tmp3 = global::Entities.ShipType.FighterLS_ES; break;
+                        case 5: tmp3 = global::Entities.ShipType.FighterBL_TH; break;
+                        case 6: tmp3 = global::Entities.ShipType.FighterGN_HA; break;
+                        case 7: tmp3 = global::Entities.ShipType.FighterMS_AMS; break;
+                        case 8: tmp3 = global::Entities.ShipType.DestroyerLSBL_ES; break;
+                        case 9: tmp3 = global::Entities.ShipType.DestroyerBLGN_TH; break;
+                        case 10: tmp3 = global::Entities.ShipType.DestroyerGNMS_HA; break;
+                        case 11: tmp3 = global::Entities.ShipType.DestroyerMSLS_AMS; break;
+                        case 12: tmp3 = global::Entities.ShipType.CruiserLSGN_ESTH; break;
+                        case 13: tmp3 = global::Entities.ShipType.CruiserGNMS_HAAMS; break;
+                        case 14: tmp3 = global::Entities.ShipType.CruiserBLGN_ESHA; break;
+                        case 15: tmp3 = global::Entities.ShipType.CruiserBLMS_THAMS; break;
+                        case 16: tmp3 = global::Entities.ShipType.BattleshipLSBLGN_ESTH; break;
+                        case 17: tmp3 = global::Entities.ShipType.BattleshipLSBLMS_HAAMS; break;
+                        case 18: tmp3 = global::Entities.ShipType.BattleshipLSBLGN_ESHA; break;
+                        case 19: tmp3 = global::Entities.ShipType.DreadnoughtLSGNMS_ESHAAMS; break;
+                        case 20: tmp3 = global::Entities.ShipType.DreadnoughtBLGNMS_THHAAMS; break;
+                        case 21: tmp3 = global::Entities.ShipType.Wanderer; break;
+                        case 22: tmp3 = global::Entities.ShipType.Peacemaker; break;
+                        case 23: tmp3 = global::Entities.ShipType.Guardian; break;
+                        case 24: tmp3 = global::Entities.ShipType.Whip; break;
+                        case 25: tmp3 = global::Entities.ShipType.MiningBarge; break;
+                        case 26: tmp3 = global::Entities.ShipType.TransportBarge; break;
                         default: source.ThrowEnumException(typeof(global::Entities.ShipType), tmp38); break;
                     }
                     global::Entities.ShipType tmp39 = (global::Entities.ShipType)(tmp3);
@@ -425,7 +425,7 @@ public sealed partial class ProtobufTypeModel : TypeModel {
         {
             // Always written, so a zero Card1Id still costs a two-byte header plus one byte.
             int tmpField = (int)(value.Card1Id);
-            ProtoWriter.WriteFieldHeader(237, ProtoBuf.WireType.Varint, source);
+            ProtoWriter.WriteFieldHeader(237, ProtoBuf.WireType.Variant, source);
             ProtoWriter.WriteInt32(tmpField, source);
         }
         {
@@ -435,7 +435,7 @@ public sealed partial class ProtobufTypeModel : TypeModel {
             global::System.Int32? tmpValue = value.Card2Id;
             if(tmpValue != null) {
                 int tmpField = (int)(global::System.Int32)(tmpValue);
-                ProtoWriter.WriteFieldHeader(238, ProtoBuf.WireType.Varint, source);
+                ProtoWriter.WriteFieldHeader(238, ProtoBuf.WireType.Variant, source);
                 ProtoWriter.WriteInt32(tmpField, source);
             }
         }
@@ -443,7 +443,7 @@ public sealed partial class ProtobufTypeModel : TypeModel {
             global::System.Int32? tmpValue = value.Card3Id;
             if(tmpValue != null) {
                 int tmpField = (int)(global::System.Int32)(tmpValue);
-                ProtoWriter.WriteFieldHeader(239, ProtoBuf.WireType.Varint, source);
+                ProtoWriter.WriteFieldHeader(239, ProtoBuf.WireType.Variant, source);
                 ProtoWriter.WriteInt32(tmpField, source);
             }
         }
@@ -451,7 +451,7 @@ public sealed partial class ProtobufTypeModel : TypeModel {
             global::System.Int32? tmpValue = value.Card4Id;
             if(tmpValue != null) {
                 int tmpField = (int)(global::System.Int32)(tmpValue);
-                ProtoWriter.WriteFieldHeader(240, ProtoBuf.WireType.Varint, source);
+                ProtoWriter.WriteFieldHeader(240, ProtoBuf.WireType.Variant, source);
                 ProtoWriter.WriteInt32(tmpField, source);
             }
         }
@@ -465,7 +465,7 @@ public sealed partial class ProtobufTypeModel : TypeModel {
         }
         {
             int tmpField = (int)(value.Id);
-            ProtoWriter.WriteFieldHeader(242, ProtoBuf.WireType.Varint, source);
+            ProtoWriter.WriteFieldHeader(242, ProtoBuf.WireType.Variant, source);
             ProtoWriter.WriteInt32(tmpField, source);
         }
         {
@@ -607,12 +607,12 @@ public sealed partial class ProtobufTypeModel : TypeModel {
             int tmpField = (int)(value.CoordX);
             // WriteInt32 sign-extends negatives, so a coordinate of -1 takes a 10-byte varint,
             // while 1 takes a single byte.
-            ProtoWriter.WriteFieldHeader(246, ProtoBuf.WireType.Varint, source);
+            ProtoWriter.WriteFieldHeader(246, ProtoBuf.WireType.Variant, source);
             ProtoWriter.WriteInt32(tmpField, source);
         }
         {
             int tmpField = (int)(value.CoordY);
-            ProtoWriter.WriteFieldHeader(247, ProtoBuf.WireType.Varint, source);
+            ProtoWriter.WriteFieldHeader(247, ProtoBuf.WireType.Variant, source);
             ProtoWriter.WriteInt32(tmpField, source);
         }
         {
@@ -627,7 +627,7 @@ public sealed partial class ProtobufTypeModel : TypeModel {
         }
         {
             int tmpField = (int)(value.GalaxyId);
-            ProtoWriter.WriteFieldHeader(250, ProtoBuf.WireType.Varint, source);
+            ProtoWriter.WriteFieldHeader(250, ProtoBuf.WireType.Variant, source);
             ProtoWriter.WriteInt32(tmpField, source);
         }
         {
@@ -637,7 +637,7 @@ public sealed partial class ProtobufTypeModel : TypeModel {
         }
         {
             int tmpField = (int)(value.Id);
-            ProtoWriter.WriteFieldHeader(252, ProtoBuf.WireType.Varint, source);
+            ProtoWriter.WriteFieldHeader(252, ProtoBuf.WireType.Variant, source);
             ProtoWriter.WriteInt32(tmpField, source);
         }
         {
@@ -661,27 +661,27 @@ public sealed partial class ProtobufTypeModel : TypeModel {
             global::Entities.ResourceWealthType tmpValue = value.ResourceWealthType;
             // The header is emitted before the enum is checked. When the default branch throws,
             // the output already holds a header with no value and cannot be used.
-            ProtoWriter.WriteFieldHeader(255, ProtoBuf.WireType.Varint, source);
-            // Wire codes follow this list: None 0, Poorest 1, Poor 2, Rich 3, Richest 4. They are
+            ProtoWriter.WriteFieldHeader(255, ProtoBuf.WireType.Variant, source);
+            // Wire codes follow this list: Poor 0, Mediocre 1, Average 2, Secure 3, Rich 4. They are
             // independent of the enum's own underlying values.
             switch(tmpValue) {
-                case global::Entities.ResourceWealthType.None: {
+                case global::Entities.ResourceWealthType.Poor: {
                     ProtoWriter.WriteInt32(0, source);
                     break;
                 }
-                case global::Entities.ResourceWealthType.Poorest: {
+                case global::Entities.ResourceWealthType.Mediocre: {
                     ProtoWriter.WriteInt32(1, source);
                     break;
                 }
-                case global::Entities.ResourceWealthType.Poor: {
+                case global::Entities.ResourceWealthType.Average: {
                     ProtoWriter.WriteInt32(2, source);
                     break;
                 }
-                case global::Entities.ResourceWealthType.Rich: {
+                case global::Entities.ResourceWealthType.Secure: {
                     ProtoWriter.WriteInt32(3, source);
                     break;
                 }
-                case global::Entities.ResourceWealthType.Richest: {
+                case global::Entities.ResourceWealthType.Rich: {
                     ProtoWriter.WriteInt32(4, source);
                     break;
                 }
@@ -697,27 +697,27 @@ public sealed partial class ProtobufTypeModel : TypeModel {
         }
         {
             global::Entities.StarType tmpValue = value.Type;
-            ProtoWriter.WriteFieldHeader(257, ProtoBuf.WireType.Varint, source);
-            // StarType maps by position: Empty 0, Dangerous 1, Hospitable_1 to Hospitable_3 as 2
+            ProtoWriter.WriteFieldHeader(257, ProtoBuf.WireType.Variant, source);
+            // StarType maps by position: BlueSuperGiant 0, YellowGiant 1, RedDwarf to BlackHole as 2
             // to 4. Readers must use the same table.
             switch(tmpValue) {
-                case global::Entities.StarType.Empty: {
+                case global::Entities.StarType.BlueSuperGiant: {
                     ProtoWriter.WriteInt32(0, source);
                     break;
                 }
-                case global::Entities.StarType.Dangerous: {
+                case global::Entities.StarType.YellowGiant: {
                     ProtoWriter.WriteInt32(1, source);
                     break;
                 }
-                case global::Entities.StarType.Hospitable_1: {
+                case global::Entities.StarType.RedDwarf: {
                     ProtoWriter.WriteInt32(2, source);
                     break;
                 }
-                case global::Entities.StarType.Hospitable_2: {
+                case global::Entities.StarType.WhiteDwarf: {
                     ProtoWriter.WriteInt32(3, source);
                     break;
                 }
-                case global::Entities.StarType.Hospitable_3: {
+                case global::Entities.StarType.BlackHole: {
                     ProtoWriter.WriteInt32(4, source);
                     break;
                 }

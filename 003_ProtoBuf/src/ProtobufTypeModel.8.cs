@@ -91,26 +91,26 @@ public sealed partial class ProtobufTypeModel : global::ProtoBuf.Meta.TypeModel
                     if ((object)instance == null)
                         global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Entities.Star(), source);
                     int val12 = source.ReadInt32();
-                    // Wire values 0 to 4 map to Rich, Normal, Poor, InGameRich and InGamePoor, in
+                    // Wire values 0 to 4 map to Poor, Mediocre, Average, Secure and Rich, in
                     // that order. Any other number, such as 5 or -1, makes the reader throw
                     // instead of storing an unknown member. A new member needs a case here and the
                     // same number on the writing side.
                     switch (val12)
                     {
                         case 0:
-                            wealthType = global::Entities.ResourceWealthType.Rich;
-                            break;
-                        case 1:
-                            wealthType = global::Entities.ResourceWealthType.Normal;
-                            break;
-                        case 2:
                             wealthType = global::Entities.ResourceWealthType.Poor;
                             break;
+                        case 1:
+                            wealthType = global::Entities.ResourceWealthType.Mediocre;
+                            break;
+                        case 2:
+                            wealthType = global::Entities.ResourceWealthType.Average;
+                            break;
                         case 3:
-                            wealthType = global::Entities.ResourceWealthType.InGameRich;
+                            wealthType = global::Entities.ResourceWealthType.Secure;
                             break;
                         case 4:
-                            wealthType = global::Entities.ResourceWealthType.InGamePoor;
+                            wealthType = global::Entities.ResourceWealthType.Rich;
                             break;
                         default:
                             source.ThrowEnumException(typeof(global::Entities.ResourceWealthType), val12);
@@ -129,24 +129,24 @@ public sealed partial class ProtobufTypeModel : global::ProtoBuf.Meta.TypeModel
                     if ((object)instance == null)
                         global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Entities.Star(), source);
                     int val13 = source.ReadInt32();
-                    // Wire values 0 to 4 map to Normal, BlackHole, Asteroid, IrradiatedStar and
-                    // Jackpot, in that order. Any other number throws.
+                    // Wire values 0 to 4 map to BlueSuperGiant, YellowGiant, RedDwarf, WhiteDwarf and
+                    // BlackHole, in that order. Any other number throws.
                     switch (val13)
                     {
                         case 0:
-                            starType = global::Entities.StarType.Normal;
+                            starType = global::Entities.StarType.BlueSuperGiant;
                             break;
                         case 1:
-                            starType = global::Entities.StarType.BlackHole;
+                            starType = global::Entities.StarType.YellowGiant;
                             break;
                         case 2:
-                            starType = global::Entities.StarType.Asteroid;
+                            starType = global::Entities.StarType.RedDwarf;
                             break;
                         case 3:
-                            starType = global::Entities.StarType.IrradiatedStar;
+                            starType = global::Entities.StarType.WhiteDwarf;
                             break;
                         case 4:
-                            starType = global::Entities.StarType.Jackpot;
+                            starType = global::Entities.StarType.BlackHole;
                             break;
                         default:
                             source.ThrowEnumException(typeof(global::Entities.StarType), val13);
@@ -249,16 +249,16 @@ public sealed partial class ProtobufTypeModel : global::ProtoBuf.Meta.TypeModel
         // use the same numbers. A value outside these four members throws.
         switch (val12)
         {
-            case global::Entities.TechnologyType.Weapons:
+            case global::Entities.TechnologyType.Fundamental:
                 global::ProtoBuf.ProtoWriter.WriteInt32(1, dest);
                 break;
-            case global::Entities.TechnologyType.ConstructionTechnologies:
+            case global::Entities.TechnologyType.Modules:
                 global::ProtoBuf.ProtoWriter.WriteInt32(2, dest);
                 break;
-            case global::Entities.TechnologyType.ResearchTechnologies:
+            case global::Entities.TechnologyType.Ships:
                 global::ProtoBuf.ProtoWriter.WriteInt32(3, dest);
                 break;
-            case global::Entities.TechnologyType.Game:
+            case global::Entities.TechnologyType.Diplomacy:
                 global::ProtoBuf.ProtoWriter.WriteInt32(4, dest);
                 break;
             default:
@@ -369,16 +369,16 @@ public sealed partial class ProtobufTypeModel : global::ProtoBuf.Meta.TypeModel
                     switch (val14)
                     {
                         case 1:
-                            technologyType = global::Entities.TechnologyType.Weapons;
+                            technologyType = global::Entities.TechnologyType.Fundamental;
                             break;
                         case 2:
-                            technologyType = global::Entities.TechnologyType.ConstructionTechnologies;
+                            technologyType = global::Entities.TechnologyType.Modules;
                             break;
                         case 3:
-                            technologyType = global::Entities.TechnologyType.ResearchTechnologies;
+                            technologyType = global::Entities.TechnologyType.Ships;
                             break;
                         case 4:
-                            technologyType = global::Entities.TechnologyType.Game;
+                            technologyType = global::Entities.TechnologyType.Diplomacy;
                             break;
                         default:
                             source.ThrowEnumException(typeof(global::Entities.TechnologyType), val14);

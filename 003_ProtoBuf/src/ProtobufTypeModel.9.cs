@@ -18,7 +18,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.CraftItemType.ALL;
+			result = Entities.CraftItemType.None;
 			return result;
 		}
 		if (num != 1)
@@ -26,7 +26,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.CraftItemType.BATTERIES;
+			result = Entities.CraftItemType.DarkMatter;
 			return result;
 		}
 		if (num != 2)
@@ -34,7 +34,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.CraftItemType.COMET;
+			result = Entities.CraftItemType.Silver;
 			return result;
 		}
 		if (num != 3)
@@ -42,7 +42,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.CraftItemType.CORIUM;
+			result = Entities.CraftItemType.Alloys;
 			return result;
 		}
 		if (num != 4)
@@ -50,7 +50,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.CraftItemType.DUST;
+			result = Entities.CraftItemType.Electronics;
 			return result;
 		}
 		if (num != 5)
@@ -58,7 +58,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.CraftItemType.ENERGIUM;
+			result = Entities.CraftItemType.Helium;
 			return result;
 		}
 		if (num != 6)
@@ -66,7 +66,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.CraftItemType.HULL;
+			result = Entities.CraftItemType.Corundum;
 			return result;
 		}
 		if (num != 7)
@@ -74,7 +74,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.CraftItemType.RADIATION_SHIELD;
+			result = Entities.CraftItemType.Selitry;
 			return result;
 		}
 		if (num != 8)
@@ -82,7 +82,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.CraftItemType.CARBON;
+			result = Entities.CraftItemType.Argentite;
 			return result;
 		}
 		if (num != 9)
@@ -90,7 +90,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.CraftItemType.SOLAR_PANELS;
+			result = Entities.CraftItemType.Thorianite;
 			return result;
 		}
 		if (num != 10)
@@ -98,7 +98,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.CraftItemType.SUN_CHARGE;
+			result = Entities.CraftItemType.Unobtainium;
 			return result;
 		}
 		if (num != 11)
@@ -106,7 +106,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.CraftItemType.TEMPERATURE_SHIELD;
+			result = Entities.CraftItemType.Card;
 			return result;
 		}
 		// Values outside 0..11, negative ones included, end here and are not cast to the enum.
@@ -124,7 +124,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 	private static void Write(Entities.GuideType x, ProtoBuf.ProtoWriter dest)
 	{
 		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
-		if (x != Entities.GuideType.PROCESSORS)
+		if (x != Entities.GuideType.UpgradeModule)
 		{
 		}
 		else
@@ -132,7 +132,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(0, dest);
 			return;
 		}
-		if (x != Entities.GuideType.RESOURCES)
+		if (x != Entities.GuideType.BuildModule)
 		{
 		}
 		else
@@ -140,7 +140,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(1, dest);
 			return;
 		}
-		if (x != Entities.GuideType.LOCATION)
+		if (x != Entities.GuideType.StudyTechnology)
 		{
 		}
 		else
@@ -148,7 +148,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(2, dest);
 			return;
 		}
-		if (x != Entities.GuideType.ENTITIES)
+		if (x != Entities.GuideType.BuyImperials)
 		{
 		}
 		else
@@ -173,7 +173,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.GuideType.PROCESSORS;
+			result = Entities.GuideType.UpgradeModule;
 			return result;
 		}
 		if (num != 1)
@@ -181,7 +181,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.GuideType.RESOURCES;
+			result = Entities.GuideType.BuildModule;
 			return result;
 		}
 		if (num != 2)
@@ -189,7 +189,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.GuideType.LOCATION;
+			result = Entities.GuideType.StudyTechnology;
 			return result;
 		}
 		if (num != 3)
@@ -197,7 +197,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.GuideType.ENTITIES;
+			result = Entities.GuideType.BuyImperials;
 			return result;
 		}
 		// Numbers other than 0..3 are rejected.
@@ -206,13 +206,13 @@ public sealed partial class ProtobufTypeModel : TypeModel
 	}
 
 	/// <summary>
-	/// EN is 0, RU is 1 and DE is 2. Read below decodes with the same table, so a new language
+	/// English is 0, Russian is 1 and German is 2. Read below decodes with the same table, so a new language
 	/// needs a branch in both methods.
 	/// </summary>
 	private static void Write(Entities.Langs x, ProtoBuf.ProtoWriter dest)
 	{
 		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
-		if (x != Entities.Langs.EN)
+		if (x != Entities.Langs.English)
 		{
 		}
 		else
@@ -220,7 +220,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(0, dest);
 			return;
 		}
-		if (x != Entities.Langs.RU)
+		if (x != Entities.Langs.Russian)
 		{
 		}
 		else
@@ -228,7 +228,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(1, dest);
 			return;
 		}
-		if (x != Entities.Langs.DE)
+		if (x != Entities.Langs.German)
 		{
 		}
 		else
@@ -250,7 +250,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.Langs.EN;
+			result = Entities.Langs.English;
 			return result;
 		}
 		if (num != 1)
@@ -258,7 +258,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.Langs.RU;
+			result = Entities.Langs.Russian;
 			return result;
 		}
 		if (num != 2)
@@ -266,7 +266,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.Langs.DE;
+			result = Entities.Langs.German;
 			return result;
 		}
 		source.ThrowEnumException(typeof(Entities.Langs), num);
@@ -275,13 +275,13 @@ public sealed partial class ProtobufTypeModel : TypeModel
 
 	/// <summary>
 	/// Thirty members map to 0..29, and every one fits in a single varint byte. Members are matched
-	/// by name as spelled, START_MINIG included. A new member needs a branch both here and in Read,
+	/// by name. A new member needs a branch both here and in Read,
 	/// or it throws.
 	/// </summary>
 	private static void Write(Entities.LogActionType x, ProtoBuf.ProtoWriter dest)
 	{
 		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
-		if (x != Entities.LogActionType.PLAYER_SPAWN)
+		if (x != Entities.LogActionType.BuyPackage)
 		{
 		}
 		else
@@ -289,7 +289,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(0, dest);
 			return;
 		}
-		if (x != Entities.LogActionType.NPC_SPAWN)
+		if (x != Entities.LogActionType.ApplyShopItem)
 		{
 		}
 		else
@@ -297,7 +297,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(1, dest);
 			return;
 		}
-		if (x != Entities.LogActionType.PLAYER_OUT)
+		if (x != Entities.LogActionType.ApplyCard)
 		{
 		}
 		else
@@ -305,7 +305,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(2, dest);
 			return;
 		}
-		if (x != Entities.LogActionType.NPC_OUT)
+		if (x != Entities.LogActionType.BuyCard)
 		{
 		}
 		else
@@ -313,7 +313,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(3, dest);
 			return;
 		}
-		if (x != Entities.LogActionType.BUILD_ON)
+		if (x != Entities.LogActionType.BuyImperials)
 		{
 		}
 		else
@@ -321,7 +321,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(4, dest);
 			return;
 		}
-		if (x != Entities.LogActionType.BUILD_OFF)
+		if (x != Entities.LogActionType.ConstructModule)
 		{
 		}
 		else
@@ -329,7 +329,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(5, dest);
 			return;
 		}
-		if (x != Entities.LogActionType.SYSTEM_ON)
+		if (x != Entities.LogActionType.ConstructShip)
 		{
 		}
 		else
@@ -337,7 +337,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(6, dest);
 			return;
 		}
-		if (x != Entities.LogActionType.WEAPON_ON)
+		if (x != Entities.LogActionType.ResearchTechnology)
 		{
 		}
 		else
@@ -345,7 +345,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(7, dest);
 			return;
 		}
-		if (x != Entities.LogActionType.WEAPON_OFF)
+		if (x != Entities.LogActionType.UpgradeModule)
 		{
 		}
 		else
@@ -353,7 +353,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(8, dest);
 			return;
 		}
-		if (x != Entities.LogActionType.SHIELD_ON)
+		if (x != Entities.LogActionType.DecommissionShip)
 		{
 		}
 		else
@@ -361,7 +361,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(9, dest);
 			return;
 		}
-		if (x != Entities.LogActionType.DAMAGE)
+		if (x != Entities.LogActionType.CreateAlliance)
 		{
 		}
 		else
@@ -369,7 +369,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(10, dest);
 			return;
 		}
-		if (x != Entities.LogActionType.NPC_DEAD)
+		if (x != Entities.LogActionType.DeleteMail)
 		{
 		}
 		else
@@ -377,7 +377,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(11, dest);
 			return;
 		}
-		if (x != Entities.LogActionType.PLAYER_DEAD)
+		if (x != Entities.LogActionType.DeactivateUser)
 		{
 		}
 		else
@@ -385,7 +385,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(12, dest);
 			return;
 		}
-		if (x != Entities.LogActionType.START_FARMING)
+		if (x != Entities.LogActionType.DemolishModule)
 		{
 		}
 		else
@@ -393,7 +393,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(13, dest);
 			return;
 		}
-		if (x != Entities.LogActionType.STOP_FARMING)
+		if (x != Entities.LogActionType.DisbandFleet)
 		{
 		}
 		else
@@ -401,7 +401,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(14, dest);
 			return;
 		}
-		if (x != Entities.LogActionType.START_MINIG)
+		if (x != Entities.LogActionType.FormFleet)
 		{
 		}
 		else
@@ -409,7 +409,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(15, dest);
 			return;
 		}
-		if (x != Entities.LogActionType.STOP_MINING)
+		if (x != Entities.LogActionType.JoinToAlliance)
 		{
 		}
 		else
@@ -417,7 +417,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(16, dest);
 			return;
 		}
-		if (x != Entities.LogActionType.START_CRAFTING)
+		if (x != Entities.LogActionType.LeaveAlliance)
 		{
 		}
 		else
@@ -425,7 +425,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(17, dest);
 			return;
 		}
-		if (x != Entities.LogActionType.STOP_CRAFTING)
+		if (x != Entities.LogActionType.SendMail)
 		{
 		}
 		else
@@ -433,7 +433,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(18, dest);
 			return;
 		}
-		if (x != Entities.LogActionType.BUY_TRADER_ITEM)
+		if (x != Entities.LogActionType.AddImpByRatingTask)
 		{
 		}
 		else
@@ -441,7 +441,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(19, dest);
 			return;
 		}
-		if (x != Entities.LogActionType.SELL_TRADER_ITEM)
+		if (x != Entities.LogActionType.PerHourLog)
 		{
 		}
 		else
@@ -449,7 +449,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(20, dest);
 			return;
 		}
-		if (x != Entities.LogActionType.BUY_CRATE_CORE)
+		if (x != Entities.LogActionType.UnloadResourcesFromShipToBase)
 		{
 		}
 		else
@@ -457,7 +457,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(21, dest);
 			return;
 		}
-		if (x != Entities.LogActionType.JOIN_FLEET)
+		if (x != Entities.LogActionType.BattleWinLoot)
 		{
 		}
 		else
@@ -465,7 +465,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(22, dest);
 			return;
 		}
-		if (x != Entities.LogActionType.ESCAPE_FLEET)
+		if (x != Entities.LogActionType.BattleLost)
 		{
 		}
 		else
@@ -473,7 +473,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(23, dest);
 			return;
 		}
-		if (x != Entities.LogActionType.WEAPON_FIRE)
+		if (x != Entities.LogActionType.BattleResult)
 		{
 		}
 		else
@@ -481,7 +481,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(24, dest);
 			return;
 		}
-		if (x != Entities.LogActionType.REPAIR)
+		if (x != Entities.LogActionType.KickMemberFromAlliance)
 		{
 		}
 		else
@@ -489,7 +489,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(25, dest);
 			return;
 		}
-		if (x != Entities.LogActionType.BUY_MARKET)
+		if (x != Entities.LogActionType.UserHelp)
 		{
 		}
 		else
@@ -497,7 +497,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(26, dest);
 			return;
 		}
-		if (x != Entities.LogActionType.SELL_MARKET)
+		if (x != Entities.LogActionType.UserTakeReward)
 		{
 		}
 		else
@@ -505,7 +505,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(27, dest);
 			return;
 		}
-		if (x != Entities.LogActionType.DECONTROL)
+		if (x != Entities.LogActionType.UserReferallReward)
 		{
 		}
 		else
@@ -513,7 +513,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(28, dest);
 			return;
 		}
-		if (x != Entities.LogActionType.UPGRADE)
+		if (x != Entities.LogActionType.Craft)
 		{
 		}
 		else
@@ -537,7 +537,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.LogActionType.PLAYER_SPAWN;
+			result = Entities.LogActionType.BuyPackage;
 			return result;
 		}
 		if (num != 1)
@@ -545,7 +545,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.LogActionType.NPC_SPAWN;
+			result = Entities.LogActionType.ApplyShopItem;
 			return result;
 		}
 		if (num != 2)
@@ -553,7 +553,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.LogActionType.PLAYER_OUT;
+			result = Entities.LogActionType.ApplyCard;
 			return result;
 		}
 		if (num != 3)
@@ -561,7 +561,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.LogActionType.NPC_OUT;
+			result = Entities.LogActionType.BuyCard;
 			return result;
 		}
 		if (num != 4)
@@ -569,7 +569,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.LogActionType.BUILD_ON;
+			result = Entities.LogActionType.BuyImperials;
 			return result;
 		}
 		if (num != 5)
@@ -577,7 +577,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.LogActionType.BUILD_OFF;
+			result = Entities.LogActionType.ConstructModule;
 			return result;
 		}
 		if (num != 6)
@@ -585,7 +585,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.LogActionType.SYSTEM_ON;
+			result = Entities.LogActionType.ConstructShip;
 			return result;
 		}
 		if (num != 7)
@@ -593,7 +593,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.LogActionType.WEAPON_ON;
+			result = Entities.LogActionType.ResearchTechnology;
 			return result;
 		}
 		if (num != 8)
@@ -601,7 +601,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.LogActionType.WEAPON_OFF;
+			result = Entities.LogActionType.UpgradeModule;
 			return result;
 		}
 		if (num != 9)
@@ -609,7 +609,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.LogActionType.SHIELD_ON;
+			result = Entities.LogActionType.DecommissionShip;
 			return result;
 		}
 		if (num != 10)
@@ -617,7 +617,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.LogActionType.DAMAGE;
+			result = Entities.LogActionType.CreateAlliance;
 			return result;
 		}
 		if (num != 11)
@@ -625,7 +625,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.LogActionType.NPC_DEAD;
+			result = Entities.LogActionType.DeleteMail;
 			return result;
 		}
 		if (num != 12)
@@ -633,7 +633,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.LogActionType.PLAYER_DEAD;
+			result = Entities.LogActionType.DeactivateUser;
 			return result;
 		}
 		if (num != 13)
@@ -641,7 +641,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.LogActionType.START_FARMING;
+			result = Entities.LogActionType.DemolishModule;
 			return result;
 		}
 		if (num != 14)
@@ -649,7 +649,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.LogActionType.STOP_FARMING;
+			result = Entities.LogActionType.DisbandFleet;
 			return result;
 		}
 		if (num != 15)
@@ -657,7 +657,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.LogActionType.START_MINIG;
+			result = Entities.LogActionType.FormFleet;
 			return result;
 		}
 		if (num != 16)
@@ -665,7 +665,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.LogActionType.STOP_MINING;
+			result = Entities.LogActionType.JoinToAlliance;
 			return result;
 		}
 		if (num != 17)
@@ -673,7 +673,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.LogActionType.START_CRAFTING;
+			result = Entities.LogActionType.LeaveAlliance;
 			return result;
 		}
 		if (num != 18)
@@ -681,7 +681,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.LogActionType.STOP_CRAFTING;
+			result = Entities.LogActionType.SendMail;
 			return result;
 		}
 		if (num != 19)
@@ -689,7 +689,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.LogActionType.BUY_TRADER_ITEM;
+			result = Entities.LogActionType.AddImpByRatingTask;
 			return result;
 		}
 		if (num != 20)
@@ -697,7 +697,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.LogActionType.SELL_TRADER_ITEM;
+			result = Entities.LogActionType.PerHourLog;
 			return result;
 		}
 		if (num != 21)
@@ -705,7 +705,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.LogActionType.BUY_CRATE_CORE;
+			result = Entities.LogActionType.UnloadResourcesFromShipToBase;
 			return result;
 		}
 		if (num != 22)
@@ -713,7 +713,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.LogActionType.JOIN_FLEET;
+			result = Entities.LogActionType.BattleWinLoot;
 			return result;
 		}
 		if (num != 23)
@@ -721,7 +721,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.LogActionType.ESCAPE_FLEET;
+			result = Entities.LogActionType.BattleLost;
 			return result;
 		}
 		if (num != 24)
@@ -729,7 +729,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.LogActionType.WEAPON_FIRE;
+			result = Entities.LogActionType.BattleResult;
 			return result;
 		}
 		if (num != 25)
@@ -737,7 +737,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.LogActionType.REPAIR;
+			result = Entities.LogActionType.KickMemberFromAlliance;
 			return result;
 		}
 		if (num != 26)
@@ -745,7 +745,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.LogActionType.BUY_MARKET;
+			result = Entities.LogActionType.UserHelp;
 			return result;
 		}
 		if (num != 27)
@@ -753,7 +753,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.LogActionType.SELL_MARKET;
+			result = Entities.LogActionType.UserTakeReward;
 			return result;
 		}
 		if (num != 28)
@@ -761,7 +761,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.LogActionType.DECONTROL;
+			result = Entities.LogActionType.UserReferallReward;
 			return result;
 		}
 		if (num != 29)
@@ -769,7 +769,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.LogActionType.UPGRADE;
+			result = Entities.LogActionType.Craft;
 			return result;
 		}
 		// Any number above 29 or below 0 is rejected.
@@ -778,13 +778,13 @@ public sealed partial class ProtobufTypeModel : TypeModel
 	}
 
 	/// <summary>
-	/// Thirteen members map to 0..12. MailType below also has a member named STANDART, but each
-	/// enum keeps its own table, and both happen to use 0 for it.
+	/// Thirteen members map to 0..12. MailType below also has a member at 0 (Info), but each
+	/// enum keeps its own table, and both start at 0.
 	/// </summary>
 	private static void Write(Entities.MailSubjectType x, ProtoBuf.ProtoWriter dest)
 	{
 		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
-		if (x != Entities.MailSubjectType.STANDART)
+		if (x != Entities.MailSubjectType.Default)
 		{
 		}
 		else
@@ -792,7 +792,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(0, dest);
 			return;
 		}
-		if (x != Entities.MailSubjectType.GET_SUB_FROM_KILLED)
+		if (x != Entities.MailSubjectType.BattleResult)
 		{
 		}
 		else
@@ -800,7 +800,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(1, dest);
 			return;
 		}
-		if (x != Entities.MailSubjectType.COMMON_EXPEDITION)
+		if (x != Entities.MailSubjectType.BuyImperials)
 		{
 		}
 		else
@@ -808,7 +808,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(2, dest);
 			return;
 		}
-		if (x != Entities.MailSubjectType.FREE_EXPEDITION)
+		if (x != Entities.MailSubjectType.CommanderWeeklyRatingsCompetitionResult)
 		{
 		}
 		else
@@ -816,7 +816,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(3, dest);
 			return;
 		}
-		if (x != Entities.MailSubjectType.ANOMALY_EXPEDITION)
+		if (x != Entities.MailSubjectType.CommanderOverallRatingsCompetitionResult)
 		{
 		}
 		else
@@ -824,7 +824,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(4, dest);
 			return;
 		}
-		if (x != Entities.MailSubjectType.QUEST_REWARD)
+		if (x != Entities.MailSubjectType.AllianceWeeklyRatingsCompetitionResult)
 		{
 		}
 		else
@@ -832,7 +832,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(5, dest);
 			return;
 		}
-		if (x != Entities.MailSubjectType.SELL_ITEM)
+		if (x != Entities.MailSubjectType.AllianceOverallRatingsCompetitionResult)
 		{
 		}
 		else
@@ -840,7 +840,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(6, dest);
 			return;
 		}
-		if (x != Entities.MailSubjectType.BUY_ITEM)
+		if (x != Entities.MailSubjectType.PackagePurchase)
 		{
 		}
 		else
@@ -848,7 +848,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(7, dest);
 			return;
 		}
-		if (x != Entities.MailSubjectType.FLEET_INVITE)
+		if (x != Entities.MailSubjectType.WelcomeToAlliance)
 		{
 		}
 		else
@@ -856,7 +856,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(8, dest);
 			return;
 		}
-		if (x != Entities.MailSubjectType.ACCEPTED_INVITE)
+		if (x != Entities.MailSubjectType.NewMember)
 		{
 		}
 		else
@@ -864,7 +864,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(9, dest);
 			return;
 		}
-		if (x != Entities.MailSubjectType.CANCELED_INVITE)
+		if (x != Entities.MailSubjectType.InvitationRejected)
 		{
 		}
 		else
@@ -872,7 +872,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(10, dest);
 			return;
 		}
-		if (x != Entities.MailSubjectType.KICK)
+		if (x != Entities.MailSubjectType.ApplicationRejected)
 		{
 		}
 		else
@@ -880,7 +880,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(11, dest);
 			return;
 		}
-		if (x != Entities.MailSubjectType.EXIT)
+		if (x != Entities.MailSubjectType.NoPlacesInAlliance)
 		{
 		}
 		else
@@ -903,7 +903,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.MailSubjectType.STANDART;
+			result = Entities.MailSubjectType.Default;
 			return result;
 		}
 		if (num != 1)
@@ -911,7 +911,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.MailSubjectType.GET_SUB_FROM_KILLED;
+			result = Entities.MailSubjectType.BattleResult;
 			return result;
 		}
 		if (num != 2)
@@ -919,7 +919,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.MailSubjectType.COMMON_EXPEDITION;
+			result = Entities.MailSubjectType.BuyImperials;
 			return result;
 		}
 		if (num != 3)
@@ -927,7 +927,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.MailSubjectType.FREE_EXPEDITION;
+			result = Entities.MailSubjectType.CommanderWeeklyRatingsCompetitionResult;
 			return result;
 		}
 		if (num != 4)
@@ -935,7 +935,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.MailSubjectType.ANOMALY_EXPEDITION;
+			result = Entities.MailSubjectType.CommanderOverallRatingsCompetitionResult;
 			return result;
 		}
 		if (num != 5)
@@ -943,7 +943,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.MailSubjectType.QUEST_REWARD;
+			result = Entities.MailSubjectType.AllianceWeeklyRatingsCompetitionResult;
 			return result;
 		}
 		if (num != 6)
@@ -951,7 +951,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.MailSubjectType.SELL_ITEM;
+			result = Entities.MailSubjectType.AllianceOverallRatingsCompetitionResult;
 			return result;
 		}
 		if (num != 7)
@@ -959,7 +959,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.MailSubjectType.BUY_ITEM;
+			result = Entities.MailSubjectType.PackagePurchase;
 			return result;
 		}
 		if (num != 8)
@@ -967,7 +967,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.MailSubjectType.FLEET_INVITE;
+			result = Entities.MailSubjectType.WelcomeToAlliance;
 			return result;
 		}
 		if (num != 9)
@@ -975,7 +975,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.MailSubjectType.ACCEPTED_INVITE;
+			result = Entities.MailSubjectType.NewMember;
 			return result;
 		}
 		if (num != 10)
@@ -983,7 +983,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.MailSubjectType.CANCELED_INVITE;
+			result = Entities.MailSubjectType.InvitationRejected;
 			return result;
 		}
 		if (num != 11)
@@ -991,7 +991,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.MailSubjectType.KICK;
+			result = Entities.MailSubjectType.ApplicationRejected;
 			return result;
 		}
 		if (num != 12)
@@ -999,7 +999,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.MailSubjectType.EXIT;
+			result = Entities.MailSubjectType.NoPlacesInAlliance;
 			return result;
 		}
 		// Numbers outside 0..12 are rejected.
@@ -1008,13 +1008,13 @@ public sealed partial class ProtobufTypeModel : TypeModel
 	}
 
 	/// <summary>
-	/// SYSTEM_TIER is 0, NEW_RANDOM_MODULE 1, MODULE_DESIGN 2 and SLOT 3. Read relies on the same
+	/// Resources is 0, Boosters 1, Ships 2 and Megapacks 3. Read relies on the same
 	/// numbers.
 	/// </summary>
 	private static void Write(Entities.PackageType x, ProtoBuf.ProtoWriter dest)
 	{
 		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
-		if (x != Entities.PackageType.SYSTEM_TIER)
+		if (x != Entities.PackageType.Resources)
 		{
 		}
 		else
@@ -1022,7 +1022,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(0, dest);
 			return;
 		}
-		if (x != Entities.PackageType.NEW_RANDOM_MODULE)
+		if (x != Entities.PackageType.Boosters)
 		{
 		}
 		else
@@ -1030,7 +1030,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(1, dest);
 			return;
 		}
-		if (x != Entities.PackageType.MODULE_DESIGN)
+		if (x != Entities.PackageType.Ships)
 		{
 		}
 		else
@@ -1038,7 +1038,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(2, dest);
 			return;
 		}
-		if (x != Entities.PackageType.SLOT)
+		if (x != Entities.PackageType.Megapacks)
 		{
 		}
 		else
@@ -1061,7 +1061,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.PackageType.SYSTEM_TIER;
+			result = Entities.PackageType.Resources;
 			return result;
 		}
 		if (num != 1)
@@ -1069,7 +1069,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.PackageType.NEW_RANDOM_MODULE;
+			result = Entities.PackageType.Boosters;
 			return result;
 		}
 		if (num != 2)
@@ -1077,7 +1077,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.PackageType.MODULE_DESIGN;
+			result = Entities.PackageType.Ships;
 			return result;
 		}
 		if (num != 3)
@@ -1085,7 +1085,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.PackageType.SLOT;
+			result = Entities.PackageType.Megapacks;
 			return result;
 		}
 		source.ThrowEnumException(typeof(Entities.PackageType), num);
@@ -1093,13 +1093,13 @@ public sealed partial class ProtobufTypeModel : TypeModel
 	}
 
 	/// <summary>
-	/// NONE takes wire number 0. The boss cards follow at 8..10, after the seven named cards at
-	/// 1..7.
+	/// Alloys takes wire number 0, and the other ten members follow in declaration order at
+	/// 1..10.
 	/// </summary>
 	private static void Write(Entities.CardType x, ProtoBuf.ProtoWriter dest)
 	{
 		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
-		if (x != Entities.CardType.NONE)
+		if (x != Entities.CardType.Alloys)
 		{
 		}
 		else
@@ -1107,7 +1107,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(0, dest);
 			return;
 		}
-		if (x != Entities.CardType.PHANTOM)
+		if (x != Entities.CardType.Electronics)
 		{
 		}
 		else
@@ -1115,7 +1115,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(1, dest);
 			return;
 		}
-		if (x != Entities.CardType.SHADOW)
+		if (x != Entities.CardType.Helium)
 		{
 		}
 		else
@@ -1123,7 +1123,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(2, dest);
 			return;
 		}
-		if (x != Entities.CardType.LEVIATHAN)
+		if (x != Entities.CardType.Silver)
 		{
 		}
 		else
@@ -1131,7 +1131,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(3, dest);
 			return;
 		}
-		if (x != Entities.CardType.VOLTERON)
+		if (x != Entities.CardType.Ship)
 		{
 		}
 		else
@@ -1139,7 +1139,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(4, dest);
 			return;
 		}
-		if (x != Entities.CardType.EMPEROR)
+		if (x != Entities.CardType.Booster)
 		{
 		}
 		else
@@ -1147,7 +1147,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(5, dest);
 			return;
 		}
-		if (x != Entities.CardType.DURON)
+		if (x != Entities.CardType.Imperials)
 		{
 		}
 		else
@@ -1155,7 +1155,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(6, dest);
 			return;
 		}
-		if (x != Entities.CardType.MIMIC)
+		if (x != Entities.CardType.DarkMatter)
 		{
 		}
 		else
@@ -1163,7 +1163,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(7, dest);
 			return;
 		}
-		if (x != Entities.CardType.BOSS_CHICKEN)
+		if (x != Entities.CardType.SpaceStationProtection)
 		{
 		}
 		else
@@ -1171,7 +1171,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(8, dest);
 			return;
 		}
-		if (x != Entities.CardType.BOSS_KRAWERY)
+		if (x != Entities.CardType.PirateProtection)
 		{
 		}
 		else
@@ -1179,7 +1179,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(9, dest);
 			return;
 		}
-		if (x != Entities.CardType.BOSS_OVENBIRD)
+		if (x != Entities.CardType.Bonus)
 		{
 		}
 		else
@@ -1191,7 +1191,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 	}
 
 	/// <summary>
-	/// A zero on the wire decodes to NONE. Numbers above 10 or below 0 are rejected.
+	/// A zero on the wire decodes to Alloys. Numbers above 10 or below 0 are rejected.
 	/// </summary>
 	private static Entities.CardType Read(Entities.CardType x, ProtoBuf.ProtoReader source)
 	{
@@ -1202,7 +1202,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.CardType.NONE;
+			result = Entities.CardType.Alloys;
 			return result;
 		}
 		if (num != 1)
@@ -1210,7 +1210,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.CardType.PHANTOM;
+			result = Entities.CardType.Electronics;
 			return result;
 		}
 		if (num != 2)
@@ -1218,7 +1218,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.CardType.SHADOW;
+			result = Entities.CardType.Helium;
 			return result;
 		}
 		if (num != 3)
@@ -1226,7 +1226,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.CardType.LEVIATHAN;
+			result = Entities.CardType.Silver;
 			return result;
 		}
 		if (num != 4)
@@ -1234,7 +1234,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.CardType.VOLTERON;
+			result = Entities.CardType.Ship;
 			return result;
 		}
 		if (num != 5)
@@ -1242,7 +1242,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.CardType.EMPEROR;
+			result = Entities.CardType.Booster;
 			return result;
 		}
 		if (num != 6)
@@ -1250,7 +1250,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.CardType.DURON;
+			result = Entities.CardType.Imperials;
 			return result;
 		}
 		if (num != 7)
@@ -1258,7 +1258,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.CardType.MIMIC;
+			result = Entities.CardType.DarkMatter;
 			return result;
 		}
 		if (num != 8)
@@ -1266,7 +1266,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.CardType.BOSS_CHICKEN;
+			result = Entities.CardType.SpaceStationProtection;
 			return result;
 		}
 		if (num != 9)
@@ -1274,7 +1274,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.CardType.BOSS_KRAWERY;
+			result = Entities.CardType.PirateProtection;
 			return result;
 		}
 		if (num != 10)
@@ -1282,7 +1282,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.CardType.BOSS_OVENBIRD;
+			result = Entities.CardType.Bonus;
 			return result;
 		}
 		source.ThrowEnumException(typeof(Entities.CardType), num);
@@ -1290,13 +1290,13 @@ public sealed partial class ProtobufTypeModel : TypeModel
 	}
 
 	/// <summary>
-	/// Wire numbers follow the order listed here, not the order from center outward: OUTER is 0,
-	/// CENTER 1, MIDDLE 2, FARAWAY 3.
+	/// Wire numbers follow the order listed here: Spiral is 0,
+	/// Eleptical 1, Lenticular 2, Irregular 3.
 	/// </summary>
 	private static void Write(Entities.GalaxyType x, ProtoBuf.ProtoWriter dest)
 	{
 		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
-		if (x != Entities.GalaxyType.OUTER)
+		if (x != Entities.GalaxyType.Spiral)
 		{
 		}
 		else
@@ -1304,7 +1304,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(0, dest);
 			return;
 		}
-		if (x != Entities.GalaxyType.CENTER)
+		if (x != Entities.GalaxyType.Eleptical)
 		{
 		}
 		else
@@ -1312,7 +1312,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(1, dest);
 			return;
 		}
-		if (x != Entities.GalaxyType.MIDDLE)
+		if (x != Entities.GalaxyType.Lenticular)
 		{
 		}
 		else
@@ -1320,7 +1320,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(2, dest);
 			return;
 		}
-		if (x != Entities.GalaxyType.FARAWAY)
+		if (x != Entities.GalaxyType.Irregular)
 		{
 		}
 		else
@@ -1332,7 +1332,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 	}
 
 	/// <summary>
-	/// Must keep OUTER at 0 and CENTER at 1 to match Write. Swapping them would silently move
+	/// Must keep Spiral at 0 and Eleptical at 1 to match Write. Swapping them would silently move
 	/// stored zones.
 	/// </summary>
 	private static Entities.GalaxyType Read(Entities.GalaxyType x, ProtoBuf.ProtoReader source)
@@ -1344,7 +1344,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.GalaxyType.OUTER;
+			result = Entities.GalaxyType.Spiral;
 			return result;
 		}
 		if (num != 1)
@@ -1352,7 +1352,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.GalaxyType.CENTER;
+			result = Entities.GalaxyType.Eleptical;
 			return result;
 		}
 		if (num != 2)
@@ -1360,7 +1360,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.GalaxyType.MIDDLE;
+			result = Entities.GalaxyType.Lenticular;
 			return result;
 		}
 		if (num != 3)
@@ -1368,7 +1368,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.GalaxyType.FARAWAY;
+			result = Entities.GalaxyType.Irregular;
 			return result;
 		}
 		source.ThrowEnumException(typeof(Entities.GalaxyType), num);
@@ -1376,12 +1376,12 @@ public sealed partial class ProtobufTypeModel : TypeModel
 	}
 
 	/// <summary>
-	/// ADMINISTRATION is 0, PLAYER 1, FACTION 2 and FLEET 3.
+	/// SpaceStationCrew is 0, TheEmpire 1, Alliance 2 and SpaceStationOwner 3.
 	/// </summary>
 	private static void Write(Entities.MailSenderType x, ProtoBuf.ProtoWriter dest)
 	{
 		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
-		if (x != Entities.MailSenderType.ADMINISTRATION)
+		if (x != Entities.MailSenderType.SpaceStationCrew)
 		{
 		}
 		else
@@ -1389,7 +1389,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(0, dest);
 			return;
 		}
-		if (x != Entities.MailSenderType.PLAYER)
+		if (x != Entities.MailSenderType.TheEmpire)
 		{
 		}
 		else
@@ -1397,7 +1397,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(1, dest);
 			return;
 		}
-		if (x != Entities.MailSenderType.FACTION)
+		if (x != Entities.MailSenderType.Alliance)
 		{
 		}
 		else
@@ -1405,7 +1405,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(2, dest);
 			return;
 		}
-		if (x != Entities.MailSenderType.FLEET)
+		if (x != Entities.MailSenderType.SpaceStationOwner)
 		{
 		}
 		else
@@ -1428,7 +1428,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.MailSenderType.ADMINISTRATION;
+			result = Entities.MailSenderType.SpaceStationCrew;
 			return result;
 		}
 		if (num != 1)
@@ -1436,7 +1436,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.MailSenderType.PLAYER;
+			result = Entities.MailSenderType.TheEmpire;
 			return result;
 		}
 		if (num != 2)
@@ -1444,7 +1444,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.MailSenderType.FACTION;
+			result = Entities.MailSenderType.Alliance;
 			return result;
 		}
 		if (num != 3)
@@ -1452,7 +1452,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.MailSenderType.FLEET;
+			result = Entities.MailSenderType.SpaceStationOwner;
 			return result;
 		}
 		source.ThrowEnumException(typeof(Entities.MailSenderType), num);
@@ -1460,13 +1460,13 @@ public sealed partial class ProtobufTypeModel : TypeModel
 	}
 
 	/// <summary>
-	/// Only two members exist. STANDART is 0 and INVITE is 1, and any other value throws after the
+	/// Only two members exist. Info is 0 and AllianceJoinOffer is 1, and any other value throws after the
 	/// header is written.
 	/// </summary>
 	private static void Write(Entities.MailType x, ProtoBuf.ProtoWriter dest)
 	{
 		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
-		if (x != Entities.MailType.STANDART)
+		if (x != Entities.MailType.Info)
 		{
 		}
 		else
@@ -1474,7 +1474,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(0, dest);
 			return;
 		}
-		if (x != Entities.MailType.INVITE)
+		if (x != Entities.MailType.AllianceJoinOffer)
 		{
 		}
 		else
@@ -1497,7 +1497,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.MailType.STANDART;
+			result = Entities.MailType.Info;
 			return result;
 		}
 		if (num != 1)
@@ -1505,7 +1505,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.MailType.INVITE;
+			result = Entities.MailType.AllianceJoinOffer;
 			return result;
 		}
 		source.ThrowEnumException(typeof(Entities.MailType), num);
@@ -1513,14 +1513,14 @@ public sealed partial class ProtobufTypeModel : TypeModel
 	}
 
 	/// <summary>
-	/// Writes the rotation in degrees rather than by position, so ROTATION_90 goes out as 90, not
+	/// Writes the rotation in degrees rather than by position, so Deg90 goes out as 90, not
 	/// 1. Varint values from 0 to 127 fit one byte, so 0 and 90 take one byte while 180 and 270
 	/// take two.
 	/// </summary>
 	private static void Write(Entities.ModuleRotation x, ProtoBuf.ProtoWriter dest)
 	{
 		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
-		if (x != Entities.ModuleRotation.ROTATION_0)
+		if (x != Entities.ModuleRotation.Deg0)
 		{
 		}
 		else
@@ -1528,7 +1528,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(0, dest);
 			return;
 		}
-		if (x != Entities.ModuleRotation.ROTATION_90)
+		if (x != Entities.ModuleRotation.Deg90)
 		{
 		}
 		else
@@ -1536,7 +1536,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(90, dest);
 			return;
 		}
-		if (x != Entities.ModuleRotation.ROTATION_180)
+		if (x != Entities.ModuleRotation.Deg180)
 		{
 		}
 		else
@@ -1544,7 +1544,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 			ProtoBuf.ProtoWriter.WriteInt32(180, dest);
 			return;
 		}
-		if (x != Entities.ModuleRotation.ROTATION_270)
+		if (x != Entities.ModuleRotation.Deg270)
 		{
 		}
 		else
@@ -1568,7 +1568,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.ModuleRotation.ROTATION_0;
+			result = Entities.ModuleRotation.Deg0;
 			return result;
 		}
 		if (num != 90)
@@ -1576,7 +1576,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.ModuleRotation.ROTATION_90;
+			result = Entities.ModuleRotation.Deg90;
 			return result;
 		}
 		if (num != 180)
@@ -1584,7 +1584,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.ModuleRotation.ROTATION_180;
+			result = Entities.ModuleRotation.Deg180;
 			return result;
 		}
 		if (num != 270)
@@ -1592,7 +1592,7 @@ public sealed partial class ProtobufTypeModel : TypeModel
 		}
 		else
 		{
-			result = Entities.ModuleRotation.ROTATION_270;
+			result = Entities.ModuleRotation.Deg270;
 			return result;
 		}
 		// Any other number ends here, including a negative one or an angle such as 360.

@@ -13,10 +13,10 @@ public sealed partial class ProtobufTypeModel : TypeModel {
         // is rejected rather than written without its own members.
         if (subcategory.GetType() != typeof(global::Entities.Subcategory)) ThrowUnexpectedSubtype(typeof(global::Entities.Subcategory), subcategory.GetType());
         int id = subcategory.Id;
-        ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
         ProtoWriter.WriteInt32(id, writer);
         int orderNum = subcategory.OrderNum;
-        ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, writer);
         ProtoWriter.WriteInt32(orderNum, writer);
         int? parentCategoryId = subcategory.ParentCategoryId;
         // Field 3 is written only when ParentCategoryId has a value. On read, an absent field 3
@@ -24,7 +24,7 @@ public sealed partial class ProtobufTypeModel : TypeModel {
         // back as 0.
         if (parentCategoryId != null) {
             int parentId = parentCategoryId.GetValueOrDefault();
-            ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, writer);
             ProtoWriter.WriteInt32(parentId, writer);
         }
         // A null Title writes nothing, so on read Title keeps whatever the new or supplied
@@ -35,16 +35,16 @@ public sealed partial class ProtobufTypeModel : TypeModel {
             ProtoWriter.WriteString(title, writer);
         }
         var type = subcategory.Type;
-        ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Variant, writer);
         // Only the listed members are written. Any other value, such as an int cast to
         // CategoryType with no matching member, throws instead of emitting a number the reader
         // would reject. The field header above has already been written when that happens.
         switch (type) {
-            case global::Entities.CategoryType.CraftItem:
-                ProtoWriter.WriteInt32((int)global::Entities.CategoryType.CraftItem, writer);
+            case global::Entities.CategoryType.CraftItems:
+                ProtoWriter.WriteInt32((int)global::Entities.CategoryType.CraftItems, writer);
                 break;
-            case global::Entities.CategoryType.Chronicle:
-                ProtoWriter.WriteInt32((int)global::Entities.CategoryType.Chronicle, writer);
+            case global::Entities.CategoryType.None:
+                ProtoWriter.WriteInt32((int)global::Entities.CategoryType.None, writer);
                 break;
             default:
                 ProtoWriter.ThrowEnumException(writer, type);
@@ -114,11 +114,11 @@ public sealed partial class ProtobufTypeModel : TypeModel {
                     // being stored, so a CategoryType member added on the writing side fails to
                     // read here until it is also listed in this switch.
                     switch (value) {
-                        case (int)global::Entities.CategoryType.CraftItem:
-                            categoryType = global::Entities.CategoryType.CraftItem;
+                        case (int)global::Entities.CategoryType.CraftItems:
+                            categoryType = global::Entities.CategoryType.CraftItems;
                             break;
-                        case (int)global::Entities.CategoryType.Chronicle:
-                            categoryType = global::Entities.CategoryType.Chronicle;
+                        case (int)global::Entities.CategoryType.None:
+                            categoryType = global::Entities.CategoryType.None;
                             break;
                         default:
                             reader.ThrowEnumException(typeof(global::Entities.CategoryType), value);
@@ -154,19 +154,19 @@ public sealed partial class ProtobufTypeModel : TypeModel {
     private static void Write(global::Entities.CraftItemReceipt receipt, ProtoWriter writer) {
         if (receipt.GetType() != typeof(global::Entities.CraftItemReceipt)) ThrowUnexpectedSubtype(typeof(global::Entities.CraftItemReceipt), receipt.GetType());
         int craftItemId = receipt.CraftItemId;
-        ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, writer);
         ProtoWriter.WriteInt32(craftItemId, writer);
         int id = receipt.Id;
-        ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Variant, writer);
         ProtoWriter.WriteInt32(id, writer);
         // Quantity goes out as a varint. For example, 300 takes 2 bytes, while any negative value
         // takes 10 bytes because it is sign-extended to 64 bits. The reader uses ReadInt64 for
         // field 8 to match.
         long quantity = receipt.Quantity;
-        ProtoWriter.WriteFieldHeader(8, global::ProtoBuf.WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(8, global::ProtoBuf.WireType.Variant, writer);
         ProtoWriter.WriteInt64(quantity, writer);
         int reqCraftItemId = receipt.ReqCraftItemId;
-        ProtoWriter.WriteFieldHeader(9, global::ProtoBuf.WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(9, global::ProtoBuf.WireType.Variant, writer);
         ProtoWriter.WriteInt32(reqCraftItemId, writer);
     }
     /// <summary>
@@ -237,20 +237,20 @@ public sealed partial class ProtobufTypeModel : TypeModel {
         int? cardId = item.CardId;
         if (cardId != null) {
             int cardIdValue = cardId.GetValueOrDefault();
-            ProtoWriter.WriteFieldHeader(10, global::ProtoBuf.WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(10, global::ProtoBuf.WireType.Variant, writer);
             ProtoWriter.WriteInt32(cardIdValue, writer);
         }
         long craftTimeSec = item.CraftTimeSec;
-        ProtoWriter.WriteFieldHeader(11, global::ProtoBuf.WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(11, global::ProtoBuf.WireType.Variant, writer);
         ProtoWriter.WriteInt64(craftTimeSec, writer);
         int? durationSec = item.DurationSec;
         if (durationSec != null) {
             int durationSecValue = durationSec.GetValueOrDefault();
-            ProtoWriter.WriteFieldHeader(12, global::ProtoBuf.WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(12, global::ProtoBuf.WireType.Variant, writer);
             ProtoWriter.WriteInt32(durationSecValue, writer);
         }
         int id = item.Id;
-        ProtoWriter.WriteFieldHeader(13, global::ProtoBuf.WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(13, global::ProtoBuf.WireType.Variant, writer);
         ProtoWriter.WriteInt32(id, writer);
         // Param1 and Param2 use Fixed64: always 8 bytes of the IEEE 754 bit pattern. So 0.5 and
         // 1e300 cost the same and read back exactly. Fields 14 and 15 must be read with ReadDouble
@@ -262,51 +262,51 @@ public sealed partial class ProtobufTypeModel : TypeModel {
         ProtoWriter.WriteFieldHeader(15, global::ProtoBuf.WireType.Fixed64, writer);
         ProtoWriter.WriteDouble(param2, writer);
         long resultIterationCount = item.ResultIterationCount;
-        ProtoWriter.WriteFieldHeader(16, global::ProtoBuf.WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(16, global::ProtoBuf.WireType.Variant, writer);
         ProtoWriter.WriteInt64(resultIterationCount, writer);
         int subcategoryId = item.SubcategoryId;
-        ProtoWriter.WriteFieldHeader(17, global::ProtoBuf.WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(17, global::ProtoBuf.WireType.Variant, writer);
         ProtoWriter.WriteInt32(subcategoryId, writer);
         var type = item.Type;
-        ProtoWriter.WriteFieldHeader(18, global::ProtoBuf.WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(18, global::ProtoBuf.WireType.Variant, writer);
         // Same rule as for CategoryType. Only these twelve CraftItemType members are written, and
         // any other value throws after the header is out.
         switch (type) {
-            case global::Entities.CraftItemType.CoalFromWoodTile:
-                ProtoWriter.WriteInt32((int)global::Entities.CraftItemType.CoalFromWoodTile, writer);
+            case global::Entities.CraftItemType.None:
+                ProtoWriter.WriteInt32((int)global::Entities.CraftItemType.None, writer);
                 break;
-            case global::Entities.CraftItemType.CoalFromWood:
-                ProtoWriter.WriteInt32((int)global::Entities.CraftItemType.CoalFromWood, writer);
+            case global::Entities.CraftItemType.DarkMatter:
+                ProtoWriter.WriteInt32((int)global::Entities.CraftItemType.DarkMatter, writer);
                 break;
-            case global::Entities.CraftItemType.HandAxe:
-                ProtoWriter.WriteInt32((int)global::Entities.CraftItemType.HandAxe, writer);
+            case global::Entities.CraftItemType.Silver:
+                ProtoWriter.WriteInt32((int)global::Entities.CraftItemType.Silver, writer);
                 break;
-            case global::Entities.CraftItemType.StoneHandAxe:
-                ProtoWriter.WriteInt32((int)global::Entities.CraftItemType.StoneHandAxe, writer);
+            case global::Entities.CraftItemType.Alloys:
+                ProtoWriter.WriteInt32((int)global::Entities.CraftItemType.Alloys, writer);
                 break;
-            case global::Entities.CraftItemType.SmithingHammer:
-                ProtoWriter.WriteInt32((int)global::Entities.CraftItemType.SmithingHammer, writer);
+            case global::Entities.CraftItemType.Electronics:
+                ProtoWriter.WriteInt32((int)global::Entities.CraftItemType.Electronics, writer);
                 break;
-            case global::Entities.CraftItemType.StoneSmithingHammer:
-                ProtoWriter.WriteInt32((int)global::Entities.CraftItemType.StoneSmithingHammer, writer);
+            case global::Entities.CraftItemType.Helium:
+                ProtoWriter.WriteInt32((int)global::Entities.CraftItemType.Helium, writer);
                 break;
-            case global::Entities.CraftItemType.ClayToTile:
-                ProtoWriter.WriteInt32((int)global::Entities.CraftItemType.ClayToTile, writer);
+            case global::Entities.CraftItemType.Corundum:
+                ProtoWriter.WriteInt32((int)global::Entities.CraftItemType.Corundum, writer);
                 break;
-            case global::Entities.CraftItemType.Pickaxe:
-                ProtoWriter.WriteInt32((int)global::Entities.CraftItemType.Pickaxe, writer);
+            case global::Entities.CraftItemType.Selitry:
+                ProtoWriter.WriteInt32((int)global::Entities.CraftItemType.Selitry, writer);
                 break;
-            case global::Entities.CraftItemType.StonePickaxe:
-                ProtoWriter.WriteInt32((int)global::Entities.CraftItemType.StonePickaxe, writer);
+            case global::Entities.CraftItemType.Argentite:
+                ProtoWriter.WriteInt32((int)global::Entities.CraftItemType.Argentite, writer);
                 break;
-            case global::Entities.CraftItemType.Shovel:
-                ProtoWriter.WriteInt32((int)global::Entities.CraftItemType.Shovel, writer);
+            case global::Entities.CraftItemType.Thorianite:
+                ProtoWriter.WriteInt32((int)global::Entities.CraftItemType.Thorianite, writer);
                 break;
-            case global::Entities.CraftItemType.StoneShovel:
-                ProtoWriter.WriteInt32((int)global::Entities.CraftItemType.StoneShovel, writer);
+            case global::Entities.CraftItemType.Unobtainium:
+                ProtoWriter.WriteInt32((int)global::Entities.CraftItemType.Unobtainium, writer);
                 break;
-            case global::Entities.CraftItemType.ClayToBrick:
-                ProtoWriter.WriteInt32((int)global::Entities.CraftItemType.ClayToBrick, writer);
+            case global::Entities.CraftItemType.Card:
+                ProtoWriter.WriteInt32((int)global::Entities.CraftItemType.Card, writer);
                 break;
             default:
                 ProtoWriter.ThrowEnumException(writer, type);
@@ -409,41 +409,41 @@ public sealed partial class ProtobufTypeModel : TypeModel {
                     // A number not listed here throws. A CraftItemType member added on the writing
                     // side fails to read until it is also listed in this switch.
                     switch (typeValue) {
-                        case (int)global::Entities.CraftItemType.CoalFromWoodTile:
-                            craftItemType = global::Entities.CraftItemType.CoalFromWoodTile;
+                        case (int)global::Entities.CraftItemType.None:
+                            craftItemType = global::Entities.CraftItemType.None;
                             break;
-                        case (int)global::Entities.CraftItemType.CoalFromWood:
-                            craftItemType = global::Entities.CraftItemType.CoalFromWood;
+                        case (int)global::Entities.CraftItemType.DarkMatter:
+                            craftItemType = global::Entities.CraftItemType.DarkMatter;
                             break;
-                        case (int)global::Entities.CraftItemType.HandAxe:
-                            craftItemType = global::Entities.CraftItemType.HandAxe;
+                        case (int)global::Entities.CraftItemType.Silver:
+                            craftItemType = global::Entities.CraftItemType.Silver;
                             break;
-                        case (int)global::Entities.CraftItemType.StoneHandAxe:
-                            craftItemType = global::Entities.CraftItemType.StoneHandAxe;
+                        case (int)global::Entities.CraftItemType.Alloys:
+                            craftItemType = global::Entities.CraftItemType.Alloys;
                             break;
-                        case (int)global::Entities.CraftItemType.SmithingHammer:
-                            craftItemType = global::Entities.CraftItemType.SmithingHammer;
+                        case (int)global::Entities.CraftItemType.Electronics:
+                            craftItemType = global::Entities.CraftItemType.Electronics;
                             break;
-                        case (int)global::Entities.CraftItemType.StoneSmithingHammer:
-                            craftItemType = global::Entities.CraftItemType.StoneSmithingHammer;
+                        case (int)global::Entities.CraftItemType.Helium:
+                            craftItemType = global::Entities.CraftItemType.Helium;
                             break;
-                        case (int)global::Entities.CraftItemType.ClayToTile:
-                            craftItemType = global::Entities.CraftItemType.ClayToTile;
+                        case (int)global::Entities.CraftItemType.Corundum:
+                            craftItemType = global::Entities.CraftItemType.Corundum;
                             break;
-                        case (int)global::Entities.CraftItemType.Pickaxe:
-                            craftItemType = global::Entities.CraftItemType.Pickaxe;
+                        case (int)global::Entities.CraftItemType.Selitry:
+                            craftItemType = global::Entities.CraftItemType.Selitry;
                             break;
-                        case (int)global::Entities.CraftItemType.StonePickaxe:
-                            craftItemType = global::Entities.CraftItemType.StonePickaxe;
+                        case (int)global::Entities.CraftItemType.Argentite:
+                            craftItemType = global::Entities.CraftItemType.Argentite;
                             break;
-                        case (int)global::Entities.CraftItemType.Shovel:
-                            craftItemType = global::Entities.CraftItemType.Shovel;
+                        case (int)global::Entities.CraftItemType.Thorianite:
+                            craftItemType = global::Entities.CraftItemType.Thorianite;
                             break;
-                        case (int)global::Entities.CraftItemType.StoneShovel:
-                            craftItemType = global::Entities.CraftItemType.StoneShovel;
+                        case (int)global::Entities.CraftItemType.Unobtainium:
+                            craftItemType = global::Entities.CraftItemType.Unobtainium;
                             break;
-                        case (int)global::Entities.CraftItemType.ClayToBrick:
-                            craftItemType = global::Entities.CraftItemType.ClayToBrick;
+                        case (int)global::Entities.CraftItemType.Card:
+                            craftItemType = global::Entities.CraftItemType.Card;
                             break;
                         default:
                             reader.ThrowEnumException(typeof(global::Entities.CraftItemType), typeValue);
@@ -479,10 +479,10 @@ public sealed partial class ProtobufTypeModel : TypeModel {
         ProtoWriter.WriteFieldHeader(19, global::ProtoBuf.WireType.String, writer);
         global::ProtoBuf.BclHelpers.WriteDateTime(constructionEndDate, writer);
         int craftItemId = userItem.CraftItemId;
-        ProtoWriter.WriteFieldHeader(20, global::ProtoBuf.WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(20, global::ProtoBuf.WireType.Variant, writer);
         ProtoWriter.WriteInt32(craftItemId, writer);
         int id = userItem.Id;
-        ProtoWriter.WriteFieldHeader(21, global::ProtoBuf.WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(21, global::ProtoBuf.WireType.Variant, writer);
         ProtoWriter.WriteInt32(id, writer);
         // Quantity is a double (Fixed64, 8 bytes), while UnderConstructionQuantity below is a long
         // varint. Each reader case must use the matching wire type.
@@ -490,10 +490,10 @@ public sealed partial class ProtobufTypeModel : TypeModel {
         ProtoWriter.WriteFieldHeader(22, global::ProtoBuf.WireType.Fixed64, writer);
         ProtoWriter.WriteDouble(quantity, writer);
         long underConstructionQuantity = userItem.UnderConstructionQuantity;
-        ProtoWriter.WriteFieldHeader(23, global::ProtoBuf.WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(23, global::ProtoBuf.WireType.Variant, writer);
         ProtoWriter.WriteInt64(underConstructionQuantity, writer);
         int userId = userItem.UserId;
-        ProtoWriter.WriteFieldHeader(24, global::ProtoBuf.WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(24, global::ProtoBuf.WireType.Variant, writer);
         ProtoWriter.WriteInt32(userId, writer);
     }
     /// <summary>
@@ -586,10 +586,10 @@ public sealed partial class ProtobufTypeModel : TypeModel {
             ProtoWriter.WriteString(email, writer);
         }
         int id = referrals.Id;
-        ProtoWriter.WriteFieldHeader(26, global::ProtoBuf.WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(26, global::ProtoBuf.WireType.Variant, writer);
         ProtoWriter.WriteInt32(id, writer);
         int userId = referrals.UserId;
-        ProtoWriter.WriteFieldHeader(27, global::ProtoBuf.WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(27, global::ProtoBuf.WireType.Variant, writer);
         ProtoWriter.WriteInt32(userId, writer);
     }
     /// <summary>

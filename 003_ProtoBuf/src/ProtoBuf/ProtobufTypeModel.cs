@@ -1,11 +1,10 @@
-namespace ProtoBuf {
     
     
     /// <summary>
     /// Serializer for the game's entities, built on protobuf-net's TypeModel. For each type, the
     /// writer and reader must agree on field numbers, wire types and enum tables.
     /// </summary>
-    public sealed class ProtobufTypeModel : global::ProtoBuf.Meta.TypeModel {
+    public sealed partial class ProtobufTypeModel : global::ProtoBuf.Meta.TypeModel {
         /// <summary>
         /// Writes every ModuleComponents field as fields 175 to 198, in ascending order. Nullable
         /// fields are left out when null, and all other fields are always written.
@@ -33,16 +32,16 @@ namespace ProtoBuf {
                 // These literal numbers must therefore stay equal to the members' underlying
                 // values, or a value will not come back as itself.
                 switch (tmp873.GetValueOrDefault()) {
-                    case global::Entities.ArmamentType.None:
+                    case global::Entities.ArmamentType.Laser:
                         global::ProtoBuf.ProtoWriter.WriteInt32(((int)(0)), dest);
                         break;
-                    case global::Entities.ArmamentType.Antimatter:
+                    case global::Entities.ArmamentType.Blaster:
                         global::ProtoBuf.ProtoWriter.WriteInt32(((int)(1)), dest);
                         break;
-                    case global::Entities.ArmamentType.Tachyon:
+                    case global::Entities.ArmamentType.HeavyGun:
                         global::ProtoBuf.ProtoWriter.WriteInt32(((int)(2)), dest);
                         break;
-                    case global::Entities.ArmamentType.PlasmaRay:
+                    case global::Entities.ArmamentType.Missile:
                         global::ProtoBuf.ProtoWriter.WriteInt32(((int)(3)), dest);
                         break;
                     default:
@@ -52,23 +51,23 @@ namespace ProtoBuf {
                         break;
                 }
             }
-            // ArmourType has no None member and its wire value 0 is Titanium. A module without
-            // armour is told apart from Titanium only by the field being left out when the
+            // ArmourType has no None member and its wire value 0 is EnergyShield. A module without
+            // armour is told apart from EnergyShield only by the field being left out when the
             // property is null.
             global::System.Nullable<global::Entities.ArmourType> tmp874 = value.ArmourType;
             if (tmp874.HasValue) {
                 global::ProtoBuf.ProtoWriter.WriteFieldHeader(177, global::ProtoBuf.WireType.Variant, dest);
                 switch (tmp874.GetValueOrDefault()) {
-                    case global::Entities.ArmourType.Titanium:
+                    case global::Entities.ArmourType.EnergyShield:
                         global::ProtoBuf.ProtoWriter.WriteInt32(((int)(0)), dest);
                         break;
-                    case global::Entities.ArmourType.Magnesium:
+                    case global::Entities.ArmourType.HeavyArmour:
                         global::ProtoBuf.ProtoWriter.WriteInt32(((int)(1)), dest);
                         break;
-                    case global::Entities.ArmourType.Magnesiumdilitium:
+                    case global::Entities.ArmourType.AntiMissileSystem:
                         global::ProtoBuf.ProtoWriter.WriteInt32(((int)(2)), dest);
                         break;
-                    case global::Entities.ArmourType.Monotitan:
+                    case global::Entities.ArmourType.ThermalShield:
                         global::ProtoBuf.ProtoWriter.WriteInt32(((int)(3)), dest);
                         break;
                     default:
@@ -115,94 +114,94 @@ namespace ProtoBuf {
             // Type is not nullable, so field 192 is always written, and an undefined value fails
             // the whole write.
             switch (value.Type) {
-                case global::Entities.ModuleType.None:
+                case global::Entities.ModuleType.SpaceStation:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(0)), dest);
                     break;
-                case global::Entities.ModuleType.ForceField:
+                case global::Entities.ModuleType.ConnectionChamberCross:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(1)), dest);
                     break;
-                case global::Entities.ModuleType.HyperDrive:
+                case global::Entities.ModuleType.ConnectionChamberTShape:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(2)), dest);
                     break;
-                case global::Entities.ModuleType.Cockpit:
+                case global::Entities.ModuleType.ConnectionChamberTube:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(3)), dest);
                     break;
-                case global::Entities.ModuleType.Weapon:
+                case global::Entities.ModuleType.SilverDepository:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(4)), dest);
                     break;
-                case global::Entities.ModuleType.Armour:
+                case global::Entities.ModuleType.AlloysWarehouse:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(5)), dest);
                     break;
-                case global::Entities.ModuleType.Elerium:
+                case global::Entities.ModuleType.ElectronicsWarehouse:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(6)), dest);
                     break;
-                case global::Entities.ModuleType.Dilithium:
+                case global::Entities.ModuleType.HeliumReservoir:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(7)), dest);
                     break;
-                case global::Entities.ModuleType.Composite:
+                case global::Entities.ModuleType.SilverMinerDrone:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(8)), dest);
                     break;
-                case global::Entities.ModuleType.LongRangeScanner:
+                case global::Entities.ModuleType.AlloyWorks:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(9)), dest);
                     break;
-                case global::Entities.ModuleType.MediumRangeScanner:
+                case global::Entities.ModuleType.ElectronicsFactory:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(10)), dest);
                     break;
-                case global::Entities.ModuleType.ShortRangeScanner:
+                case global::Entities.ModuleType.HeliumExtractor:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(11)), dest);
                     break;
-                case global::Entities.ModuleType.MediumRangeScanner2:
+                case global::Entities.ModuleType.Spaceshipyard:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(12)), dest);
                     break;
-                case global::Entities.ModuleType.ShortRangeScanner2:
+                case global::Entities.ModuleType.SpaceshipsDock:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(13)), dest);
                     break;
-                case global::Entities.ModuleType.Maneuvering:
+                case global::Entities.ModuleType.ModulesWorkshop:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(14)), dest);
                     break;
-                case global::Entities.ModuleType.Hull:
+                case global::Entities.ModuleType.SpaceshipsWorkshop:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(15)), dest);
                     break;
-                case global::Entities.ModuleType.IonDrive:
+                case global::Entities.ModuleType.LaserArmament:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(16)), dest);
                     break;
-                case global::Entities.ModuleType.SpaceDrive:
+                case global::Entities.ModuleType.BlasterArmament:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(17)), dest);
                     break;
-                case global::Entities.ModuleType.SubWarp:
+                case global::Entities.ModuleType.GunArmament:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(18)), dest);
                     break;
-                case global::Entities.ModuleType.AntimatterCapsule:
+                case global::Entities.ModuleType.MissilesLauncher:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(19)), dest);
                     break;
-                case global::Entities.ModuleType.Armory:
+                case global::Entities.ModuleType.EnergyShield:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(20)), dest);
                     break;
-                case global::Entities.ModuleType.CargoBay:
+                case global::Entities.ModuleType.ThermalShield:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(21)), dest);
                     break;
-                case global::Entities.ModuleType.ColonizationModule:
+                case global::Entities.ModuleType.HeavyArmour:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(22)), dest);
                     break;
-                case global::Entities.ModuleType.LifeSupport:
+                case global::Entities.ModuleType.AntiMissileSystem:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(23)), dest);
                     break;
-                case global::Entities.ModuleType.Reactor:
+                case global::Entities.ModuleType.ScienceLab:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(24)), dest);
                     break;
-                case global::Entities.ModuleType.Reprocessor:
+                case global::Entities.ModuleType.EspionageBureau:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(25)), dest);
                     break;
-                case global::Entities.ModuleType.RepairModule:
+                case global::Entities.ModuleType.TradeCenter:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(26)), dest);
                     break;
-                case global::Entities.ModuleType.ScanningModule:
+                case global::Entities.ModuleType.Embassy:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(27)), dest);
                     break;
-                case global::Entities.ModuleType.TerraformModule:
+                case global::Entities.ModuleType.Congress:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(28)), dest);
                     break;
-                case global::Entities.ModuleType.StealthModule:
+                case global::Entities.ModuleType.InterstellarPropagandaEmmiter:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(29)), dest);
                     break;
                 // Any value outside these thirty members throws partway through the write. The
@@ -266,21 +265,21 @@ namespace ProtoBuf {
                             default:
                                 source.ThrowEnumException(typeof(global::Entities.ArmamentType), num);
                                 break;
-                            case global::Entities.ArmamentType.None:
-                                tmp876 = global::Entities.ArmamentType.None;
+                            case global::Entities.ArmamentType.Laser:
+                                tmp876 = global::Entities.ArmamentType.Laser;
                                 break;
-                            case global::Entities.ArmamentType.Antimatter:
-                                tmp876 = global::Entities.ArmamentType.Antimatter;
+                            case global::Entities.ArmamentType.Blaster:
+                                tmp876 = global::Entities.ArmamentType.Blaster;
                                 break;
-                            case global::Entities.ArmamentType.Tachyon:
-                                tmp876 = global::Entities.ArmamentType.Tachyon;
+                            case global::Entities.ArmamentType.HeavyGun:
+                                tmp876 = global::Entities.ArmamentType.HeavyGun;
                                 break;
-                            case global::Entities.ArmamentType.PlasmaRay:
-                                tmp876 = global::Entities.ArmamentType.PlasmaRay;
+                            case global::Entities.ArmamentType.Missile:
+                                tmp876 = global::Entities.ArmamentType.Missile;
                                 break;
                         }
                         // Wrapping always gives HasValue, so a field 176 that is present never
-                        // reads back as null, even for None (0). Null comes only from the field
+                        // reads back as null, even for Laser (0). Null comes only from the field
                         // being absent, and Write omits it only when the property is null.
                         global::System.Nullable<global::Entities.ArmamentType> tmp877 = new global::System.Nullable<global::Entities.ArmamentType>(tmp876);
                         value.ArmamentType = tmp877;
@@ -295,17 +294,17 @@ namespace ProtoBuf {
                             default:
                                 source.ThrowEnumException(typeof(global::Entities.ArmourType), num);
                                 break;
-                            case global::Entities.ArmourType.Titanium:
-                                tmp878 = global::Entities.ArmourType.Titanium;
+                            case global::Entities.ArmourType.EnergyShield:
+                                tmp878 = global::Entities.ArmourType.EnergyShield;
                                 break;
-                            case global::Entities.ArmourType.Magnesium:
-                                tmp878 = global::Entities.ArmourType.Magnesium;
+                            case global::Entities.ArmourType.HeavyArmour:
+                                tmp878 = global::Entities.ArmourType.HeavyArmour;
                                 break;
-                            case global::Entities.ArmourType.Magnesiumdilitium:
-                                tmp878 = global::Entities.ArmourType.Magnesiumdilitium;
+                            case global::Entities.ArmourType.AntiMissileSystem:
+                                tmp878 = global::Entities.ArmourType.AntiMissileSystem;
                                 break;
-                            case global::Entities.ArmourType.Monotitan:
-                                tmp878 = global::Entities.ArmourType.Monotitan;
+                            case global::Entities.ArmourType.ThermalShield:
+                                tmp878 = global::Entities.ArmourType.ThermalShield;
                                 break;
                         }
                         global::System.Nullable<global::Entities.ArmourType> tmp879 = new global::System.Nullable<global::Entities.ArmourType>(tmp878);
@@ -417,99 +416,99 @@ namespace ProtoBuf {
                             value = new global::Entities.ModuleComponents();
                             global::ProtoBuf.ProtoReader.NoteObject(value, source);
                         }
-                        // Starts at None, the member for wire value 0. Every case that does not
+                        // Starts at SpaceStation, the member for wire value 0. Every case that does not
                         // throw replaces it.
                         global::Entities.ModuleType tmp881 = default(global::Entities.ModuleType);
                         switch (((global::Entities.ModuleType)(num = source.ReadInt32()))) {
-                            case global::Entities.ModuleType.None:
-                                tmp881 = global::Entities.ModuleType.None;
+                            case global::Entities.ModuleType.SpaceStation:
+                                tmp881 = global::Entities.ModuleType.SpaceStation;
                                 break;
-                            case global::Entities.ModuleType.ForceField:
-                                tmp881 = global::Entities.ModuleType.ForceField;
+                            case global::Entities.ModuleType.ConnectionChamberCross:
+                                tmp881 = global::Entities.ModuleType.ConnectionChamberCross;
                                 break;
-                            case global::Entities.ModuleType.HyperDrive:
-                                tmp881 = global::Entities.ModuleType.HyperDrive;
+                            case global::Entities.ModuleType.ConnectionChamberTShape:
+                                tmp881 = global::Entities.ModuleType.ConnectionChamberTShape;
                                 break;
-                            case global::Entities.ModuleType.Cockpit:
-                                tmp881 = global::Entities.ModuleType.Cockpit;
+                            case global::Entities.ModuleType.ConnectionChamberTube:
+                                tmp881 = global::Entities.ModuleType.ConnectionChamberTube;
                                 break;
-                            case global::Entities.ModuleType.Weapon:
-                                tmp881 = global::Entities.ModuleType.Weapon;
+                            case global::Entities.ModuleType.SilverDepository:
+                                tmp881 = global::Entities.ModuleType.SilverDepository;
                                 break;
-                            case global::Entities.ModuleType.Armour:
-                                tmp881 = global::Entities.ModuleType.Armour;
+                            case global::Entities.ModuleType.AlloysWarehouse:
+                                tmp881 = global::Entities.ModuleType.AlloysWarehouse;
                                 break;
-                            case global::Entities.ModuleType.Elerium:
-                                tmp881 = global::Entities.ModuleType.Elerium;
+                            case global::Entities.ModuleType.ElectronicsWarehouse:
+                                tmp881 = global::Entities.ModuleType.ElectronicsWarehouse;
                                 break;
-                            case global::Entities.ModuleType.Dilithium:
-                                tmp881 = global::Entities.ModuleType.Dilithium;
+                            case global::Entities.ModuleType.HeliumReservoir:
+                                tmp881 = global::Entities.ModuleType.HeliumReservoir;
                                 break;
-                            case global::Entities.ModuleType.Composite:
-                                tmp881 = global::Entities.ModuleType.Composite;
+                            case global::Entities.ModuleType.SilverMinerDrone:
+                                tmp881 = global::Entities.ModuleType.SilverMinerDrone;
                                 break;
-                            case global::Entities.ModuleType.LongRangeScanner:
-                                tmp881 = global::Entities.ModuleType.LongRangeScanner;
+                            case global::Entities.ModuleType.AlloyWorks:
+                                tmp881 = global::Entities.ModuleType.AlloyWorks;
                                 break;
-                            case global::Entities.ModuleType.MediumRangeScanner:
-                                tmp881 = global::Entities.ModuleType.MediumRangeScanner;
+                            case global::Entities.ModuleType.ElectronicsFactory:
+                                tmp881 = global::Entities.ModuleType.ElectronicsFactory;
                                 break;
-                            case global::Entities.ModuleType.ShortRangeScanner:
-                                tmp881 = global::Entities.ModuleType.ShortRangeScanner;
+                            case global::Entities.ModuleType.HeliumExtractor:
+                                tmp881 = global::Entities.ModuleType.HeliumExtractor;
                                 break;
-                            case global::Entities.ModuleType.MediumRangeScanner2:
-                                tmp881 = global::Entities.ModuleType.MediumRangeScanner2;
+                            case global::Entities.ModuleType.Spaceshipyard:
+                                tmp881 = global::Entities.ModuleType.Spaceshipyard;
                                 break;
-                            case global::Entities.ModuleType.ShortRangeScanner2:
-                                tmp881 = global::Entities.ModuleType.ShortRangeScanner2;
+                            case global::Entities.ModuleType.SpaceshipsDock:
+                                tmp881 = global::Entities.ModuleType.SpaceshipsDock;
                                 break;
-                            case global::Entities.ModuleType.Maneuvering:
-                                tmp881 = global::Entities.ModuleType.Maneuvering;
+                            case global::Entities.ModuleType.ModulesWorkshop:
+                                tmp881 = global::Entities.ModuleType.ModulesWorkshop;
                                 break;
-                            case global::Entities.ModuleType.Hull:
-                                tmp881 = global::Entities.ModuleType.Hull;
+                            case global::Entities.ModuleType.SpaceshipsWorkshop:
+                                tmp881 = global::Entities.ModuleType.SpaceshipsWorkshop;
                                 break;
-                            case global::Entities.ModuleType.IonDrive:
-                                tmp881 = global::Entities.ModuleType.IonDrive;
+                            case global::Entities.ModuleType.LaserArmament:
+                                tmp881 = global::Entities.ModuleType.LaserArmament;
                                 break;
-                            case global::Entities.ModuleType.SpaceDrive:
-                                tmp881 = global::Entities.ModuleType.SpaceDrive;
+                            case global::Entities.ModuleType.BlasterArmament:
+                                tmp881 = global::Entities.ModuleType.BlasterArmament;
                                 break;
-                            case global::Entities.ModuleType.SubWarp:
-                                tmp881 = global::Entities.ModuleType.SubWarp;
+                            case global::Entities.ModuleType.GunArmament:
+                                tmp881 = global::Entities.ModuleType.GunArmament;
                                 break;
-                            case global::Entities.ModuleType.AntimatterCapsule:
-                                tmp881 = global::Entities.ModuleType.AntimatterCapsule;
+                            case global::Entities.ModuleType.MissilesLauncher:
+                                tmp881 = global::Entities.ModuleType.MissilesLauncher;
                                 break;
-                            case global::Entities.ModuleType.Armory:
-                                tmp881 = global::Entities.ModuleType.Armory;
+                            case global::Entities.ModuleType.EnergyShield:
+                                tmp881 = global::Entities.ModuleType.EnergyShield;
                                 break;
-                            case global::Entities.ModuleType.CargoBay:
-                                tmp881 = global::Entities.ModuleType.CargoBay;
+                            case global::Entities.ModuleType.ThermalShield:
+                                tmp881 = global::Entities.ModuleType.ThermalShield;
                                 break;
-                            case global::Entities.ModuleType.ColonizationModule:
-                                tmp881 = global::Entities.ModuleType.ColonizationModule;
+                            case global::Entities.ModuleType.HeavyArmour:
+                                tmp881 = global::Entities.ModuleType.HeavyArmour;
                                 break;
-                            case global::Entities.ModuleType.LifeSupport:
-                                tmp881 = global::Entities.ModuleType.LifeSupport;
+                            case global::Entities.ModuleType.AntiMissileSystem:
+                                tmp881 = global::Entities.ModuleType.AntiMissileSystem;
                                 break;
-                            case global::Entities.ModuleType.Reactor:
-                                tmp881 = global::Entities.ModuleType.Reactor;
+                            case global::Entities.ModuleType.ScienceLab:
+                                tmp881 = global::Entities.ModuleType.ScienceLab;
                                 break;
-                            case global::Entities.ModuleType.Reprocessor:
-                                tmp881 = global::Entities.ModuleType.Reprocessor;
+                            case global::Entities.ModuleType.EspionageBureau:
+                                tmp881 = global::Entities.ModuleType.EspionageBureau;
                                 break;
-                            case global::Entities.ModuleType.RepairModule:
-                                tmp881 = global::Entities.ModuleType.RepairModule;
+                            case global::Entities.ModuleType.TradeCenter:
+                                tmp881 = global::Entities.ModuleType.TradeCenter;
                                 break;
-                            case global::Entities.ModuleType.ScanningModule:
-                                tmp881 = global::Entities.ModuleType.ScanningModule;
+                            case global::Entities.ModuleType.Embassy:
+                                tmp881 = global::Entities.ModuleType.Embassy;
                                 break;
-                            case global::Entities.ModuleType.TerraformModule:
-                                tmp881 = global::Entities.ModuleType.TerraformModule;
+                            case global::Entities.ModuleType.Congress:
+                                tmp881 = global::Entities.ModuleType.Congress;
                                 break;
-                            case global::Entities.ModuleType.StealthModule:
-                                tmp881 = global::Entities.ModuleType.StealthModule;
+                            case global::Entities.ModuleType.InterstellarPropagandaEmmiter:
+                                tmp881 = global::Entities.ModuleType.InterstellarPropagandaEmmiter;
                                 break;
                             // Mirrors the writer's table. A number the writer never produces, such
                             // as 30, throws here.
@@ -616,85 +615,85 @@ namespace ProtoBuf {
             // undefined value throws.
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(205, global::ProtoBuf.WireType.Variant, dest);
             switch (value.Type) {
-                case global::Entities.ShipType.Flagship:
+                case global::Entities.ShipType.ScoutLS:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(0)), dest);
                     break;
-                case global::Entities.ShipType.HyperDriveModule:
+                case global::Entities.ShipType.ScoutBL:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(1)), dest);
                     break;
-                case global::Entities.ShipType.HyperDriveShip:
+                case global::Entities.ShipType.ScoutGN:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(2)), dest);
                     break;
-                case global::Entities.ShipType.LaserModule:
+                case global::Entities.ShipType.ScoutMS:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(3)), dest);
                     break;
-                case global::Entities.ShipType.LaserShip:
+                case global::Entities.ShipType.FighterLS_ES:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(4)), dest);
                     break;
-                case global::Entities.ShipType.BombModule:
+                case global::Entities.ShipType.FighterBL_TH:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(5)), dest);
                     break;
-                case global::Entities.ShipType.BombShip:
+                case global::Entities.ShipType.FighterGN_HA:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(6)), dest);
                     break;
-                case global::Entities.ShipType.IonDriveModule:
+                case global::Entities.ShipType.FighterMS_AMS:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(7)), dest);
                     break;
-                case global::Entities.ShipType.IonShip:
+                case global::Entities.ShipType.DestroyerLSBL_ES:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(8)), dest);
                     break;
-                case global::Entities.ShipType.DoomsdayWeaponModule:
+                case global::Entities.ShipType.DestroyerBLGN_TH:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(9)), dest);
                     break;
-                case global::Entities.ShipType.Doomsday:
+                case global::Entities.ShipType.DestroyerGNMS_HA:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(10)), dest);
                     break;
-                case global::Entities.ShipType.SubSpaceDriveModule:
+                case global::Entities.ShipType.DestroyerMSLS_AMS:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(11)), dest);
                     break;
-                case global::Entities.ShipType.SubSpaceShip:
+                case global::Entities.ShipType.CruiserLSGN_ESTH:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(12)), dest);
                     break;
-                case global::Entities.ShipType.WarpDriveModule:
+                case global::Entities.ShipType.CruiserGNMS_HAAMS:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(13)), dest);
                     break;
-                case global::Entities.ShipType.WarpShip:
+                case global::Entities.ShipType.CruiserBLGN_ESHA:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(14)), dest);
                     break;
-                case global::Entities.ShipType.HostioShip:
+                case global::Entities.ShipType.CruiserBLMS_THAMS:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(15)), dest);
                     break;
-                case global::Entities.ShipType.WeatherShip:
+                case global::Entities.ShipType.BattleshipLSBLGN_ESTH:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(16)), dest);
                     break;
-                case global::Entities.ShipType.FoxShip:
+                case global::Entities.ShipType.BattleshipLSBLMS_HAAMS:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(17)), dest);
                     break;
-                case global::Entities.ShipType.RocketShip:
+                case global::Entities.ShipType.BattleshipLSBLGN_ESHA:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(18)), dest);
                     break;
-                case global::Entities.ShipType.UfoShip:
+                case global::Entities.ShipType.DreadnoughtLSGNMS_ESHAAMS:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(19)), dest);
                     break;
-                case global::Entities.ShipType.UfoFast:
+                case global::Entities.ShipType.DreadnoughtBLGNMS_THHAAMS:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(20)), dest);
                     break;
-                case global::Entities.ShipType.UfoLarge:
+                case global::Entities.ShipType.Wanderer:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(21)), dest);
                     break;
-                case global::Entities.ShipType.UfoHeavy:
+                case global::Entities.ShipType.Peacemaker:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(22)), dest);
                     break;
-                case global::Entities.ShipType.ComsatsTower:
+                case global::Entities.ShipType.Guardian:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(23)), dest);
                     break;
-                case global::Entities.ShipType.ScanningTower:
+                case global::Entities.ShipType.Whip:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(24)), dest);
                     break;
-                case global::Entities.ShipType.DefenceTower:
+                case global::Entities.ShipType.MiningBarge:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(25)), dest);
                     break;
-                case global::Entities.ShipType.SubspaceTower:
+                case global::Entities.ShipType.TransportBarge:
                     global::ProtoBuf.ProtoWriter.WriteInt32(((int)(26)), dest);
                     break;
                 default:
@@ -706,4 +705,3 @@ namespace ProtoBuf {
         }
     }
     
-}

@@ -1,8 +1,6 @@
 using Entities;
 using ProtoBuf.Meta;
 
-namespace ProtobufTypeModel
-{
 	public sealed partial class ProtobufTypeModel : TypeModel
 	{
 		/// <summary>
@@ -87,16 +85,16 @@ namespace ProtobufTypeModel
 			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
 			switch(_)
 			{
-				case Entities.AllianceType.PLACEHOLDER:
+				case Entities.AllianceType.Anarchy:
 					ProtoBuf.ProtoWriter.WriteInt32(0, writer);
 					break;
-				case Entities.AllianceType.NeutralPact:
+				case Entities.AllianceType.Democratic:
 					ProtoBuf.ProtoWriter.WriteInt32(1, writer);
 					break;
-				case Entities.AllianceType.CeasefirePact:
+				case Entities.AllianceType.Socialism:
 					ProtoBuf.ProtoWriter.WriteInt32(2, writer);
 					break;
-				case Entities.AllianceType.Alliance:
+				case Entities.AllianceType.Dictatorship:
 					ProtoBuf.ProtoWriter.WriteInt32(3, writer);
 					break;
 				// A value outside the four declared members, for example one produced by casting
@@ -120,16 +118,16 @@ namespace ProtobufTypeModel
 			switch(value)
 			{
 				case 0:
-					result = Entities.AllianceType.PLACEHOLDER;
+					result = Entities.AllianceType.Anarchy;
 					break;
 				case 1:
-					result = Entities.AllianceType.NeutralPact;
+					result = Entities.AllianceType.Democratic;
 					break;
 				case 2:
-					result = Entities.AllianceType.CeasefirePact;
+					result = Entities.AllianceType.Socialism;
 					break;
 				case 3:
-					result = Entities.AllianceType.Alliance;
+					result = Entities.AllianceType.Dictatorship;
 					break;
 				// The initial default value is not returned for an unknown number, because
 				// ThrowEnumException raises instead of returning.
@@ -149,16 +147,16 @@ namespace ProtobufTypeModel
 			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
 			switch(_)
 			{
-				case Entities.ArmamentType.Strength:
+				case Entities.ArmamentType.Laser:
 					ProtoBuf.ProtoWriter.WriteInt32(0, writer);
 					break;
-				case Entities.ArmamentType.Agility:
+				case Entities.ArmamentType.Blaster:
 					ProtoBuf.ProtoWriter.WriteInt32(1, writer);
 					break;
-				case Entities.ArmamentType.Speed:
+				case Entities.ArmamentType.HeavyGun:
 					ProtoBuf.ProtoWriter.WriteInt32(2, writer);
 					break;
-				case Entities.ArmamentType.Awareness:
+				case Entities.ArmamentType.Missile:
 					ProtoBuf.ProtoWriter.WriteInt32(3, writer);
 					break;
 				default:
@@ -168,7 +166,7 @@ namespace ProtobufTypeModel
 		}
 
 		/// <summary>
-		/// Wire number 0 decodes to Strength. A zero value on the wire is therefore a real member,
+		/// Wire number 0 decodes to Laser. A zero value on the wire is therefore a real member,
 		/// not "no armament".
 		/// </summary>
 		private static Entities.ArmamentType Read(Entities.ArmamentType _, ProtoBuf.ProtoReader reader)
@@ -178,16 +176,16 @@ namespace ProtobufTypeModel
 			switch(value)
 			{
 				case 0:
-					result = Entities.ArmamentType.Strength;
+					result = Entities.ArmamentType.Laser;
 					break;
 				case 1:
-					result = Entities.ArmamentType.Agility;
+					result = Entities.ArmamentType.Blaster;
 					break;
 				case 2:
-					result = Entities.ArmamentType.Speed;
+					result = Entities.ArmamentType.HeavyGun;
 					break;
 				case 3:
-					result = Entities.ArmamentType.Awareness;
+					result = Entities.ArmamentType.Missile;
 					break;
 				default:
 					reader.ThrowEnumException(typeof(Entities.ArmamentType), value);
@@ -197,24 +195,24 @@ namespace ProtobufTypeModel
 		}
 
 		/// <summary>
-		/// ArmourType uses field 1, varint, wire numbers 0 to 3. Plastic is 0, so zero on the wire
-		/// decodes to Plastic.
+		/// ArmourType uses field 1, varint, wire numbers 0 to 3. EnergyShield is 0, so zero on the wire
+		/// decodes to EnergyShield.
 		/// </summary>
 		private static void Write(Entities.ArmourType _, ProtoBuf.ProtoWriter writer)
 		{
 			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
 			switch(_)
 			{
-				case Entities.ArmourType.Plastic:
+				case Entities.ArmourType.EnergyShield:
 					ProtoBuf.ProtoWriter.WriteInt32(0, writer);
 					break;
-				case Entities.ArmourType.Bronze:
+				case Entities.ArmourType.HeavyArmour:
 					ProtoBuf.ProtoWriter.WriteInt32(1, writer);
 					break;
-				case Entities.ArmourType.Iron:
+				case Entities.ArmourType.AntiMissileSystem:
 					ProtoBuf.ProtoWriter.WriteInt32(2, writer);
 					break;
-				case Entities.ArmourType.Carbon:
+				case Entities.ArmourType.ThermalShield:
 					ProtoBuf.ProtoWriter.WriteInt32(3, writer);
 					break;
 				default:
@@ -230,16 +228,16 @@ namespace ProtobufTypeModel
 			switch(value)
 			{
 				case 0:
-					result = Entities.ArmourType.Plastic;
+					result = Entities.ArmourType.EnergyShield;
 					break;
 				case 1:
-					result = Entities.ArmourType.Bronze;
+					result = Entities.ArmourType.HeavyArmour;
 					break;
 				case 2:
-					result = Entities.ArmourType.Iron;
+					result = Entities.ArmourType.AntiMissileSystem;
 					break;
 				case 3:
-					result = Entities.ArmourType.Carbon;
+					result = Entities.ArmourType.ThermalShield;
 					break;
 				default:
 					reader.ThrowEnumException(typeof(Entities.ArmourType), value);
@@ -249,7 +247,7 @@ namespace ProtobufTypeModel
 		}
 
 		/// <summary>
-		/// BonusType maps 40 members to wire numbers 0 to 39 in this order. Nothing is 0, so a zero
+		/// BonusType maps 40 members to wire numbers 0 to 39 in this order. DecreaseTechsResearchTime is 0, so a zero
 		/// value on the wire means no bonus. New members must be appended as 40 and above so that
 		/// stored numbers keep their meaning.
 		/// </summary>
@@ -258,126 +256,124 @@ namespace ProtobufTypeModel
 			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
 			switch(_)
 			{
-				case Entities.BonusType.Nothing:
+				case Entities.BonusType.DecreaseTechsResearchTime:
 					ProtoBuf.ProtoWriter.WriteInt32(0, writer);
 					break;
-				case Entities.BonusType.CPollCPow75:
+				case Entities.BonusType.IncreaseShipsHitpoints:
 					ProtoBuf.ProtoWriter.WriteInt32(1, writer);
 					break;
-				case Entities.BonusType.CPollDEF50:
+				case Entities.BonusType.IncreaseModulesHitpoints:
 					ProtoBuf.ProtoWriter.WriteInt32(2, writer);
 					break;
-				case Entities.BonusType.CPollFitnessMinus25:
+				case Entities.BonusType.IncreaseShipsSpeed:
 					ProtoBuf.ProtoWriter.WriteInt32(3, writer);
 					break;
-				case Entities.BonusType.CPollStress10:
+				case Entities.BonusType.IncreaseResourcesMining:
 					ProtoBuf.ProtoWriter.WriteInt32(4, writer);
 					break;
-				case Entities.BonusType.CPollFate5:
+				case Entities.BonusType.IncreaseWeaponsDamage:
 					ProtoBuf.ProtoWriter.WriteInt32(5, writer);
 					break;
-				case Entities.BonusType.CPollFate8:
+				case Entities.BonusType.DecreaseModulesConstructionTime:
 					ProtoBuf.ProtoWriter.WriteInt32(6, writer);
 					break;
-				case Entities.BonusType.CPollFate10:
+				case Entities.BonusType.IncreaseNumberOfFleets:
 					ProtoBuf.ProtoWriter.WriteInt32(7, writer);
 					break;
-				case Entities.BonusType.CCosm50:
+				case Entities.BonusType.DecreaseShipsConstructionTime:
 					ProtoBuf.ProtoWriter.WriteInt32(8, writer);
 					break;
-				case Entities.BonusType.CCosm80:
+				case Entities.BonusType.IncreaseModulesWarehouses:
 					ProtoBuf.ProtoWriter.WriteInt32(9, writer);
 					break;
-				case Entities.BonusType.CCosm100:
+				case Entities.BonusType.IncreaseModulesPower:
 					ProtoBuf.ProtoWriter.WriteInt32(10, writer);
 					break;
-				case Entities.BonusType.CCosm120:
+				case Entities.BonusType.IncreaseShipsArmourPower:
 					ProtoBuf.ProtoWriter.WriteInt32(11, writer);
 					break;
-				case Entities.BonusType.CCosm150:
+				case Entities.BonusType.IncreaseNumOfCommanderPts:
 					ProtoBuf.ProtoWriter.WriteInt32(12, writer);
 					break;
-				case Entities.BonusType.CCosm250:
+				case Entities.BonusType.IncreaseTechsStealProbability:
 					ProtoBuf.ProtoWriter.WriteInt32(13, writer);
 					break;
-				case Entities.BonusType.CCosm400:
+				case Entities.BonusType.IncreaseShipsAndModulesWrongInfoProbability:
 					ProtoBuf.ProtoWriter.WriteInt32(14, writer);
 					break;
-				case Entities.BonusType.CCosm500:
+				case Entities.BonusType.IncreaseShipsStealProbability:
 					ProtoBuf.ProtoWriter.WriteInt32(15, writer);
 					break;
-				case Entities.BonusType.CSpyGain100:
+				case Entities.BonusType.IncreaseNumOfMembersInAlliance:
 					ProtoBuf.ProtoWriter.WriteInt32(16, writer);
 					break;
-				case Entities.BonusType.CTrajan500:
+				case Entities.BonusType.AddRatingPtsToAnarchyAlliances:
 					ProtoBuf.ProtoWriter.WriteInt32(17, writer);
 					break;
-				case Entities.BonusType.CAdmin300:
+				case Entities.BonusType.AddRatingPtsToDemocraticAlliances:
 					ProtoBuf.ProtoWriter.WriteInt32(18, writer);
 					break;
-				case Entities.BonusType.CAlliance100:
+				case Entities.BonusType.AddRatingPtsToClosedAlliances:
 					ProtoBuf.ProtoWriter.WriteInt32(19, writer);
 					break;
-				case Entities.BonusType.CStatRate10:
+				case Entities.BonusType.AddRatingPtsToDictatorshipAlliances:
 					ProtoBuf.ProtoWriter.WriteInt32(20, writer);
 					break;
-				case Entities.BonusType.CFoodRate10:
+				case Entities.BonusType.IncreaseProbabilityOfWrongInfoAboutTechs:
 					ProtoBuf.ProtoWriter.WriteInt32(21, writer);
 					break;
-				case Entities.BonusType.CTradeRate10:
+				case Entities.BonusType.IncreasePreventingOfStealingProbability:
 					ProtoBuf.ProtoWriter.WriteInt32(22, writer);
 					break;
-				case Entities.BonusType.CPower250:
+				case Entities.BonusType.IncreaseAddedRatingPts:
 					ProtoBuf.ProtoWriter.WriteInt32(23, writer);
 					break;
-				case Entities.BonusType.CPower500:
+				case Entities.BonusType.AbilityToCreateCompanyFleetType:
 					ProtoBuf.ProtoWriter.WriteInt32(24, writer);
 					break;
-				case Entities.BonusType.CPower1500:
+				case Entities.BonusType.AbilityToCreateDivisionFleetType:
 					ProtoBuf.ProtoWriter.WriteInt32(25, writer);
 					break;
-				case Entities.BonusType.CPower2500:
+				case Entities.BonusType.AbilityToCreateRegimentFleetType:
 					ProtoBuf.ProtoWriter.WriteInt32(26, writer);
 					break;
-				case Entities.BonusType.CPow75:
+				case Entities.BonusType.AbilityToCreateBrigadeFleetType:
 					ProtoBuf.ProtoWriter.WriteInt32(27, writer);
 					break;
-				case Entities.BonusType.CDEF50:
+				case Entities.BonusType.AbilityToCreateCorpsFleetType:
 					ProtoBuf.ProtoWriter.WriteInt32(28, writer);
 					break;
-				case Entities.BonusType.CFitnessMinus25:
+				case Entities.BonusType.AbilityToCreateArmyFleetType:
 					ProtoBuf.ProtoWriter.WriteInt32(29, writer);
 					break;
-				case Entities.BonusType.CStress10:
+				case Entities.BonusType.AbilityToCreateFrontFleetType:
 					ProtoBuf.ProtoWriter.WriteInt32(30, writer);
 					break;
-				case Entities.BonusType.CFate5:
+				case Entities.BonusType.AbilityToCreateBaseFleetType:
 					ProtoBuf.ProtoWriter.WriteInt32(31, writer);
 					break;
-				case Entities.BonusType.CFate8:
+				case Entities.BonusType.IncreaseWeaponsLaserDamage:
 					ProtoBuf.ProtoWriter.WriteInt32(32, writer);
 					break;
-				case Entities.BonusType.CFate10:
+				case Entities.BonusType.IncreaseWeaponsBlasterDamage:
 					ProtoBuf.ProtoWriter.WriteInt32(33, writer);
 					break;
-				// The "b" variants are separate members with their own numbers. CCosm50b is 34,
-				// while CCosm50 is 8, so the two are never interchangeable on the wire.
-				case Entities.BonusType.CCosm50b:
+				case Entities.BonusType.IncreaseWeaponsGunDamage:
 					ProtoBuf.ProtoWriter.WriteInt32(34, writer);
 					break;
-				case Entities.BonusType.CCosm80b:
+				case Entities.BonusType.IncreaseWeaponsMissleDamage:
 					ProtoBuf.ProtoWriter.WriteInt32(35, writer);
 					break;
-				case Entities.BonusType.CCosm100b:
+				case Entities.BonusType.IncreaseModuleWeaponsLaserDamage:
 					ProtoBuf.ProtoWriter.WriteInt32(36, writer);
 					break;
-				case Entities.BonusType.CCosm120b:
+				case Entities.BonusType.IncreaseModuleWeaponsBlasterDamage:
 					ProtoBuf.ProtoWriter.WriteInt32(37, writer);
 					break;
-				case Entities.BonusType.CCosm150b:
+				case Entities.BonusType.IncreaseModuleWeaponsGunDamage:
 					ProtoBuf.ProtoWriter.WriteInt32(38, writer);
 					break;
-				case Entities.BonusType.CCosm250b:
+				case Entities.BonusType.IncreaseModuleWeaponsMissleDamage:
 					ProtoBuf.ProtoWriter.WriteInt32(39, writer);
 					break;
 				default:
@@ -397,124 +393,124 @@ namespace ProtobufTypeModel
 			switch(value)
 			{
 				case 0:
-					result = Entities.BonusType.Nothing;
+					result = Entities.BonusType.DecreaseTechsResearchTime;
 					break;
 				case 1:
-					result = Entities.BonusType.CPollCPow75;
+					result = Entities.BonusType.IncreaseShipsHitpoints;
 					break;
 				case 2:
-					result = Entities.BonusType.CPollDEF50;
+					result = Entities.BonusType.IncreaseModulesHitpoints;
 					break;
 				case 3:
-					result = Entities.BonusType.CPollFitnessMinus25;
+					result = Entities.BonusType.IncreaseShipsSpeed;
 					break;
 				case 4:
-					result = Entities.BonusType.CPollStress10;
+					result = Entities.BonusType.IncreaseResourcesMining;
 					break;
 				case 5:
-					result = Entities.BonusType.CPollFate5;
+					result = Entities.BonusType.IncreaseWeaponsDamage;
 					break;
 				case 6:
-					result = Entities.BonusType.CPollFate8;
+					result = Entities.BonusType.DecreaseModulesConstructionTime;
 					break;
 				case 7:
-					result = Entities.BonusType.CPollFate10;
+					result = Entities.BonusType.IncreaseNumberOfFleets;
 					break;
 				case 8:
-					result = Entities.BonusType.CCosm50;
+					result = Entities.BonusType.DecreaseShipsConstructionTime;
 					break;
 				case 9:
-					result = Entities.BonusType.CCosm80;
+					result = Entities.BonusType.IncreaseModulesWarehouses;
 					break;
 				case 10:
-					result = Entities.BonusType.CCosm100;
+					result = Entities.BonusType.IncreaseModulesPower;
 					break;
 				case 11:
-					result = Entities.BonusType.CCosm120;
+					result = Entities.BonusType.IncreaseShipsArmourPower;
 					break;
 				case 12:
-					result = Entities.BonusType.CCosm150;
+					result = Entities.BonusType.IncreaseNumOfCommanderPts;
 					break;
 				case 13:
-					result = Entities.BonusType.CCosm250;
+					result = Entities.BonusType.IncreaseTechsStealProbability;
 					break;
 				case 14:
-					result = Entities.BonusType.CCosm400;
+					result = Entities.BonusType.IncreaseShipsAndModulesWrongInfoProbability;
 					break;
 				case 15:
-					result = Entities.BonusType.CCosm500;
+					result = Entities.BonusType.IncreaseShipsStealProbability;
 					break;
 				case 16:
-					result = Entities.BonusType.CSpyGain100;
+					result = Entities.BonusType.IncreaseNumOfMembersInAlliance;
 					break;
 				case 17:
-					result = Entities.BonusType.CTrajan500;
+					result = Entities.BonusType.AddRatingPtsToAnarchyAlliances;
 					break;
 				case 18:
-					result = Entities.BonusType.CAdmin300;
+					result = Entities.BonusType.AddRatingPtsToDemocraticAlliances;
 					break;
 				case 19:
-					result = Entities.BonusType.CAlliance100;
+					result = Entities.BonusType.AddRatingPtsToClosedAlliances;
 					break;
 				case 20:
-					result = Entities.BonusType.CStatRate10;
+					result = Entities.BonusType.AddRatingPtsToDictatorshipAlliances;
 					break;
 				case 21:
-					result = Entities.BonusType.CFoodRate10;
+					result = Entities.BonusType.IncreaseProbabilityOfWrongInfoAboutTechs;
 					break;
 				case 22:
-					result = Entities.BonusType.CTradeRate10;
+					result = Entities.BonusType.IncreasePreventingOfStealingProbability;
 					break;
 				case 23:
-					result = Entities.BonusType.CPower250;
+					result = Entities.BonusType.IncreaseAddedRatingPts;
 					break;
 				case 24:
-					result = Entities.BonusType.CPower500;
+					result = Entities.BonusType.AbilityToCreateCompanyFleetType;
 					break;
 				case 25:
-					result = Entities.BonusType.CPower1500;
+					result = Entities.BonusType.AbilityToCreateDivisionFleetType;
 					break;
 				case 26:
-					result = Entities.BonusType.CPower2500;
+					result = Entities.BonusType.AbilityToCreateRegimentFleetType;
 					break;
 				case 27:
-					result = Entities.BonusType.CPow75;
+					result = Entities.BonusType.AbilityToCreateBrigadeFleetType;
 					break;
 				case 28:
-					result = Entities.BonusType.CDEF50;
+					result = Entities.BonusType.AbilityToCreateCorpsFleetType;
 					break;
 				case 29:
-					result = Entities.BonusType.CFitnessMinus25;
+					result = Entities.BonusType.AbilityToCreateArmyFleetType;
 					break;
 				case 30:
-					result = Entities.BonusType.CStress10;
+					result = Entities.BonusType.AbilityToCreateFrontFleetType;
 					break;
 				case 31:
-					result = Entities.BonusType.CFate5;
+					result = Entities.BonusType.AbilityToCreateBaseFleetType;
 					break;
 				case 32:
-					result = Entities.BonusType.CFate8;
+					result = Entities.BonusType.IncreaseWeaponsLaserDamage;
 					break;
 				case 33:
-					result = Entities.BonusType.CFate10;
+					result = Entities.BonusType.IncreaseWeaponsBlasterDamage;
 					break;
 				case 34:
-					result = Entities.BonusType.CCosm50b;
+					result = Entities.BonusType.IncreaseWeaponsGunDamage;
 					break;
 				case 35:
-					result = Entities.BonusType.CCosm80b;
+					result = Entities.BonusType.IncreaseWeaponsMissleDamage;
 					break;
 				case 36:
-					result = Entities.BonusType.CCosm100b;
+					result = Entities.BonusType.IncreaseModuleWeaponsLaserDamage;
 					break;
 				case 37:
-					result = Entities.BonusType.CCosm120b;
+					result = Entities.BonusType.IncreaseModuleWeaponsBlasterDamage;
 					break;
 				case 38:
-					result = Entities.BonusType.CCosm150b;
+					result = Entities.BonusType.IncreaseModuleWeaponsGunDamage;
 					break;
 				case 39:
-					result = Entities.BonusType.CCosm250b;
+					result = Entities.BonusType.IncreaseModuleWeaponsMissleDamage;
 					break;
 				default:
 					reader.ThrowEnumException(typeof(Entities.BonusType), value);
@@ -524,7 +520,7 @@ namespace ProtobufTypeModel
 		}
 
 		/// <summary>
-		/// BanType maps 41 members to wire numbers 0 to 40. Login is 0, so a zero value on the wire
+		/// BanType maps 41 members to wire numbers 0 to 40. None is 0, so a zero value on the wire
 		/// decodes to a login ban, not to "no ban".
 		/// </summary>
 		private static void Write(Entities.BanType _, ProtoBuf.ProtoWriter writer)
@@ -532,127 +528,127 @@ namespace ProtobufTypeModel
 			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
 			switch(_)
 			{
-				case Entities.BanType.Login:
+				case Entities.BanType.None:
 					ProtoBuf.ProtoWriter.WriteInt32(0, writer);
 					break;
-				case Entities.BanType.Attack:
+				case Entities.BanType.Chat:
 					ProtoBuf.ProtoWriter.WriteInt32(1, writer);
 					break;
-				case Entities.BanType.Forum:
+				case Entities.BanType.L_2_A:
 					ProtoBuf.ProtoWriter.WriteInt32(2, writer);
 					break;
-				case Entities.BanType.Poracle:
+				case Entities.BanType.L_2_B:
 					ProtoBuf.ProtoWriter.WriteInt32(3, writer);
 					break;
-				case Entities.BanType.PM:
+				case Entities.BanType.L_2_C:
 					ProtoBuf.ProtoWriter.WriteInt32(4, writer);
 					break;
-				case Entities.BanType.Shrine:
+				case Entities.BanType.L_3:
 					ProtoBuf.ProtoWriter.WriteInt32(5, writer);
 					break;
-				case Entities.BanType.Market:
+				case Entities.BanType.L_6_B:
 					ProtoBuf.ProtoWriter.WriteInt32(6, writer);
 					break;
-				case Entities.BanType.HouseName:
+				case Entities.BanType.L_6_C:
 					ProtoBuf.ProtoWriter.WriteInt32(7, writer);
 					break;
-				case Entities.BanType.LandName:
+				case Entities.BanType.L_7_A:
 					ProtoBuf.ProtoWriter.WriteInt32(8, writer);
 					break;
-				case Entities.BanType.PetName:
+				case Entities.BanType.L_7_B:
 					ProtoBuf.ProtoWriter.WriteInt32(9, writer);
 					break;
-				case Entities.BanType.Reputation:
+				case Entities.BanType.P_1_1:
 					ProtoBuf.ProtoWriter.WriteInt32(10, writer);
 					break;
-				case Entities.BanType.AttackAllowWith:
+				case Entities.BanType.P_1_2:
 					ProtoBuf.ProtoWriter.WriteInt32(11, writer);
 					break;
-				case Entities.BanType.Alliance:
+				case Entities.BanType.P_1_3:
 					ProtoBuf.ProtoWriter.WriteInt32(12, writer);
 					break;
-				case Entities.BanType.SigNotice:
+				case Entities.BanType.P_1_4:
 					ProtoBuf.ProtoWriter.WriteInt32(13, writer);
 					break;
-				case Entities.BanType.Inbox:
+				case Entities.BanType.P_2_1:
 					ProtoBuf.ProtoWriter.WriteInt32(14, writer);
 					break;
-				case Entities.BanType.Submission:
+				case Entities.BanType.P_2_2:
 					ProtoBuf.ProtoWriter.WriteInt32(15, writer);
 					break;
-				case Entities.BanType.Forge:
+				case Entities.BanType.P_2_3:
 					ProtoBuf.ProtoWriter.WriteInt32(16, writer);
 					break;
-				case Entities.BanType.AttackDeclareFiam:
+				case Entities.BanType.P_2_4:
 					ProtoBuf.ProtoWriter.WriteInt32(17, writer);
 					break;
-				case Entities.BanType.PollCreation:
+				case Entities.BanType.P_2_5:
 					ProtoBuf.ProtoWriter.WriteInt32(18, writer);
 					break;
-				case Entities.BanType.NewCouncil:
+				case Entities.BanType.P_3_1:
 					ProtoBuf.ProtoWriter.WriteInt32(19, writer);
 					break;
-				case Entities.BanType.ComCenter:
+				case Entities.BanType.P_3_2:
 					ProtoBuf.ProtoWriter.WriteInt32(20, writer);
 					break;
-				case Entities.BanType.EtherName:
+				case Entities.BanType.P_3_3:
 					ProtoBuf.ProtoWriter.WriteInt32(21, writer);
 					break;
-				case Entities.BanType.EtherDesc:
+				case Entities.BanType.P_3_4:
 					ProtoBuf.ProtoWriter.WriteInt32(22, writer);
 					break;
-				case Entities.BanType.FiatName:
+				case Entities.BanType.P_4_1:
 					ProtoBuf.ProtoWriter.WriteInt32(23, writer);
 					break;
-				case Entities.BanType.FiatDesc:
+				case Entities.BanType.P_4_2:
 					ProtoBuf.ProtoWriter.WriteInt32(24, writer);
 					break;
-				case Entities.BanType.ApprelName:
+				case Entities.BanType.P_4_3:
 					ProtoBuf.ProtoWriter.WriteInt32(25, writer);
 					break;
-				case Entities.BanType.ApprelDesc:
+				case Entities.BanType.P_4_4:
 					ProtoBuf.ProtoWriter.WriteInt32(26, writer);
 					break;
-				case Entities.BanType.ChangeID:
+				case Entities.BanType.P_4_5:
 					ProtoBuf.ProtoWriter.WriteInt32(27, writer);
 					break;
-				case Entities.BanType.TarotName:
+				case Entities.BanType.P_4_6:
 					ProtoBuf.ProtoWriter.WriteInt32(28, writer);
 					break;
-				case Entities.BanType.TarotDesc:
+				case Entities.BanType.P_4_7:
 					ProtoBuf.ProtoWriter.WriteInt32(29, writer);
 					break;
-				case Entities.BanType.NMSubject:
+				case Entities.BanType.P_4_8:
 					ProtoBuf.ProtoWriter.WriteInt32(30, writer);
 					break;
-				case Entities.BanType.NMBody:
+				case Entities.BanType.P_4_9:
 					ProtoBuf.ProtoWriter.WriteInt32(31, writer);
 					break;
-				case Entities.BanType.MessageCollector:
+				case Entities.BanType.P_4_10:
 					ProtoBuf.ProtoWriter.WriteInt32(32, writer);
 					break;
-				case Entities.BanType.VigilanceName:
+				case Entities.BanType.P_5_1:
 					ProtoBuf.ProtoWriter.WriteInt32(33, writer);
 					break;
-				case Entities.BanType.VigilanceDesc:
+				case Entities.BanType.P_5_2:
 					ProtoBuf.ProtoWriter.WriteInt32(34, writer);
 					break;
-				case Entities.BanType.ExonName:
+				case Entities.BanType.P_5_3:
 					ProtoBuf.ProtoWriter.WriteInt32(35, writer);
 					break;
-				case Entities.BanType.ExonDesc:
+				case Entities.BanType.P_5_4:
 					ProtoBuf.ProtoWriter.WriteInt32(36, writer);
 					break;
-				case Entities.BanType.TreasuryName:
+				case Entities.BanType.P_5_5:
 					ProtoBuf.ProtoWriter.WriteInt32(37, writer);
 					break;
-				case Entities.BanType.TreasuryDesc:
+				case Entities.BanType.P_5_6:
 					ProtoBuf.ProtoWriter.WriteInt32(38, writer);
 					break;
-				case Entities.BanType.CanisteerName:
+				case Entities.BanType.P_5_7:
 					ProtoBuf.ProtoWriter.WriteInt32(39, writer);
 					break;
-				case Entities.BanType.CanisteerDesc:
+				case Entities.BanType.P_5_8:
 					ProtoBuf.ProtoWriter.WriteInt32(40, writer);
 					break;
 				default:
@@ -672,127 +668,127 @@ namespace ProtobufTypeModel
 			switch(value)
 			{
 				case 0:
-					result = Entities.BanType.Login;
+					result = Entities.BanType.None;
 					break;
 				case 1:
-					result = Entities.BanType.Attack;
+					result = Entities.BanType.Chat;
 					break;
 				case 2:
-					result = Entities.BanType.Forum;
+					result = Entities.BanType.L_2_A;
 					break;
 				case 3:
-					result = Entities.BanType.Poracle;
+					result = Entities.BanType.L_2_B;
 					break;
 				case 4:
-					result = Entities.BanType.PM;
+					result = Entities.BanType.L_2_C;
 					break;
 				case 5:
-					result = Entities.BanType.Shrine;
+					result = Entities.BanType.L_3;
 					break;
 				case 6:
-					result = Entities.BanType.Market;
+					result = Entities.BanType.L_6_B;
 					break;
 				case 7:
-					result = Entities.BanType.HouseName;
+					result = Entities.BanType.L_6_C;
 					break;
 				case 8:
-					result = Entities.BanType.LandName;
+					result = Entities.BanType.L_7_A;
 					break;
 				case 9:
-					result = Entities.BanType.PetName;
+					result = Entities.BanType.L_7_B;
 					break;
 				case 10:
-					result = Entities.BanType.Reputation;
+					result = Entities.BanType.P_1_1;
 					break;
 				case 11:
-					result = Entities.BanType.AttackAllowWith;
+					result = Entities.BanType.P_1_2;
 					break;
 				case 12:
-					result = Entities.BanType.Alliance;
+					result = Entities.BanType.P_1_3;
 					break;
 				case 13:
-					result = Entities.BanType.SigNotice;
+					result = Entities.BanType.P_1_4;
 					break;
 				case 14:
-					result = Entities.BanType.Inbox;
+					result = Entities.BanType.P_2_1;
 					break;
 				case 15:
-					result = Entities.BanType.Submission;
+					result = Entities.BanType.P_2_2;
 					break;
 				case 16:
-					result = Entities.BanType.Forge;
+					result = Entities.BanType.P_2_3;
 					break;
 				case 17:
-					result = Entities.BanType.AttackDeclareFiam;
+					result = Entities.BanType.P_2_4;
 					break;
 				case 18:
-					result = Entities.BanType.PollCreation;
+					result = Entities.BanType.P_2_5;
 					break;
 				case 19:
-					result = Entities.BanType.NewCouncil;
+					result = Entities.BanType.P_3_1;
 					break;
 				case 20:
-					result = Entities.BanType.ComCenter;
+					result = Entities.BanType.P_3_2;
 					break;
 				case 21:
-					result = Entities.BanType.EtherName;
+					result = Entities.BanType.P_3_3;
 					break;
 				case 22:
-					result = Entities.BanType.EtherDesc;
+					result = Entities.BanType.P_3_4;
 					break;
 				case 23:
-					result = Entities.BanType.FiatName;
+					result = Entities.BanType.P_4_1;
 					break;
 				case 24:
-					result = Entities.BanType.FiatDesc;
+					result = Entities.BanType.P_4_2;
 					break;
 				case 25:
-					result = Entities.BanType.ApprelName;
+					result = Entities.BanType.P_4_3;
 					break;
 				case 26:
-					result = Entities.BanType.ApprelDesc;
+					result = Entities.BanType.P_4_4;
 					break;
 				case 27:
-					result = Entities.BanType.ChangeID;
+					result = Entities.BanType.P_4_5;
 					break;
 				case 28:
-					result = Entities.BanType.TarotName;
+					result = Entities.BanType.P_4_6;
 					break;
 				case 29:
-					result = Entities.BanType.TarotDesc;
+					result = Entities.BanType.P_4_7;
 					break;
 				case 30:
-					result = Entities.BanType.NMSubject;
+					result = Entities.BanType.P_4_8;
 					break;
 				case 31:
-					result = Entities.BanType.NMBody;
+					result = Entities.BanType.P_4_9;
 					break;
 				case 32:
-					result = Entities.BanType.MessageCollector;
+					result = Entities.BanType.P_4_10;
 					break;
 				case 33:
-					result = Entities.BanType.VigilanceName;
+					result = Entities.BanType.P_5_1;
 					break;
 				case 34:
-					result = Entities.BanType.VigilanceDesc;
+					result = Entities.BanType.P_5_2;
 					break;
 				case 35:
-					result = Entities.BanType.ExonName;
+					result = Entities.BanType.P_5_3;
 					break;
 				case 36:
-					result = Entities.BanType.ExonDesc;
+					result = Entities.BanType.P_5_4;
 					break;
 				case 37:
-					result = Entities.BanType.TreasuryName;
+					result = Entities.BanType.P_5_5;
 					break;
 				case 38:
-					result = Entities.BanType.TreasuryDesc;
+					result = Entities.BanType.P_5_6;
 					break;
 				case 39:
-					result = Entities.BanType.CanisteerName;
+					result = Entities.BanType.P_5_7;
 					break;
 				case 40:
-					result = Entities.BanType.CanisteerDesc;
+					result = Entities.BanType.P_5_8;
 					break;
 				default:
 					reader.ThrowEnumException(typeof(Entities.BanType), value);
@@ -802,7 +798,7 @@ namespace ProtobufTypeModel
 		}
 
 		/// <summary>
-		/// CategoryType has only two wire numbers: Weapon is 0 and Armour is 1. Any other value
+		/// CategoryType has only two wire numbers: None is 0 and CraftItems is 1. Any other value
 		/// raises on write.
 		/// </summary>
 		private static void Write(Entities.CategoryType _, ProtoBuf.ProtoWriter writer)
@@ -810,10 +806,10 @@ namespace ProtobufTypeModel
 			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
 			switch(_)
 			{
-				case Entities.CategoryType.Weapon:
+				case Entities.CategoryType.None:
 					ProtoBuf.ProtoWriter.WriteInt32(0, writer);
 					break;
-				case Entities.CategoryType.Armour:
+				case Entities.CategoryType.CraftItems:
 					ProtoBuf.ProtoWriter.WriteInt32(1, writer);
 					break;
 				default:
@@ -823,7 +819,7 @@ namespace ProtobufTypeModel
 		}
 
 		/// <summary>
-		/// A zero value on the wire decodes to Weapon. Any number other than 0 or 1 raises.
+		/// A zero value on the wire decodes to None. Any number other than 0 or 1 raises.
 		/// </summary>
 		private static Entities.CategoryType Read(Entities.CategoryType _, ProtoBuf.ProtoReader reader)
 		{
@@ -832,10 +828,10 @@ namespace ProtobufTypeModel
 			switch(value)
 			{
 				case 0:
-					result = Entities.CategoryType.Weapon;
+					result = Entities.CategoryType.None;
 					break;
 				case 1:
-					result = Entities.CategoryType.Armour;
+					result = Entities.CategoryType.CraftItems;
 					break;
 				default:
 					reader.ThrowEnumException(typeof(Entities.CategoryType), value);
@@ -846,47 +842,47 @@ namespace ProtobufTypeModel
 
 		/// <summary>
 		/// CraftItemType maps 12 members to wire numbers 0 to 11 in this order, starting with
-		/// InscriptionPen at 0. Any other value raises after the field header has been written.
+		/// None at 0. Any other value raises after the field header has been written.
 		/// </summary>
 		private static void Write(Entities.CraftItemType _, ProtoBuf.ProtoWriter writer)
 		{
 			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
 			switch(_)
 			{
-				case Entities.CraftItemType.InscriptionPen:
+				case Entities.CraftItemType.None:
 					ProtoBuf.ProtoWriter.WriteInt32(0, writer);
 					break;
-				case Entities.CraftItemType.Notice:
+				case Entities.CraftItemType.DarkMatter:
 					ProtoBuf.ProtoWriter.WriteInt32(1, writer);
 					break;
-				case Entities.CraftItemType.Longsword:
+				case Entities.CraftItemType.Silver:
 					ProtoBuf.ProtoWriter.WriteInt32(2, writer);
 					break;
-				case Entities.CraftItemType.Bow:
+				case Entities.CraftItemType.Alloys:
 					ProtoBuf.ProtoWriter.WriteInt32(3, writer);
 					break;
-				case Entities.CraftItemType.SteamLance:
+				case Entities.CraftItemType.Electronics:
 					ProtoBuf.ProtoWriter.WriteInt32(4, writer);
 					break;
-				case Entities.CraftItemType.HamSword:
+				case Entities.CraftItemType.Helium:
 					ProtoBuf.ProtoWriter.WriteInt32(5, writer);
 					break;
-				case Entities.CraftItemType.SilverSword:
+				case Entities.CraftItemType.Corundum:
 					ProtoBuf.ProtoWriter.WriteInt32(6, writer);
 					break;
-				case Entities.CraftItemType.Racknoloft:
+				case Entities.CraftItemType.Selitry:
 					ProtoBuf.ProtoWriter.WriteInt32(7, writer);
 					break;
-				case Entities.CraftItemType.Warpstrike:
+				case Entities.CraftItemType.Argentite:
 					ProtoBuf.ProtoWriter.WriteInt32(8, writer);
 					break;
-				case Entities.CraftItemType.AlmandlSword:
+				case Entities.CraftItemType.Thorianite:
 					ProtoBuf.ProtoWriter.WriteInt32(9, writer);
 					break;
-				case Entities.CraftItemType.HugeMythrilAxe:
+				case Entities.CraftItemType.Unobtainium:
 					ProtoBuf.ProtoWriter.WriteInt32(10, writer);
 					break;
-				case Entities.CraftItemType.CaligogSword:
+				case Entities.CraftItemType.Card:
 					ProtoBuf.ProtoWriter.WriteInt32(11, writer);
 					break;
 				default:
@@ -895,4 +891,3 @@ namespace ProtobufTypeModel
 			}
 		}
 	}
-}

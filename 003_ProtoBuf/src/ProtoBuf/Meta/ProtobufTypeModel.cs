@@ -2,7 +2,6 @@ using ProtoBuf;
 using ProtoBuf.Meta;
 using System;
 using System.Collections.Generic;
-namespace ProtoBuf.Meta {
     using Entities;
 
     public sealed partial class ProtobufTypeModel : global::ProtoBuf.Meta.TypeModel
@@ -117,128 +116,128 @@ namespace ProtoBuf.Meta {
             // enum's name or position, is what gets stored. Renaming a member is harmless, but
             // changing a number breaks data that is already stored.
             switch(BanType__){
-                // Undefined is still written as 0 rather than being omitted.
-                case global::Entities.BanType.Undefined:
+                // None is still written as 0 rather than being omitted.
+                case global::Entities.BanType.None:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)0, dest);
                     break;
-                case global::Entities.BanType.Forever:
+                case global::Entities.BanType.Chat:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)1, dest);
                     break;
-                case global::Entities.BanType.MultiAccounting:
+                case global::Entities.BanType.L_2_A:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)2, dest);
                     break;
-                case global::Entities.BanType.SecretFlagBan:
+                case global::Entities.BanType.L_2_B:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)3, dest);
                     break;
-                case global::Entities.BanType.FlagPvPBan:
+                case global::Entities.BanType.L_2_C:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)4, dest);
                     break;
-                case global::Entities.BanType.SecretFlagCaptureBan:
+                case global::Entities.BanType.L_3:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)5, dest);
                     break;
-                case global::Entities.BanType.ReferersExploitationBan:
+                case global::Entities.BanType.L_6_B:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)6, dest);
                     break;
-                case global::Entities.BanType.BattleLeaverBan:
+                case global::Entities.BanType.L_6_C:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)7, dest);
                     break;
-                case global::Entities.BanType.BattleRatingBan:
+                case global::Entities.BanType.L_7_A:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)8, dest);
                     break;
-                case global::Entities.BanType.TryOutBan:
+                case global::Entities.BanType.L_7_B:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)9, dest);
                     break;
-                case global::Entities.BanType.ArtificialCreatingMineralsBan:
+                case global::Entities.BanType.P_1_1:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)10, dest);
                     break;
-                case global::Entities.BanType.BugsExploitingBan:
+                case global::Entities.BanType.P_1_2:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)11, dest);
                     break;
-                case global::Entities.BanType.ObscenityBan:
+                case global::Entities.BanType.P_1_3:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)12, dest);
                     break;
-                case global::Entities.BanType.AdminAbuse:
+                case global::Entities.BanType.P_1_4:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)13, dest);
                     break;
-                case global::Entities.BanType.AdminAbuse2:
+                case global::Entities.BanType.P_2_1:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)14, dest);
                     break;
-                case global::Entities.BanType.AdminAbuse3:
+                case global::Entities.BanType.P_2_2:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)15, dest);
                     break;
-                case global::Entities.BanType.AdminAbuse4:
+                case global::Entities.BanType.P_2_3:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)16, dest);
                     break;
-                case global::Entities.BanType.AdvertismentOfAnotherGames:
+                case global::Entities.BanType.P_2_4:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)17, dest);
                     break;
-                case global::Entities.BanType.GameBotsBan:
+                case global::Entities.BanType.P_2_5:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)18, dest);
                     break;
-                case global::Entities.BanType.CrashBan:
+                case global::Entities.BanType.P_3_1:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)19, dest);
                     break;
-                case global::Entities.BanType.AttackBan:
+                case global::Entities.BanType.P_3_2:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)20, dest);
                     break;
-                case global::Entities.BanType.BundleOverflow:
+                case global::Entities.BanType.P_3_3:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)21, dest);
                     break;
-                case global::Entities.BanType.RatingFarmingBan:
+                case global::Entities.BanType.P_3_4:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)22, dest);
                     break;
-                case global::Entities.BanType.MailBannedFromMap:
+                case global::Entities.BanType.P_4_1:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)23, dest);
                     break;
-                case global::Entities.BanType.MailBannedFromPrivate:
+                case global::Entities.BanType.P_4_2:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)24, dest);
                     break;
-                case global::Entities.BanType.MailBannedFromReply:
+                case global::Entities.BanType.P_4_3:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)25, dest);
                     break;
-                case global::Entities.BanType.AdvertisingOtherGamesBan:
+                case global::Entities.BanType.P_4_4:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)26, dest);
                     break;
-                case global::Entities.BanType.AlienHackBan:
+                case global::Entities.BanType.P_4_5:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)27, dest);
                     break;
-                case global::Entities.BanType.LongMap:
+                case global::Entities.BanType.P_4_6:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)28, dest);
                     break;
-                case global::Entities.BanType.TutorialBypassBan:
+                case global::Entities.BanType.P_4_7:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)29, dest);
                     break;
-                case global::Entities.BanType.FlagTownhallCaptureBan:
+                case global::Entities.BanType.P_4_8:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)30, dest);
                     break;
-                case global::Entities.BanType.IllegalAdminNotes:
+                case global::Entities.BanType.P_4_9:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)31, dest);
                     break;
-                case global::Entities.BanType.IllegalCharacterName:
+                case global::Entities.BanType.P_4_10:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)32, dest);
                     break;
-                case global::Entities.BanType.IllegalCharacterNick:
+                case global::Entities.BanType.P_5_1:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)33, dest);
                     break;
-                case global::Entities.BanType.IllegalClanName:
+                case global::Entities.BanType.P_5_2:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)34, dest);
                     break;
-                case global::Entities.BanType.IllegalClanDescription:
+                case global::Entities.BanType.P_5_3:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)35, dest);
                     break;
-                case global::Entities.BanType.IllegalMail:
+                case global::Entities.BanType.P_5_4:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)36, dest);
                     break;
-                case global::Entities.BanType.DoubleAccount:
+                case global::Entities.BanType.P_5_5:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)37, dest);
                     break;
-                case global::Entities.BanType.PirateAttackBan:
+                case global::Entities.BanType.P_5_6:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)38, dest);
                     break;
-                case global::Entities.BanType.AlienAttackBan:
+                case global::Entities.BanType.P_5_7:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)39, dest);
                     break;
-                case global::Entities.BanType.NewPirateAttackBan:
+                case global::Entities.BanType.P_5_8:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)40, dest);
                     break;
                 // Any value outside the listed members throws instead of being written, including
@@ -362,25 +361,25 @@ namespace ProtoBuf.Meta {
             // Platform numbers 0 to 6 are fixed on the wire in the same way as BanType, and
             // unmapped values throw.
             switch(Platform__){
-                case global::Entities.Platform.Undefined:
+                case global::Entities.Platform.Other:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)0, dest);
                     break;
-                case global::Entities.Platform.Web:
+                case global::Entities.Platform.Windows:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)1, dest);
                     break;
                 case global::Entities.Platform.Android:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)2, dest);
                     break;
-                case global::Entities.Platform.Facebook:
+                case global::Entities.Platform.iOS:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)3, dest);
                     break;
-                case global::Entities.Platform.IOS:
+                case global::Entities.Platform.PC:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)4, dest);
                     break;
-                case global::Entities.Platform.MyMailRu:
+                case global::Entities.Platform.WebGL:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)5, dest);
                     break;
-                case global::Entities.Platform.VKontakte:
+                case global::Entities.Platform.Mac:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)6, dest);
                     break;
                 default:
@@ -415,19 +414,19 @@ namespace ProtoBuf.Meta {
             // Role numbers 0 to 4 are the stored values. Reordering the enum members without
             // keeping these numbers would change what existing data means.
             switch(Role__){
-                case global::Entities.UserRole.Undefined:
+                case global::Entities.UserRole.User:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)0, dest);
                     break;
-                case global::Entities.UserRole.User:
+                case global::Entities.UserRole.Tester:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)1, dest);
                     break;
-                case global::Entities.UserRole.BattleTester:
+                case global::Entities.UserRole.Admin:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)2, dest);
                     break;
-                case global::Entities.UserRole.Admin:
+                case global::Entities.UserRole.Moderator:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)3, dest);
                     break;
-                case global::Entities.UserRole.SuperAdmin:
+                case global::Entities.UserRole.Pirate:
                     global::ProtoBuf.ProtoWriter.WriteInt32((int)4, dest);
                     break;
                 default:
@@ -447,4 +446,3 @@ namespace ProtoBuf.Meta {
             }
         }
     }
-}

@@ -1,8 +1,6 @@
 using ProtoBuf.Meta;
 
 #pragma warning disable CS1591, CS0612, CS3021, IDE1006
-namespace ProtoBuf.Entities.Model
-{
     public sealed partial class ProtobufTypeModel : global::ProtoBuf.Meta.TypeModel
     {
         /// <summary>
@@ -114,28 +112,28 @@ namespace ProtoBuf.Entities.Model
                         switch (fleetTypeValue)
                         {
                             case 0:
-                                field5 = global::Entities.FleetType.Freighter;
+                                field5 = global::Entities.FleetType.Company;
                                 break;
                             case 1:
-                                field5 = global::Entities.FleetType.Dreadnought;
+                                field5 = global::Entities.FleetType.Division;
                                 break;
                             case 2:
-                                field5 = global::Entities.FleetType.Battleship;
+                                field5 = global::Entities.FleetType.Regiment;
                                 break;
                             case 3:
-                                field5 = global::Entities.FleetType.Scout;
+                                field5 = global::Entities.FleetType.Brigade;
                                 break;
                             case 4:
-                                field5 = global::Entities.FleetType.Cruiser;
+                                field5 = global::Entities.FleetType.Corps;
                                 break;
                             case 5:
-                                field5 = global::Entities.FleetType.Destroyer;
+                                field5 = global::Entities.FleetType.Army;
                                 break;
                             case 6:
-                                field5 = global::Entities.FleetType.Colonizer;
+                                field5 = global::Entities.FleetType.Front;
                                 break;
                             case 7:
-                                field5 = global::Entities.FleetType.WarFreighter;
+                                field5 = global::Entities.FleetType.Base;
                                 break;
                             default:
                                 source.ThrowEnumException(typeof(global::Entities.FleetType), fleetTypeValue);
@@ -240,19 +238,19 @@ namespace ProtoBuf.Entities.Model
                         switch (resourceTypeValue)
                         {
                             case 0:
-                                field22 = global::Entities.ResourceType.Metals;
+                                field22 = global::Entities.ResourceType.DarkMatter;
                                 break;
                             case 1:
-                                field22 = global::Entities.ResourceType.Mineral;
+                                field22 = global::Entities.ResourceType.Silver;
                                 break;
                             case 2:
-                                field22 = global::Entities.ResourceType.Organics;
+                                field22 = global::Entities.ResourceType.Alloys;
                                 break;
                             case 3:
-                                field22 = global::Entities.ResourceType.Radioactives;
+                                field22 = global::Entities.ResourceType.Electronics;
                                 break;
                             case 4:
-                                field22 = global::Entities.ResourceType.DarkMatter;
+                                field22 = global::Entities.ResourceType.Helium;
                                 break;
                             default:
                                 source.ThrowEnumException(typeof(global::Entities.ResourceType), resourceTypeValue);
@@ -544,10 +542,10 @@ long field96 = obj.CostImp;
                                                                                 // ThrowEnumException.
                                                                                 switch(field105)
                                                                                 {
-                                                                                    case global::Entities.PackageType.NoviceBlockade: ProtoBuf.ProtoWriter.WriteInt32(0, dest);
-                                                                        break;case global::Entities.PackageType.Ordinary: ProtoBuf.ProtoWriter.WriteInt32(1, dest);
-                                                                        break;case global::Entities.PackageType.AdvancedCargo: ProtoBuf.ProtoWriter.WriteInt32(2, dest);
-                                                                        break;case global::Entities.PackageType.VeteranCargo: ProtoBuf.ProtoWriter.WriteInt32(3, dest);
+                                                                                    case global::Entities.PackageType.Resources: ProtoBuf.ProtoWriter.WriteInt32(0, dest);
+                                                                        break;case global::Entities.PackageType.Boosters: ProtoBuf.ProtoWriter.WriteInt32(1, dest);
+                                                                        break;case global::Entities.PackageType.Ships: ProtoBuf.ProtoWriter.WriteInt32(2, dest);
+                                                                        break;case global::Entities.PackageType.Megapacks: ProtoBuf.ProtoWriter.WriteInt32(3, dest);
                                                                         break;
                                                                                     default: ProtoBuf.ProtoWriter.ThrowEnumException(dest, field105);
                                                                                  break;
@@ -678,16 +676,16 @@ long field96 = obj.CostImp;
                         switch (packageTypeValue)
                         {
                             case 0:
-                                field105 = global::Entities.PackageType.NoviceBlockade;
+                                field105 = global::Entities.PackageType.Resources;
                                 break;
                             case 1:
-                                field105 = global::Entities.PackageType.Ordinary;
+                                field105 = global::Entities.PackageType.Boosters;
                                 break;
                             case 2:
-                                field105 = global::Entities.PackageType.AdvancedCargo;
+                                field105 = global::Entities.PackageType.Ships;
                                 break;
                             case 3:
-                                field105 = global::Entities.PackageType.VeteranCargo;
+                                field105 = global::Entities.PackageType.Megapacks;
                                 break;
                             default:
                                 source.ThrowEnumException(typeof(global::Entities.PackageType), packageTypeValue);
@@ -766,13 +764,13 @@ if(obj.Comment != null)
                                                                                 // throws.
                                                                                 switch(field110)
                                                                                 {
-                                                                                    case global::Entities.Platform.Default: ProtoBuf.ProtoWriter.WriteInt32(0, dest);
-                                                                        break;case global::Entities.Platform.Ios: ProtoBuf.ProtoWriter.WriteInt32(1, dest);
+                                                                                    case global::Entities.Platform.Other: ProtoBuf.ProtoWriter.WriteInt32(0, dest);
+                                                                        break;case global::Entities.Platform.Windows: ProtoBuf.ProtoWriter.WriteInt32(1, dest);
                                                                         break;case global::Entities.Platform.Android: ProtoBuf.ProtoWriter.WriteInt32(2, dest);
-                                                                        break;case global::Entities.Platform.Steam: ProtoBuf.ProtoWriter.WriteInt32(3, dest);
-                                                                        break;case global::Entities.Platform.Yandex: ProtoBuf.ProtoWriter.WriteInt32(4, dest);
-                                                                        break;case global::Entities.Platform.Indie: ProtoBuf.ProtoWriter.WriteInt32(5, dest);
-                                                                        break;case global::Entities.Platform.WebGl: ProtoBuf.ProtoWriter.WriteInt32(6, dest);
+                                                                        break;case global::Entities.Platform.iOS: ProtoBuf.ProtoWriter.WriteInt32(3, dest);
+                                                                        break;case global::Entities.Platform.PC: ProtoBuf.ProtoWriter.WriteInt32(4, dest);
+                                                                        break;case global::Entities.Platform.WebGL: ProtoBuf.ProtoWriter.WriteInt32(5, dest);
+                                                                        break;case global::Entities.Platform.Mac: ProtoBuf.ProtoWriter.WriteInt32(6, dest);
                                                                         break;
                                                                                     default: ProtoBuf.ProtoWriter.ThrowEnumException(dest, field110);
                                                                                  break;
@@ -867,36 +865,36 @@ if(obj.Comment != null)
                                                                                 // ThrowEnumException.
                                                                                 switch(field120)
                                                                                 {
-                                                                                    case global::Entities.LogActionType.Undefined: ProtoBuf.ProtoWriter.WriteInt32(0, dest);
-                                                                        break;case global::Entities.LogActionType.PushCardToPackage: ProtoBuf.ProtoWriter.WriteInt32(1, dest);
-                                                                        break;case global::Entities.LogActionType.AdFlyingPackage: ProtoBuf.ProtoWriter.WriteInt32(2, dest);
-                                                                        break;case global::Entities.LogActionType.AdExtractNow: ProtoBuf.ProtoWriter.WriteInt32(3, dest);
-                                                                        break;case global::Entities.LogActionType.AdFuelReplication: ProtoBuf.ProtoWriter.WriteInt32(4, dest);
-                                                                        break;case global::Entities.LogActionType.AdFleetSpeedBoost: ProtoBuf.ProtoWriter.WriteInt32(5, dest);
-                                                                        break;case global::Entities.LogActionType.AdFleetHyperJump: ProtoBuf.ProtoWriter.WriteInt32(6, dest);
-                                                                        break;case global::Entities.LogActionType.AdGuildBossDamage: ProtoBuf.ProtoWriter.WriteInt32(7, dest);
-                                                                        break;case global::Entities.LogActionType.AdGuildBossRewardRandom: ProtoBuf.ProtoWriter.WriteInt32(8, dest);
-                                                                        break;case global::Entities.LogActionType.AdGuildBossBattlesCount: ProtoBuf.ProtoWriter.WriteInt32(9, dest);
-                                                                        break;case global::Entities.LogActionType.AdGuildBossDoubleReward: ProtoBuf.ProtoWriter.WriteInt32(10, dest);
-                                                                        break;case global::Entities.LogActionType.PvPEnergyCooldown: ProtoBuf.ProtoWriter.WriteInt32(11, dest);
-                                                                        break;case global::Entities.LogActionType.PvPEnergyCooldownOne: ProtoBuf.ProtoWriter.WriteInt32(12, dest);
-                                                                        break;case global::Entities.LogActionType.PvPEnergyCooldownDouble: ProtoBuf.ProtoWriter.WriteInt32(13, dest);
-                                                                        break;case global::Entities.LogActionType.Cmfa3x3Difficulty2: ProtoBuf.ProtoWriter.WriteInt32(14, dest);
-                                                                        break;case global::Entities.LogActionType.Cmfa3x3Difficulty3: ProtoBuf.ProtoWriter.WriteInt32(15, dest);
-                                                                        break;case global::Entities.LogActionType.Cmfa3x3SecondTryNarrowResource: ProtoBuf.ProtoWriter.WriteInt32(16, dest);
-                                                                        break;case global::Entities.LogActionType.Cmfa3x3DoubleRewardNarrowResource: ProtoBuf.ProtoWriter.WriteInt32(17, dest);
-                                                                        break;case global::Entities.LogActionType.Cmfa3x3SecondTryRandomResource: ProtoBuf.ProtoWriter.WriteInt32(18, dest);
-                                                                        break;case global::Entities.LogActionType.Cmfa3x3DoubleRewardRandomResource: ProtoBuf.ProtoWriter.WriteInt32(19, dest);
-                                                                        break;case global::Entities.LogActionType.Cmfa4x4Difficulty3: ProtoBuf.ProtoWriter.WriteInt32(20, dest);
-                                                                        break;case global::Entities.LogActionType.Cmfa4x4Difficulty4: ProtoBuf.ProtoWriter.WriteInt32(21, dest);
-                                                                        break;case global::Entities.LogActionType.Cmfa4x4SecondTryNarrowResource: ProtoBuf.ProtoWriter.WriteInt32(22, dest);
-                                                                        break;case global::Entities.LogActionType.Cmfa4x4DoubleRewardNarrowResource: ProtoBuf.ProtoWriter.WriteInt32(23, dest);
-                                                                        break;case global::Entities.LogActionType.Cmfa4x4SecondTryRandomResource: ProtoBuf.ProtoWriter.WriteInt32(24, dest);
-                                                                        break;case global::Entities.LogActionType.Cmfa4x4DoubleRewardRandomResource: ProtoBuf.ProtoWriter.WriteInt32(25, dest);
-                                                                        break;case global::Entities.LogActionType.AdFleetHyperJumpSecondTry: ProtoBuf.ProtoWriter.WriteInt32(26, dest);
-                                                                        break;case global::Entities.LogActionType.AdFleetTemporary: ProtoBuf.ProtoWriter.WriteInt32(27, dest);
-                                                                        break;case global::Entities.LogActionType.AdFleetAlarm: ProtoBuf.ProtoWriter.WriteInt32(28, dest);
-                                                                        break;case global::Entities.LogActionType.AdFleetFirstOrbitalBase: ProtoBuf.ProtoWriter.WriteInt32(29, dest);
+                                                                                    case global::Entities.LogActionType.BuyPackage: ProtoBuf.ProtoWriter.WriteInt32(0, dest);
+                                                                        break;case global::Entities.LogActionType.ApplyShopItem: ProtoBuf.ProtoWriter.WriteInt32(1, dest);
+                                                                        break;case global::Entities.LogActionType.ApplyCard: ProtoBuf.ProtoWriter.WriteInt32(2, dest);
+                                                                        break;case global::Entities.LogActionType.BuyCard: ProtoBuf.ProtoWriter.WriteInt32(3, dest);
+                                                                        break;case global::Entities.LogActionType.BuyImperials: ProtoBuf.ProtoWriter.WriteInt32(4, dest);
+                                                                        break;case global::Entities.LogActionType.ConstructModule: ProtoBuf.ProtoWriter.WriteInt32(5, dest);
+                                                                        break;case global::Entities.LogActionType.ConstructShip: ProtoBuf.ProtoWriter.WriteInt32(6, dest);
+                                                                        break;case global::Entities.LogActionType.ResearchTechnology: ProtoBuf.ProtoWriter.WriteInt32(7, dest);
+                                                                        break;case global::Entities.LogActionType.UpgradeModule: ProtoBuf.ProtoWriter.WriteInt32(8, dest);
+                                                                        break;case global::Entities.LogActionType.DecommissionShip: ProtoBuf.ProtoWriter.WriteInt32(9, dest);
+                                                                        break;case global::Entities.LogActionType.CreateAlliance: ProtoBuf.ProtoWriter.WriteInt32(10, dest);
+                                                                        break;case global::Entities.LogActionType.DeleteMail: ProtoBuf.ProtoWriter.WriteInt32(11, dest);
+                                                                        break;case global::Entities.LogActionType.DeactivateUser: ProtoBuf.ProtoWriter.WriteInt32(12, dest);
+                                                                        break;case global::Entities.LogActionType.DemolishModule: ProtoBuf.ProtoWriter.WriteInt32(13, dest);
+                                                                        break;case global::Entities.LogActionType.DisbandFleet: ProtoBuf.ProtoWriter.WriteInt32(14, dest);
+                                                                        break;case global::Entities.LogActionType.FormFleet: ProtoBuf.ProtoWriter.WriteInt32(15, dest);
+                                                                        break;case global::Entities.LogActionType.JoinToAlliance: ProtoBuf.ProtoWriter.WriteInt32(16, dest);
+                                                                        break;case global::Entities.LogActionType.LeaveAlliance: ProtoBuf.ProtoWriter.WriteInt32(17, dest);
+                                                                        break;case global::Entities.LogActionType.SendMail: ProtoBuf.ProtoWriter.WriteInt32(18, dest);
+                                                                        break;case global::Entities.LogActionType.AddImpByRatingTask: ProtoBuf.ProtoWriter.WriteInt32(19, dest);
+                                                                        break;case global::Entities.LogActionType.PerHourLog: ProtoBuf.ProtoWriter.WriteInt32(20, dest);
+                                                                        break;case global::Entities.LogActionType.UnloadResourcesFromShipToBase: ProtoBuf.ProtoWriter.WriteInt32(21, dest);
+                                                                        break;case global::Entities.LogActionType.BattleWinLoot: ProtoBuf.ProtoWriter.WriteInt32(22, dest);
+                                                                        break;case global::Entities.LogActionType.BattleLost: ProtoBuf.ProtoWriter.WriteInt32(23, dest);
+                                                                        break;case global::Entities.LogActionType.BattleResult: ProtoBuf.ProtoWriter.WriteInt32(24, dest);
+                                                                        break;case global::Entities.LogActionType.KickMemberFromAlliance: ProtoBuf.ProtoWriter.WriteInt32(25, dest);
+                                                                        break;case global::Entities.LogActionType.UserHelp: ProtoBuf.ProtoWriter.WriteInt32(26, dest);
+                                                                        break;case global::Entities.LogActionType.UserTakeReward: ProtoBuf.ProtoWriter.WriteInt32(27, dest);
+                                                                        break;case global::Entities.LogActionType.UserReferallReward: ProtoBuf.ProtoWriter.WriteInt32(28, dest);
+                                                                        break;case global::Entities.LogActionType.Craft: ProtoBuf.ProtoWriter.WriteInt32(29, dest);
                                                                         break;
                                                                                     default: ProtoBuf.ProtoWriter.ThrowEnumException(dest, field120);
                                                                                  break;
@@ -945,5 +943,4 @@ if(obj.Comment != null)
         }
 
     }
-}
 #pragma warning restore CS1591, CS0612, CS3021, IDE1006
