@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Entities;
+using OpenTK;
 using SharedLib.Data;
 using SharedLib.Repositories;
 using SharedLib.RequestResults;
@@ -13,7 +14,7 @@ namespace SharedLib
         public bool IsServer { get; private set; }
         public int BattleId { get; set; }
         public event Action<Battle> OnFinishEvent;
-        public BattleOutputParams BattleResult = new BattleOutputParams();
+        public RequestResults.BattleOutputParams BattleResult = new RequestResults.BattleOutputParams();
         public int WinnerFleetId { get; private set; }
         private Dictionary<ShipType, double> AttackerLoss { get; set; }
         private Dictionary<ShipType, double> DefenderLoss { get; set; }
@@ -178,7 +179,7 @@ namespace SharedLib
                                 var atackedShip = shipToAttack;
                                 var atackedShipComp = GetShipComponents(atackedShip.Ship.Type);
                                 var atackedModuleComp = GetModuleComponents(moduleGroup.ModuleGroup.Key);
-                                double smgSum = CalcDamage(GetModuleArmamentPower(atackedModuleComp), moduleGroup.Quantity, atackedShip.Quantity, atackedShipComp.ArmourPower, optimalWeaponK, deltaTime);
+                                double smgSum = CalcDamage(GetModuleArmamentPower(atackedModuleComp), moduleGroup.Quantity, atackedShip.Quantity, Calculator.CalcShipHitPoints(atackedShip.Ship, atackedShipComp, null, null), optimalWeaponK, deltaTime);
                                 // Damage is clamped so that recorded losses never exceed the ships
                                 // actually present.
                                 if (smgSum > atackedShip.Quantity)
@@ -231,7 +232,7 @@ namespace SharedLib
                                     float dist = Vector3d.Distance(GetPosInGrid(ship.PosY, ship.LineIndex), GetPosInGrid(enemy.PosY, enemy.LineIndex));
                                     // The range is 10 units per ArmamentRadius point in grid
                                     // units, where columns are 125 apart.
-                                    double radius = 10 * currentShipComp.ArmamentRadius;
+                                    double radius = 10 * Calculator.GetArmamentRadius(currentShipComp.PrimaryArmamentType);
                                     if (dist <= radius)
                                     {
                                         var enemyShipComp = GetShipComponents(enemy.Ship.Type);
@@ -274,9 +275,9 @@ namespace SharedLib
                                     {
                                         var atackedShip = shipsToAttack[i];
                                         var atackedShipComp = GetShipComponents(atackedShip.Ship.Type);
-                                        var weaponPower = currentShipComp.WeaponPower;
+                                        var weaponPower = Calculator.CalcShipWeaponPower(ship.Ship, new long[] { currentShipComp.PrimaryDmg, currentShipComp.SecondaryDmg, currentShipComp.ExtraDmg }[i], null, null);
 
-                                        double smgSum = CalcDamage(weaponPower, ship.Quantity, atackedShip.Quantity, atackedShipComp.ArmourPower, optimalWeaponK, deltaTime);
+                                        double smgSum = CalcDamage(weaponPower, ship.Quantity, atackedShip.Quantity, Calculator.CalcShipHitPoints(atackedShip.Ship, atackedShipComp, null, null), optimalWeaponK, deltaTime);
                                         if (smgSum > atackedShip.Quantity)
                                             smgSum = atackedShip.Quantity;
                                         currentRoundDamage += smgSum;
@@ -307,7 +308,7 @@ namespace SharedLib
                                 foreach (var enemy in enemyModules)
                                 {
                                     float dist = Vector3d.Distance(GetPosInGrid(ship.PosY, ship.LineIndex), GetPosInGrid(enemy.PosY, enemy.LineIndex));
-                                    double radius = 10 * currentShipComp.ArmamentRadius;
+                                    double radius = 10 * Calculator.GetArmamentRadius(currentShipComp.PrimaryArmamentType);
                                     if (dist <= radius)
                                     {
                                         var enemyModuleComp = GetModuleComponents(enemy.ModuleGroup.Key);
@@ -332,7 +333,7 @@ namespace SharedLib
                                         var attackedModule = modulsToAttack[i];
                                         var atackedModuleComp = GetModuleComponents(attackedModule.ModuleGroup.Key);
                                         var atackedModuleArmPower = GetModuleArmourPower(atackedModuleComp);
-                                        var weaponPower = currentShipComp.WeaponPower;
+                                        var weaponPower = Calculator.CalcShipWeaponPower(ship.Ship, new long[] { currentShipComp.PrimaryDmg, currentShipComp.SecondaryDmg, currentShipComp.ExtraDmg }[i], null, null);
                                         double smgSum = CalcDamage(weaponPower, ship.Quantity, attackedModule.Quantity, atackedModuleArmPower, optimalWeaponK, deltaTime);
                                         // HitPoints holds the remaining points of the front module
                                         // in the group, not of the whole group.
@@ -479,13 +480,13 @@ namespace SharedLib
                     {
                         var tacticsPosition = repo.ShipTacticsPositionRepo.GetShipTacticsInCell(DefenderUserId, DefenderFleetId, rowInd, cellInd);
 
-                        long speed = 0;
+                        double speed = 0;
                         var ship = tacticsPosition == null ? null : shipsInDefenderFleet.FirstOrDefault(x => x.Id == tacticsPosition.ShipId);
                         if (ship != null)
                         {
                             var shipComp = repo.ShipComponentsRepo.GetByType(ship.Type);
                             var tech = repo.UserResearchedTechnologyRepo.GetByUserAndTechId(ship.UserId, shipComp.ReqTechnologyId);
-                            var bonusesOnSpeed = repo.UserBonusRepo.GetUserUserBonusesByType(ship.UserId, BonusType.Speed_Ship_Percent).ToList();
+                            var bonusesOnSpeed = repo.UserBonusRepo.GetUserUserBonusesByType(ship.UserId, BonusType.IncreaseShipsSpeed).ToList();
                             speed = Calculator.CalcShipSpeed(ship, shipComp, tech, bonusesOnSpeed);
                         }
 
@@ -511,13 +512,13 @@ namespace SharedLib
                     {
                         var tacticsPosition = repo.ShipTacticsPositionRepo.GetShipTacticsInCell(AttackUserId, AttackFleetId, rowInd, cellInd);
 
-                        long speed = 0;
+                        double speed = 0;
                         var ship = tacticsPosition == null ? null : shipsInAttackerFleet.FirstOrDefault(x => x.Id == tacticsPosition.ShipId);
                         if (ship != null)
                         {
                             var shipComp = repo.ShipComponentsRepo.GetByType(ship.Type);
                             var tech = repo.UserResearchedTechnologyRepo.GetByUserAndTechId(ship.UserId, shipComp.ReqTechnologyId);
-                            var bonusesOnSpeed = repo.UserBonusRepo.GetUserUserBonusesByType(ship.UserId, BonusType.Speed_Ship_Percent).ToList();
+                            var bonusesOnSpeed = repo.UserBonusRepo.GetUserUserBonusesByType(ship.UserId, BonusType.IncreaseShipsSpeed).ToList();
                             speed = Calculator.CalcShipSpeed(ship, shipComp, tech, bonusesOnSpeed);
                         }
 
@@ -706,7 +707,7 @@ namespace SharedLib
             ActionsForDispatch.Clear();
             DBWorker.DispatchWrite((repo) =>
             {
-                this.BattleResult = new BattleOutputParams();
+                this.BattleResult = new RequestResults.BattleOutputParams();
 
                 var attackerUser = repo.UserRepo.GetById(AttackUserId);
                 var defenderUser = repo.UserRepo.GetById(DefenderUserId);
@@ -860,29 +861,29 @@ namespace SharedLib
                 {
                     var survived = repo.ShipRepo.GetUserShipsInFleetByType(AttackUserId, AttackFleetId, item.Key);
                     var attackeSurvived = survived.Sum(x => x.Quantity);
-                    BattleResult.AttackerLostShips.Add(item.Key, new BattleOutputParams.LostAndSurivied(item.Value, attackeSurvived));
+                    BattleResult.AttackerLostShips.Add(item.Key, new RequestResults.BattleOutputParams.LostAndSurivied(item.Value, attackeSurvived));
                     var shipComponent = repo.ShipComponentsRepo.GetByType(item.Key);
                     var tech = repo.UserResearchedTechnologyRepo.GetByUserAndTechId(AttackUserId, shipComponent.ReqTechnologyId);
-                    var bonusesOnRating = repo.UserBonusRepo.GetUserUserBonusesByType(AttackUserId, BonusType.Rating_add_on_ship_Percent).ToList();
-                    attRatingChange -= (long)(item.Value * Calculator.CalcShipAddedRatingPts(null, shipComponent, tech, bonusesOnRating));
+                    var bonusesOnRating = repo.UserBonusRepo.GetUserUserBonusesByType(AttackUserId, BonusType.IncreaseAddedRatingPts).ToList();
+                    attRatingChange -= (long)(item.Value * Calculator.CalcShipAddedRatingPts(null, 1, shipComponent, tech, bonusesOnRating));
                 }
                 foreach (var item in DefenderLoss)
                 {
                     var survivedShips = repo.ShipRepo.GetUserShipsInFleetByType(DefenderUserId, DefenderFleetId, item.Key);
                     var defenderSurvived = survivedShips.Sum(x => x.Quantity);
-                    BattleResult.DefenderLostShips.Add(item.Key, new BattleOutputParams.LostAndSurivied(item.Value, defenderSurvived));
+                    BattleResult.DefenderLostShips.Add(item.Key, new RequestResults.BattleOutputParams.LostAndSurivied(item.Value, defenderSurvived));
                     var shipComponent = repo.ShipComponentsRepo.GetByType(item.Key);
                     var tech = repo.UserResearchedTechnologyRepo.GetByUserAndTechId(DefenderUserId, shipComponent.ReqTechnologyId);
-                    var bonusesOnRating = repo.UserBonusRepo.GetUserUserBonusesByType(DefenderUserId, BonusType.Rating_add_on_ship_Percent).ToList();
-                    defRatingChange -= (long)(0.2 * (item.Value * Calculator.CalcShipAddedRatingPts(null, shipComponent, tech, bonusesOnRating)));
+                    var bonusesOnRating = repo.UserBonusRepo.GetUserUserBonusesByType(DefenderUserId, BonusType.IncreaseAddedRatingPts).ToList();
+                    defRatingChange -= (long)(0.2 * (item.Value * Calculator.CalcShipAddedRatingPts(null, 1, shipComponent, tech, bonusesOnRating)));
                 }
                 foreach (var item in DefenderModulesLoss)
                 {
                     var survived = repo.ModuleRepo.GetUserModulesOfType(DefenderUserId, item.Key);
                     var defenderSurvived = survived.Count();
-                    BattleResult.DefenderLostModules.Add(item.Key, new BattleOutputParams.LostAndSurivied(item.Value, defenderSurvived));
+                    BattleResult.DefenderLostModules.Add(item.Key, new RequestResults.BattleOutputParams.LostAndSurivied(item.Value, defenderSurvived));
                     var moduleComponent = repo.ModuleComponentsRepo.GetByType(item.Key);
-                    var bonusesOnRating = repo.UserBonusRepo.GetUserUserBonusesByType(DefenderUserId, BonusType.Rating_add_on_ship_Percent).ToList();
+                    var bonusesOnRating = repo.UserBonusRepo.GetUserUserBonusesByType(DefenderUserId, BonusType.IncreaseAddedRatingPts).ToList();
                     defRatingChange -= item.Value * Calculator.CalcModuleAddedRatingPts(null, moduleComponent, bonusesOnRating);
                 }
 
@@ -986,11 +987,11 @@ namespace SharedLib
                 {
                     // When a base loses without a fleet, only the part above the protected
                     // warehouse can be looted.
-                    var protectedWarehouse = Calculator.CalcProtectedUserWarehouse(
+                    var protectedWarehouse = ((ResourceType[])Enum.GetValues(typeof(ResourceType))).Sum(resourceType => Calculator.CalcProtectedUserWarehouse(
                         repo.ModuleRepo.GetUserModules(defenderUser.Id).ToList(),
-                        repo.ModuleComponentsRepo.GetAll().ToList(),
+                        repo.ModuleComponentsRepo.GetAll().ToList(), resourceType,
                         repo.UserBonusRepo.GetUserUserBonusesByType(defenderUser.Id,
-                        BonusType.Warehouse_on_all_planet_Percent).ToList());
+                        BonusType.IncreaseModulesWarehouses).ToList()));
 
                     double allResoursesUser = defenderUser.Alloys + defenderUser.DarkMatter + defenderUser.Electronics + defenderUser.Helium + defenderUser.Silver;
                     double allResoursesUserMultiplier = 0;
@@ -1064,10 +1065,10 @@ namespace SharedLib
                         loserUser.Helium -= lootHelium;
                         loserUser.Silver -= lootSilver;
                         repo.UserRepo.AddOrUpdate(loserUser);
-                        repo.LogEntryRepo.AddOrUpdate(new LogEntry(loserUser.Id, LogActionType.Fleet_FleetArrived_DropResources, 0, typeof(object), 0) { ValueAlloys = -lootAlloys, ValueDarkMatter = -lootDarkMatter, ValueElectronics = -lootElectronics, ValueHelium = -lootHelium, ValueSilver = -lootSilver, RemainingAlloys = loserUser.Alloys, RemainingDarkMatter = loserUser.DarkMatter, RemainingElectronics = loserUser.Electronics, RemainingHelium = loserUser.Helium, RemainingSilver = loserUser.Silver, ContragentId = winnerUser.Id });
+                        repo.LogEntryRepo.AddOrUpdate(new LogEntry(loserUser.Id, LogActionType.BattleLost, 0, typeof(object), 0) { ValueAlloys = -lootAlloys, ValueDarkMatter = -lootDarkMatter, ValueElectronics = -lootElectronics, ValueHelium = -lootHelium, ValueSilver = -lootSilver, RemainingAlloys = loserUser.Alloys, RemainingDarkMatter = loserUser.DarkMatter, RemainingElectronics = loserUser.Electronics, RemainingHelium = loserUser.Helium, RemainingSilver = loserUser.Silver, ContragentId = winnerUser.Id });
                     }
 
-                    repo.LogEntryRepo.AddOrUpdate(new LogEntry(winnerUser.Id, LogActionType.Fleet_BattleWin_ResourcesLooted, 0, typeof(object), 0) { ValueIMP = impLootedWithCardLoot, RemainingIMP = winnerUser.Imperials, ContragentId = loserUser.Id });
+                    repo.LogEntryRepo.AddOrUpdate(new LogEntry(winnerUser.Id, LogActionType.BattleWinLoot, 0, typeof(object), 0) { ValueIMP = impLootedWithCardLoot, RemainingIMP = winnerUser.Imperials, ContragentId = loserUser.Id });
                 }
                 else
                 {
@@ -1077,7 +1078,7 @@ namespace SharedLib
                     winnerUser.Helium += lootHelium;
                     winnerUser.Silver += lootSilver;
                     repo.UserRepo.AddOrUpdate(defenderUser);
-                    repo.LogEntryRepo.AddOrUpdate(new LogEntry(winnerUser.Id, LogActionType.Fleet_BattleWin_ResourcesLooted, 0, typeof(object), 0) { ValueAlloys = lootAlloys, ValueDarkMatter = lootDarkMatter, ValueElectronics = lootElectronics, ValueHelium = lootHelium, ValueIMP = impLootedWithCardLoot, ValueSilver = lootSilver, RemainingAlloys = winnerUser.Alloys, RemainingDarkMatter = winnerUser.DarkMatter, RemainingElectronics = winnerUser.Electronics, RemainingHelium = winnerUser.Helium, RemainingSilver = winnerUser.Silver, RemainingIMP = winnerUser.Imperials, ContragentId = loserUser.Id });
+                    repo.LogEntryRepo.AddOrUpdate(new LogEntry(winnerUser.Id, LogActionType.BattleWinLoot, 0, typeof(object), 0) { ValueAlloys = lootAlloys, ValueDarkMatter = lootDarkMatter, ValueElectronics = lootElectronics, ValueHelium = lootHelium, ValueIMP = impLootedWithCardLoot, ValueSilver = lootSilver, RemainingAlloys = winnerUser.Alloys, RemainingDarkMatter = winnerUser.DarkMatter, RemainingElectronics = winnerUser.Electronics, RemainingHelium = winnerUser.Helium, RemainingSilver = winnerUser.Silver, RemainingIMP = winnerUser.Imperials, ContragentId = loserUser.Id });
                 }
                 BattleResult.AlloysLoot = lootAlloys;
                 BattleResult.DarkMatterLoot = lootDarkMatter;
@@ -1104,16 +1105,16 @@ namespace SharedLib
         }
 
         /// <summary>
-        /// A reward is given only when the loser has the Bot_Agresivny_OP role and the winner does
+        /// A reward is given only when the loser has the Pirate role and the winner does
         /// not. Cards are limited to 30% of the imperial cost of the lost ships. It returns the
         /// imperials won, or 0.
         /// </summary>
-        private long GiveCardOrImpToWinnerUser(RepoContainer repo, User winnerUser, User lostUser, Dictionary<ShipType, BattleOutputParams.LostAndSurivied> lostUserlostShips)
+        private long GiveCardOrImpToWinnerUser(RepoContainer repo, User winnerUser, User lostUser, Dictionary<ShipType, RequestResults.BattleOutputParams.LostAndSurivied> lostUserlostShips)
         {
-            long lostShipsCost = (long)lostUserlostShips.Sum(x => Calculator.CalcShipConstructionCostImperials(null, GetShipComponents(x.Key), null) * x.Value.Lost);
+            long lostShipsCost = (long)lostUserlostShips.Sum(x => Calculator.CalcShipConstructionCostImperials(null, 1, GetShipComponents(x.Key), null) * x.Value.Lost);
             long lostShipsCostWithPerc = (long)(lostShipsCost * 0.3);
             var allCards = repo.CardRepo.GetAll().OrderBy(x => x.CostImp).ToList();
-            if (winnerUser.Role != UserRole.Bot_Agresivny_OP && lostUser.Role == UserRole.Bot_Agresivny_OP)
+            if (winnerUser.Role != UserRole.Pirate && lostUser.Role == UserRole.Pirate)
             {
                 var lostCard = Utils.GetRandomItemByProgressionFunction(allCards.Where(x => x.CostImp <= lostShipsCostWithPerc), BattleId);
                 int lostQuantity = 1;
@@ -1226,13 +1227,13 @@ namespace SharedLib
             // still return true.
             switch (ship.Type)
             {
-                case ShipType.CarrierR1:
-                case ShipType.ReconR1:
-                case ShipType.MinesweeperR1:
-                case ShipType.MinesweeperR2:
-                case ShipType.CorvetteR1:
-                case ShipType.SpyR1:
-                case ShipType.CorvetteR2:
+                case ShipType.ScoutLS:
+                case ShipType.ScoutBL:
+                case ShipType.ScoutGN:
+                case ShipType.ScoutMS:
+                case ShipType.FighterLS_ES:
+                case ShipType.FighterBL_TH:
+                case ShipType.FighterGN_HA:
                     waveRowIndex = 0;
                     waveColumnIndex = FindFreeWaveColumnIndexInRow(waveRowIndex, shipsInFleetTacticsPositions);
                     if(waveColumnIndex == -1)
@@ -1251,15 +1252,13 @@ namespace SharedLib
                     }
 
                     break;
-                case ShipType.DestroyerR1:
-                case ShipType.FrigateR1:
-                case ShipType.FrigateR2:
-                case ShipType.FrigateR3:
-                case ShipType.FrigateR5:
-                case ShipType.DestroyerR4:
-                case ShipType.CruiserR1:
-                case ShipType.CruiserR2:
-                case ShipType.CruiserR3:
+                case ShipType.DestroyerLSBL_ES:
+                case ShipType.DestroyerBLGN_TH:
+                case ShipType.DestroyerGNMS_HA:
+                case ShipType.DestroyerMSLS_AMS:
+                case ShipType.CruiserLSGN_ESTH:
+                case ShipType.CruiserGNMS_HAAMS:
+                case ShipType.CruiserBLGN_ESHA:
                     waveRowIndex = 1;
                     waveColumnIndex = FindFreeWaveColumnIndexInRow(waveRowIndex, shipsInFleetTacticsPositions);
                     if (waveColumnIndex == -1)
@@ -1278,15 +1277,12 @@ namespace SharedLib
                     }
 
                     break;
-                case ShipType.DreadnoughtR1:
-                case ShipType.DreadnoughtR2:
-                case ShipType.DreadnoughtR3:
-                case ShipType.CruiserR4:
-                case ShipType.SuperDreadnoughtR1:
-                case ShipType.SuperDreadnoughtR2:
-                case ShipType.SuperDreadnoughtR3:
-                case ShipType.LaserExpSpaceR1:
-                case ShipType.DevastatorR1:
+                case ShipType.DreadnoughtLSGNMS_ESHAAMS:
+                case ShipType.DreadnoughtBLGNMS_THHAAMS:
+                case ShipType.CruiserBLMS_THAMS:
+                case ShipType.BattleshipLSBLGN_ESTH:
+                case ShipType.BattleshipLSBLMS_HAAMS:
+                case ShipType.BattleshipLSBLGN_ESHA:
                     waveRowIndex = 2;
                     waveColumnIndex = FindFreeWaveColumnIndexInRow(waveRowIndex, shipsInFleetTacticsPositions);
                     if (waveColumnIndex == -1)
@@ -1505,14 +1501,14 @@ namespace SharedLib
         {
             switch (mType)
             {
-                case ModuleType.LayOfMinefield:
-                    return ArmourType.NothingArmour;
-                case ModuleType.MineExperemental:
-                    return ArmourType.SapphireArmour;
-                case ModuleType.LayOfExperementalMinefield:
-                    return ArmourType.MetalArmour;
-                case ModuleType.Planet:
-                    return ArmourType.CarbonArmour;
+                case ModuleType.EnergyShield:
+                    return ArmourType.EnergyShield;
+                case ModuleType.ThermalShield:
+                    return ArmourType.ThermalShield;
+                case ModuleType.HeavyArmour:
+                    return ArmourType.HeavyArmour;
+                case ModuleType.AntiMissileSystem:
+                    return ArmourType.AntiMissileSystem;
                 default:
                     return null;
             }
@@ -1524,10 +1520,10 @@ namespace SharedLib
         /// </summary>
         private double GetModuleArmourPower(ModuleComponents moduleComp)
         {
-            if (moduleComp.Type == ModuleType.LayOfMinefield ||
-                moduleComp.Type == ModuleType.LayOfExperementalMinefield ||
-                moduleComp.Type == ModuleType.MineExperemental ||
-                moduleComp.Type == ModuleType.Planet)
+            if (moduleComp.Type == ModuleType.EnergyShield ||
+                moduleComp.Type == ModuleType.HeavyArmour ||
+                moduleComp.Type == ModuleType.ThermalShield ||
+                moduleComp.Type == ModuleType.AntiMissileSystem)
             {
                 return moduleComp.ProductionPower;
             }
@@ -1536,10 +1532,10 @@ namespace SharedLib
 
         private double GetModuleArmamentPower(ModuleComponents moduleComponents)
         {
-            if (moduleComponents.Type == ModuleType.ReloadingStationShotgun ||
-                moduleComponents.Type == ModuleType.ReloadingStationLaser ||
-                moduleComponents.Type == ModuleType.ReloadingStationRailgun ||
-                moduleComponents.Type == ModuleType.ReloadingStationPlasma)
+            if (moduleComponents.Type == ModuleType.MissilesLauncher ||
+                moduleComponents.Type == ModuleType.LaserArmament ||
+                moduleComponents.Type == ModuleType.GunArmament ||
+                moduleComponents.Type == ModuleType.BlasterArmament)
             {
                 return moduleComponents.ProductionPower;
             }
@@ -1550,14 +1546,14 @@ namespace SharedLib
         {
             switch (moduleType)
             {
-                case ModuleType.ReloadingStationShotgun:
-                    return ArmamentType.Blast;
-                case ModuleType.ReloadingStationLaser:
-                    return ArmamentType.Shine;
-                case ModuleType.ReloadingStationRailgun:
-                    return ArmamentType.Pierce;
-                case ModuleType.ReloadingStationPlasma:
-                    return ArmamentType.Electric;
+                case ModuleType.MissilesLauncher:
+                    return ArmamentType.Missile;
+                case ModuleType.LaserArmament:
+                    return ArmamentType.Laser;
+                case ModuleType.GunArmament:
+                    return ArmamentType.HeavyGun;
+                case ModuleType.BlasterArmament:
+                    return ArmamentType.Blaster;
                 default:
                     return null;
             }
@@ -1585,7 +1581,7 @@ namespace SharedLib
         {
         }
 
-        protected virtual void Finish(BattleOutputParams battleOutputParams)
+        protected virtual void Finish(RequestResults.BattleOutputParams battleOutputParams)
         {
         }
 

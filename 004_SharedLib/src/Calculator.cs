@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Entities;
+using OpenTK;
 using SharedLib.Data;
 
 namespace SharedLib
@@ -167,10 +168,10 @@ namespace SharedLib
 
 			switch (armamentType)
 			{
-				case ArmamentType.MagneticMines: return 4; //AbilityType.ActiveDelayedDetonationMiningShell
-				case ArmamentType.EMPRound: return 2; //AbilityType.ActiveEMPMissile
-				case ArmamentType.CumulativeWarhead: return 8; //AbilityType.ActiveGuidedMissile
-				case ArmamentType.StandardMine: return 6; //AbilityType.ActiveContactDetonationMiningShell
+				case ArmamentType.Laser: return 4; //AbilityType.ActiveDelayedDetonationMiningShell
+				case ArmamentType.Blaster: return 2; //AbilityType.ActiveEMPMissile
+				case ArmamentType.Missile: return 8; //AbilityType.ActiveGuidedMissile
+				case ArmamentType.HeavyGun: return 6; //AbilityType.ActiveContactDetonationMiningShell
 			}
 
 			// Any armament type not listed has radius 1. Null gives 0.
@@ -186,10 +187,10 @@ namespace SharedLib
 
 			switch (armamentType)
 			{
-				case ArmamentType.MagneticMines: return GetArmamentRadius(armamentType) / 2f; //AbilityType.ActiveDelayedDetonationMiningShell
-				case ArmamentType.EMPRound: return 0; //AbilityType.ActiveEMPMissile
-				case ArmamentType.CumulativeWarhead: return GetArmamentRadius(armamentType); //AbilityType.ActiveGuidedMissile
-				case ArmamentType.StandardMine: return GetArmamentRadius(armamentType); //AbilityType.ActiveContactDetonationMiningShell
+				case ArmamentType.Laser: return GetArmamentRadius(armamentType) / 2f; //AbilityType.ActiveDelayedDetonationMiningShell
+				case ArmamentType.Blaster: return 0; //AbilityType.ActiveEMPMissile
+				case ArmamentType.Missile: return GetArmamentRadius(armamentType); //AbilityType.ActiveGuidedMissile
+				case ArmamentType.HeavyGun: return GetArmamentRadius(armamentType); //AbilityType.ActiveContactDetonationMiningShell
 			}
 
 			return 0f;
@@ -198,14 +199,6 @@ namespace SharedLib
 		public static int GetArmourRadius(ArmourType? armourType)
 		{
 			if (armourType == null) return 0;
-
-			switch (armourType)
-			{
-				case ArmourType.HostileTakeoverMissile: return 2; //AbilityType.ActiveHostileTakeoverMissile
-				case ArmourType.FluorineInjection: return 2; //AbilityType.ActiveFluorineInjection
-				case ArmourType.SynthesisEnzyme: return 2; //AbilityType.ActiveSynthesisEnzyme
-				case ArmourType.MagneticHook: return 2; //AbilityType.ActiveMagneticHook
-			}
 
 			return 1;
 		}
@@ -681,7 +674,7 @@ namespace SharedLib
 
 		public static long CalcModuleReqDarkMatter(this Module module, ModuleComponents moduleComponents)
 		{
-			return CalcModuleAnyByPeriodical(moduleComponents.ReqSilver, module?.GetModuleTrueLevel(), null);
+			return CalcModuleAnyByPeriodical(moduleComponents.ReqDarkMatter, module?.GetModuleTrueLevel(), null);
 		}
 
 		public static long CalcModuleReqSilver(this Module module, ModuleComponents moduleComponents)
@@ -889,14 +882,14 @@ namespace SharedLib
 		{
 			switch (fleetType)
 			{
-				case FleetType.Patrol: return BonusType.ExtraSlotPtsForPatrolFleet;
-				case FleetType.Destroyer: return BonusType.ExtraSlotPtsForDestroyerFleet;
-				case FleetType.Cruiser: return BonusType.ExtraSlotPtsForCruiserFleet;
-				case FleetType.Battleship: return BonusType.ExtraSlotPtsForBattleshipFleet;
-				case FleetType.AlphaStrikeGroup: return BonusType.ExtraSlotPtsForAlphaStrikeGroupFleet;
-				case FleetType.Armada: return BonusType.ExtraSlotPtsForArmadaFleet;
-				case FleetType.OmegaFleet: return BonusType.ExtraSlotPtsForOmegaFleetFleet;
-				case FleetType.Invader: return BonusType.ExtraSlotPtsForInvaderFleet;
+				case FleetType.Company: return BonusType.AbilityToCreateCompanyFleetType;
+				case FleetType.Division: return BonusType.AbilityToCreateDivisionFleetType;
+				case FleetType.Regiment: return BonusType.AbilityToCreateRegimentFleetType;
+				case FleetType.Brigade: return BonusType.AbilityToCreateBrigadeFleetType;
+				case FleetType.Corps: return BonusType.AbilityToCreateCorpsFleetType;
+				case FleetType.Army: return BonusType.AbilityToCreateArmyFleetType;
+				case FleetType.Front: return BonusType.AbilityToCreateFrontFleetType;
+				case FleetType.Base: return BonusType.AbilityToCreateBaseFleetType;
 				default:
 					throw new NotImplementedException("GetBonusTypeOfFleetType");
 			}
@@ -906,14 +899,14 @@ namespace SharedLib
 		{
 			switch (fleetType)
 			{
-				case FleetType.Patrol: return 1;
-				case FleetType.Destroyer: return 5;
-				case FleetType.Cruiser: return 10;
-				case FleetType.Battleship: return 20;
-				case FleetType.AlphaStrikeGroup: return 30;
-				case FleetType.Armada: return 50;
-				case FleetType.OmegaFleet: return 100;
-				case FleetType.Invader: return 5;
+				case FleetType.Company: return 1;
+				case FleetType.Division: return 5;
+				case FleetType.Regiment: return 10;
+				case FleetType.Brigade: return 20;
+				case FleetType.Corps: return 30;
+				case FleetType.Army: return 50;
+				case FleetType.Front: return 100;
+				case FleetType.Base: return 5;
 				default:
 					throw new NotImplementedException("GetFleetTypeOccupiedSlots");
 			}
@@ -969,12 +962,6 @@ namespace SharedLib
 			var bonusCoefTechLevel = urt.GetTechTrueLevel() == 0 ? 1 : 1 * urt.GetTechTrueLevel();
 
 			var bonusResult = bonus.Value * bonusCoefTechLevel;
-
-			// This bonus type grows with PeriodicFunction instead of linearly with level.
-			if (bonus.Type == BonusType.CommanStealthFunctionBonusArmada)
-			{
-				bonusResult = PeriodicFunction(urt.GetTechTrueLevel(), bonus.Value);
-			}
 
 			return bonusResult;
 		}
@@ -1145,24 +1132,24 @@ namespace SharedLib
 		{
 			switch (armamentType)
 			{
-				case ArmamentType.CumulativeWarhead: return BonusType.ShipCumulativeWarheadWeaponPower;
-				case ArmamentType.EMPRound: return BonusType.ShipEMPRoundWeaponPower;
-				case ArmamentType.MagneticMines: return BonusType.ShipMagneticMinesWeaponPower;
-				case ArmamentType.StandardMine: return BonusType.ShipStandardMineWeaponPower;
+				case ArmamentType.Missile: return BonusType.IncreaseWeaponsMissleDamage;
+				case ArmamentType.Blaster: return BonusType.IncreaseWeaponsBlasterDamage;
+				case ArmamentType.Laser: return BonusType.IncreaseWeaponsLaserDamage;
+				case ArmamentType.HeavyGun: return BonusType.IncreaseWeaponsGunDamage;
 				default:
-					return BonusType.ShipWeaponDamage;
+					return BonusType.IncreaseWeaponsDamage;
 			}
 		}
 		public static BonusType GetModuleWeaponBonusType(ArmamentType armamentType)
 		{
 			switch (armamentType)
 			{
-				case ArmamentType.CumulativeWarhead: return BonusType.TacticalMissileSiloStrengthCumulativeWarhead;
-				case ArmamentType.EMPRound: return BonusType.TacticalMissileSiloStrengthEMPRound;
-				case ArmamentType.MagneticMines: return BonusType.TacticalMissileSiloStrengthMagneticMines;
-				case ArmamentType.StandardMine: return BonusType.TacticalMissileSiloStrengthStandardMine;
+				case ArmamentType.Missile: return BonusType.IncreaseModuleWeaponsMissleDamage;
+				case ArmamentType.Blaster: return BonusType.IncreaseModuleWeaponsBlasterDamage;
+				case ArmamentType.Laser: return BonusType.IncreaseModuleWeaponsLaserDamage;
+				case ArmamentType.HeavyGun: return BonusType.IncreaseModuleWeaponsGunDamage;
 				default:
-					return BonusType.ShipWeaponDamage;
+					return BonusType.IncreaseWeaponsDamage;
 			}
 		}
 
@@ -1199,23 +1186,23 @@ namespace SharedLib
 
 		public static bool IsArmourModule(ModuleType mType)
 		{
-			return mType == ModuleType.ResourceMineArmour || mType == ModuleType.ResourceMineProtectiveEnergyShield || mType == ModuleType.ResourceMineSmartCollector || mType == ModuleType.ResourceMineArmourMode;
+			return mType == ModuleType.HeavyArmour || mType == ModuleType.EnergyShield || mType == ModuleType.AntiMissileSystem || mType == ModuleType.ThermalShield;
 		}
 
 		public static bool IsArmamentModule(ModuleType mType)
 		{
-			return mType == ModuleType.ResourceMineElectronicsArmament ||
-				mType == ModuleType.ResourceMineSnipperMode || mType == ModuleType.ResourceMineBarrage ||
-				mType == ModuleType.ResourceMineTransphasor;
+			return mType == ModuleType.LaserArmament ||
+				mType == ModuleType.GunArmament || mType == ModuleType.MissilesLauncher ||
+				mType == ModuleType.BlasterArmament;
 		}
 
 		public static bool IsConnectionChamber(ModuleType mType)
 		{
 			switch (mType)
 			{
-				case ModuleType.ConnectionChamberCivilian:
-				case ModuleType.ConnectionChamberSocial:
-				case ModuleType.ConnectionChamberMilitary: return true;
+				case ModuleType.ConnectionChamberCross:
+				case ModuleType.ConnectionChamberTShape:
+				case ModuleType.ConnectionChamberTube: return true;
 			}
 			return false;
 		}
@@ -1254,7 +1241,7 @@ namespace SharedLib
 		}
 
 		/// <summary>
-		/// The check is made against the Invader capacity, which adds the extra-slot bonuses of
+		/// The check is made against the Base capacity, which adds the extra-slot bonuses of
 		/// every fleet type, not against the capacity of any particular fleet. The new points are
 		/// compared with points already held in fleets.
 		/// </summary>
@@ -1264,11 +1251,11 @@ namespace SharedLib
 
 			var countCommandPts = shipComponent.ReqCommandPoints * quantity;
 
-			long allShipsInFleetsPts = ShipsInFleetPts(repo.ShipRepo.GetUserShipsInFleet(_userId).ToList(), repo.ShipComponentsRepo.GetAll().ToList());
+			long allShipsInFleetsPts = ShipsInFleetPts(repo.ShipRepo.GetUserShipsNotInBaseDefenceFleet(_userId).ToList(), repo.ShipComponentsRepo.GetAll().ToList());
 
 			var userBonusesOfInvaderFleetExtraSlots = (repo.UserBonusRepo.GetUserUserBonuses(_userId));
 
-			long maxPts = Calculator.CalcFleetMaxShips(repo, FleetType.Invader, userBonusesOfInvaderFleetExtraSlots.ToList());
+			long maxPts = Calculator.CalcFleetMaxShips(repo, FleetType.Base, userBonusesOfInvaderFleetExtraSlots.ToList());
 
 			return (allShipsInFleetsPts + countCommandPts <= maxPts);
 		}
@@ -1479,12 +1466,7 @@ namespace SharedLib
 		{
 			switch (banType)
 			{
-				case BanType.BanGeneralChat:
-				case BanType.BanInvisibleAllianceChatsVoice:
-				case BanType.BanInvisibleAllianceChatsText:
-				case BanType.BanInvisibleCommonChatsVoice:
-				case BanType.BanInvisibleThisBanTypeStaff:
-				case BanType.BanVisibleAllianceChatsText:
+				case BanType.Chat:
 					return true;
 			}
 			return false;
@@ -1706,7 +1688,7 @@ namespace SharedLib
 
 		/// <summary>
 		/// Capacity is InitialFleetSlotsPts * generals required, plus universal extra slots, plus
-		/// the type's own extra slots. Invader sums the extra slots of every FleetType.
+		/// the type's own extra slots. Base sums the extra slots of every FleetType.
 		/// </summary>
 		public static long CalcFleetMaxShips(
 			RepoContainer repo,
@@ -1715,13 +1697,13 @@ namespace SharedLib
 		{
 			var fleetTypeRequiredGenerals = fleetType.GetFleetTypeGeneralsRequired();
 
-			var universeInvaderFleetExtraSlots = repo.UserBonusRepo.GetUsersUserBonusesByType(BonusType.ExtraSlotPtsForUniverseInvaderFleet, allUserBonuses);
+			var universeInvaderFleetExtraSlots = repo.UserBonusRepo.GetUsersUserBonusesByType(BonusType.IncreaseNumOfCommanderPts, allUserBonuses);
 
 			var invaderFleetExtraSlots = new List<UserBonus>();
 
 			long total = 0;
 
-			if (fleetType == FleetType.Invader)
+			if (fleetType == FleetType.Base)
 			{
 				//SUMM OF ALL TYPES
 				foreach (var type in ((FleetType[])Enum.GetValues(typeof(FleetType))))
@@ -1804,16 +1786,16 @@ namespace SharedLib
 
 			switch (resourceWealthType)
 			{
-				case ResourceWealthType.Scarce:
+				case ResourceWealthType.Poor:
 					result = rnd.Next(60000, 80000);
 					break;
-				case ResourceWealthType.Moderate:
+				case ResourceWealthType.Mediocre:
 					result = rnd.Next(100000, 150000);
 					break;
-				case ResourceWealthType.Good:
+				case ResourceWealthType.Average:
 					result = rnd.Next(180000, 230000);
 					break;
-				case ResourceWealthType.Abundant:
+				case ResourceWealthType.Secure:
 					result = rnd.Next(250000, 310000);
 					break;
 				case ResourceWealthType.Rich:

@@ -219,11 +219,11 @@ namespace SharedLib
             var props = from p in type.GetProperties()
                         where p.GetGetMethod().ReturnType.IsValueType || p.GetGetMethod().ReturnType.IsEnum || p.GetGetMethod().ReturnType.IsArray
                         || p.GetGetMethod().ReturnType.IsPrimitive || p.GetGetMethod().ReturnType == typeof(String) ||
-                        p.GetCustomAttributes(typeof(HasValueForSerializationAttribute), false).Length != 0
+                        p.GetCustomAttributes(typeof(Entities.HasValueForSerializationAttribute), false).Length != 0
                         orderby p.Name
                         select p;
             var fields = from f in type.GetFields()
-                         where f.IsPublic && f.GetCustomAttributes(typeof(HasValueForSerializationAttribute), false).Length != 0
+                         where f.IsPublic && f.GetCustomAttributes(typeof(Entities.HasValueForSerializationAttribute), false).Length != 0
                          orderby f.Name
                          select f;
             metaType = typeModel.Add(type, true);

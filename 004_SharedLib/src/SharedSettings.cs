@@ -20,7 +20,7 @@ namespace SharedLib
         public static readonly string ReleaseDbName = "WeldeDorDbRelease";
 
         public static readonly int Version = 20;
-        public static readonly string PhotonServerIPAddress = "server.game.example";
+        public static readonly string PhotonServerIPAddress = Environment.GetEnvironmentVariable("GAME_SERVER_ADDRESS") ?? "server.game.example";
         public static readonly int PhotonServerPort = 4531;
 
         public static readonly string UnitySerializedEntitiesRelativePath = @"SerializedEntities/";

@@ -116,7 +116,7 @@ namespace SharedLib
             }
 
             //Пошаблонка не защитная и не транспортная флота
-            if (fleetType != FleetType.Defence && fleetType != FleetType.Transport)
+            if (fleetType != FleetType.Base)
             {
                 BonusType bonusType = Calculator.GetBonusTypeOfFleetType(fleetType);
                 List<UserBonus> userBonuses = repoContainer.UserBonusRepo.GetUserUserBonusesByType(user.Id, bonusType).ToList();
@@ -131,7 +131,7 @@ namespace SharedLib
             int fleetsCount = repoContainer.FleetRepo.GetUserFleets(user.Id).Count();
 
             long currentGenerals = Calculator.CalcCurrentGeneralsCount(repoContainer.FleetRepo.GetUserFleets(user.Id).ToList());
-            List<UserBonus> generalsBonus = repoContainer.UserBonusRepo.GetUserUserBonusesByType(user.Id, BonusType.Generals).ToList();
+            List<UserBonus> generalsBonus = repoContainer.UserBonusRepo.GetUserUserBonusesByType(user.Id, BonusType.IncreaseNumberOfFleets).ToList();
             long maxGenerals = Calculator.CalcMaxGenerals(generalsBonus);
             int fleetGeneralsRequired = Calculator.GetFleetTypeGeneralsRequired(fleetType);
             // This is checked for overflow as well. Landing exactly on maxGenerals is allowed;
@@ -235,7 +235,7 @@ namespace SharedLib
             // A null ToFleet means the ships go to the station. The target then has no fleet id
             // and its capacity is computed as for a Transport fleet.
             int? ToFleetId = null;
-            FleetType toFleetType = FleetType.Transport;
+            FleetType toFleetType = FleetType.Base;
             if (ToFleet != null)
             {
                 toFleetType = ToFleet.FleetType;
@@ -398,10 +398,10 @@ namespace SharedLib
         {
             bool isItBonusShip = false;
             bool isAvailable = false;
-            if (shipComponents.Type == ShipType.Escort ||
-                shipComponents.Type == ShipType.Pirate ||
-                shipComponents.Type == ShipType.Trader ||
-                shipComponents.Type == ShipType.Pilgrim)
+            if (shipComponents.Type == ShipType.Guardian ||
+                shipComponents.Type == ShipType.Whip ||
+                shipComponents.Type == ShipType.Peacemaker ||
+                shipComponents.Type == ShipType.Wanderer)
             {
                 isItBonusShip = true;
                 //Если к альянсу не приписан то нельзя и купить
@@ -411,19 +411,19 @@ namespace SharedLib
                     // read with no null check.
                     Alliance alliance = repoContainer.AllianceRepo.GetById(user.AllianceId.Value);
                     //проверяю может ли быть куплен данный тип корабля для данного типа альянса
-                    if (alliance.Type == AllianceType.Research && shipComponents.Type == ShipType.Escort)
+                    if (alliance.Type == AllianceType.Democratic && shipComponents.Type == ShipType.Guardian)
                     {
                         isAvailable = true;
                     }
-                    else if (alliance.Type == AllianceType.Military && shipComponents.Type == ShipType.Pirate)
+                    else if (alliance.Type == AllianceType.Dictatorship && shipComponents.Type == ShipType.Whip)
                     {
                         isAvailable = true;
                     }
-                    else if (alliance.Type == AllianceType.Trade && shipComponents.Type == ShipType.Trader)
+                    else if (alliance.Type == AllianceType.Socialism && shipComponents.Type == ShipType.Peacemaker)
                     {
                         isAvailable = true;
                     }
-                    else if (alliance.Type == AllianceType.Religious && shipComponents.Type == ShipType.Pilgrim)
+                    else if (alliance.Type == AllianceType.Anarchy && shipComponents.Type == ShipType.Wanderer)
                     {
                         isAvailable = true;
                     }
@@ -481,7 +481,7 @@ namespace SharedLib
         //Проверка на наличие постойки верфи
         public bool IsUserConstructedSpaceshipyardModule(User user)
         {
-            List<Module> userSpaceshipyardModules = repoContainer.ModuleRepo.GetUserModulesOfType(user.Id, ModuleType.SpaceShipyard).ToList();
+            List<Module> userSpaceshipyardModules = repoContainer.ModuleRepo.GetUserModulesOfType(user.Id, ModuleType.Spaceshipyard).ToList();
             int userSpaceshipyardCount = userSpaceshipyardModules.Count();
             if (userSpaceshipyardCount == 0)
             {
@@ -551,17 +551,17 @@ namespace SharedLib
             // branches below re-index that array, so the meaning of each index depends on it.
             Module[] neighborModules = GetNeighborModules(moduleToCreate, modules); //left, bottom, right, top
 
-            if (module.Rotation == ModuleRotation._90)
+            if (module.Rotation == ModuleRotation.Deg90)
             {
                 //left = top, botom = left, right = bottom, top = right
                 neighborModules = new[] { neighborModules[1], neighborModules[2], neighborModules[3], neighborModules[0] };
             }
-            else if (module.Rotation == ModuleRotation._180)
+            else if (module.Rotation == ModuleRotation.Deg180)
             {
                 neighborModules = new[] { neighborModules[2], neighborModules[3], neighborModules[0], neighborModules[1] };
                 // left = right, bottom = top, right = left, top = bottom
             }
-            else if (module.Rotation == ModuleRotation._270)
+            else if (module.Rotation == ModuleRotation.Deg270)
             {
                 //left = bottom, bottom = right, right = top, top = left
                 neighborModules = new[] { neighborModules[3], neighborModules[0], neighborModules[1], neighborModules[2] };
@@ -622,12 +622,12 @@ namespace SharedLib
         {
             List<Module> allUserModules = repoContainer.ModuleRepo.GetUserModules(module.UserId).ToList();
 
-            List<Module> allUserModulesWithoutBase = allUserModules.FindAll(x => x.Type != ModuleType.MotherShip);
+            List<Module> allUserModulesWithoutBase = allUserModules.FindAll(x => x.Type != ModuleType.SpaceStation);
 
             List<ModuleComponents> allUserModuleComponents = repoContainer.ModuleComponentsRepo.GetAll().ToList();
 
-            ModuleComponents moduleBaseComponent = allUserModuleComponents.Find(x => x.Type == ModuleType.MotherShip);
-            Module userBase = allUserModules.Find(x => x.Type == ModuleType.MotherShip);
+            ModuleComponents moduleBaseComponent = allUserModuleComponents.Find(x => x.Type == ModuleType.SpaceStation);
+            Module userBase = allUserModules.Find(x => x.Type == ModuleType.SpaceStation);
 
             // The facing neighbours are found with the full module list, but the path search below
             // runs without the removed module.
@@ -656,7 +656,7 @@ namespace SharedLib
                 alreadyCheckedModules.Add(module);
             }
 
-            if (module.Type == ModuleType.MotherShip)
+            if (module.Type == ModuleType.SpaceStation)
             {
                 return true;
             }
@@ -672,7 +672,7 @@ namespace SharedLib
                 // from cycling between modules that face each other.
                 if (!alreadyCheckedModules.Contains(nearModule))
                 {
-                    if (nearModule.Type == ModuleType.MotherShip)
+                    if (nearModule.Type == ModuleType.SpaceStation)
                     {
                         return true;
                     }
@@ -710,12 +710,12 @@ namespace SharedLib
             }
 
             int userCurrentModuleCount = userModules.Count(x=> x.Type == type);
-            List<Module> userModulesWithoutBase = userModules.FindAll(x => x.Type != ModuleType.MotherShip);
+            List<Module> userModulesWithoutBase = userModules.FindAll(x => x.Type != ModuleType.SpaceStation);
 
             List<ModuleComponents> allUserModuleComponents = repoContainer.ModuleComponentsRepo.GetAll().ToList();
 
-            ModuleComponents moduleBaseComponent = allUserModuleComponents.Find(x => x.Type == ModuleType.MotherShip);
-            Module userBase = userModules.Find(x => x.Type == ModuleType.MotherShip);
+            ModuleComponents moduleBaseComponent = allUserModuleComponents.Find(x => x.Type == ModuleType.SpaceStation);
+            Module userBase = userModules.Find(x => x.Type == ModuleType.SpaceStation);
             //Проверка на постройку этого вида у пользователя
             Module underConstruction = repoContainer.ModuleRepo.GetUserModuleUnderConstruction(user.Id);
 
@@ -794,9 +794,9 @@ namespace SharedLib
 
         public bool IsConnectionChamber(ModuleType type)
         {
-            return type == ModuleType.ConnectionChamber4 ||
-            type == ModuleType.ConnectionChamber3 ||
-            type == ModuleType.ConnectionChamber2;
+            return type == ModuleType.ConnectionChamberCross ||
+            type == ModuleType.ConnectionChamberTShape ||
+            type == ModuleType.ConnectionChamberTube;
         }
 
         public bool CanBuyModule(
@@ -837,7 +837,7 @@ namespace SharedLib
             string a;
             // Placement is ignored (coordinates 0,0 with checkPlace false). The call is used for
             // its verdict and its message key.
-            isAbleToConstruct = CanConstructModule(out a, user, 0, 0, ModuleRotation._0, moduleComponents.Type, moduleComponents, false, urs, userModules);
+            isAbleToConstruct = CanConstructModule(out a, user, 0, 0, ModuleRotation.Deg0, moduleComponents.Type, moduleComponents, false, urs, userModules);
             //Даже если не может констуировать от недостаточности ресурсов, то все равно его используем для проверки на макс кол-во зданий уже построеных, вся инфо то же
 
             if (a.Equals("Verification.CantConstructModuleMaxReached"))
@@ -990,7 +990,7 @@ namespace SharedLib
         {
             message = string.Empty;
 
-            if (module.Type == ModuleType.MotherShip)
+            if (module.Type == ModuleType.SpaceStation)
             {
                 message = "Verification.CantDemolishModuleBase";
                 return false;
@@ -1165,7 +1165,7 @@ namespace SharedLib
             int busyQueuePlace = BusyCraftQueue(repo, user.Id, queueCrafting);
 
             //Макс длины очереди
-            Module scienceLab = repo.ModuleRepo.GetUserModulesOfType(user.Id, ModuleType.Lab).FirstOrDefault();
+            Module scienceLab = repo.ModuleRepo.GetUserModulesOfType(user.Id, ModuleType.ScienceLab).FirstOrDefault();
             // Only the first Lab module found sets the queue size.
             if (scienceLab == null)
             {
@@ -1254,7 +1254,7 @@ namespace SharedLib
         {
             // Empty content is rejected only for regular mail. A null content throws here, because
             // Equals is called on it.
-            if (senderUser == null || receiverUser == null || (content.Equals(string.Empty) && mailType == MailType.Regular))
+            if (senderUser == null || receiverUser == null || (content.Equals(string.Empty) && mailType == MailType.Info))
             {
                 return false;
             }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using SharedLib.Data;
-using SharedLib.Entities;
+using Entities;
 
 namespace SharedLib.Repositories
 {
@@ -50,7 +50,7 @@ namespace SharedLib.Repositories
         {
             // Closed or other alliance types are excluded.
             return
-            GetAll().WhereExt(x => x.Type == AllianceType.Open || x.Type == AllianceType.ByRequest);
+            GetAll().WhereExt(x => x.Type == AllianceType.Anarchy || x.Type == AllianceType.Democratic);
             
         }
 

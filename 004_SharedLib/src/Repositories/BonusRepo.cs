@@ -43,7 +43,7 @@ namespace SharedLib.Repositories
         }
 
         /// <summary>
-        /// Builds three bonuses per alliance type; an unlisted type gives an empty list, and a
+        /// Builds the listed bonuses per alliance type; an unlisted type gives an empty list, and a
         /// missing bonus adds null.
         /// </summary>
         public List<Bonus> GetAllianceBonuses(AllianceType allianceType, IEnumerable<Bonus> whereSearch = null)
@@ -52,36 +52,28 @@ namespace SharedLib.Repositories
 
             switch (allianceType)
             {
-                case AllianceType.Civilian:
-                    allianceBonuses.Add(RepoContainer.BonusRepo.GetByTypeForAlliance(BonusType.MiningSpeed, whereSearch));
-                    allianceBonuses.Add(RepoContainer.BonusRepo.GetByTypeForAlliance(BonusType.MiningLimit, whereSearch));
-                    allianceBonuses.Add(RepoContainer.BonusRepo.GetByTypeForAlliance(BonusType.BuildingConstructionSpeed, whereSearch));
+                case AllianceType.Anarchy:
+                    allianceBonuses.Add(RepoContainer.BonusRepo.GetByTypeForAlliance(BonusType.IncreaseResourcesMining, whereSearch));
+                    allianceBonuses.Add(RepoContainer.BonusRepo.GetByTypeForAlliance(BonusType.DecreaseModulesConstructionTime, whereSearch));
                     break;
 
-                case AllianceType.Scientific:
-                    allianceBonuses.Add(RepoContainer.BonusRepo.GetByTypeForAlliance(BonusType.Damage, whereSearch));
-                    allianceBonuses.Add(RepoContainer.BonusRepo.GetByTypeForAlliance(BonusType.ResearchLimit, whereSearch));
-                    Bonus bonus = RepoContainer.BonusRepo.GetByTypeForAlliance(BonusType.SpeedBoost, whereSearch);
+                case AllianceType.Democratic:
+                    allianceBonuses.Add(RepoContainer.BonusRepo.GetByTypeForAlliance(BonusType.IncreaseWeaponsDamage, whereSearch));
+                    Bonus bonus = RepoContainer.BonusRepo.GetByTypeForAlliance(BonusType.IncreaseShipsSpeed, whereSearch);
                     // Assigns to the returned Bonus object itself, so the new Value is visible
                     // wherever that object is shared; if no bonus is found, this throws on null.
                     bonus.Value = 50;
                     allianceBonuses.Add(bonus);
                     break;
 
-                case AllianceType.Industrious:
-                    allianceBonuses.Add(RepoContainer.BonusRepo.GetByTypeForAlliance(BonusType.Dexterity, whereSearch));
-                    allianceBonuses.Add(RepoContainer.BonusRepo.GetByTypeForAlliance(BonusType.Damage, whereSearch));
-                    allianceBonuses.Add(RepoContainer.BonusRepo.GetByTypeForAlliance(BonusType.SpeedBoost, whereSearch));
+                case AllianceType.Socialism:
+                    allianceBonuses.Add(RepoContainer.BonusRepo.GetByTypeForAlliance(BonusType.IncreaseWeaponsDamage, whereSearch));
+                    allianceBonuses.Add(RepoContainer.BonusRepo.GetByTypeForAlliance(BonusType.IncreaseShipsSpeed, whereSearch));
                     break;
 
-                case AllianceType.Warlike:
-                    Bonus bonus2 = RepoContainer.BonusRepo.GetByTypeForAlliance(BonusType.Dexterity, whereSearch);
-                    // As with the scientific case, this overrides the stored Value on the shared
-                    // object and throws when the bonus is missing.
-                    bonus2.Value = 35;
-                    allianceBonuses.Add(bonus2);
-                    allianceBonuses.Add(RepoContainer.BonusRepo.GetByTypeForAlliance(BonusType.Damage, whereSearch));
-                    allianceBonuses.Add(RepoContainer.BonusRepo.GetByTypeForAlliance(BonusType.Hp, whereSearch));
+                case AllianceType.Dictatorship:
+                    allianceBonuses.Add(RepoContainer.BonusRepo.GetByTypeForAlliance(BonusType.IncreaseWeaponsDamage, whereSearch));
+                    allianceBonuses.Add(RepoContainer.BonusRepo.GetByTypeForAlliance(BonusType.IncreaseShipsHitpoints, whereSearch));
                     break;
             }
 

@@ -32,7 +32,7 @@ namespace SharedLib.Repositories
         public IEnumerable<Mail> GetUserAllianceInvitationMails(int userId)
         {
             // Open invites only: not accepted, not deleted, with an alliance set.
-            return GetUserMails(userId).WhereExt(x => !x.IsAllianceOfferAccepted && x.Type == MailType.AllianceInvite && !x.IsDeleted && x.AllianceId != null);
+            return GetUserMails(userId).WhereExt(x => !x.IsAllianceOfferAccepted && x.Type == MailType.AllianceJoinOffer && !x.IsDeleted && x.AllianceId != null);
         }
 
         public Mail GetUserAllianceInvitationMail(int userId, int allianceId)

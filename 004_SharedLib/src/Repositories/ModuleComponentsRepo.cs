@@ -30,8 +30,8 @@ namespace SharedLib.Repositories
         /// </summary>
         public IEnumerable<ModuleComponents> GetMiningModulesComponents()
         {
-            return GetAll().WhereExt(x => x.Type == ModuleType.GoldExtractor || x.Type == ModuleType.HeGathering || x.Type == ModuleType.OilExtrator
-                || x.Type == ModuleType.UraniumInjector);
+            return GetAll().WhereExt(x => x.Type == ModuleType.SilverMinerDrone || x.Type == ModuleType.HeliumExtractor || x.Type == ModuleType.AlloyWorks
+                || x.Type == ModuleType.ElectronicsFactory);
         }
     }
 }

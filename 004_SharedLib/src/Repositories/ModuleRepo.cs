@@ -74,8 +74,8 @@ namespace SharedLib.Repositories
         {
             return GetAll().WhereExt(
                 x => x.IsUnderConstruction == false &&
-                (x.Type == ModuleType.GoldExtractor || x.Type == ModuleType.HeGathering || x.Type == ModuleType.OilExtrator ||
-                x.Type == ModuleType.UraniumInjector));
+                (x.Type == ModuleType.SilverMinerDrone || x.Type == ModuleType.HeliumExtractor || x.Type == ModuleType.AlloyWorks ||
+                x.Type == ModuleType.ElectronicsFactory));
         }
     }
 }

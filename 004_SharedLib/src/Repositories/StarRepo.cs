@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SharedLib.Data;
-using SharedLib.Entities;
+using Entities;
 
 namespace SharedLib.Repositories
 {
@@ -38,7 +38,7 @@ namespace SharedLib.Repositories
 
         public IEnumerable<Star> GetStarsForUserInGalaxy(int galaxyId)
         {
-            return GetStarsInGalaxy(galaxyId).WhereExt(x => x.Type != StarType.Monster);
+            return GetStarsInGalaxy(galaxyId);
         }
 
         public IEnumerable<Star> GetNotOccupiedStarsInGalaxy(int galaxyId)
@@ -49,9 +49,13 @@ namespace SharedLib.Repositories
 
             var starsInGalaxy = GetStarsInGalaxy(galaxyId);
 
-            // Monster stars are never offered as free stars.
-            var notOccupiedStars = starsInGalaxy.WhereExt(x => !occupiedStarsIds.Contains(x.Id) && x.Type != StarType.Monster);
+            var notOccupiedStars = starsInGalaxy.WhereExt(x => !occupiedStarsIds.Contains(x.Id));
             return notOccupiedStars;
+        }
+
+        public IEnumerable<Star> GetNotOccupiedYellowGiantsInGalaxy(int galaxyId)
+        {
+            return GetNotOccupiedStarsInGalaxy(galaxyId).WhereExt(x => x.Type == StarType.YellowGiant);
         }
 
 

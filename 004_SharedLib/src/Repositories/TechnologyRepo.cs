@@ -37,8 +37,8 @@ namespace SharedLib.Repositories
        
         public Technology GetAlliancesTechnology()
         {
-            // The alliance technology is found among the Other technologies by its fixed name key.
-            return GetByType(TechnologyType.Other).FirstOrDefaultExt(x => x.Name.Equals("Technology.Alliances"));
+            // The alliance technology is found among the Diplomacy technologies by its fixed name key.
+            return GetByType(TechnologyType.Diplomacy).FirstOrDefaultExt(x => x.Name.Equals("Technology.Alliances"));
         }
         
         public IEnumerable<Technology> GetByType(TechnologyType techType)

@@ -48,7 +48,7 @@ namespace SharedLib.Repositories
             if (armamentType == null)
                 return new System.Collections.Generic.List<UserBonus>();
 
-            var res = new List<UserBonus>(GetUsersUserBonusesByType(BonusType.ShipAllWeaponAttack, whereSearch, allBonuses).WhereExt(x => x.UserId == userId).ToList());
+            var res = new List<UserBonus>(GetUsersUserBonusesByType(BonusType.IncreaseWeaponsDamage, whereSearch, allBonuses).WhereExt(x => x.UserId == userId).ToList());
             if (armamentType != null)
             {
                 var bonusType = Calculator.GetShipWeaponBonusType((ArmamentType)armamentType);
@@ -66,7 +66,7 @@ namespace SharedLib.Repositories
             if (armamentType == null)
                 return new System.Collections.Generic.List<UserBonus>();
 
-            var res = new List<UserBonus>(GetUsersUserBonusesByType(BonusType.ShipAllWeaponAttack, whereSearch, allBonuses).WhereExt(x => x.UserId == userId).ToList());
+            var res = new List<UserBonus>(GetUsersUserBonusesByType(BonusType.IncreaseWeaponsDamage, whereSearch, allBonuses).WhereExt(x => x.UserId == userId).ToList());
             if (armamentType != null)
             {
                 var bonusType = Calculator.GetModuleWeaponBonusType((ArmamentType)armamentType);

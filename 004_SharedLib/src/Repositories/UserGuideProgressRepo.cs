@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SharedLib.Data;
-using SharedLib.Entities;
+using Entities;
 
 namespace SharedLib.Repositories
 {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using SharedLib.Data;
-using SharedLib.Entities;
+using Entities;
 
 namespace SharedLib.Repositories
 {

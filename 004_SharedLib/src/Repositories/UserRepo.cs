@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SharedLib.Data;
-using SharedLib.Entities;
+using Entities;
 
 namespace SharedLib.Repositories
 {
@@ -40,10 +40,7 @@ namespace SharedLib.Repositories
             // Pirates and every listed ban type are dropped; ban types not listed, such as short
             // bans, stay in.
             return GetActiveUsers().WhereExt(x => x.Role != UserRole.Pirate &&
-                                                  x.BanType != BanType.PermanentChatMute &&
-                                                  x.BanType != BanType.Friendly &&
-                                                  x.BanType != BanType.PermanentBlock &&
-                                                  x.BanType != BanType.Temporary);
+                                                  x.BanType != BanType.Chat);
         }
 
         /// <summary>

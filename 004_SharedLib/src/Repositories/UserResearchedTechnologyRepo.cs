@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using SharedLib.Data;
-using SharedLib.Entities;
+using Entities;
 
 namespace SharedLib.Repositories
 {

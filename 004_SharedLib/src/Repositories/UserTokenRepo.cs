@@ -1,6 +1,6 @@
 using System.Linq;
 using SharedLib.Data;
-using SharedLib.Entities.Entities;
+using Entities.Entities;
 
 namespace SharedLib.Repositories
 {
