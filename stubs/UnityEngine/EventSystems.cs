@@ -1,0 +1,150 @@
+// Plain stand-in of the Unity engine, not Unity itself: the UI event system (pointer events come from
+// the text commands of EngineLoop.Run, there is no pointer device).
+using System;
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+namespace UnityEngine.EventSystems
+{
+	public interface IEventSystemHandler
+	{
+	}
+
+	public interface IPointerClickHandler : IEventSystemHandler
+	{
+		void OnPointerClick(PointerEventData eventData);
+	}
+
+	public interface IPointerDownHandler : IEventSystemHandler
+	{
+		void OnPointerDown(PointerEventData eventData);
+	}
+
+	public interface IPointerUpHandler : IEventSystemHandler
+	{
+		void OnPointerUp(PointerEventData eventData);
+	}
+
+	/// <summary>Base of the UI components.</summary>
+	public class UIBehaviour : MonoBehaviour
+	{
+		public virtual bool IsActive() { return isActiveAndEnabled; }
+	}
+
+	/// <summary>
+	/// The UI input hub; <see cref="current"/> is the first enabled one. With event systems present but none
+	/// enabled, the text commands are refused (the UI takes no input).
+	/// </summary>
+	public class EventSystem : UIBehaviour
+	{
+		static readonly List<EventSystem> enabledSystems = new List<EventSystem>();
+
+		public static EventSystem current
+		{
+			get { return enabledSystems.Count > 0 ? enabledSystems[0] : null; }
+			set
+			{
+				enabledSystems.Remove(value);
+				if (value != null)
+					enabledSystems.Insert(0, value);
+			}
+		}
+
+		public GameObject currentSelectedGameObject { get; private set; }
+
+		public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
+
+		/// <summary>No pointer here: never over the UI.</summary>
+		public bool IsPointerOverGameObject() { return false; }
+
+		public bool IsPointerOverGameObject(int pointerId) { return false; }
+
+		void OnEnable() { enabledSystems.Add(this); }
+
+		void OnDisable() { enabledSystems.Remove(this); }
+	}
+
+	public abstract class AbstractEventData
+	{
+		public bool used { get; private set; }
+
+		public void Use() { used = true; }
+	}
+
+	public class BaseEventData : AbstractEventData
+	{
+		public BaseEventData(EventSystem eventSystem) { currentInputModule = eventSystem; }
+
+		internal EventSystem currentInputModule { get; }
+
+		public GameObject selectedObject { get; set; }
+	}
+
+	public class PointerEventData : BaseEventData
+	{
+		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+
+		public GameObject pointerPress { get; set; }
+		public Vector2 position { get; set; }
+		public int pointerId { get; set; } = -1;
+		public int clickCount { get; set; } = 1;
+	}
+
+	public enum EventTriggerType
+	{
+		PointerEnter = 0,
+		PointerExit = 1,
+		PointerDown = 2,
+		PointerUp = 3,
+		PointerClick = 4,
+		Drag = 5,
+		Drop = 6,
+		Scroll = 7,
+		UpdateSelected = 8,
+		Select = 9,
+		Deselect = 10,
+		Move = 11,
+		InitializePotentialDrag = 12,
+		BeginDrag = 13,
+		EndDrag = 14,
+		Submit = 15,
+		Cancel = 16
+	}
+
+	/// <summary>
+	/// Calls the callbacks of its entries for the pointer events it receives.
+	/// </summary>
+	public class EventTrigger : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler
+	{
+		[Serializable]
+		public class TriggerEvent : UnityEvent<BaseEventData>
+		{
+		}
+
+		[Serializable]
+		public class Entry
+		{
+			public EventTriggerType eventID = EventTriggerType.PointerClick;
+			public TriggerEvent callback = new TriggerEvent();
+		}
+
+		List<Entry> entries = new List<Entry>();
+
+		public List<Entry> triggers
+		{
+			get { return entries; }
+			set { entries = value; }
+		}
+
+		void Execute(EventTriggerType id, BaseEventData eventData)
+		{
+			foreach (Entry entry in entries.ToArray())
+				if (entry.eventID == id && entry.callback != null)
+					entry.callback.Invoke(eventData);
+		}
+
+		public virtual void OnPointerClick(PointerEventData eventData) { Execute(EventTriggerType.PointerClick, eventData); }
+		public virtual void OnPointerDown(PointerEventData eventData) { Execute(EventTriggerType.PointerDown, eventData); }
+		public virtual void OnPointerUp(PointerEventData eventData) { Execute(EventTriggerType.PointerUp, eventData); }
+	}
+}
