@@ -3,7 +3,6 @@ using System.Collections;
 using System.Linq;
 using Entities;
 using SharedLib;
-using Extensions;
 using UnityEngine;
 using UnityEngine.UI;
 

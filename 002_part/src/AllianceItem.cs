@@ -3,7 +3,6 @@ using System.Collections;
 using UnityEngine;
 using Entities;
 using UnityEngine.UI;
-using Extensions;
 using SharedLib;
 
 /// <summary>

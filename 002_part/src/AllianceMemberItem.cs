@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
-using Extensions;
 using SharedLib;
 
 /// <summary>

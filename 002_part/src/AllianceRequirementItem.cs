@@ -3,7 +3,6 @@ using System.Collections;
 using Entities;
 using UnityEngine;
 using UnityEngine.UI;
-using Extensions;
 
 /// <summary>
 /// Requirement row whose action button plays the open sound and then runs actionBtnAction after a

@@ -224,7 +224,7 @@ public class ChatClient1 : MonoBehaviour
 		// Own messages echoed back by the server raise no notification.
 		if(IUMobileApp.User.Name != playerName)
 		{
-			ChangeNotifier.Notify(typeof(CLogic.NewChatMessageEvent));
+			ChangeNotifier.Notify(typeof(ChatMessage));
 		}
 	}
 	
@@ -233,7 +233,7 @@ public class ChatClient1 : MonoBehaviour
 		m_ChatPanel.AddMessage(privateChannelID, playerName, message);
 		
 		// Private messages notify even when the sender is the local user.
-		ChangeNotifier.Notify(typeof(CLogic.NewChatMessageEvent));
+		ChangeNotifier.Notify(typeof(ChatMessage));
 	}
 	
 	public void GetChannelHistory(string channelName, int page, int maxPagesCount, ChatMessage[] messagesArray)

@@ -4,7 +4,6 @@ using System.Linq;
 using Entities;
 using UnityEngine;
 using UnityEngine.UI;
-using EnumerableExtentions;
 using SharedLib;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;

@@ -5,7 +5,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using EnumerableExtentions;
 using Random = UnityEngine.Random;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using SharedLib;
-using ExitGames.Concurrency.Fibers;
 using Entities;
 
 /// <summary>

@@ -3,7 +3,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using SharedLib;
 using System.Linq;
-using ExitGames.Concurrency.Fibers;
 using Entities;
 
 /// <summary>

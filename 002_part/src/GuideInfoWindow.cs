@@ -1,6 +1,4 @@
-using IUMobileApp;
-using IUMobileApp.MainServerOperations;
-using IUMobileApp.Repo;
+using Entities;
 using SharedLib;
 using System;
 using UnityEngine;

@@ -1,5 +1,6 @@
 using SharedLib;
 using Entities;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Entities.RequestResults;
-using MHLab.PATCH.Extensions;
 using SharedLib;
 using UnityEngine;
 using UnityEngine.UI;

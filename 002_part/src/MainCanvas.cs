@@ -2,7 +2,6 @@ using Chat;
 using Entities;
 using SharedLib;
 using SharedLib.Repositories;
-using SharedLib.States;
 using System.Collections;
 using System.Linq;
 using UnityEngine.UI;
@@ -10,7 +9,6 @@ using System.Collections.Generic;
 using System;
 using UnityEngine.EventSystems;
 using UnityEngine;
-using SharedLib.SharedData;
 
 /// <summary>
 /// Main-screen controller: keeps the resource header and menu button highlights in sync with data

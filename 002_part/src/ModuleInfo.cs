@@ -1,5 +1,4 @@
 using Entities;
-using Repository.Concrete;
 using SharedLib;
 using System;
 using System.Collections;

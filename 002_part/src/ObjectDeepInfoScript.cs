@@ -2,6 +2,7 @@ using Entities;
 using SharedLib;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -99,7 +99,7 @@ public class PhotonClient : IPhotonPeerListener {
 	}
 
 	bool IsBusyOperation(RequestCode requesOperation){
-		return !Utils.IsHasAttribute<Attributes.ReadOnlyRequestAttribute>(requesOperation);
+		return !Utils.IsHasAttribute<SharedLib.Attributes.ReadOnlyRequestAttribute>(requesOperation);
 	}
 
 	/// <summary>
@@ -132,7 +132,7 @@ public class PhotonClient : IPhotonPeerListener {
 
 					var code = currentUserRequest.code;
 
-					if (!Utils.IsHasAttribute<Attributes.NotAuthorizatedUserAttribute>(code))
+					if (!Utils.IsHasAttribute<SharedLib.Attributes.NotAuthorizatedUserAttribute>(code))
 					{
 						// Requests that need a session are dropped without sending while there is
 						// no session; the status is reset so the queue keeps moving.

@@ -1,14 +1,10 @@
 using Entities;
-using Forge3D;
-using MHLab.PATCH.Utilities;
 using OpenTK;
 using SharedLib;
-using SharedLib.Servers;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Tools;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;

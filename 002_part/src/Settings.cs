@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Entities;
-using MHLab.Patch.Utilities.Extensions;
 using SharedLib;
 using UnityEngine;
 using UnityEngine.EventSystems;

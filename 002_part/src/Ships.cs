@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Scripts;
 using Entities;
 using SharedLib;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using Assets.Scripts;
 using Entities;
 using SharedLib;
 using SharedLib.Repositories;

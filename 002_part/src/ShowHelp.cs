@@ -1,4 +1,3 @@
-using MHLab.PATCH.Extensions;
 using UnityEngine;
 
 public class ShowHelp : MonoBehaviour {

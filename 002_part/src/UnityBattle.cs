@@ -300,7 +300,7 @@ public class UnityBattle : Battle
         }
     }
 
-    protected override void Finish(BattleOutputParams battleOutputParams)
+    protected override void Finish(SharedLib.RequestResults.BattleOutputParams battleOutputParams)
     {
         UnityEngine.Debug.Log("FINISH");
         battleScript.canvas.menu.SetActive(true);

@@ -1,0 +1,6 @@
+/// <summary>
+/// A point on the galaxy map (IUMobileApp.GalaxyMapAimCoords); nothing reads its coordinates yet.
+/// </summary>
+public struct PointF
+{
+}
