@@ -207,7 +207,7 @@ public class AllianceHelpScript : MonoBehaviour
             {
                 IUMobileApp.CurrentCardType = CardType.Booster;
                 MainCanvas mainCanvas = FindObjectOfType<MainCanvas>();
-                mainCanvas.cardSelector.Show(gameObject, BoosterCallerType.AllianceUserHelp);
+                mainCanvas.cardSelector.Show(gameObject, BoosterCallerType.AllianceUserHelp, false);
             });
 
             bnDo.interactable = true;

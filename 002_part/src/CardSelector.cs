@@ -302,13 +302,13 @@ public class CardSelector : MonoBehaviour
             {
                 cardItems[i].useCouponBtn.interactable = false;
             }
-            else if (IUMobileApp.CurrentCardType == CardType.Ship && !Calculator.IsCanUseShipCard(IUMobileApp.Repo, IUMobileApp.User.Id, card, out errMsg, userResearchedTechnologies, shipComponents))
+            else if (IUMobileApp.CurrentCardType == CardType.Ship && !Calculator.IsCanUseShipCard(IUMobileApp.Repo, IUMobileApp.User.Id, card, ref errMsg, userResearchedTechnologies, shipComponents))
             {
                 // if can't use S card
                 cardItems[i].useCouponBtnTxt.text = UnityUtils.Localize(errMsg);
                 cardItems[i].useCouponBtn.interactable = false;
             }
-            else if (IUMobileApp.CurrentCardType == CardType.Bonus && !Calculator.IsCanUserBonusCard(IUMobileApp.Repo, IUMobileApp.User.Id, card.BonusId.Value, out errMsg))
+            else if (IUMobileApp.CurrentCardType == CardType.Bonus && !Calculator.IsCanUserBonusCard(IUMobileApp.Repo, IUMobileApp.User.Id, card.BonusId.Value, ref errMsg))
             {
                 // if can't use bonus card
                 cardItems[i].useCouponBtnTxt.text = UnityUtils.Localize(errMsg);

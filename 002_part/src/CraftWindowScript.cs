@@ -207,7 +207,7 @@ public class CraftWindowScript : MonoBehaviour
             string msg = string.Empty;
             // The shared verification decides availability; on failure msg holds a localisation
             // key shown on the button instead of the time.
-            var canCraft = new Verification(IUMobileApp.Repo).CanCraft(IUMobileApp.Repo, IUMobileApp.User, CraftItemToShow, multiplier, ref msg);
+            var canCraft = new Verification(IUMobileApp.Repo).CanCraft(IUMobileApp.Repo, IUMobileApp.User, CraftItemToShow, multiplier, out msg);
             bnCraft.interactable = canCraft;
 
             if (canCraft)

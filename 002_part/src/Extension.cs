@@ -116,7 +116,11 @@ public static class Extension
     /// </summary>
     public static void SetEvent<T>(this GameObject go, EventTriggerType type, Action<T> action) where T : BaseEventData
     {
-        var trigger = go.GetComponent<EventTrigger>() ?? go.AddComponent<EventTrigger>();
+        var trigger = go.GetComponent<EventTrigger>();
+        if (trigger == null)
+        {
+            trigger = go.AddComponent<EventTrigger>();
+        }
         var entry = new EventTrigger.Entry();
         entry.eventID = type;
         entry.callback.AddListener(data => action((T)data));

@@ -57,8 +57,8 @@ public class GuideInfoWindow : MonoBehaviour
             case GuideType.UpgradeModule:
                 // The upgrade targets the next level, so level is module.Level + 1. For a level 3
                 // module the title and badge both read 4.
-                var module = ModuleRepo.GetById(moduleId.Value);
-                var moduleComponents = ModuleComponentsRepo.GetByType(module.Type);
+                var module = IUMobileApp.Repo.ModuleRepo.GetById(moduleId.Value);
+                var moduleComponents = IUMobileApp.Repo.ModuleComponentsRepo.GetByType(module.Type);
                 var level = module.Level + 1;
 
                 image.sprite = Resources.Load<Sprite>("ModuleImages/" + moduleComponents.Type.GetLName());
@@ -92,7 +92,7 @@ public class GuideInfoWindow : MonoBehaviour
 
             case GuideType.BuildModule:
 
-                var componentsModul = ModuleComponentsRepo.GetByType(modType.Value);
+                var componentsModul = IUMobileApp.Repo.ModuleComponentsRepo.GetByType(modType.Value);
 
                 image.sprite = Resources.Load<Sprite>("ModuleImages/" + componentsModul.Type.GetLName());
                 // A build always produces a level 1 module, so the badge is fixed at 1.
@@ -125,11 +125,11 @@ public class GuideInfoWindow : MonoBehaviour
 
             case GuideType.StudyTechnology:
 
-                var tech = TechnologyRepo.GetById(techId.Value);
+                var tech = IUMobileApp.Repo.TechnologyRepo.GetById(techId.Value);
                 // A null result means the technology has not been researched yet. The calculators
                 // are passed that null too, so the reward for opening the technology comes from
                 // them.
-                var UserResearchTech = UserResearchedTechnologyRepo.GetByUserAndTechId(User.Id, tech.Id);
+                var UserResearchTech = IUMobileApp.Repo.UserResearchedTechnologyRepo.GetByUserAndTechId(IUMobileApp.User.Id, tech.Id);
 
                 image.sprite = Resources.Load<Sprite>("TechImages/" + tech.Name);
                 var levelTech = 0;

@@ -59,10 +59,10 @@ public class GuideOnMainScreen : MonoBehaviour
         var itemsReward = items.FindAll(x => x.isTakeReward);
         if (items.Count > 0)
         {
-            var firstItem = items.GetRandomItem();
+            var firstItem = items.SelectRandomItem();
             if (itemsReward.Count > 0)
             {
-                firstItem = itemsReward.GetRandomItem();
+                firstItem = itemsReward.SelectRandomItem();
                 bnButton.SetBtnImageColor(UnityConstants.OrangeColor);
             }
             else

@@ -132,7 +132,7 @@ public class GuidesWindow : MonoBehaviour
                 }
                 else
                 {
-                    nextLevel = guideProgress.CurrentValue;
+                    nextLevel = (int)guideProgress.CurrentValue;
                     alreadyShowedRewards.Add(guideProgress.Id);
                 }
 

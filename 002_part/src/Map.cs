@@ -1206,7 +1206,7 @@ public class Map : Singleton<Map>
                 // the first click just centres it.
                 if (mapCameraCtrl.transform.position.x == userCoords.x && mapCameraCtrl.transform.position.y == userCoords.y && isOpenBattle)
                 {
-                    mainCanvas.realtimeBattleScript.Show();
+                    mainCanvas.realtimeBattleScript.Show(null);
                 }
             }
         }
@@ -1407,11 +1407,11 @@ public class Map : Singleton<Map>
         IUMobileApp.CurrentCardType = CardType.Booster;
         if (IUMobileApp.CurrentFleetId == 0)
         {
-            mainCanvas.cardSelector.Show(mapModalWindow, BoosterCallerType.UserBaseFlying);
+            mainCanvas.cardSelector.Show(mapModalWindow, BoosterCallerType.UserBaseFlying, false);
         }
         else
         {
-            mainCanvas.cardSelector.Show(mapModalWindow, BoosterCallerType.FleetFlying);
+            mainCanvas.cardSelector.Show(mapModalWindow, BoosterCallerType.FleetFlying, false);
         }
     }
 }

@@ -377,7 +377,8 @@ public class ModuleInfo : MonoBehaviour {
         hitpointsValueTxt.text = UnityUtils.NumToShortStr(Calculator.CalcModuleHitPoints(module, moduleComponents, userBonuses));
 
         userBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.IncreaseModulesWarehouses).ToList();
-        warehouseVolumeValueTxt.text = UnityUtils.NumToShortStr(Calculator.CalcModuleWarehouseVolume(module, moduleComponents, userBonuses));
+        // The volume shown is the protected storage summed over every resource type.
+        warehouseVolumeValueTxt.text = UnityUtils.NumToShortStr(Enum.GetValues(typeof(ResourceType)).Cast<ResourceType>().Sum(r => Calculator.CalcModuleProtectedWarehouseVolume(module, moduleComponents, r, userBonuses)));
 
         userBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.IncreaseAddedRatingPts).ToList();
         ratingPtsValueTxt.text = UnityUtils.NumToShortStr(Calculator.CalcModuleAddedRatingPts(module, moduleComponents, userBonuses));
@@ -523,7 +524,7 @@ public class ModuleInfo : MonoBehaviour {
 
                 // Position 0,0 and Deg0 are passed only so the construction check can be asked
                 // before the player places the module.
-                if (verification.CanConstructModule(out errMsg, IUMobileApp.User, 0, 0, ModuleRotation.Deg0, moduleComponents.Type, moduleComponents)) {
+                if (verification.CanConstructModule(out errMsg, IUMobileApp.User, 0, 0, ModuleRotation.Deg0, moduleComponents.Type, moduleComponents, false)) {
                     constructUpgradeBtn.interactable = true;
                     constructTxtObjs[0].text = UnityUtils.Localize("ModuleInfo.Construct");
                     constructTxtObjs[0].color = Color.white;
@@ -550,7 +551,7 @@ public class ModuleInfo : MonoBehaviour {
 
                 // The buy check runs after the construct check and writes the buy button again, so
                 // its result always wins over the texts set above.
-                if (verification.CanBuyModule(out errMsg, IUMobileApp.User, 0, 0, ModuleRotation.Deg0, moduleComponents.Type, moduleComponents)) {
+                if (verification.CanBuyModule(out errMsg, IUMobileApp.User, 0, 0, ModuleRotation.Deg0, moduleComponents.Type, moduleComponents, false)) {
                     buyTxtObjs[0].text = UnityUtils.Localize("ModuleInfo.BuyCompleted");
                     buyTxtObjs[0].color = UnityConstants.HeaderTxtColor;
                     buyTxtObjs[1].gameObject.SetActive(true);
@@ -588,7 +589,7 @@ public class ModuleInfo : MonoBehaviour {
                 demolishBtn.GetComponentInChildren<Text>().color = Color.white;
                 // The demolish check is given all of the user's modules. When it fails, its
                 // message takes the place of the button label in red.
-                if (!verification.CanDemolishModule(IUMobileApp.User, module, exciptedModules, out errMsg)) {
+                if (!verification.CanDemolishModule(IUMobileApp.User, moduleComponents, module, exciptedModules, true, out errMsg)) {
                     demolishBtn.GetComponentInChildren<Text>().text = UnityUtils.Localize(errMsg);
                     demolishBtn.GetComponentInChildren<Text>().color = Color.red;
                     demolishBtn.interactable = false;
@@ -626,7 +627,7 @@ public class ModuleInfo : MonoBehaviour {
         if (module == null) {
             // A module that does not exist yet first needs a place on the station, so the request
             // comes from the station screen, not from here.
-            spaceStationScript.ShowForConstruct(gameObject, moduleComponents.Type);
+            spaceStationScript.ShowForConstruct(gameObject, moduleComponents.Type, false, null);
         }
         else {
             // The last argument false means a normal upgrade. OnBuyCompletedBtnClick sends true to

@@ -84,7 +84,7 @@ public class ModuleSelector : MonoBehaviour
     public void OnModuleItemClick(ModuleItem moduleItem)
     {
         var moduleComponents = IUMobileApp.Repo.ModuleComponentsRepo.GetByType(moduleItem.moduleType);
-        FindObjectOfType<MainCanvas>().objectInfo.Show(gameObject, moduleComponents:moduleComponents);
+        FindObjectOfType<MainCanvas>().objectInfo.Show(gameObject, moduleComponents);
     }
 
     public void OnCloseBtnClick()

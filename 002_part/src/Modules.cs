@@ -205,6 +205,6 @@ public class Modules : MonoBehaviour
         // The module is fetched again by id so the info window shows current data, not the list
         // snapshot.
         var module = IUMobileApp.Repo.ModuleRepo.GetById(moduleItem.id);
-        FindObjectOfType<MainCanvas>().objectInfo.Show(gameObject, module:module, isEditMode: false);
+        FindObjectOfType<MainCanvas>().objectInfo.Show(gameObject, module);
     }
 }

@@ -224,7 +224,7 @@ public class ObjectDeepInfoScript : MonoBehaviour
             TechnologyId = moduleComponents.ReqTechnologyId
         };
 
-        long prodTime = Calculator.CalcModuleConstructionOrUpgradeTimeSec(module, moduleComponents, GetUserBonusesOfType(BonusType.DecreaseModulesConstructionTime));
+        long prodTime = (long)Calculator.CalcModuleConstructionOrUpgradeTimeSec(module, moduleComponents, GetUserBonusesOfType(BonusType.DecreaseModulesConstructionTime));
         SetParameter(diProdTime, prodTime.GetTimeLeftString());
 
         // Connection chambers show no hit points; the row stays hidden by Clean.
@@ -316,7 +316,7 @@ public class ObjectDeepInfoScript : MonoBehaviour
             TechnologyId = shipComponents.ReqTechnologyId
         };
 
-        long prodTime = Calculator.CalcShipConstructionTimeSec(ship, shipComponents, urs, GetUserBonusesOfType(BonusType.DecreaseShipsConstructionTime));
+        long prodTime = (long)Calculator.CalcShipConstructionTimeSec(ship, shipComponents, urs, GetUserBonusesOfType(BonusType.DecreaseShipsConstructionTime));
 
         SetParameter(diProdTime, prodTime.GetTimeLeftString());
         SetParameter(diWeapon1Type, UnityUtils.Localize(Utils.GetLName(shipComponents.PrimaryArmamentType)));

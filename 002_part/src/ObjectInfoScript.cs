@@ -271,7 +271,7 @@ public class ObjectInfoScript : MonoBehaviour
         bnBoost.onClick.SetListener(() =>
         {
             IUMobileApp.CurrentCardType = CardType.Booster;
-            cardSelector.Show(this.gameObject, BoosterCallerType.ConstructShip);
+            cardSelector.Show(this.gameObject, BoosterCallerType.ConstructShip, false);
         });
 
         bnDel.onClick.SetListener(() =>
@@ -453,7 +453,7 @@ public class ObjectInfoScript : MonoBehaviour
 
         bnMake.onClick.SetListener(() =>
         {
-            spaceStation.ShowForConstruct(gameObject, moduleComponents.Type, false);
+            spaceStation.ShowForConstruct(gameObject, moduleComponents.Type, false, null);
         });
 
         bnBuyCompleted.onClick.SetListener(() =>
@@ -467,7 +467,7 @@ public class ObjectInfoScript : MonoBehaviour
         bnBoost.onClick.SetListener(() =>
         {
             IUMobileApp.CurrentCardType = CardType.Booster;
-            cardSelector.Show(this.gameObject, BoosterCallerType.ConstructModule);
+            cardSelector.Show(this.gameObject, BoosterCallerType.ConstructModule, false);
         });
 
         bnDel.onClick.SetListener(() =>
@@ -773,21 +773,21 @@ public class ObjectInfoScript : MonoBehaviour
 
         bnMake.onClick.SetListener(() =>
         {
-            spaceStation.ShowForConstruct(gameObject, moduleComponents.Type, false);
+            spaceStation.ShowForConstruct(gameObject, moduleComponents.Type, false, null);
         });
 
         bnBuyCompleted.onClick.SetListener(() =>
         {
             FindObjectOfType<MainCanvas>().okNotificationDialog.Show(null, "Common.DoYouWantToSpendIMP".Localize(), () =>
             {
-                spaceStation.ShowForConstruct(gameObject, moduleComponents.Type, true);
+                spaceStation.ShowForConstruct(gameObject, moduleComponents.Type, true, null);
             });
         });
 
         bnBoost.onClick.SetListener(() =>
         {
             IUMobileApp.CurrentCardType = CardType.Booster;
-            cardSelector.Show(this.gameObject, BoosterCallerType.ConstructModule);
+            cardSelector.Show(this.gameObject, BoosterCallerType.ConstructModule, false);
         });
 
         bnWorldShield.onClick.SetListener(() =>
@@ -1070,7 +1070,7 @@ public class ObjectInfoScript : MonoBehaviour
         bnBoost.onClick.SetListener(() =>
         {
             IUMobileApp.CurrentCardType = CardType.Booster;
-            cardSelector.Show(this.gameObject, BoosterCallerType.ResearchTech);
+            cardSelector.Show(this.gameObject, BoosterCallerType.ResearchTech, false);
         });
 
         var studyingTech = IUMobileApp.Repo.UserResearchedTechnologyRepo.GetUserResearchingTechnology(IUMobileApp.User.Id);

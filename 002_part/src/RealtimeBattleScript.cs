@@ -143,8 +143,8 @@ public class RealtimeBattleScript : MonoBehaviour
         canvas.header.SetActive(false);
         spaceStationModalWindow.gameObject.SetActive(false);
         canvas.HideAllMenuButtons();
-        canvas.SetActiveMenuButton(canvas.mapBtn);
-        canvas.SetActiveMenuButton(canvas.shipsBtn);
+        canvas.SetActiveMenuButton(canvas.mapBtn, true);
+        canvas.SetActiveMenuButton(canvas.shipsBtn, true);
         // This tells the server the battle view is open for mBattleId. OnDisable sends false for
         // the same id.
         PhotonClient.Instance.SendRequest<bool>(SharedLib.RequestCode.IWantBattleData, null, mBattleId, true);

@@ -427,7 +427,7 @@ public class Settings : MonoBehaviour
         var mainCanvas = FindObjectOfType<MainCanvas>();
         // The recipients are the active users with the Admin or Moderator role.
         var moders = IUMobileApp.Repo.UserRepo.GetActiveUsers().Where(x => x.Role == UserRole.Admin || x.Role == UserRole.Moderator).ToArray();
-        mainCanvas.sendMail.Show(gameObject, "Help.AskQuestionToModerators".Localize(), moders: moders);
+        mainCanvas.sendMail.Show(gameObject, "Help.AskQuestionToModerators".Localize(), null, moders);
     }
 
     /// <summary>

@@ -306,8 +306,8 @@ public class ShipInfo : MonoBehaviour
         btnTxts[1].text = Extension.ConvertSecToTimeStr((long)orderedQuantity * Calculator.CalcShipConstructionTimeSec(ship, shipComponents, reqUrt, bonuses));
 
 		btnTxtsBuyCompleted[0].text = UnityUtils.Localize("ModuleInfo.BuyCompleted");
-        // Unlike the build time above, this total price is multiplied without widening to long.
-        btnTxtsBuyCompleted[1].text = (orderedQuantity * Calculator.CalcShipConstructionCostImperials(ship, shipComponents, reqUrt)).ToString();
+        // The price is worked out for the whole order, as Verification checks it.
+        btnTxtsBuyCompleted[1].text = Calculator.CalcShipConstructionCostImperials(ship, orderedQuantity, shipComponents, reqUrt).ToString();
 		
 		// Описание корабля
 		switch (shipComponents.Type)
@@ -361,11 +361,11 @@ public class ShipInfo : MonoBehaviour
 
 		// Расчитывание количества кораблей такого же типа
         Ship shipNotUnderCons;
-        // A fleet id of 0 means no fleet is selected, and then ships of this type are counted
-        // without a fleet filter.
+        // A fleet id of 0 means no fleet is selected, and then the ships of this type in the
+        // station's defence fleet (no fleet id) are counted.
         if (IUMobileApp.CurrentFleetId == 0)
         {
-            shipNotUnderCons = IUMobileApp.Repo.ShipRepo.GetUserShipOfTypeNotUnderConstructionInFleet(IUMobileApp.User.Id, shipComponents.Type);
+            shipNotUnderCons = IUMobileApp.Repo.ShipRepo.GetUserShipOfTypeNotUnderConstructionInFleet(IUMobileApp.User.Id, shipComponents.Type, null);
         }
         else
         {
@@ -387,11 +387,12 @@ public class ShipInfo : MonoBehaviour
 
         // Расчитывание силы вооружения
         bonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.IncreaseWeaponsDamage).ToList();
-        armamentPowerValueTxt.text = UnityUtils.NumToShortStr((long)(quantity * Calculator.CalcShipWeaponPower(ship, shipComponents, reqUrt, bonuses)));
+        armamentPowerValueTxt.text = UnityUtils.NumToShortStr((long)(quantity * Calculator.CalcShipWeaponPower(ship, (long)shipComponents.PrimaryDmg + shipComponents.SecondaryDmg + shipComponents.ExtraDmg, reqUrt, bonuses)));
 
         // Расчитывания силы брони корабля
         bonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.IncreaseShipsArmourPower).ToList();
-        armourPowerValueTxt.text = UnityUtils.NumToShortStr((long)(quantity * Calculator.CalcShipArmourPower(ship, shipComponents, reqUrt, bonuses)));
+        // Armour power is the hit points under the armour bonuses, as the fleet screen counts it.
+        armourPowerValueTxt.text = UnityUtils.NumToShortStr((long)(quantity * Calculator.CalcShipHitPoints(ship, shipComponents, reqUrt, bonuses)));
 		
 		// Расчитывание добычи корабля в единицу времени
         bonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.IncreaseResourcesMining).ToList();
@@ -402,7 +403,7 @@ public class ShipInfo : MonoBehaviour
 
         // Расчитывание очков рейтинга
         bonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.IncreaseAddedRatingPts).ToList();
-        ratingPtsValueTxt.text = UnityUtils.NumToShortStr((long)(quantity * Calculator.CalcShipAddedRatingPts(ship, shipComponents, reqUrt, bonuses)));
+        ratingPtsValueTxt.text = UnityUtils.NumToShortStr((long)(quantity * Calculator.CalcShipAddedRatingPts(ship, 1, shipComponents, reqUrt, bonuses)));
     }
 
     /// <summary>
@@ -570,7 +571,7 @@ public class ShipInfo : MonoBehaviour
 		// The caller window is looked up by its scene name, so the object has to stay named
 		// "ShipInfo".
 		GameObject shipInfoObj = GameObject.Find("ShipInfo");
-		cardSelector.Show(shipInfoObj, BoosterCallerType.ConstructShip);
+		cardSelector.Show(shipInfoObj, BoosterCallerType.ConstructShip, false);
 	}
 	
     /// <summary>

@@ -601,9 +601,9 @@ public class Ships : MonoBehaviour
 				constructShipBtnTxt.text = UnityUtils.Localize(message);
 			}
 
-			// message is passed by ref and overwritten by each check, so the checks below must not
+			// message is passed as out and overwritten by each check, so the checks below must not
 			// rely on its earlier value.
-			if(v.CanFormFleet(IUMobileApp.User, FleetType.Base, ref message))
+			if(v.CanFormFleet(IUMobileApp.User, FleetType.Base, out message))
 			{
 				formFleetBtn.interactable = true;
 				formFleetBtnTxt.text = UnityUtils.Localize("Ships.FormNewFleet");
@@ -616,7 +616,7 @@ public class Ships : MonoBehaviour
 				formFleetBtnTxt.color = UnityEngine.Color.red;
 			}
 
-			if(v.CanDisbandFleet(IUMobileApp.User, fleetToShow, ref message))
+			if(v.CanDisbandFleet(IUMobileApp.User, fleetToShow, out message))
 			{
 				disbandFleedBtn.interactable = true;
 				disbandFleedBtnTxt.text = UnityUtils.Localize("Ships.DisbandFleet");

@@ -16,7 +16,7 @@ public class ShowCardsByClick : MonoBehaviour, IPointerClickHandler
 	{
 		var mainCanvas = UnityEngine.Object.FindObjectOfType<MainCanvas>();
 		IUMobileApp.CurrentCardType = cardTypeToOpen;
-		mainCanvas.cardSelector.Show(mainCanvas.spaceStationModalWindow);
+		mainCanvas.cardSelector.Show(mainCanvas.spaceStationModalWindow, BoosterCallerType.None, true);
 	}
 
 }

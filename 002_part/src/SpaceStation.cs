@@ -663,7 +663,7 @@ public class SpaceStation : MonoBehaviour
         {
             string errMsg = string.Empty;
             var mc = IUMobileApp.Repo.ModuleComponentsRepo.GetByType(selModule.Type);
-            canInPlace = verification.CanDemolishModule(IUMobileApp.User, mc, selModule, IUMobileApp.Repo.ModuleRepo.GetUserModules(userId).ToList(), false, ref errMsg);
+            canInPlace = verification.CanDemolishModule(IUMobileApp.User, mc, selModule, IUMobileApp.Repo.ModuleRepo.GetUserModules(userId).ToList(), false, out errMsg);
         }
 
         Color col;

@@ -25,7 +25,7 @@ public class TAttack : TutorialBaseItem
 
         if (Canvas.realtimeBattleScript.IsAnybodyAttacked())
         {
-            TutorialManager.Instance.CloseCurrentAndShowNextTutorial();
+            TutorialManager.Instance.CloseCurrentAndShowNextTutorial(true);
         }
     }
 }

@@ -12,7 +12,7 @@ public class TBuidFleet : TutorialBaseItem
         base.Update();
         if (Canvas.formFleet.gameObject.activeInHierarchy)
         {
-            TutorialManager.Instance.CloseCurrentAndShowNextTutorial();
+            TutorialManager.Instance.CloseCurrentAndShowNextTutorial(true);
         }
     }
 

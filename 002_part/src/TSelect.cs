@@ -25,7 +25,7 @@ public class TSelect : TutorialBaseItem
 
         if (Canvas.realtimeBattleScript.IsAnybodySelected())
         {
-            TutorialManager.Instance.CloseCurrentAndShowNextTutorial();
+            TutorialManager.Instance.CloseCurrentAndShowNextTutorial(true);
         }
     }
 }

@@ -174,7 +174,7 @@ public class TutorialManager : Singleton<TutorialManager>
 
         if (orderedTutorials.Count == 0 && eventTutorials.Count == 0)
         {
-            PhotonClient.Instance.SendRequest<bool>(RequestCode.SetTutorialIsDone);
+            PhotonClient.Instance.SendRequest<bool>(RequestCode.SetTutorialIsDone, null);
             isTutorialDone = true;
         }
     }

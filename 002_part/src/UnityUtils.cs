@@ -213,9 +213,15 @@ public static class UnityUtils
         MarkComponent(item, stock >= required);
     }
 
+    /// <summary>
+    /// What the user lacks is shown in red; the check mark shows what they have.
+    /// </summary>
     static void MarkComponent(ComponentItem item, bool isEnough)
     {
-        item.requiredTxt.color = isEnough ? Color.white : UnityConstants.RedIconColor;
+        if (!isEnough)
+        {
+            item.requiredTxt.text = item.requiredTxt.text.AddColorToText(UnityConstants.RedIconColor);
+        }
         item.checkedImg.gameObject.SetActive(isEnough);
     }
 

@@ -8,6 +8,8 @@ using Xunit;
 
 namespace SharedLibTests
 {
+	using PackageItem = Entities.PackageItem;
+
 	/// <summary>
 	/// Cost, time, stat and rating formulas of ships, modules and technologies, and the map
 	/// movement the client and server share.
