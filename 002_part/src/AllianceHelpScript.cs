@@ -207,7 +207,7 @@ public class AllianceHelpScript : MonoBehaviour
             {
                 IUMobileApp.CurrentCardType = CardType.Booster;
                 MainCanvas mainCanvas = FindObjectOfType<MainCanvas>();
-                mainCanvas.cardSelector.Show(gameObject, BoosterCallerType.AllianceUserHelp, false);
+                mainCanvas.cardSelector.Show(gameObject, BoosterCallerType.AllianceUserHelp);
             });
 
             bnDo.interactable = true;

@@ -94,7 +94,7 @@ public class CardSelector : MonoBehaviour
     /// select card type and pop up
     /// parentWindow can be null when we show boosters from main shop
     /// </summary>
-    public void Show(GameObject parentWindow, BoosterCallerType parentWindowType, bool isCardTypeSelectionAllowed, bool toggle = false)
+    public void Show(GameObject parentWindow, BoosterCallerType parentWindowType, bool isCardTypeSelectionAllowed = false, bool toggle = false)
     {
         // set defaults
         progressBar.gameObject.SetActive(false);

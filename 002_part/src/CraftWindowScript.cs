@@ -143,7 +143,7 @@ public class CraftWindowScript : MonoBehaviour
             this.bnCraft.interactable = false;
 
             var taurus = IUMobileApp.Repo.ModuleRepo.GetUserModulesOfType(IUMobileApp.User.Id, ModuleType.ScienceLab).FirstOrDefault();
-            // Without a craft queue module the button explains why crafting is impossible.
+            // Without a ScienceLab module the button explains why crafting is impossible.
             if (taurus == null)
                 this.bnCraft.GetComponentsInChildren<Text>()[1].text = "Craft.NoModule".Localize().AddColorToText(UnityConstants.RedIconColor);
             else

@@ -1407,11 +1407,11 @@ public class Map : Singleton<Map>
         IUMobileApp.CurrentCardType = CardType.Booster;
         if (IUMobileApp.CurrentFleetId == 0)
         {
-            mainCanvas.cardSelector.Show(mapModalWindow, BoosterCallerType.UserBaseFlying, false);
+            mainCanvas.cardSelector.Show(mapModalWindow, BoosterCallerType.UserBaseFlying);
         }
         else
         {
-            mainCanvas.cardSelector.Show(mapModalWindow, BoosterCallerType.FleetFlying, false);
+            mainCanvas.cardSelector.Show(mapModalWindow, BoosterCallerType.FleetFlying);
         }
     }
 }

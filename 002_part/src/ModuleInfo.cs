@@ -627,7 +627,7 @@ public class ModuleInfo : MonoBehaviour {
         if (module == null) {
             // A module that does not exist yet first needs a place on the station, so the request
             // comes from the station screen, not from here.
-            spaceStationScript.ShowForConstruct(gameObject, moduleComponents.Type, false, null);
+            spaceStationScript.ShowForConstruct(gameObject, moduleComponents.Type);
         }
         else {
             // The last argument false means a normal upgrade. OnBuyCompletedBtnClick sends true to

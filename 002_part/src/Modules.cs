@@ -80,7 +80,7 @@ public class Modules : MonoBehaviour
         // missing from the components list makes FirstOrDefault return null and this throws.
         int connections = userModules.Sum(m => modulesComponents.FirstOrDefault(mc => mc.Type == m.Type).Connections);
 
-        // Every module except the SpaceStation uses one connection, so 1 HQ with 4 connections
+        // Every module except the SpaceStation uses one connection, so 1 SpaceStation with 4 connections
         // plus 3 other modules leaves 1 free.
         int usedConnections = userModules.Where(x => x.Type != ModuleType.SpaceStation).Count();
 

@@ -236,7 +236,7 @@ public class ObjectDeepInfoScript : MonoBehaviour
 
         var userModuleBonuses = GetUserBonusesOfType(BonusType.IncreaseModulesWarehouses);
         // Sum of the protected storage across the five resource types; for example 100 helium plus
-        // 50 metal and zero elsewhere shows 150. The row stays hidden when the sum is zero.
+        // 50 alloys and zero elsewhere shows 150. The row stays hidden when the sum is zero.
         long totalWarehouseVolume = Calculator.CalcModuleProtectedWarehouseVolume(module, moduleComponents, ResourceType.Helium, userModuleBonuses) +
                                     Calculator.CalcModuleProtectedWarehouseVolume(module, moduleComponents, ResourceType.DarkMatter, userModuleBonuses) +
                                     Calculator.CalcModuleProtectedWarehouseVolume(module, moduleComponents, ResourceType.Electronics, userModuleBonuses) +

@@ -271,7 +271,7 @@ public class ObjectInfoScript : MonoBehaviour
         bnBoost.onClick.SetListener(() =>
         {
             IUMobileApp.CurrentCardType = CardType.Booster;
-            cardSelector.Show(this.gameObject, BoosterCallerType.ConstructShip, false);
+            cardSelector.Show(this.gameObject, BoosterCallerType.ConstructShip);
         });
 
         bnDel.onClick.SetListener(() =>
@@ -453,7 +453,7 @@ public class ObjectInfoScript : MonoBehaviour
 
         bnMake.onClick.SetListener(() =>
         {
-            spaceStation.ShowForConstruct(gameObject, moduleComponents.Type, false, null);
+            spaceStation.ShowForConstruct(gameObject, moduleComponents.Type, false);
         });
 
         bnBuyCompleted.onClick.SetListener(() =>
@@ -467,7 +467,7 @@ public class ObjectInfoScript : MonoBehaviour
         bnBoost.onClick.SetListener(() =>
         {
             IUMobileApp.CurrentCardType = CardType.Booster;
-            cardSelector.Show(this.gameObject, BoosterCallerType.ConstructModule, false);
+            cardSelector.Show(this.gameObject, BoosterCallerType.ConstructModule);
         });
 
         bnDel.onClick.SetListener(() =>
@@ -773,21 +773,21 @@ public class ObjectInfoScript : MonoBehaviour
 
         bnMake.onClick.SetListener(() =>
         {
-            spaceStation.ShowForConstruct(gameObject, moduleComponents.Type, false, null);
+            spaceStation.ShowForConstruct(gameObject, moduleComponents.Type, false);
         });
 
         bnBuyCompleted.onClick.SetListener(() =>
         {
             FindObjectOfType<MainCanvas>().okNotificationDialog.Show(null, "Common.DoYouWantToSpendIMP".Localize(), () =>
             {
-                spaceStation.ShowForConstruct(gameObject, moduleComponents.Type, true, null);
+                spaceStation.ShowForConstruct(gameObject, moduleComponents.Type, true);
             });
         });
 
         bnBoost.onClick.SetListener(() =>
         {
             IUMobileApp.CurrentCardType = CardType.Booster;
-            cardSelector.Show(this.gameObject, BoosterCallerType.ConstructModule, false);
+            cardSelector.Show(this.gameObject, BoosterCallerType.ConstructModule);
         });
 
         bnWorldShield.onClick.SetListener(() =>
@@ -1070,7 +1070,7 @@ public class ObjectInfoScript : MonoBehaviour
         bnBoost.onClick.SetListener(() =>
         {
             IUMobileApp.CurrentCardType = CardType.Booster;
-            cardSelector.Show(this.gameObject, BoosterCallerType.ResearchTech, false);
+            cardSelector.Show(this.gameObject, BoosterCallerType.ResearchTech);
         });
 
         var studyingTech = IUMobileApp.Repo.UserResearchedTechnologyRepo.GetUserResearchingTechnology(IUMobileApp.User.Id);

@@ -571,7 +571,7 @@ public class ShipInfo : MonoBehaviour
 		// The caller window is looked up by its scene name, so the object has to stay named
 		// "ShipInfo".
 		GameObject shipInfoObj = GameObject.Find("ShipInfo");
-		cardSelector.Show(shipInfoObj, BoosterCallerType.ConstructShip, false);
+		cardSelector.Show(shipInfoObj, BoosterCallerType.ConstructShip);
 	}
 	
     /// <summary>

@@ -323,7 +323,7 @@ public class SpaceStation : MonoBehaviour
         guideItem.gameObject.SetActive(true);
     }
 
-    public void ShowForConstruct(GameObject parentWindow, ModuleType modType, bool isBuyCompleted, Action<bool, string, int> callback)
+    public void ShowForConstruct(GameObject parentWindow, ModuleType modType, bool isBuyCompleted = false, Action<bool, string, int> callback = null)
     {
         IsBuyCompleted = isBuyCompleted;
         BuildCallback = callback;

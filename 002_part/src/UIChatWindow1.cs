@@ -189,7 +189,7 @@ public class UIChatWindow1 : MonoBehaviour {
 
     //Отправляем приглашение в публичный чат
     public void InvitePlayerToPublicRequest(string playerName) {
-        // Public invites are sent only from clan rooms; other rooms return without a request.
+        // Public invites are sent only from alliance rooms; other rooms return without a request.
         if (roomType != Chat.RoomType.Alliance) {
             return;
         }

@@ -222,16 +222,16 @@ public class UnityBattle : Battle
 
         switch (weaponType)
         {
-            case ArmamentType.Blaster:
+            case ArmamentType.Plasma:
                 F3DFXController.instance.SetWeapon(F3DFXType.RailGun);//заплатка
                 break;
-            case ArmamentType.HeavyGun:
+            case ArmamentType.Rail:
                 F3DFXController.instance.SetWeapon(F3DFXType.LaserImpulse);
                 break;
-            case ArmamentType.Laser:
+            case ArmamentType.Sphere:
                 F3DFXController.instance.SetWeapon(F3DFXType.PlasmaGun);
                 break;
-            case ArmamentType.Missile:
+            case ArmamentType.Torp:
                 F3DFXController.instance.SetWeapon(F3DFXType.Seeker);
                 break;
             default:
@@ -300,9 +300,12 @@ public class UnityBattle : Battle
         }
     }
 
-    protected override void Finish(SharedLib.RequestResults.BattleOutputParams battleOutputParams)
+    protected override void Finish(BattleOutputParams battleOutputParams)
     {
         UnityEngine.Debug.Log("FINISH");
+        // The finish notice is sent without a callback; the result screen opens whether or not it
+        // is acknowledged.
+        PhotonClient.Instance.SendRequest<bool>(RequestCode.NotifyBattleFinished);
         battleScript.canvas.menu.SetActive(true);
         battleScript.canvas.header.SetActive(true);
         IUMobileApp.IsBattleRun = false;
@@ -459,6 +462,8 @@ public class UnityBattle : Battle
     public override void OnRoundEndOnClient()
     {
         DebugLog("OnRoundEndOnClient");
+        // Round end is reported with a callback so the client can wait for the server's reply.
+        PhotonClient.Instance.SendRequest<bool>(RequestCode.NotifyBattleFinished, (isDispatched, msg, dummy) => WaitForServerRoundEnd(isDispatched, msg, dummy));
     }
 
     /// <summary>
@@ -490,10 +495,10 @@ public class UnityBattle : Battle
 
     #region Under construction
     bool isGun(ModuleType type) {
-        return type == ModuleType.MissilesLauncher
-            || type == ModuleType.LaserArmament
-            || type == ModuleType.BlasterArmament
-            || type == ModuleType.GunArmament
+        return type == ModuleType.GunBallistic
+            || type == ModuleType.GunLaser
+            || type == ModuleType.GunPlasma
+            || type == ModuleType.GunRail
             ;
     }
     void DeleteLabel(GameObject go)

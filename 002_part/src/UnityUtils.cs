@@ -251,14 +251,12 @@ public static class UnityUtils
     }
 
     /// <summary>
-    /// Pointer travel, in pixels at 96 dpi, up to which a press and release still count as a click
-    /// rather than a drag.
+    /// A press and release still count as a click rather than a drag while the pointer travels no
+    /// more than SharedConstants.OneClickPositionThreadsholdPixisl pixels at 96 dpi.
     /// </summary>
-    const float ClickMoveTolerance = 10f;
-
     public static bool IsOnPointerDownPosition(Vector3 pointerDownPosition)
     {
-        return Vector3.Distance(Input.mousePosition, pointerDownPosition) <= ClickMoveTolerance * GetScreenDPI() / 96f;
+        return Vector3.Distance(Input.mousePosition, pointerDownPosition) <= SharedConstants.OneClickPositionThreadsholdPixisl * GetScreenDPI() / 96f;
     }
 
     public static bool IsMobile(RuntimePlatform platform)

@@ -294,7 +294,7 @@ public class UserInfo : MonoBehaviour
         //расчет максимального количества камер
         Module module = IUMobileApp.Repo.ModuleRepo.GetUserModulesOfType(IUMobileApp.User.Id, ModuleType.SpaceStation).First();
         // Maximum chambers is the sum of the max counts for three component types. All three use
-        // the level of the player's own race changer module, not the viewed commander's. First
+        // the level of the player's own SpaceStation module, not the viewed commander's. First
         // requires the player to own at least one such module.
         ModuleComponents energyModuleComps = IUMobileApp.Repo.ModuleComponentsRepo.GetByType(ModuleType.ConnectionChamberCross);
         ModuleComponents armorModuleComps = IUMobileApp.Repo.ModuleComponentsRepo.GetByType(ModuleType.ConnectionChamberTShape);

@@ -233,7 +233,7 @@ namespace SharedLib
 
 
             // A null ToFleet means the ships go to the station. The target then has no fleet id
-            // and its capacity is computed as for a Transport fleet.
+            // and its capacity is computed as for a Base fleet.
             int? ToFleetId = null;
             FleetType toFleetType = FleetType.Base;
             if (ToFleet != null)
@@ -1166,7 +1166,7 @@ namespace SharedLib
 
             //Макс длины очереди
             Module scienceLab = repo.ModuleRepo.GetUserModulesOfType(user.Id, ModuleType.ScienceLab).FirstOrDefault();
-            // Only the first Lab module found sets the queue size.
+            // Only the first ScienceLab module found sets the queue size.
             if (scienceLab == null)
             {
                 message = "Craft.NoModule";
@@ -1252,7 +1252,7 @@ namespace SharedLib
         //Может ли отправитель отправить сообщение получателю
         public bool CanSendMail(User senderUser, User receiverUser, string topic, string content, MailType mailType)
         {
-            // Empty content is rejected only for regular mail. A null content throws here, because
+            // Empty content is rejected only for Info mail. A null content throws here, because
             // Equals is called on it.
             if (senderUser == null || receiverUser == null || (content.Equals(string.Empty) && mailType == MailType.Info))
             {

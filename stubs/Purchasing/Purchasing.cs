@@ -75,20 +75,18 @@ namespace UnityEngine.Purchasing
 	}
 
 	/// <summary>
-	/// A product's ids and type.
+	/// A product's ids.
 	/// </summary>
 	public class ProductDefinition
 	{
-		public ProductDefinition(string id, string storeSpecificId, ProductType type)
+		public ProductDefinition(string id, string storeSpecificId)
 		{
 			this.id = id;
 			this.storeSpecificId = storeSpecificId;
-			this.type = type;
 		}
 
 		public string id { get; private set; }
 		public string storeSpecificId { get; private set; }
-		public ProductType type { get; private set; }
 	}
 
 	/// <summary>
@@ -138,11 +136,6 @@ namespace UnityEngine.Purchasing
 	/// </summary>
 	public class PurchaseEventArgs
 	{
-		public PurchaseEventArgs(Product purchasedProduct)
-		{
-			this.purchasedProduct = purchasedProduct;
-		}
-
 		public Product purchasedProduct { get; private set; }
 	}
 
@@ -203,7 +196,7 @@ namespace UnityEngine.Purchasing
 		public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
 		{
 			Products.RemoveAll(x => x.id == id);
-			Products.Add(new ProductDefinition(id, id, type));
+			Products.Add(new ProductDefinition(id, id));
 			return this;
 		}
 	}

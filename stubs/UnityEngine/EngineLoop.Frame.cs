@@ -31,7 +31,7 @@ namespace UnityEngine
 
 		/// <summary>
 		/// One frame: game time advances by the real time since the last frame (at most Time.maximumDeltaTime);
-		/// then Start of new scripts, FixedUpdate, Update, due Invokes, coroutines, LateUpdate, end-of-frame
+		/// then Start of new scripts, FixedUpdate, Update, coroutines, LateUpdate, end-of-frame
 		/// coroutines and due destroys. A scene load asked for during the frame happens at the start of the next.
 		/// </summary>
 		public static void RunFrame()
@@ -52,7 +52,6 @@ namespace UnityEngine
 				foreach (MonoBehaviour mb in current)
 					if (Ready(mb))
 						Send(mb, "Update");
-				RunInvokes();
 				RunCoroutines(false);
 				foreach (MonoBehaviour mb in current)
 					if (Ready(mb))

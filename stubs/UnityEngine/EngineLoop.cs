@@ -1,5 +1,5 @@
 // Plain stand-in of the Unity engine, not Unity itself. EngineLoop is the stand-in's own class (Unity has
-// none by this name): it holds the live objects, sends the script messages, runs coroutines, Invoke and
+// none by this name): it holds the live objects, sends the script messages, runs coroutines and
 // delayed destroys, copies objects for Instantiate, and drives frames (RunFrame) and the text input (Run/Execute).
 using System;
 using System.Collections;
@@ -21,20 +21,10 @@ namespace UnityEngine
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		static readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
 		static readonly List<KeyValuePair<Object, float>> pendingDestroys = new List<KeyValuePair<Object, float>>();
 		static readonly Dictionary<Tuple<Type, string>, MethodInfo> methodCache = new Dictionary<Tuple<Type, string>, MethodInfo>();
 
 		[ThreadStatic] internal static GameObject constructingOwner;
-
-		sealed class PendingInvoke
-		{
-			public MonoBehaviour target;
-			public string method;
-			public float due;
-			public float repeatRate;
-			public bool cancelled;
-		}
 
 		internal static void Register(GameObject go) { objects.Add(go); }
 
@@ -208,7 +198,7 @@ namespace UnityEngine
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			Coroutine c = new Coroutine { owner = owner, routine = routine };
+			Coroutine c = new Coroutine { owner = owner };
 			c.stack.Push(routine);
 			coroutines.Add(c);
 			Step(c);
@@ -292,58 +282,6 @@ namespace UnityEngine
 					c.done = true;
 		}
 
-		// ---- Invoke ----
-
-		internal static void AddInvoke(MonoBehaviour target, string method, float time, float repeatRate)
-		{
-			invokes.Add(new PendingInvoke { target = target, method = method, due = Time.time + time, repeatRate = repeatRate });
-		}
-
-		internal static void CancelInvokes(MonoBehaviour target, string method)
-		{
-			foreach (PendingInvoke p in invokes)
-				if (p.target == (object)target && (method == null || p.method == method))
-					p.cancelled = true;
-		}
-
-		internal static bool IsInvoking(MonoBehaviour target, string method)
-		{
-			return invokes.Any(p => !p.cancelled && p.target == (object)target && (method == null || p.method == method));
-		}
-
-		static void RunInvokes()
-		{
-			foreach (PendingInvoke p in invokes.ToArray())
-			{
-				if (p.cancelled || p.target.destroyed)
-				{
-					p.cancelled = true;
-					continue;
-				}
-				if (Time.time < p.due)
-					continue;
-				if (p.repeatRate > 0f)
-					p.due = Math.Max(p.due + p.repeatRate, Time.time);
-				else
-					p.cancelled = true;
-				MethodInfo method = FindMethod(p.target.GetType(), p.method);
-				if (method == null)
-				{
-					Debug.LogError("Trying to Invoke method: " + p.target.GetType().Name + "." + p.method + " couldn't be called.");
-					continue;
-				}
-				try
-				{
-					method.Invoke(p.target, null);
-				}
-				catch (TargetInvocationException e)
-				{
-					Debug.LogException(e.InnerException ?? e);
-				}
-			}
-			invokes.RemoveAll(p => p.cancelled);
-		}
-
 		// ---- destroy ----
 
 		internal static void ScheduleDestroy(Object obj, float due)
@@ -414,7 +352,6 @@ namespace UnityEngine
 		static void EndBehaviour(MonoBehaviour mb)
 		{
 			StopCoroutines(mb, r => true);
-			CancelInvokes(mb, null);
 			if (mb.awoken && !mb.destroyed)
 				Send(mb, "OnDestroy");
 		}

@@ -50,10 +50,6 @@ namespace UnityEngine.EventSystems
 			}
 		}
 
-		public GameObject currentSelectedGameObject { get; private set; }
-
-		public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
-
 		/// <summary>No pointer here: never over the UI.</summary>
 		public bool IsPointerOverGameObject() { return false; }
 
@@ -64,20 +60,11 @@ namespace UnityEngine.EventSystems
 		void OnDisable() { enabledSystems.Remove(this); }
 	}
 
-	public abstract class AbstractEventData
-	{
-		public bool used { get; private set; }
-
-		public void Use() { used = true; }
-	}
-
-	public class BaseEventData : AbstractEventData
+	public class BaseEventData
 	{
 		public BaseEventData(EventSystem eventSystem) { currentInputModule = eventSystem; }
 
 		internal EventSystem currentInputModule { get; }
-
-		public GameObject selectedObject { get; set; }
 	}
 
 	public class PointerEventData : BaseEventData
@@ -85,30 +72,13 @@ namespace UnityEngine.EventSystems
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
 		public GameObject pointerPress { get; set; }
-		public Vector2 position { get; set; }
-		public int pointerId { get; set; } = -1;
-		public int clickCount { get; set; } = 1;
 	}
 
 	public enum EventTriggerType
 	{
-		PointerEnter = 0,
-		PointerExit = 1,
 		PointerDown = 2,
 		PointerUp = 3,
-		PointerClick = 4,
-		Drag = 5,
-		Drop = 6,
-		Scroll = 7,
-		UpdateSelected = 8,
-		Select = 9,
-		Deselect = 10,
-		Move = 11,
-		InitializePotentialDrag = 12,
-		BeginDrag = 13,
-		EndDrag = 14,
-		Submit = 15,
-		Cancel = 16
+		PointerClick = 4
 	}
 
 	/// <summary>

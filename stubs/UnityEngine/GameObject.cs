@@ -63,8 +63,6 @@ namespace UnityEngine
 			EngineLoop.ActiveChanged(this, was);
 		}
 
-		public bool CompareTag(string tag) { return this.tag == tag; }
-
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
 		/// <summary>Adds the component (and those its [RequireComponent] names); Awake and OnEnable follow at once when the object is active.</summary>
@@ -95,15 +93,6 @@ namespace UnityEngine
 			return result.ToArray();
 		}
 
-		public Component[] GetComponents(Type type)
-		{
-			List<Component> result = new List<Component>();
-			foreach (Component c in components)
-				if (type.IsInstanceOfType(c) && !c.destroyed)
-					result.Add(c);
-			return result.ToArray();
-		}
-
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 
 		public T GetComponentInChildren<T>(bool includeInactive)
@@ -117,17 +106,6 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public Component GetComponentInChildren(Type type)
-		{
-			foreach (GameObject go in Walk(false))
-			{
-				Component found = go.GetComponent(type);
-				if (found != null)
-					return found;
-			}
-			return null;
-		}
-
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -135,14 +113,6 @@ namespace UnityEngine
 			List<T> result = new List<T>();
 			foreach (GameObject go in Walk(includeInactive))
 				result.AddRange(go.GetComponents<T>());
-			return result.ToArray();
-		}
-
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-		{
-			List<Component> result = new List<Component>();
-			foreach (GameObject go in Walk(includeInactive))
-				result.AddRange(go.GetComponents(type));
 			return result.ToArray();
 		}
 
@@ -157,17 +127,6 @@ namespace UnityEngine
 					return found;
 			}
 			return default(T);
-		}
-
-		public Component GetComponentInParent(Type type)
-		{
-			for (Transform t = transformComponent; t != null; t = t.parent)
-			{
-				Component found = t.gameObject.activeInHierarchy ? t.gameObject.GetComponent(type) : null;
-				if (found != null)
-					return found;
-			}
-			return null;
 		}
 
 		/// <summary>This object and its descendants, depth first; inactive ones only when asked.</summary>
@@ -210,17 +169,6 @@ namespace UnityEngine
 					return go;
 			return null;
 		}
-
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> result = new List<GameObject>();
-			foreach (GameObject go in EngineLoop.AllObjects())
-				if (go.tag == tag && go.activeInHierarchy)
-					result.Add(go);
-			return result.ToArray();
-		}
 	}
 
 	public enum Space
@@ -253,22 +201,7 @@ namespace UnityEngine
 			set { SetParent(value, true); }
 		}
 
-		public Transform root
-		{
-			get
-			{
-				Transform t = this;
-				while (t.parentTransform != null)
-					t = t.parentTransform;
-				return t;
-			}
-		}
-
-		public int childCount { get { return children.Count; } }
-
 		public Transform GetChild(int index) { return children[index]; }
-
-		public void SetParent(Transform parent) { SetParent(parent, true); }
 
 		/// <summary>Moves this object under <paramref name="parent"/> (null: to the root), as last child.</summary>
 		public void SetParent(Transform parent, bool worldPositionStays)
@@ -315,20 +248,6 @@ namespace UnityEngine
 
 		public void SetAsFirstSibling() { SetSiblingIndex(0); }
 		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
-		public void DetachChildren()
-		{
-			foreach (Transform child in children.ToArray())
-				child.SetParent(null, true);
-		}
-
-		public bool IsChildOf(Transform parent)
-		{
-			for (Transform t = this; t != null; t = t.parentTransform)
-				if (t == parent)
-					return true;
-			return false;
-		}
 
 		/// <summary>A descendant by name or by a path of child names ("a/b"), inactive ones included.</summary>
 		public Transform Find(string n)
@@ -379,12 +298,6 @@ namespace UnityEngine
 			set { rotation = Quaternion.Euler(value); }
 		}
 
-		public Vector3 localEulerAngles
-		{
-			get { return localRotation.eulerAngles; }
-			set { localRotation = Quaternion.Euler(value); }
-		}
-
 		public Vector3 lossyScale
 		{
 			get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
@@ -396,9 +309,6 @@ namespace UnityEngine
 			set { rotation = Quaternion.LookRotation(value); }
 		}
 
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-
 		public Vector3 TransformPoint(Vector3 position) { return this.position + rotation * Vector3.Scale(lossyScale, position); }
 
 		public Vector3 InverseTransformPoint(Vector3 position)
@@ -409,7 +319,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-		public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
 
 		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 
@@ -456,12 +365,6 @@ namespace UnityEngine
 	/// </summary>
 	public sealed class RectTransform : Transform
 	{
-		public enum Axis
-		{
-			Horizontal = 0,
-			Vertical = 1
-		}
-
 		Vector2 anchorMinValue = new Vector2(0.5f, 0.5f);
 		Vector2 anchorMaxValue = new Vector2(0.5f, 0.5f);
 		Vector2 pivotValue = new Vector2(0.5f, 0.5f);
@@ -492,25 +395,6 @@ namespace UnityEngine
 				Vector2 size = stretch + sizeDelta;
 				return new Rect(-pivot.x * size.x, -pivot.y * size.y, size.x, size.y);
 			}
-		}
-
-		public void SetSizeWithCurrentAnchors(Axis axis, float size)
-		{
-			Vector2 stretch = Vector2.Scale(ParentSize(), anchorMax - anchorMin);
-			if (axis == Axis.Horizontal)
-				sizeDeltaValue.x = size - stretch.x;
-			else
-				sizeDeltaValue.y = size - stretch.y;
-		}
-
-		/// <summary>Fills four corners in world space: bottom left, top left, top right, bottom right.</summary>
-		public void GetWorldCorners(Vector3[] fourCornersArray)
-		{
-			Rect r = rect;
-			fourCornersArray[0] = TransformPoint(new Vector3(r.xMin, r.yMin));
-			fourCornersArray[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
-			fourCornersArray[2] = TransformPoint(new Vector3(r.xMax, r.yMax));
-			fourCornersArray[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
 		}
 	}
 }

@@ -1,5 +1,5 @@
 // Plain stand-in of the Unity engine, not Unity itself: Object (with Unity's "fake null" for destroyed
-// objects), Instantiate/Destroy/Find, Component, Behaviour and MonoBehaviour (coroutines, Invoke).
+// objects), Instantiate/Destroy/Find, Component, Behaviour and MonoBehaviour (coroutines).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -25,8 +25,6 @@ namespace UnityEngine
 
 		internal virtual string GetName() { return objectName; }
 		internal virtual void SetName(string value) { objectName = value ?? ""; }
-
-		public int GetInstanceID() { return instanceId; }
 
 		/// <summary>A copy of an asset (not a GameObject or component) for Instantiate.</summary>
 		internal Object CopyAsset()
@@ -72,48 +70,14 @@ namespace UnityEngine
 				EngineLoop.ScheduleDestroy(obj, Time.time + Math.Max(0f, t));
 		}
 
-		public static void DestroyImmediate(Object obj)
-		{
-			if (!IsNull(obj))
-				EngineLoop.DestroyNow(obj);
-		}
-
-		/// <summary>Keeps the object's root out of the next scene unload.</summary>
-		public static void DontDestroyOnLoad(Object target)
-		{
-			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-			if (go != null)
-				go.transform.root.gameObject.dontDestroyOnLoad = true;
-		}
-
 		/// <summary>
 		/// Copies a GameObject (or the GameObject of a component, returning the copy's component) with its
 		/// components' serialized field values and its children; references inside the copied hierarchy point at the copies.
 		/// </summary>
-		public static Object Instantiate(Object original) { return EngineLoop.Clone(original, null, false, null); }
-		public static Object Instantiate(Object original, Transform parent) { return EngineLoop.Clone(original, parent, false, null); }
 		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return EngineLoop.Clone(original, parent, instantiateInWorldSpace, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			return EngineLoop.Clone(original, null, true, Tuple.Create(position, rotation));
-		}
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-		{
-			return EngineLoop.Clone(original, parent, true, Tuple.Create(position, rotation));
-		}
-		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
 		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
 		{
 			return (T)Instantiate((Object)original, parent, worldPositionStays);
-		}
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-		{
-			return (T)Instantiate((Object)original, position, rotation);
-		}
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-		{
-			return (T)Instantiate((Object)original, position, rotation, parent);
 		}
 
 		/// <summary>First component of the type on an active GameObject (or an active GameObject when T is GameObject).</summary>
@@ -133,8 +97,6 @@ namespace UnityEngine
 				result.Add((T)o);
 			return result.ToArray();
 		}
-
-		public static Object[] FindObjectsOfType(Type type) { return new List<Object>(EngineLoop.FindObjects(type)).ToArray(); }
 	}
 
 	/// <summary>
@@ -149,12 +111,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return owner; } }
 		public Transform transform { get { return owner == null ? null : owner.transform; } }
 
-		public string tag
-		{
-			get { return owner.tag; }
-			set { owner.tag = value; }
-		}
-
 		internal override string GetName() { return owner == null ? base.GetName() : owner.name; }
 		internal override void SetName(string value)
 		{
@@ -164,20 +120,13 @@ namespace UnityEngine
 				owner.name = value;
 		}
 
-		public bool CompareTag(string tag) { return owner.CompareTag(tag); }
-
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-		public Component[] GetComponents(Type type) { return owner.GetComponents(type); }
 		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(false); }
 		public T GetComponentInChildren<T>(bool includeInactive) { return owner.GetComponentInChildren<T>(includeInactive); }
-		public Component GetComponentInChildren(Type type) { return owner.GetComponentInChildren(type); }
 		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return owner.GetComponentsInChildren(type, includeInactive); }
 		public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
-		public Component GetComponentInParent(Type type) { return owner.GetComponentInParent(type); }
 	}
 
 	/// <summary>
@@ -228,16 +177,7 @@ namespace UnityEngine
 		}
 
 		public void StopCoroutine(Coroutine routine) { EngineLoop.StopCoroutines(this, c => c == routine); }
-		public void StopCoroutine(IEnumerator routine) { EngineLoop.StopCoroutines(this, c => c.routine == routine); }
 		public void StopAllCoroutines() { EngineLoop.StopCoroutines(this, c => true); }
-
-		/// <summary>Calls the named method (no arguments) after <paramref name="time"/> seconds.</summary>
-		public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { EngineLoop.CancelInvokes(this, null); }
-		public void CancelInvoke(string methodName) { EngineLoop.CancelInvokes(this, methodName); }
-		public bool IsInvoking() { return EngineLoop.IsInvoking(this, null); }
-		public bool IsInvoking(string methodName) { return EngineLoop.IsInvoking(this, methodName); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}
@@ -252,7 +192,6 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal IEnumerator routine;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool done;
 		internal float resumeTime;
@@ -271,11 +210,6 @@ namespace UnityEngine
 
 	/// <summary>Yield to resume at the end of the frame, after LateUpdate.</summary>
 	public sealed class WaitForEndOfFrame : YieldInstruction
-	{
-	}
-
-	/// <summary>Yield to resume on the next frame (no fixed-step physics here).</summary>
-	public sealed class WaitForFixedUpdate : YieldInstruction
 	{
 	}
 }

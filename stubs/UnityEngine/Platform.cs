@@ -23,17 +23,14 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
 		public static float unscaledTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
 		public static int frameCount { get; private set; }
 		public static float timeScale { get; set; } = 1f;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float maximumDeltaTime { get; set; } = 1f / 3f;
 		public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
 
 		internal static void Advance(float unscaledDelta)
 		{
 			frameCount++;
-			unscaledDeltaTime = unscaledDelta;
 			unscaledTime += unscaledDelta;
 			deltaTime = unscaledDelta * timeScale;
 			time += deltaTime;
@@ -52,36 +49,25 @@ namespace UnityEngine
 		}
 
 		public static void Log(object message) { Write("", message); }
-		public static void Log(object message, Object context) { Write("", message); }
 		public static void LogWarning(object message) { Write("Warning: ", message); }
-		public static void LogWarning(object message, Object context) { Write("Warning: ", message); }
 		public static void LogError(object message) { Write("Error: ", message); }
-		public static void LogError(object message, Object context) { Write("Error: ", message); }
 		public static void LogException(Exception exception) { Write("Exception: ", exception); }
-		public static void LogException(Exception exception, Object context) { Write("Exception: ", exception); }
-		public static void LogFormat(string format, params object[] args) { Write("", string.Format(format, args)); }
-		public static void LogWarningFormat(string format, params object[] args) { Write("Warning: ", string.Format(format, args)); }
-		public static void LogErrorFormat(string format, params object[] args) { Write("Error: ", string.Format(format, args)); }
 	}
 
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0,
 		OSXPlayer = 1,
 		WindowsPlayer = 2,
-		WindowsEditor = 7,
 		IPhonePlayer = 8,
 		Android = 11,
-		LinuxPlayer = 13,
-		LinuxEditor = 16
+		LinuxPlayer = 13
 	}
 
 	public enum SystemLanguage
 	{
 		English = 10,
 		German = 15,
-		Russian = 30,
-		Unknown = 42
+		Russian = 30
 	}
 
 	public static class Application
@@ -98,12 +84,6 @@ namespace UnityEngine
 				return OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
 			}
 		}
-
-		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isMobilePlatform { get { return false; } }
-		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
 
 		/// <summary>Version of the start program (the entry assembly).</summary>
 		public static string version
@@ -134,8 +114,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static string dataPath { get { return AppContext.BaseDirectory; } }
-
 		/// <summary>No browser here: the address is logged.</summary>
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
 
@@ -155,14 +133,6 @@ namespace UnityEngine
 		public static int height { get; private set; } = 720;
 		public static float dpi { get { return 96f; } }
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-		public static bool fullScreen { get; set; }
-
-		public static void SetResolution(int width, int height, bool fullscreen)
-		{
-			Screen.width = width;
-			Screen.height = height;
-			fullScreen = fullscreen;
-		}
 	}
 
 	public static class SystemInfo
@@ -176,30 +146,13 @@ namespace UnityEngine
 				return string.Concat(hash.Select(b => b.ToString("x2")));
 			}
 		}
-
-		public static string deviceModel { get { return Environment.OSVersion.ToString(); } }
 	}
 
 	public enum KeyCode
 	{
-		None = 0,
-		Backspace = 8,
-		Tab = 9,
 		Return = 13,
 		Escape = 27,
-		Space = 32,
-		KeypadEnter = 271,
-		Mouse0 = 323,
-		Mouse1 = 324
-	}
-
-	public enum TouchPhase
-	{
-		Began = 0,
-		Moved = 1,
-		Stationary = 2,
-		Ended = 3,
-		Canceled = 4
+		KeypadEnter = 271
 	}
 
 	public struct Touch
@@ -207,7 +160,6 @@ namespace UnityEngine
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
-		public TouchPhase phase { get; set; }
 	}
 
 	/// <summary>
@@ -219,12 +171,9 @@ namespace UnityEngine
 		public static Vector2 mouseScrollDelta { get { return Vector2.zero; } }
 		public static int touchCount { get { return 0; } }
 		public static bool anyKey { get { return false; } }
-		public static bool anyKeyDown { get { return false; } }
 
 		public static float GetAxis(string axisName) { return 0f; }
-		public static bool GetKey(KeyCode key) { return false; }
 		public static bool GetKeyDown(KeyCode key) { return false; }
-		public static bool GetKeyUp(KeyCode key) { return false; }
 		public static bool GetMouseButton(int button) { return false; }
 		public static bool GetMouseButtonDown(int button) { return false; }
 		public static bool GetMouseButtonUp(int button) { return false; }
@@ -308,26 +257,10 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 
-		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
 		public static float GetFloat(string key, float defaultValue) { return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
-
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-
-		public static void DeleteKey(string key)
-		{
-			if (Values.Remove(key))
-				Save();
-		}
-
-		public static void DeleteAll()
-		{
-			Values.Clear();
-			Save();
-		}
 
 		/// <summary>Writes all keys to the file.</summary>
 		public static void Save()
@@ -399,7 +332,7 @@ namespace UnityEngine
 				if (file != null)
 				{
 					byte[] bytes = File.ReadAllBytes(file);
-					return new TextAsset(new UTF8Encoding(false).GetString(bytes).TrimStart('\uFEFF'), bytes) { name = Path.GetFileName(path) };
+					return new TextAsset(new UTF8Encoding(false).GetString(bytes).TrimStart('\uFEFF')) { name = Path.GetFileName(path) };
 				}
 				if (systemTypeInstance == typeof(TextAsset) || systemTypeInstance == typeof(Object))
 					return null;
@@ -434,8 +367,7 @@ namespace UnityEngine
 	public enum AnisotropicFiltering
 	{
 		Disable = 0,
-		Enable = 1,
-		ForceEnable = 2
+		Enable = 1
 	}
 
 	public enum ShadowProjection
@@ -486,8 +418,6 @@ namespace UnityEngine
 		public Type m_Type2;
 
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
 	}
 
 	/// <summary>A private field that the scene (here: the scene filler and Instantiate) serializes.</summary>
@@ -540,10 +470,8 @@ namespace UnityEngine
 
 namespace UnityEngine.Profiling
 {
-	/// <summary>Profiler samples: nothing is measured.</summary>
+	/// <summary>Profiler samples: nothing is measured (the client names the namespace, no member).</summary>
 	public static class Profiler
 	{
-		public static void BeginSample(string name) { }
-		public static void EndSample() { }
 	}
 }

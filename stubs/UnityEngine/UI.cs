@@ -22,7 +22,6 @@ namespace UnityEngine.UI
 
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
 		public virtual Material material { get; set; }
-		public bool raycastTarget { get; set; } = true;
 	}
 
 	public abstract class MaskableGraphic : Graphic
@@ -38,49 +37,21 @@ namespace UnityEngine.UI
 			get { return textValue; }
 			set { textValue = value ?? ""; }
 		}
-
-		public int fontSize { get; set; } = 14;
-		public bool supportRichText { get; set; } = true;
 	}
 
 	public class Image : MaskableGraphic
 	{
-		public enum Type
-		{
-			Simple = 0,
-			Sliced = 1,
-			Tiled = 2,
-			Filled = 3
-		}
-
-		float fill = 1f;
-
 		public Sprite sprite { get; set; }
-		public Sprite overrideSprite { get { return sprite; } set { sprite = value; } }
-		public Type type { get; set; }
-		public bool preserveAspect { get; set; }
-
-		public float fillAmount
-		{
-			get { return fill; }
-			set { fill = Mathf.Clamp01(value); }
-		}
 	}
 
 	public class RawImage : MaskableGraphic
 	{
-		public Texture texture { get; set; }
 		public Rect uvRect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 	}
 
 	public struct ColorBlock
 	{
 		public Color normalColor { get; set; }
-		public Color highlightedColor { get; set; }
-		public Color pressedColor { get; set; }
-		public Color disabledColor { get; set; }
-		public float colorMultiplier { get; set; }
-		public float fadeDuration { get; set; }
 
 		public static ColorBlock defaultColorBlock
 		{
@@ -88,12 +59,7 @@ namespace UnityEngine.UI
 			{
 				return new ColorBlock
 				{
-					normalColor = Color.white,
-					highlightedColor = new Color(0.96f, 0.96f, 0.96f, 1f),
-					pressedColor = new Color(0.78f, 0.78f, 0.78f, 1f),
-					disabledColor = new Color(0.78f, 0.78f, 0.78f, 0.5f),
-					colorMultiplier = 1f,
-					fadeDuration = 0.1f
+					normalColor = Color.white
 				};
 			}
 		}
@@ -165,15 +131,6 @@ namespace UnityEngine.UI
 		IEnumerable<Toggle> Toggles()
 		{
 			return EngineLoop.FindObjects(typeof(Toggle)).Cast<Toggle>().Where(t => t.group == this);
-		}
-
-		public IEnumerable<Toggle> ActiveToggles() { return Toggles().Where(t => t.isOn).ToArray(); }
-		public bool AnyTogglesOn() { return Toggles().Any(t => t.isOn); }
-
-		public void SetAllTogglesOff()
-		{
-			foreach (Toggle t in Toggles().ToArray())
-				t.isOn = false;
 		}
 
 		internal void NotifyToggleOn(Toggle toggle)
@@ -287,12 +244,6 @@ namespace UnityEngine.UI
 			set { Set(value); }
 		}
 
-		public float normalizedValue
-		{
-			get { return maximum == minimum ? 0f : (current - minimum) / (maximum - minimum); }
-			set { this.value = minimum + (maximum - minimum) * Mathf.Clamp01(value); }
-		}
-
 		void Set(float input)
 		{
 			float v = Mathf.Clamp(input, Math.Min(minimum, maximum), Math.Max(minimum, maximum));
@@ -302,32 +253,6 @@ namespace UnityEngine.UI
 				return;
 			current = v;
 			onValueChanged.Invoke(v);
-		}
-	}
-
-	public class Scrollbar : Selectable
-	{
-		[Serializable]
-		public class ScrollEvent : UnityEvent<float>
-		{
-		}
-
-		float current;
-
-		public ScrollEvent onValueChanged { get; set; } = new ScrollEvent();
-		public float size { get; set; } = 0.2f;
-
-		public float value
-		{
-			get { return current; }
-			set
-			{
-				float v = Mathf.Clamp01(value);
-				if (v == current)
-					return;
-				current = v;
-				onValueChanged.Invoke(v);
-			}
 		}
 	}
 
@@ -351,8 +276,6 @@ namespace UnityEngine.UI
 		public Text textComponent { get; set; }
 		public Graphic placeholder { get; set; }
 		public int characterLimit { get; set; }
-		public bool readOnly { get; set; }
-		public bool isFocused { get { return false; } }
 
 		public string text
 		{
@@ -387,7 +310,6 @@ namespace UnityEngine.UI
 		{
 			public OptionData() { }
 			public OptionData(string text) { this.text = text; }
-			public OptionData(Sprite image) { this.image = image; }
 
 			public OptionData(string text, Sprite image)
 			{
@@ -436,12 +358,6 @@ namespace UnityEngine.UI
 			RefreshShownValue();
 		}
 
-		public void AddOptions(List<string> options)
-		{
-			this.options.AddRange(options.Select(o => new OptionData(o)));
-			RefreshShownValue();
-		}
-
 		public void ClearOptions()
 		{
 			options.Clear();
@@ -453,8 +369,6 @@ namespace UnityEngine.UI
 	public class ScrollRect : UIBehaviour
 	{
 		public RectTransform content { get; set; }
-		public bool horizontal { get; set; } = true;
-		public bool vertical { get; set; } = true;
 		public float horizontalNormalizedPosition { get; set; }
 		public float verticalNormalizedPosition { get; set; } = 1f;
 
@@ -471,30 +385,7 @@ namespace UnityEngine.UI
 
 	public class LayoutElement : UIBehaviour
 	{
-		public virtual bool ignoreLayout { get; set; }
 		public virtual float minWidth { get; set; } = -1f;
-		public virtual float minHeight { get; set; } = -1f;
-		public virtual float preferredWidth { get; set; } = -1f;
-		public virtual float preferredHeight { get; set; } = -1f;
-		public virtual float flexibleWidth { get; set; } = -1f;
-		public virtual float flexibleHeight { get; set; } = -1f;
-	}
-
-	public abstract class LayoutGroup : UIBehaviour
-	{
-	}
-
-	public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
-	{
-		public float spacing { get; set; }
-	}
-
-	public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup
-	{
-	}
-
-	public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup
-	{
 	}
 
 	/// <summary>
@@ -527,7 +418,6 @@ namespace UnityEngine.UI
 				field.targetGraphic = image;
 				field.placeholder = Part<Text>(go, "Placeholder");
 				field.textComponent = Part<Text>(go, "Text");
-				field.textComponent.supportRichText = false;
 				return field;
 			}
 			if (type == typeof(Toggle))

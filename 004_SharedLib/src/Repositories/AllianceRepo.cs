@@ -48,7 +48,7 @@ namespace SharedLib.Repositories
         // Все альянсы, в которые можно вступить
         public IEnumerable<Alliance> GetAvailableAlliances()
         {
-            // Closed or other alliance types are excluded.
+            // Other alliance types are excluded.
             return
             GetAll().WhereExt(x => x.Type == AllianceType.Anarchy || x.Type == AllianceType.Democratic);
             
