@@ -74,11 +74,6 @@ namespace UnityEngine
 		{
 			return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane)), transform.forward);
 		}
-
-		public Ray ViewportPointToRay(Vector3 position)
-		{
-			return ScreenPointToRay(new Vector3(position.x * Screen.width, position.y * Screen.height, 0f));
-		}
 	}
 
 	public sealed class Canvas : Behaviour
@@ -192,8 +187,6 @@ namespace UnityEngine
 			return false;
 		}
 
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray, out hitInfo); }
-
 		public static RaycastHit[] RaycastAll(Ray ray) { return new RaycastHit[0]; }
 	}
 
@@ -209,16 +202,6 @@ namespace UnityEngine
 		{
 			Vector3 world = cam == null ? (Vector3)screenPoint : cam.ScreenToWorldPoint(screenPoint);
 			return rect.rect.Contains(rect.InverseTransformPoint(world));
-		}
-
-		/// <summary>Bounds of the transform's rectangle in its own space.</summary>
-		public static Bounds CalculateRelativeRectTransformBounds(Transform trans)
-		{
-			RectTransform rect = trans as RectTransform;
-			if (rect == null)
-				return new Bounds(Vector3.zero, Vector3.zero);
-			Rect r = rect.rect;
-			return new Bounds(r.center, r.size);
 		}
 	}
 

@@ -271,8 +271,6 @@ namespace UnityEngine
 			return current;
 		}
 
-		public Transform FindChild(string n) { return Find(n); }
-
 		/// <summary>Children by index, as Unity does: changes to the list while iterating skip or repeat nothing fatal.</summary>
 		public IEnumerator GetEnumerator()
 		{
@@ -348,8 +346,6 @@ namespace UnityEngine
 			else
 				rotation = Quaternion.AngleAxis(angle, axis) * rotation;
 		}
-
-		public void LookAt(Transform target) { LookAt(target.position); }
 
 		public void LookAt(Vector3 worldPosition)
 		{

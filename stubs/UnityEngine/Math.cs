@@ -37,9 +37,6 @@ namespace UnityEngine
 
 		/// <summary>Integer in [min, max) (max exclusive), or min when max &lt;= min.</summary>
 		public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
-
-		/// <summary>Float in [min, max] (both inclusive).</summary>
-		public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
 	}
 
 	public struct Vector2
@@ -389,7 +386,6 @@ namespace UnityEngine
 		public Rect(Vector2 position, Vector2 size) : this(position.x, position.y, size.x, size.y) { }
 
 		public Vector2 size { get { return new Vector2(width, height); } set { width = value.x; height = value.y; } }
-		public Vector2 center { get { return new Vector2(x + width / 2f, y + height / 2f); } }
 		public float xMin { get { return Math.Min(x, x + width); } }
 		public float xMax { get { return Math.Max(x, x + width); } }
 		public float yMin { get { return Math.Min(y, y + height); } }
@@ -402,14 +398,6 @@ namespace UnityEngine
 		{
 			return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
 		}
-	}
-
-	public struct Bounds
-	{
-		public Vector3 center;
-		public Vector3 size;
-
-		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
 	}
 
 	public struct Ray
