@@ -365,7 +365,7 @@ public class ShipInfo : MonoBehaviour
         // station's defence fleet (no fleet id) are counted.
         if (IUMobileApp.CurrentFleetId == 0)
         {
-            shipNotUnderCons = IUMobileApp.Repo.ShipRepo.GetUserShipOfTypeNotUnderConstructionInFleet(IUMobileApp.User.Id, shipComponents.Type, null);
+            shipNotUnderCons = IUMobileApp.Repo.ShipRepo.GetUserShipOfTypeNotUnderConstructionInDefenceFleet(IUMobileApp.User.Id, shipComponents.Type);
         }
         else
         {
