@@ -2,8 +2,9 @@
 // connections on loopback, speaks the frames of the Photon stand-in (ExitGames.Client.Photon.
 // StandInProtocol) and answers each request once, in order, as PhotonClient reads the answers:
 // {0: success, 1: message key, 2: payload}. Registering, logging in, restoring an account and
-// reading data are served from its data; every other request gets success and a plain value of
-// the type its caller expects, and changes nothing.
+// reading data are served from its data. The requests of each screen (StandInServer.*.cs) apply the
+// change they name, with SharedLib's checks, costs and times, and push the changed rows to their
+// owners; every other request gets success and a plain value of the type its caller expects.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -27,7 +28,7 @@ namespace GameServer
 	/// The server: one thread accepts, one thread per connection reads requests and writes the
 	/// answers; all data is reached under one lock.
 	/// </summary>
-	public class StandInServer : IDisposable
+	public partial class StandInServer : IDisposable
 	{
 		/// <summary>
 		/// Starting stock of each of silver, alloys, electronics and helium; dark matter gets a tenth.
@@ -37,7 +38,7 @@ namespace GameServer
 		/// <summary>
 		/// The tables the server writes, kept in the data file.
 		/// </summary>
-		static readonly Type[] SavedTables = { typeof(User), typeof(Module) };
+		static readonly Type[] SavedTables = SharedSettings.UserRelatedEntities;
 
 		/// <summary>
 		/// Requests whose callers expect an Int32; every other request outside the served ones
@@ -59,6 +60,9 @@ namespace GameServer
 		readonly Dictionary<string, int> sessions = new Dictionary<string, int>();
 		readonly List<TcpClient> clients = new List<TcpClient>();
 		readonly Random random = new Random();
+		readonly Dictionary<int, Stream> online = new Dictionary<int, Stream>();
+		readonly List<Tuple<Stream, EventCode, Dictionary<byte, object>>> outbox = new List<Tuple<Stream, EventCode, Dictionary<byte, object>>>();
+		Stream caller;
 		TcpListener listener;
 		int connectionCount;
 
@@ -127,9 +131,9 @@ namespace GameServer
 		void Serve(TcpClient client, int id)
 		{
 			Log(string.Format("[{0}] connected", id));
+			var stream = client.GetStream();
 			try
 			{
-				var stream = client.GetStream();
 				OperationRequest request;
 				while ((request = StandInProtocol.ReadMessage(stream) as OperationRequest) != null)
 				{
@@ -137,18 +141,39 @@ namespace GameServer
 					Log(string.Format("[{0}] <- {1} {2}", id, name, Describe(request.Parameters)));
 
 					Reply reply;
+					List<Tuple<Stream, EventCode, Dictionary<byte, object>>> events;
 					lock (sync)
 					{
+						caller = stream;
 						reply = Handle(request.OperationCode, request.Parameters ?? new Dictionary<byte, object>());
+						if (outbox.Count > 0)
+						{
+							db.SaveTables(dataPath, SavedTables);
+						}
+						events = outbox.ToList();
+						outbox.Clear();
 					}
 					var parameters = new Dictionary<byte, object> { { 0, reply.Success }, { 1, reply.Message }, { 2, reply.Payload } };
-					StandInProtocol.WriteOperationResponse(stream, request.OperationCode, 0, null, parameters);
+					lock (stream)
+					{
+						StandInProtocol.WriteOperationResponse(stream, request.OperationCode, 0, null, parameters);
+					}
 					Log(string.Format("[{0}] -> {1} {2} \"{3}\" {4}", id, name, reply.Success, reply.Message, reply.Description));
 
-					if (reply.Event != null)
+					foreach (var e in events)
 					{
-						StandInProtocol.WriteEvent(stream, (byte)EventCode.ChatEvent, reply.Event);
-						Log(string.Format("[{0}] -> event {1} {2}", id, EventCode.ChatEvent, Describe(reply.Event)));
+						try
+						{
+							lock (e.Item1)
+							{
+								StandInProtocol.WriteEvent(e.Item1, (byte)e.Item2, e.Item3);
+							}
+							Log(string.Format("[{0}] -> event {1} {2}", e.Item1 == stream ? id.ToString() : "push", e.Item2, Describe(e.Item3)));
+						}
+						catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException)
+						{
+							// That player went away.
+						}
 					}
 				}
 			}
@@ -159,6 +184,13 @@ namespace GameServer
 			lock (clients)
 			{
 				clients.Remove(client);
+			}
+			lock (sync)
+			{
+				foreach (var userId in online.Where(x => x.Value == stream).Select(x => x.Key).ToList())
+				{
+					online.Remove(userId);
+				}
 			}
 			client.Dispose();
 			Log(string.Format("[{0}] disconnected", id));
@@ -187,6 +219,12 @@ namespace GameServer
 				{
 					return Reply.Fail("Common.SessionNotFound");
 				}
+			}
+
+			var handled = user == null ? null : HandleStation(code, user, arg) ?? HandleFleets(code, user, arg) ?? HandleCards(code, user, arg) ?? HandleAlliances(code, user, arg);
+			if (handled != null)
+			{
+				return handled;
 			}
 
 			switch (code)
@@ -225,6 +263,38 @@ namespace GameServer
 				default:
 					return IntResults.Contains(code) ? Reply.Ok(0) : Reply.Ok(false);
 			}
+		}
+
+		/// <summary>
+		/// Queues an event for the user's connection, if the user is online; it goes out after the
+		/// answer to the request being handled, and the tables are saved first.
+		/// </summary>
+		void Send(int userId, EventCode code, Dictionary<byte, object> parameters)
+		{
+			Stream stream;
+			if (online.TryGetValue(userId, out stream))
+			{
+				outbox.Add(Tuple.Create(stream, code, parameters));
+			}
+		}
+
+		/// <summary>
+		/// Pushes changed rows to their owner as PhotonClient.OnEvent reads them: the type name and
+		/// the bytes of the list. A User goes out as its public copy.
+		/// </summary>
+		void Push<T>(int userId, params T[] rows) where T : class
+		{
+			var list = rows.Select(x => x is User ? (T)(object)PublicCopy((User)(object)x, ((User)(object)x).Id == userId) : x).ToList();
+			Send(userId, EventCode.UserObjectChanged, new Dictionary<byte, object> { { 0, typeof(T).Name }, { 1, Utils.Serialize(list) } });
+		}
+
+		/// <summary>
+		/// A new id for a row of the table: one more than the largest.
+		/// </summary>
+		int NextId<T>() where T : class
+		{
+			var id = typeof(T).GetProperty("Id");
+			return db.Table<T>().Select(x => Convert.ToInt32(id.GetValue(x))).DefaultIfEmpty().Max() + 1;
 		}
 
 		static object Arg(Dictionary<byte, object> parameters, int key)
@@ -303,6 +373,7 @@ namespace GameServer
 
 			var session = Guid.NewGuid().ToString();
 			sessions[session] = user.Id;
+			online[user.Id] = caller;
 			var reply = Reply.Ok(new ConnectAndGetSessionResult
 			{
 				UserId = user.Id,
@@ -310,7 +381,7 @@ namespace GameServer
 				User = PublicCopy(user, false),
 				ServerTimeNow = DateTime.Now.ToBinary()
 			});
-			reply.Event = ChatEvent(ChatEvents.JoinRoom, SharedConstants.MainChatRoomName, RoomType.Public, Group.User);
+			Send(user.Id, EventCode.ChatEvent, ChatEvent(ChatEvents.JoinRoom, SharedConstants.MainChatRoomName, RoomType.Public, Group.User));
 			return reply;
 		}
 
@@ -475,7 +546,6 @@ namespace GameServer
 			public string Message = string.Empty;
 			public object Payload;
 			public string Description;
-			public Dictionary<byte, object> Event;
 
 			public static Reply Fail(string message)
 			{
