@@ -440,44 +440,6 @@ namespace GameServer
 			return rows;
 		}
 
-		Reply GetUserInfo(int userId)
-		{
-			var user = repo.UserRepo.GetById(userId);
-			if (user == null)
-			{
-				return Reply.Fail("Common.ServerError");
-			}
-			return Reply.Ok(new UserInfoResult
-			{
-				User = PublicCopy(user, true),
-				PositionInRating = GetHonoursItems().First(x => x.Id == userId).Position,
-				InvitedToAllianceIds = new List<int>(),
-				Ships = new List<Ship>(),
-				Modules = repo.ModuleRepo.GetUserModules(userId).ToList(),
-				UserBonuses = new List<UserBonus>()
-			});
-		}
-
-		/// <summary>
-		/// The players ordered by their stored overall rating.
-		/// </summary>
-		List<HonoursItemResult> GetHonoursItems()
-		{
-			return repo.UserRepo.GetActiveUsers().OrderByDescending(x => x.RatingOverall).ThenBy(x => x.Id)
-				.Select((x, i) => new HonoursItemResult
-				{
-					Id = x.Id,
-					Name = x.Name,
-					IsOverall = true,
-					Position = i + 1,
-					UserStationLevel = repo.ModuleRepo.GetUserSpaceStationLevel(x.Id),
-					CurrentRating = x.RatingOverall,
-					LastWeekRating = x.RatingLastWeek,
-					PVERating = x.RatingPVE,
-					PVPRating = x.RatingPVP
-				}).ToList();
-		}
-
 		/// <summary>
 		/// A copy of the user to send: password, salt, device id and restore code blanked, and the
 		/// e-mail too unless it goes to its owner.

@@ -201,13 +201,16 @@ namespace GameServer
 			{
 				new CraftItem { Id = 1, Type = CraftItemType.Corundum, ResultIterationCount = 1, CraftTimeSec = 60, SubcategoryId = 1 },
 				new CraftItem { Id = 2, Type = CraftItemType.Argentite, ResultIterationCount = 1, CraftTimeSec = 60, SubcategoryId = 1 },
-				new CraftItem { Id = 3, Type = CraftItemType.Card, ResultIterationCount = 1, CraftTimeSec = 300, SubcategoryId = 2, CardId = 8 }
+				new CraftItem { Id = 3, Type = CraftItemType.Card, ResultIterationCount = 1, CraftTimeSec = 300, SubcategoryId = 2, CardId = 8 },
+				new CraftItem { Id = 4, Type = CraftItemType.Silver, ResultIterationCount = 1, CraftTimeSec = 0, SubcategoryId = 1 }
 			};
 
 			var craftItemReceipts = new List<CraftItemReceipt>
 			{
 				new CraftItemReceipt { Id = 1, CraftItemId = 3, ReqCraftItemId = 1, Quantity = 5 },
-				new CraftItemReceipt { Id = 2, CraftItemId = 3, ReqCraftItemId = 2, Quantity = 5 }
+				new CraftItemReceipt { Id = 2, CraftItemId = 3, ReqCraftItemId = 2, Quantity = 5 },
+				new CraftItemReceipt { Id = 3, CraftItemId = 1, ReqCraftItemId = 4, Quantity = 100 },
+				new CraftItemReceipt { Id = 4, CraftItemId = 2, ReqCraftItemId = 4, Quantity = 100 }
 			};
 
 			return new Dictionary<Type, IList>
