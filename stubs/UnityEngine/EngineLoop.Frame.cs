@@ -88,7 +88,8 @@ namespace UnityEngine
 		/// <summary>
 		/// Reads commands from <paramref name="input"/> on a background thread and runs them here, one per frame,
 		/// while frames run about 30 times a second; results go to <paramref name="output"/>. Commands:
-		/// <c>click PATH</c>, <c>type PATH TEXT</c>, <c>toggle PATH</c>, <c>show</c>, <c>wait SECONDS</c>, <c>quit</c>.
+		/// <c>click PATH</c>, <c>type PATH TEXT</c>, <c>toggle PATH</c>, <c>tap|press|release PATH</c>,
+		/// <c>tapat|pressat|releaseat X Y</c>, <c>show</c>, <c>wait SECONDS</c>, <c>quit</c>.
 		/// The end of the input quits (OnApplicationQuit on all scripts, then everything is destroyed).
 		/// </summary>
 		public static void Run(TextReader input, TextWriter output)
@@ -193,8 +194,15 @@ namespace UnityEngine
 					if (command == "type")
 						return TypeCommand(target, path, rest);
 					return ToggleCommand(target, path);
+				case "tap":
+				case "press":
+				case "release":
+				case "tapat":
+				case "pressat":
+				case "releaseat":
+					return PointerCommand(command.ToLowerInvariant(), rest);
 				default:
-					return "error: unknown command '" + command + "' (click PATH, type PATH TEXT, toggle PATH, show, wait SECONDS, quit)";
+					return "error: unknown command '" + command + "' (click PATH, type PATH TEXT, toggle PATH, tap|press|release PATH, tapat|pressat|releaseat X Y, show, wait SECONDS, quit)";
 			}
 		}
 

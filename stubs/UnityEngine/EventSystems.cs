@@ -1,5 +1,5 @@
 // Plain stand-in of the Unity engine, not Unity itself: the UI event system (pointer events come from
-// the text commands of EngineLoop.Run, there is no pointer device).
+// the text commands of EngineLoop.Run, for a mouse only).
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -50,9 +50,10 @@ namespace UnityEngine.EventSystems
 			}
 		}
 
-		/// <summary>No pointer here: never over the UI.</summary>
-		public bool IsPointerOverGameObject() { return false; }
+		/// <summary>Whether the mouse pointer was last put on a UI object (by a pointer command naming one).</summary>
+		public bool IsPointerOverGameObject() { return Input.overUI; }
 
+		/// <summary>For a touch: there are none.</summary>
 		public bool IsPointerOverGameObject(int pointerId) { return false; }
 
 		void OnEnable() { enabledSystems.Add(this); }

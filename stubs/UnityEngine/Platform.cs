@@ -1,6 +1,7 @@
 // Plain stand-in of the Unity engine, not Unity itself: Time, Debug (to standard output), Application,
-// Screen, SystemInfo, Input (no device: nothing pressed), PlayerPrefs (kept in a file), Resources (text
-// assets from the client's Resources folder, blank placeholders for art), QualitySettings and attributes.
+// Screen, SystemInfo, Input (a mouse whose left button the input commands press), PlayerPrefs (kept in a
+// file), Resources (text assets from the client's Resources folder, blank placeholders for art),
+// QualitySettings and attributes.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -163,24 +164,57 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// No pointer, keyboard or touch device: nothing is ever pressed (the text commands of EngineLoop.Run act on the UI directly).
+	/// A mouse whose left button the pointer commands of EngineLoop.Run press and release (at a screen point,
+	/// held between press and release); no keyboard, wheel or touch screen: nothing else is ever pressed.
 	/// </summary>
 	public static class Input
 	{
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
+		static Vector3 pointer;
+		static bool pressed;
+		static int pressFrame = -1;
+		static int releaseFrame = -1;
+
+		/// <summary>Whether the pointer was last put on a UI object (EventSystem.IsPointerOverGameObject).</summary>
+		internal static bool overUI;
+
+		public static Vector3 mousePosition { get { return pointer; } }
 		public static Vector2 mouseScrollDelta { get { return Vector2.zero; } }
 		public static int touchCount { get { return 0; } }
-		public static bool anyKey { get { return false; } }
+		/// <summary>A held mouse button counts, as in Unity.</summary>
+		public static bool anyKey { get { return pressed; } }
 
 		public static float GetAxis(string axisName) { return 0f; }
 		public static bool GetKeyDown(KeyCode key) { return false; }
-		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
+		public static bool GetMouseButton(int button) { return button == 0 && pressed; }
+		/// <summary>True in the frame after the press.</summary>
+		public static bool GetMouseButtonDown(int button) { return button == 0 && Time.frameCount == pressFrame; }
+		/// <summary>True in the frame after the release.</summary>
+		public static bool GetMouseButtonUp(int button) { return button == 0 && Time.frameCount == releaseFrame; }
 
 		public static Touch GetTouch(int index)
 		{
 			throw new ArgumentOutOfRangeException(nameof(index), "Index out of bounds: there are no touches.");
+		}
+
+		/// <summary>Whether the next frame is still to see the press.</summary>
+		internal static bool PressUnseen { get { return pressFrame > Time.frameCount; } }
+
+		/// <summary>Puts the pointer at the screen point and presses the left button (between frames).</summary>
+		internal static void Press(Vector3 position, bool onUI)
+		{
+			pointer = position;
+			overUI = onUI;
+			pressed = true;
+			pressFrame = Time.frameCount + 1;
+		}
+
+		/// <summary>Moves the pointer to the screen point and releases the left button (between frames).</summary>
+		internal static void Release(Vector3 position, bool onUI)
+		{
+			pointer = position;
+			overUI = onUI;
+			pressed = false;
+			releaseFrame = Time.frameCount + 1;
 		}
 	}
 
