@@ -17,6 +17,9 @@ public static class Program
     public static void DefineScenes()
     {
         SceneManager.Define("Login", typeof(PhotonClientGameObj), typeof(LoginCanvas), typeof(VersionScript), typeof(MuteButton), typeof(LoginScene));
-        SceneManager.Define("Main", typeof(PhotonClientGameObj));
+        // MainScene comes first: it does what the scene file holds before the other scripts wake.
+        SceneManager.Define("Main", typeof(MainScene), typeof(PhotonClientGameObj), typeof(MainCanvas), typeof(SpaceStation),
+            typeof(SpaceStationCamera), typeof(Map), typeof(MapCameraController), typeof(RealtimeBattleScript),
+            typeof(RealtimeCameraController), typeof(UI3DCamera), typeof(MusicManager), typeof(TutorialManager), typeof(ChatClient1));
     }
 }

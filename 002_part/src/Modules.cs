@@ -63,7 +63,7 @@ public class Modules : MonoBehaviour
     void InitUI()
     {
         constructNewModuleBtn.GetComponentInChildren<Text>().text = UnityUtils.Localize("Modules.ConstructNewModule");
-        showOnMapBtn.GetComponentInChildren<Text>().text = UnityUtils.Localize("UserInfo.ShowOnMap");
+        showOnMapBtn.GetComponentInChildren<Text>(true).text = UnityUtils.Localize("UserInfo.ShowOnMap");
         showOnMapBtn.gameObject.SetActive(false);
 
         spaceStationTxt.text = UnityUtils.Localize("Modules.Caption");

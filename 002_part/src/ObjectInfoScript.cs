@@ -1237,8 +1237,8 @@ public class ObjectInfoScript : MonoBehaviour
         makeBtnClocksImage.gameObject.SetActive(true);
         instantMakeBtnImpImage.gameObject.SetActive(true);
         bnBuyCompleted.SetBtnImageColor(UnityConstants.StandardBtnColor);
-        bnDel.GetComponentInChildren<Text>().text = "ModuleInfo.Demolish".Localize();
-        bnBoost.GetComponentInChildren<Text>().text = "ModuleInfo.BoostConstruction".Localize();
+        bnDel.GetComponentInChildren<Text>(true).text = "ModuleInfo.Demolish".Localize();
+        bnBoost.GetComponentInChildren<Text>(true).text = "ModuleInfo.BoostConstruction".Localize();
 
         lbCaption.text = string.Empty;
         lbDesc.text = string.Empty;

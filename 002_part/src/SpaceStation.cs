@@ -462,7 +462,7 @@ public class SpaceStation : MonoBehaviour
             if (!Calculator.IsConnectionChamber(mc.Type))
             {
                 var mLvl = modulesPlace.AddChild(moduleLvlPrefab);
-                mLvl.GetComponentInChildren<TextMesh>().text = Calculator.GetModuleTrueLevel(module).ToString();
+                mLvl.GetComponentInChildren<TextMesh>(true).text = Calculator.GetModuleTrueLevel(module).ToString();
                 // The level label sits half a cell back on both axes from the module origin.
                 mLvl.transform.localPosition = new Vector3(module.CoordX - 0.5f, 0, module.CoordY - 0.5f);
             }

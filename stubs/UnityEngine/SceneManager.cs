@@ -1,6 +1,7 @@
 // Plain stand-in of the Unity engine, not Unity itself: scenes. Scenes are not written; the start program
 // names each scene's root scripts with SceneManager.Define (the stand-in's own), and loading a scene
-// creates those scripts and fills their serialized fields the way a scene file would.
+// creates those scripts and fills their serialized fields the way a scene file would (SceneManager.Fill,
+// also the stand-in's own, fills those of a script the scene's setup script adds).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,6 +20,7 @@ namespace UnityEngine.SceneManagement
 		static readonly Dictionary<string, Type[]> scenes = new Dictionary<string, Type[]>();
 		static Scene activeScene;
 		static string pendingScene;
+		static List<Component> sceneRoots = new List<Component>();
 
 		/// <summary>
 		/// The stand-in's own, not Unity's: names a scene and its root scripts. Loading it creates one root
@@ -54,6 +56,16 @@ namespace UnityEngine.SceneManagement
 				Load(name);
 		}
 
+		/// <summary>
+		/// The stand-in's own, not Unity's: fills the null serialized fields of a script that a scene's setup
+		/// script adds (where the scene file would hold it with its fields), as loading the scene does.
+		/// </summary>
+		public static void Fill(Component script)
+		{
+			SceneFiller.FillComponent(script, sceneRoots);
+			sceneRoots.Add(script);
+		}
+
 		static void Load(string sceneName)
 		{
 			if (!scenes.TryGetValue(sceneName, out Type[] rootScripts))
@@ -72,10 +84,18 @@ namespace UnityEngine.SceneManagement
 				go.activeSelfValue = false;
 				roots.Add(go.AddComponent(t));
 			}
+			// The scripts the roots hold come first, so that every other field of their types refers to them.
+			sceneRoots = new List<Component>(roots);
 			foreach (Component root in roots)
-				SceneFiller.FillComponents(root.gameObject, new List<Component>(), roots);
+				sceneRoots.AddRange(SceneFiller.CreateHeld(root, sceneRoots));
+			foreach (Component script in sceneRoots.ToArray())
+				SceneFiller.FillComponent(script, sceneRoots);
+			// The scene's objects are all active at once; then each root gets its messages, unless a script
+			// has switched it off meanwhile.
 			foreach (Component root in roots)
-				root.gameObject.SetActive(true);
+				root.gameObject.activeSelfValue = true;
+			foreach (Component root in roots)
+				EngineLoop.ActiveChanged(root.gameObject, false);
 		}
 	}
 
@@ -84,7 +104,7 @@ namespace UnityEngine.SceneManagement
 	/// component gets a new child object named after the field (UI controls with their usual parts), a
 	/// field whose name holds "prefab" gets such an object kept out of the scene, art a blank placeholder,
 	/// strings "", lists and arrays empty. A field of a script type that is being filled further up, or that
-	/// is a root of the scene, refers to that one.
+	/// is a root of the scene or a script a root holds, refers to that one.
 	/// </summary>
 	static class SceneFiller
 	{
@@ -104,15 +124,48 @@ namespace UnityEngine.SceneManagement
 			}
 		}
 
+		internal static void FillComponent(Component c, List<Component> roots)
+		{
+			FillFields(c, c.gameObject, new List<Component> { c }, roots, 0);
+		}
+
+		/// <summary>Creates the objects for a root's null fields of a script type (not prefabs), still unfilled.</summary>
+		internal static List<Component> CreateHeld(Component root, List<Component> known)
+		{
+			List<Component> held = new List<Component>();
+			for (Type t = root.GetType(); t != null && IsScript(t); t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(Fields))
+				{
+					Type ft = f.FieldType;
+					if (!IsSerializedField(f) || f.GetValue(root) != null || !typeof(Component).IsAssignableFrom(ft) || !IsScript(ft) || ft.IsAbstract
+						|| f.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0)
+						continue;
+					Component c = known.Concat(held).FirstOrDefault(ft.IsInstanceOfType);
+					if (c == null)
+					{
+						c = NewObject(f.Name, root.gameObject, false).AddComponent(ft);
+						held.Add(c);
+					}
+					f.SetValue(root, c);
+				}
+			}
+			return held;
+		}
+
+		static bool IsSerializedField(FieldInfo f)
+		{
+			return !f.IsInitOnly && !f.IsLiteral && !f.IsNotSerialized && !f.IsDefined(typeof(HideInInspector), true)
+				&& (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
+		}
+
 		static void FillFields(object target, GameObject owner, List<Component> chain, List<Component> roots, int depth)
 		{
 			for (Type t = target.GetType(); t != null && t != typeof(object) && IsScript(t); t = t.BaseType)
 			{
 				foreach (FieldInfo f in t.GetFields(Fields))
 				{
-					if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized || f.IsDefined(typeof(HideInInspector), true))
-						continue;
-					if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true))
+					if (!IsSerializedField(f))
 						continue;
 					if (f.GetValue(target) != null)
 						continue;

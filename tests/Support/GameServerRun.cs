@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Threading;
+using SharedLib;
+using UnityEngine;
+using Xunit;
+
+namespace TestSupport
+{
+    /// <summary>
+    /// The game server stand-in on SharedSettings.PhotonServerPort (the client has no other port) with its
+    /// own data file and its log, and the steps a client test takes: frames until a condition, input commands.
+    /// </summary>
+    public sealed class GameServerRun : IDisposable
+    {
+        readonly string dataPath = Path.Combine(Path.GetTempPath(), "server-tests-" + Guid.NewGuid() + ".bin");
+        readonly List<string> log = new List<string>();
+        readonly GameServer.StandInServer server;
+
+        /// <summary>Another run may hold the port for a moment (a server being stopped): retried for a while.</summary>
+        public GameServerRun()
+        {
+            ProtobufSerializer.SetTypeModel(new ProtobufTypeModel());
+            var clock = Stopwatch.StartNew();
+            while (true)
+            {
+                server = new GameServer.StandInServer(SharedSettings.PhotonServerPort, dataPath) { Log = Record };
+                try
+                {
+                    server.Start();
+                    return;
+                }
+                catch (SocketException) when (clock.Elapsed.TotalSeconds < 30)
+                {
+                    server.Dispose();
+                    Thread.Sleep(200);
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            server.Dispose();
+            File.Delete(dataPath);
+        }
+
+        void Record(string line)
+        {
+            lock (log)
+            {
+                log.Add(line);
+            }
+        }
+
+        /// <summary>How many logged lines hold this text (requests: "&lt;- Code", replies: "-&gt; Code").</summary>
+        public int Logged(string text)
+        {
+            lock (log)
+            {
+                return log.Count(x => x.Contains(text));
+            }
+        }
+
+        public static void RunUntil(Func<bool> done, double seconds = 15)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!done())
+            {
+                Assert.True(clock.Elapsed.TotalSeconds < seconds, "timed out");
+                EngineLoop.RunFrame();
+                Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>Runs until the client is connected and nothing has moved for a few frames.</summary>
+        public void Settle()
+        {
+            RunUntil(() => PhotonClient.Instance.IsConnectedToServer && Logged("] connected") > 0);
+            int seen = -1, quiet = 0;
+            RunUntil(() =>
+            {
+                var count = Logged("");
+                quiet = count == seen && !IUMobileApp.IsRequestInProgress && IUMobileApp.RequestStatus != RequestStatus.Pending ? quiet + 1 : 0;
+                seen = count;
+                return quiet >= 15;
+            });
+        }
+
+        /// <summary>An input command, retried while the screen has input off for a request in flight.</summary>
+        public static void Do(string command)
+        {
+            string result = null;
+            RunUntil(() => !(result = EngineLoop.Execute(command)).Contains("input is blocked"));
+            Assert.Equal("", result);
+            EngineLoop.RunFrame();
+        }
+    }
+}
