@@ -26,7 +26,7 @@ public class CardTypes : MonoBehaviour
 
             CardType cardType = (CardType)i;
 
-            cardTypeBtns[i].gameObject.GetComponentInChildren<Text>().text = UnityUtils.Localize(Utils.GetLName(cardType));
+            cardTypeBtns[i].gameObject.GetComponentInChildren<Text>(true).text = UnityUtils.Localize(Utils.GetLName(cardType));
             // The button is renamed to the enum name because OnCardTypeBtnClick parses the type
             // back from it.
             cardTypeBtns[i].name = cardType.ToString();
@@ -72,7 +72,7 @@ public class CardTypes : MonoBehaviour
                 t.gameObject.SetActive(numIsVisible);
                 if (numIsVisible)
                 {
-                    t.gameObject.GetComponentInChildren<Text>().text = count.ToString();
+                    t.gameObject.GetComponentInChildren<Text>(true).text = count.ToString();
                 }
                 break;
             }
