@@ -53,7 +53,11 @@ public partial class MainScene
         info.inviteToAllianceBtn.onClick.AddListener(info.OnInviteToAllianceBtnClick);
         info.goBackBtn.onClick.AddListener(info.OnGoBackBtnClick);
         Key(info.bnReferalProgram.GetComponentInChildren<Text>(true), "Guide.ReferralProgram");
+        // The referral window opens in place of the profile, so it is a window of the canvas, not the profile's child.
         var referral = info.refInfoWin;
+        referral.name = "ReferralInfoWindow";
+        referral.transform.SetParent(c.transform, false);
+        referral.gameObject.SetActive(false);
         Key(referral.bnApplyAffiliate.GetComponentInChildren<Text>(true), "Guide.Apply");
         Key(referral.bnBack.GetComponentInChildren<Text>(true), "Common.GoBack");
         // A referral row: number, e-mail, state, the write button's label and the name.
@@ -118,7 +122,11 @@ public partial class MainScene
         Child(window.reqItemPrefab, "Name").AddComponent<Text>();
         Child(window.reqItemPrefab, "Count").AddComponent<Text>();
         // A book row the same way: background, picture, name and the count owned.
+        // The book opens in place of the craft window, so it is a window of the canvas.
         var book = window.craftBookWindow;
+        book.name = "CraftBook";
+        book.transform.SetParent(canvas.transform, false);
+        book.gameObject.SetActive(false);
         book.itemPrefab.AddComponent<Image>();
         Child(book.itemPrefab, "Img").AddComponent<Image>();
         Child(book.itemPrefab, "Name").AddComponent<Text>();

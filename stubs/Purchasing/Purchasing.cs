@@ -136,6 +136,14 @@ namespace UnityEngine.Purchasing
 	/// </summary>
 	public class PurchaseEventArgs
 	{
+		/// <summary>
+		/// Only a test makes one, to hand ProcessPurchase a paid purchase itself; the store never does.
+		/// </summary>
+		public PurchaseEventArgs(Product purchasedProduct)
+		{
+			this.purchasedProduct = purchasedProduct;
+		}
+
 		public Product purchasedProduct { get; private set; }
 	}
 

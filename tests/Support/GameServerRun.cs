@@ -21,10 +21,17 @@ namespace TestSupport
         readonly List<string> log = new List<string>();
         readonly GameServer.StandInServer server;
 
-        /// <summary>Another run may hold the port for a moment (a server being stopped): retried for a while.</summary>
-        public GameServerRun()
+        /// <summary>Another run may hold the port for a moment (a server being stopped): retried for a while.
+        /// A seed puts rows in the server's data file before it starts.</summary>
+        public GameServerRun(Action<GameServer.MemoryDbWorker> seed = null)
         {
             ProtobufSerializer.SetTypeModel(new ProtobufTypeModel());
+            if (seed != null)
+            {
+                var db = new GameServer.MemoryDbWorker(GameServer.World.CreateFixedTables());
+                seed(db);
+                db.SaveTables(dataPath, SharedSettings.UserRelatedEntities);
+            }
             var clock = Stopwatch.StartNew();
             while (true)
             {
@@ -62,6 +69,15 @@ namespace TestSupport
             lock (log)
             {
                 return log.Count(x => x.Contains(text));
+            }
+        }
+
+        /// <summary>The last logged line that holds this text, or null.</summary>
+        public string LastLine(string text)
+        {
+            lock (log)
+            {
+                return log.LastOrDefault(x => x.Contains(text));
             }
         }
 

@@ -1,0 +1,215 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Entities;
+using TestSupport;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Tests.Client
+{
+    /// <summary>
+    /// The jobs of the cards, shop, crafting, profile and referral, mail and honours screens, from the start
+    /// against the game server stand-in: Alice (1, founder of alliance 1) and Bob (2) are in its data; the
+    /// client logs in as one of them with the stored name, as a second start does.
+    /// </summary>
+    [Collection("Client")]
+    public class CardsJobsTests : IDisposable
+    {
+        readonly GameServerRun run = new GameServerRun(Seed);
+
+        public void Dispose()
+        {
+            run.Dispose();
+        }
+
+        static void Seed(GameServer.MemoryDbWorker db)
+        {
+            var now = DateTime.Now;
+            foreach (var name in new[] { "Alice", "Bob" })
+            {
+                var id = db.Table<User>().Count + 1;
+                var star = db.Table<Star>().First(x => x.Id == id);
+                db.Table<User>().Add(new User
+                {
+                    Id = id, Name = name, Email = name.ToLower() + "@example.com", Language = "English", RegistrationDate = now, LastLoginDate = now,
+                    Imperials = 1000, DarkMatter = 1000, Silver = 10000, Alloys = 10000, Electronics = 10000, Helium = 10000,
+                    GalaxyId = 1, StarId = id, CoordX = star.CoordX, CoordY = star.CoordY, ProtectionEndDate = now, PirateProtectionEndDate = now,
+                    AllianceId = id == 1 ? (int?)1 : null, IsAllianceFounder = id == 1
+                });
+                db.Table<Module>().Add(new Module { Id = id, UserId = id, Type = ModuleType.SpaceStation, Level = 1, ConstructionStartDate = now, ConstructionEndDate = now });
+            }
+            db.Table<Alliance>().Add(new Alliance { Id = 1, Name = "Vanguard", EstablishmentDate = now, Language = "English" });
+            db.Table<Module>().Add(new Module { Id = 3, UserId = 1, Type = ModuleType.ScienceLab, Level = 1, CoordY = 1, ConstructionStartDate = now, ConstructionEndDate = now });
+            db.Table<UserCard>().Add(new UserCard { UserId = 1, CardId = 8, Quantity = 1 });
+            db.Table<Mail>().Add(new Mail { Id = 1, SenderType = MailSenderType.SpaceStationOwner, SenderId = 1, SenderName = "Alice", ReceiverId = 2,
+                Topic = "Hello", Content = "Hi Bob", SendDate = now.AddMinutes(-2) });
+            db.Table<Mail>().Add(new Mail { Id = 2, Type = MailType.AllianceJoinOffer, SenderType = MailSenderType.SpaceStationOwner, SenderId = 1,
+                SenderName = "Alice", ReceiverId = 2, AllianceId = 1, Content = "Vanguard", SendDate = now.AddMinutes(-1) });
+        }
+
+        void LogIn(string name)
+        {
+            IUMobileSettings.IUUserName = name;
+            IUMobileSettings.PreferedLanguage = Langs.English;
+            IUMobileApp.IsDataLoaded = false;
+            IUMobileApp.User = null;
+            Program.DefineScenes();
+            SceneManager.LoadScene("Login");
+            run.Settle();
+            GameServerRun.Do("click LoginCanvas/buttons/startGameBtn");
+            GameServerRun.RunUntil(() => SceneManager.GetActiveScene().name == "Main" && IUMobileApp.IsDataLoaded && run.Logged("-> GetUser ") > 0);
+            run.Settle();
+        }
+
+        /// <summary>Clicks a button or taps an object by its path in the scene, as typed in.</summary>
+        static void Click(Component target, string command = "click")
+        {
+            var names = new List<string>();
+            for (var t = target.transform; t != null; t = t.parent)
+            {
+                names.Insert(0, t.name + (t.parent == null ? "" : Suffix(t)));
+            }
+            GameServerRun.Do(command + " " + string.Join("/", names));
+        }
+
+        /// <summary>The "#n" show prints after a name its siblings share.</summary>
+        static string Suffix(Transform t)
+        {
+            var same = t.parent.Cast<Transform>().Where(x => x.name == t.name).ToList();
+            return same.Count > 1 ? "#" + same.IndexOf(t) : "";
+        }
+
+        static MainCanvas Canvas { get { return UnityEngine.Object.FindObjectOfType<MainCanvas>(); } }
+
+        [Fact]
+        public void ACardIsBoughtForImperials_AndUsedFromTheShop()
+        {
+            LogIn("Alice");
+            GameServerRun.Do("click MainCanvas/menu/CardsBtn");
+            GameServerRun.Do("click MainCanvas/packagesAndCardsShopWindow/bnCards");
+            GameServerRun.Do("click MainCanvas/CardSelector/cardTypes/Silver");
+            GameServerRun.Do("toggle MainCanvas/CardSelector/showUnavailableTgl");
+            GameServerRun.Do("click MainCanvas/CardSelector/userCardsContent/card0/buyCouponBtn");
+            GameServerRun.Do("click MainCanvas/okNotificationDialog/bnOK");
+            GameServerRun.RunUntil(() => IUMobileApp.Repo.UserCardRepo.GetUserUserCard(1, 1) != null);
+            Assert.Equal(1000 - 50, IUMobileApp.User.Imperials);
+            Assert.Equal("1", Canvas.cardSelector.userCardsContent.GetComponentsInChildren<CardItem>()[0].availableTxt.text);
+
+            GameServerRun.Do("click MainCanvas/CardSelector/userCardsContent/card0/useCouponBtn");
+            GameServerRun.RunUntil(() => IUMobileApp.User.Silver == 20000);
+            Assert.Equal(0, IUMobileApp.Repo.UserCardRepo.GetUserUserCard(1, 1).Quantity);
+            Assert.Equal(1, run.Logged("<- ApplyCard"));
+        }
+
+        [Fact]
+        public void AStorePurchaseEndsUnpaid_APaidOneGivesTheImperialsAndAReport()
+        {
+            LogIn("Alice");
+            GameServerRun.Do("click MainCanvas/menu/BuyGoldBtn");
+            GameServerRun.Do("click MainCanvas/Shop/shopItemsContent/item0/buyBtn");
+            GameServerRun.Do("wait 1");
+            Assert.Equal(0, run.Logged("<- ApplyShopItem"));
+            Assert.Equal(1000, IUMobileApp.User.Imperials);
+
+            // The test's own paid purchase, as the store would hand it over: what the client sends then.
+            var purchase = System.Text.Json.JsonSerializer.Serialize(new { purchaseToken = "token", signature = "signature" });
+            var receipt = System.Text.Json.JsonSerializer.Serialize(new { Payload = System.Text.Json.JsonSerializer.Serialize(new { json = purchase }) });
+            Canvas.shop.iapManager.ProcessPurchase(new PurchaseEventArgs(new Product(new ProductDefinition("imperials_100", "imperials_100"), receipt)));
+            GameServerRun.RunUntil(() => IUMobileApp.User.Imperials == 1100 && IUMobileApp.Repo.MailRepo.GetUserMails(1).Any());
+            Assert.Contains("<- ApplyShopItem {0: ", run.LastLine("<- ApplyShopItem"));
+            Assert.Equal(MailSubjectType.BuyImperials, IUMobileApp.Repo.MailRepo.GetUserMails(1).Single().SubjectType);
+
+            GameServerRun.Do("click MainCanvas/menu/CardsBtn");
+            GameServerRun.Do("click MainCanvas/packagesAndCardsShopWindow/bnPResources");
+            Assert.True(GameObject.Find("MainCanvas/PackagesWindow/packagesContent/item0").activeInHierarchy);
+        }
+
+        [Fact]
+        public void AnItemIsCraftedTimesAMultiplier_AndABoosterFinishesIt()
+        {
+            LogIn("Alice");
+            GameServerRun.Do("click MainCanvas/menu/CraftingBtn");
+            GameServerRun.Do("click MainCanvas/Craft/bnSelectCraftItem");
+            GameServerRun.Do("click MainCanvas/CraftBook/categoriesPlace/categoryPrefab(Clone)#0");
+            var corundum = GameObject.Find("MainCanvas/CraftBook/itemsPlace").GetComponentsInChildren<UnityEngine.UI.Text>()
+                .First(x => x.text == "CraftItemType.Corundum".Localize());
+            Click(corundum.transform.parent, "tap");
+            GameServerRun.Do("click MainCanvas/CraftBook/bnSelect");
+            GameServerRun.Do("click MainCanvas/Craft/bnPlus");
+            GameServerRun.Do("click MainCanvas/Craft/bnCraft");
+            GameServerRun.RunUntil(() => IUMobileApp.Repo.UserCraftItemRepo.GetByUserIdAndCraftItem(1, 1) != null);
+            Assert.Equal(2, IUMobileApp.Repo.UserCraftItemRepo.GetByUserIdAndCraftItem(1, 1).UnderConstructionQuantity);
+            Assert.Equal(10000 - 200, IUMobileApp.User.Silver);
+
+            GameServerRun.Do("click MainCanvas/Craft/bnBoostCraft");
+            GameServerRun.Do("click MainCanvas/CardSelector/userCardsContent/card0/useCouponBtn");
+            GameServerRun.RunUntil(() => IUMobileApp.Repo.UserCraftItemRepo.GetByUserIdAndCraftItem(1, 1).Quantity == 2);
+            Assert.Equal(1, run.Logged("-> BoostCrafting True \"\" True"));
+        }
+
+        [Fact]
+        public void TheProfileConfirmsTheEmailInTwoSteps_InvitesAFriend_AndSetsTheReferrer()
+        {
+            LogIn("Alice");
+            GameServerRun.Do("click MainCanvas/menu/InfoBtn");
+            GameServerRun.RunUntil(() => Canvas.userInfo.commanderNameTxt.text == "Alice");
+            GameServerRun.Do("click MainCanvas/UserInfo/bnReferalProgram");
+            GameServerRun.Do("click MainCanvas/ReferralInfoWindow/bnReffer");
+            GameServerRun.RunUntil(() => run.LastLine("E-mail code for Alice") != null && !string.IsNullOrEmpty(IUMobileApp.User.RestoreCode));
+            GameServerRun.Do("type MainCanvas/ReferralInfoWindow/inReffer " + run.LastLine("E-mail code for Alice").Split(' ').Last());
+            GameServerRun.Do("click MainCanvas/ReferralInfoWindow/bnReffer");
+            GameServerRun.RunUntil(() => IUMobileApp.User.IsEmailApproved);
+
+            GameServerRun.Do("type MainCanvas/ReferralInfoWindow/inReffer friend@example.com");
+            GameServerRun.Do("click MainCanvas/ReferralInfoWindow/bnReffer");
+            GameServerRun.Do("type MainCanvas/ReferralInfoWindow/inAffiliate Bob");
+            GameServerRun.Do("click MainCanvas/ReferralInfoWindow/bnApplyAffiliate");
+            GameServerRun.RunUntil(() => IUMobileApp.User.AffiliateUserId == 2);
+            Assert.Equal("friend@example.com", IUMobileApp.Repo.UserReferralsRepo.GetByUserId(1).Single().Email);
+        }
+
+        [Fact]
+        public void MailIsRead_AnInvitationAccepted_AnsweredOnceEmptyThenWritten_AndDeleted()
+        {
+            LogIn("Bob");
+            GameServerRun.Do("click MainCanvas/menu/MailboxBtn");
+            // The newest mail opens: the invitation, marked as read.
+            GameServerRun.RunUntil(() => IUMobileApp.Repo.MailRepo.GetById(2).IsViewed && run.Logged("-> MarkMailAsViewed True") == 1);
+            GameServerRun.Do("click MainCanvas/Mailbox/yesBtn");
+            GameServerRun.RunUntil(() => IUMobileApp.User.AllianceId == 1);
+
+            GameServerRun.Do("click MainCanvas/menu/MailboxBtn");
+            Click(Canvas.mailbox.GetComponentsInChildren<MailItem>().First(x => x.topicTxt.text == "Hello").statusBtn);
+            GameServerRun.Do("click MainCanvas/Mailbox/replyBtn");
+            GameServerRun.Do("type MainCanvas/SendMail/contentInp ");
+            GameServerRun.Do("click MainCanvas/SendMail/sendBtn");
+            GameServerRun.RunUntil(() => run.Logged("-> SendMail False \"Mail.CantSendMail\"") == 1);
+            GameServerRun.Do("type MainCanvas/SendMail/contentInp Hi Alice");
+            GameServerRun.Do("click MainCanvas/SendMail/sendBtn");
+            GameServerRun.RunUntil(() => run.Logged("-> SendMail True") == 1 && Canvas.mailbox.activeSelf);
+
+            GameServerRun.Do("click MainCanvas/Mailbox/deleteBtn");
+            GameServerRun.RunUntil(() => IUMobileApp.Repo.MailRepo.GetById(1).IsDeleted);
+        }
+
+        [Fact]
+        public void HonoursListTheCommanders_SortByAColumn_AndOpenOne()
+        {
+            LogIn("Alice");
+            GameServerRun.Do("click MainCanvas/menu/HonoursBtn");
+            GameServerRun.RunUntil(() => Canvas.honours.GetComponentsInChildren<HonoursItem>().Length == 2);
+            GameServerRun.Do("click MainCanvas/Honours/header/bnModule");
+            var rows = Canvas.honours.GetComponentsInChildren<HonoursItem>();
+            // Loading sorted by the current rating, descending; the next sort goes the other way: Alice's science
+            // lab puts her last by module rating.
+            Assert.Equal(new[] { 2, 1 }, rows.Select(x => x.id));
+
+            Click(rows[0].posBtn);
+            GameServerRun.RunUntil(() => Canvas.userInfo.commanderNameTxt.text == "Bob");
+            Assert.Contains("<- GetUserInfo {0: 2}", run.LastLine("<- GetUserInfo"));
+        }
+    }
+}
