@@ -1,6 +1,6 @@
 // Plain stand-in of the game server: the requests of cards and boosters, the shop, crafting, the profile, referrals,
 // mail and honours (BuyCard, ApplyCard, AddProtectionEndDate, the Boost* requests, ApplyShopItem, Craft, SetEmail,
-// SendInviteToReferral, SetAffiliate, MarkMailAsViewed, DeleteMail, SendMail, ResponseToAllianceInvitation,
+// BuyPackage, SendInviteToReferral, SetAffiliate, MarkMailAsViewed, DeleteMail, SendMail, ResponseToAllianceInvitation,
 // GetUserInfo, GetHonoursItems). Checks come from SharedLib; a booster card shortens the task's time by its quantity
 // in seconds, a protection card adds its quantity in hours. The stand-in sends no e-mail: codes and invitations are
 // printed in its log.
@@ -44,6 +44,8 @@ namespace GameServer
 				case RequestCode.BoostCrafting:
 					return Boost(code, user, number(0), code == RequestCode.BoostTechnologyResearch || code == RequestCode.BoostModuleConstruction
 						|| code == RequestCode.BoostShipConstruction || code == RequestCode.BoostUserBaseFlying ? 0 : number(1));
+				case RequestCode.BuyPackage:
+					return BuyPackage(user, repo.PackageRepo.GetById(number(0)));
 				case RequestCode.ApplyShopItem:
 					return ApplyShopItem(user, repo.ShopItemRepo.GetById(number(0)));
 				case RequestCode.Craft:
@@ -325,6 +327,42 @@ namespace GameServer
 			Deliver(new Mail { SenderType = MailSenderType.TheEmpire, SubjectType = MailSubjectType.BuyImperials, ReceiverId = user.Id,
 				Topic = "Mail.BuyImperialsReportTopic", Content = imperials.ToString() });
 			return Reply.Ok(0);
+		}
+
+		/// <summary>
+		/// A package bought for imperials (Calculator.CardsInPackageCost), while it is on sale (its station levels,
+		/// Calculator.IsPackageNowInNotPausePeriod) and under its monthly limit (CalcUserPurchasesCountInThisMonth), as
+		/// PackagesWindow offers it: its cards are given and a purchase report is mailed.
+		/// </summary>
+		Reply BuyPackage(User user, Package package)
+		{
+			float period;
+			var level = package == null ? 0 : repo.ModuleRepo.GetUserSpaceStationLevel(user.Id);
+			var purchase = package == null ? null : repo.UserPackagePurchaseRepo.GetUserPackagePurchase(user.Id, package.Id);
+			if (package == null || level < package.MinSpaceStationLevel || (package.MaxSpaceStationLevel.HasValue && level > package.MaxSpaceStationLevel.Value)
+				|| !Calculator.IsPackageNowInNotPausePeriod(package, out period)
+				|| (package.MaxPurchasesPerMonth.HasValue && Calculator.CalcUserPurchasesCountInThisMonth(purchase) >= package.MaxPurchasesPerMonth.Value))
+			{
+				return Reply.Fail("Shop.PackageNotOnSale");
+			}
+			if (user.Imperials < Calculator.CardsInPackageCost(package))
+			{
+				return Reply.Fail("Cards.NotEnoughImperials");
+			}
+			user.Imperials -= Calculator.CardsInPackageCost(package);
+			Push(user.Id, user);
+			foreach (var item in repo.PackageItemRepo.GetPackageItems(package.Id))
+			{
+				Push(user.Id, repo.UserCardRepo.sGiveCard(user.Id, item.CardId, item.Quantity));
+			}
+			var count = Calculator.CalcUserPurchasesCountInThisMonth(purchase);
+			purchase = purchase ?? repo.UserPackagePurchaseRepo.AddOrUpdate(new UserPackagePurchase { Id = NextId<UserPackagePurchase>(), UserId = user.Id, PackageId = package.Id });
+			purchase.PackagePurchasesCountPerMonth = count + 1;
+			purchase.LastPurchaseDateTime = DateTime.Now;
+			Push(user.Id, purchase);
+			Deliver(new Mail { SenderType = MailSenderType.TheEmpire, SubjectType = MailSubjectType.PackagePurchase, ReceiverId = user.Id,
+				Topic = "Mail.PackagePurchaseTopic", Content = package.Id.ToString() });
+			return Reply.Ok(true);
 		}
 
 		/// <summary>

@@ -179,9 +179,9 @@ namespace GameServer
 			var packages = new List<Package>
 			{
 				new Package { Id = 1, Name = "Package.Resources", Type = PackageType.Resources, CostImp = 150, MinSpaceStationLevel = 1,
-					MaxPurchasesPerMonth = 3, PurchaseTimeMin = 24 * 60, PurchasePauseTimeMin = 24 * 60 },
+					MaxPurchasesPerMonth = 3, PurchaseTimeMin = 24 * 60, PurchasePauseTimeMin = 0 },
 				new Package { Id = 2, Name = "Package.Ships", Type = PackageType.Ships, CostImp = 250, MinSpaceStationLevel = 1,
-					MaxPurchasesPerMonth = 1, PurchaseTimeMin = 24 * 60, PurchasePauseTimeMin = 24 * 60 }
+					MaxPurchasesPerMonth = 1, PurchaseTimeMin = 24 * 60, PurchasePauseTimeMin = 0 }
 			};
 
 			var packageItems = new List<PackageItem>

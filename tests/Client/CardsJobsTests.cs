@@ -105,7 +105,7 @@ namespace Tests.Client
         }
 
         [Fact]
-        public void AStorePurchaseEndsUnpaid_APaidOneGivesTheImperialsAndAReport()
+        public void AStorePurchaseEndsUnpaid_APaidOneGivesTheImperials_APackageIsBoughtForThem()
         {
             LogIn("Alice");
             GameServerRun.Do("click MainCanvas/menu/BuyGoldBtn");
@@ -124,7 +124,9 @@ namespace Tests.Client
 
             GameServerRun.Do("click MainCanvas/menu/CardsBtn");
             GameServerRun.Do("click MainCanvas/packagesAndCardsShopWindow/bnPResources");
-            Assert.True(GameObject.Find("MainCanvas/PackagesWindow/packagesContent/item0").activeInHierarchy);
+            GameServerRun.Do("click MainCanvas/PackagesWindow/packagesContent/item0/buyBtn");
+            GameServerRun.RunUntil(() => IUMobileApp.User.Imperials == 1100 - 150 && IUMobileApp.Repo.UserCardRepo.GetUserUserCard(1, 2) != null);
+            Assert.Equal(2, IUMobileApp.Repo.UserCardRepo.GetUserUserCard(1, 2).Quantity);
         }
 
         [Fact]
