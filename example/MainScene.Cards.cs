@@ -44,6 +44,7 @@ public partial class MainScene
         ShopRows(c.shop.shopItemsContent);
         Key(NewButton(c.shop.gameObject, "closeBtn", c.shop.OnCloseBtnClick).GetComponentInChildren<Text>(true), "Common.GoBack");
         c.packageWindow.name = "PackagesWindow";
+        Key(c.packageWindow.bnBack.GetComponentInChildren<Text>(true), "Common.GoBack");
         ShopRows(c.packageWindow.packagesContent);
 
         var info = c.userInfo;

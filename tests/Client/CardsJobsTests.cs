@@ -43,7 +43,17 @@ namespace Tests.Client
             }
             db.Table<Alliance>().Add(new Alliance { Id = 1, Name = "Vanguard", EstablishmentDate = now, Language = "English" });
             db.Table<Module>().Add(new Module { Id = 3, UserId = 1, Type = ModuleType.ScienceLab, Level = 1, CoordY = 1, ConstructionStartDate = now, ConstructionEndDate = now });
-            db.Table<UserCard>().Add(new UserCard { UserId = 1, CardId = 8, Quantity = 1 });
+            db.Table<UserCard>().Add(new UserCard { UserId = 1, CardId = 8, Quantity = 7 });
+            // Alice's tasks a booster can shorten, each two hours from its end, and her station on its way.
+            db.Table<UserResearchedTechnology>().Add(new UserResearchedTechnology { UserId = 1, TechnologyId = 1, IsResearching = true, ResearchStartDate = now, ResearchEndDate = now.AddHours(2) });
+            db.Table<Module>().Add(new Module { Id = 4, UserId = 1, Type = ModuleType.Embassy, CoordY = -1, IsUnderConstruction = true, ConstructionStartDate = now, ConstructionEndDate = now.AddHours(2) });
+            db.Table<Ship>().Add(new Ship { Id = 1, UserId = 1, Type = ShipType.ScoutLS, Quantity = 1, IsUnderConstruction = true, ConstructionStartDate = now, ConstructionEndDate = now.AddHours(2) });
+            db.Table<Fleet>().Add(new Fleet { Id = 1, UserId = 1, GalaxyId = 1, Speed = 100, CoordX = 0, CoordY = 0, InitCoordX = 0, InitCoordY = 0, DestCoordX = 1000, DestCoordY = 0 });
+            db.Table<UserHelp>().Add(new UserHelp { Id = 1, FromUserId = 2, ToUserId = 1, Silver = 10, StartDate = now, ArrivalDate = now.AddHours(2) });
+            var alice = db.Table<User>()[0];
+            alice.InitCoordX = alice.DestCoordX = alice.CoordX + 1000;
+            alice.InitCoordY = alice.DestCoordY = alice.CoordY;
+            alice.InitCoordX = alice.CoordX;
             db.Table<Mail>().Add(new Mail { Id = 1, SenderType = MailSenderType.SpaceStationOwner, SenderId = 1, SenderName = "Alice", ReceiverId = 2,
                 Topic = "Hello", Content = "Hi Bob", SendDate = now.AddMinutes(-2) });
             db.Table<Mail>().Add(new Mail { Id = 2, Type = MailType.AllianceJoinOffer, SenderType = MailSenderType.SpaceStationOwner, SenderId = 1,
@@ -102,6 +112,35 @@ namespace Tests.Client
             GameServerRun.RunUntil(() => IUMobileApp.User.Silver == 20000);
             Assert.Equal(0, IUMobileApp.Repo.UserCardRepo.GetUserUserCard(1, 1).Quantity);
             Assert.Equal(1, run.Logged("<- ApplyCard"));
+        }
+
+        [Fact]
+        public void ABoosterShortensTheTaskOfEachCaller()
+        {
+            LogIn("Alice");
+            IUMobileApp.CurrentFleetId = 1;
+            IUMobileApp.CurrentUserHelpId = 1;
+            var end = DateTime.Now.AddHours(1).AddMinutes(1);
+            var callers = new Dictionary<BoosterCallerType, Func<bool>>
+            {
+                { BoosterCallerType.ResearchTech, () => IUMobileApp.Repo.UserResearchedTechnologyRepo.GetByUserAndTechId(1, 1).ResearchEndDate < end },
+                { BoosterCallerType.ConstructModule, () => IUMobileApp.Repo.ModuleRepo.GetById(4).ConstructionEndDate < end },
+                { BoosterCallerType.ConstructShip, () => IUMobileApp.Repo.ShipRepo.GetById(1).ConstructionEndDate < end },
+                // The help's rows reach the client through the alliance screens; here the server's answer tells.
+                { BoosterCallerType.AllianceUserHelp, () => run.Logged("-> BoostHelpToUser True \"\" False") == 1 },
+                // 3600 s at 100 thousandths of a unit a second: 360 units on.
+                { BoosterCallerType.FleetFlying, () => IUMobileApp.Repo.FleetRepo.GetById(1).CoordX == 360 },
+                { BoosterCallerType.UserBaseFlying, () => IUMobileApp.User.CoordX == IUMobileApp.User.InitCoordX + 360 }
+            };
+            foreach (var caller in callers)
+            {
+                // As the caller's window opens it: the booster cards, the type locked.
+                IUMobileApp.CurrentCardType = CardType.Booster;
+                Canvas.cardSelector.Show(null, caller.Key);
+                GameServerRun.Do("click MainCanvas/CardSelector/userCardsContent/card0/useCouponBtn");
+                GameServerRun.RunUntil(caller.Value);
+            }
+            Assert.Equal(1, IUMobileApp.Repo.UserCardRepo.GetUserUserCard(1, 8).Quantity);
         }
 
         [Fact]
