@@ -517,7 +517,7 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Accepting joins the alliance if it has room (Calculator.CalcMaxNumberOfMembers with its leader's bonuses,
+		/// Accepting joins the alliance if the player may join one (Verification.CanJoinAlliance) and it has room (Calculator.CalcMaxNumberOfMembers with its leader's bonuses,
 		/// as UserInfo reckons it): the player gets a welcome, the members a new-member mail. Declining tells the
 		/// inviter. Answers false only for a full alliance.
 		/// </summary>
@@ -542,6 +542,10 @@ namespace GameServer
 				return Reply.Ok(true);
 			}
 
+			if (!new Verification(repo).CanJoinAlliance(user))
+			{
+				return Reply.Fail("Alliances.CantJoin");
+			}
 			var members = repo.UserRepo.GetUsersInAlliance(allianceId).ToList();
 			var leader = repo.UserRepo.GetAllianceLeaderUser(allianceId);
 			var leaderBonuses = leader == null ? new List<UserBonus>()
@@ -553,8 +557,16 @@ namespace GameServer
 			}
 			mail.IsAllianceOfferAccepted = true;
 			Push(user.Id, mail);
+			// The member's permanent bonuses change with the alliance's type.
 			user.AllianceId = allianceId;
+			var bonuses = Calculator.RecalculateUserPermamentBonusesAndGetChanged(repo, user);
+			foreach (var bonus in bonuses.Where(x => x.Id == 0))
+			{
+				bonus.Id = NextId<UserBonus>();
+				repo.UserBonusRepo.AddOrUpdate(bonus);
+			}
 			Push(user.Id, user);
+			Push(user.Id, bonuses.ToArray());
 			Push(user.Id, alliance);
 			Push(user.Id, members.ToArray());
 			Deliver(new Mail { SenderType = MailSenderType.SpaceStationOwner, SubjectType = MailSubjectType.WelcomeToAlliance, SenderName = alliance.Name,

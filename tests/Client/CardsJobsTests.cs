@@ -43,6 +43,7 @@ namespace Tests.Client
             }
             db.Table<Alliance>().Add(new Alliance { Id = 1, Name = "Vanguard", EstablishmentDate = now, Language = "English" });
             db.Table<Module>().Add(new Module { Id = 3, UserId = 1, Type = ModuleType.ScienceLab, Level = 1, CoordY = 1, ConstructionStartDate = now, ConstructionEndDate = now });
+            db.Table<Module>().Add(new Module { Id = 5, UserId = 2, Type = ModuleType.Embassy, CoordY = 1, ConstructionStartDate = now, ConstructionEndDate = now });
             db.Table<UserCard>().Add(new UserCard { UserId = 1, CardId = 8, Quantity = 7 });
             // Alice's tasks a booster can shorten, each two hours from its end, and her station on its way.
             db.Table<UserResearchedTechnology>().Add(new UserResearchedTechnology { UserId = 1, TechnologyId = 1, IsResearching = true, ResearchStartDate = now, ResearchEndDate = now.AddHours(2) });
@@ -237,9 +238,11 @@ namespace Tests.Client
         }
 
         [Fact]
-        public void HonoursListTheCommanders_SortByAColumn_AndOpenOne()
+        public void HonoursListTheCommanders_SortByAColumn_AndOpenOne_WhomAFleetAttacks()
         {
             LogIn("Alice");
+            // The fleet the fleets window chose.
+            IUMobileApp.CurrentFleetId = 1;
             GameServerRun.Do("click MainCanvas/menu/HonoursBtn");
             GameServerRun.RunUntil(() => Canvas.honours.GetComponentsInChildren<HonoursItem>().Length == 2);
             GameServerRun.Do("click MainCanvas/Honours/header/bnModule");
@@ -247,10 +250,14 @@ namespace Tests.Client
             // Loading sorted by the current rating, descending; the next sort goes the other way: Alice's science
             // lab puts her last by module rating.
             Assert.Equal(new[] { 2, 1 }, rows.Select(x => x.id));
+            GameServerRun.Do("click MainCanvas/Honours/alliancesOverallBtn");
+            Assert.Equal("Vanguard (0)", Canvas.honours.GetComponent<Honours>().alliancesTableContent.GetComponentInChildren<HonoursItem>().nameTxt.text);
 
             Click(rows[0].posBtn);
             GameServerRun.RunUntil(() => Canvas.userInfo.commanderNameTxt.text == "Bob");
             Assert.Contains("<- GetUserInfo {0: 2}", run.LastLine("<- GetUserInfo"));
+            GameServerRun.Do("click MainCanvas/UserInfo/attackBtn");
+            GameServerRun.RunUntil(() => run.Logged("<- SetDestinationToFleet") == 1);
         }
     }
 }
