@@ -42,8 +42,7 @@ namespace GameServer
 				case RequestCode.BoostUserBaseFlying:
 				case RequestCode.BoostHelpToUser:
 				case RequestCode.BoostCrafting:
-					return Boost(code, user, number(0), code == RequestCode.BoostTechnologyResearch || code == RequestCode.BoostModuleConstruction
-						|| code == RequestCode.BoostShipConstruction || code == RequestCode.BoostUserBaseFlying ? 0 : number(1));
+					return Boost(code, user, number(0), arg(1) == null ? 0 : number(1));
 				case RequestCode.BuyPackage:
 					return BuyPackage(user, repo.PackageRepo.GetById(number(0)));
 				case RequestCode.ApplyShopItem:
@@ -446,7 +445,7 @@ namespace GameServer
 				return Reply.Fail("Guide.WrongCode");
 			}
 			// The owner's copy tells only whether a code waits (ReferralInfoWindow asks for it then), not the code.
-			var copy = PublicCopy(user, true);
+			var copy = PublicCopy(user, false);
 			copy.RestoreCode = user.RestoreCode == null ? null : "-";
 			Send(user.Id, EventCode.UserObjectChanged, new Dictionary<byte, object> { { 0, typeof(User).Name }, { 1, Utils.Serialize(new List<User> { copy }) } });
 			return Reply.Ok(true);
@@ -593,7 +592,7 @@ namespace GameServer
 			}
 			return Reply.Ok(new UserInfoResult
 			{
-				User = PublicCopy(user, false),
+				User = PublicCopy(user, true),
 				PositionInRating = GetHonoursItems().First(x => !x.IsAlliance && x.Id == userId).Position,
 				InvitedToAllianceIds = repo.MailRepo.GetUserAllianceInvitationMails(userId).Select(x => x.AllianceId.Value).Distinct().ToList(),
 				Ships = repo.ShipRepo.GetUserShips(userId).ToList(),
