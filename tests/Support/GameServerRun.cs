@@ -21,13 +21,13 @@ namespace TestSupport
         readonly List<string> log = new List<string>();
         readonly GameServer.StandInServer server;
 
-        /// <summary>Another run may hold the port for a moment (a server being stopped): retried for a while.
-        /// A seed puts rows in the server's data file before it starts.</summary>
+        /// <summary>Another run may hold the port for a moment (a server being stopped): retried for a while.</summary>
         public GameServerRun(Action<GameServer.MemoryDbWorker> seed = null)
         {
             ProtobufSerializer.SetTypeModel(new ProtobufTypeModel());
             if (seed != null)
             {
+                // The data file the server starts from: the stand-in's world and the rows the test puts in.
                 var db = new GameServer.MemoryDbWorker(GameServer.World.CreateFixedTables());
                 seed(db);
                 db.SaveTables(dataPath, SharedSettings.UserRelatedEntities);
