@@ -1,5 +1,10 @@
 // Plain stand-in of the game server: the requests of the space station, modules, ships' construction and technologies (ConstructModule, RelocateModule, UpgradeModule, DemolishModule, ConstructShip, DecommissionShip, ResearchTechnology, GetStarInfo).
+// Each takes the checks, costs and times the client's screens take before sending (Verification,
+// Calculator); an instant one also pays the imperials the screen shows and ends at once (start = end).
+// Constructions and research whose end has passed are finished when the player's next request comes.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Entities;
 using SharedLib;
 
@@ -12,11 +17,319 @@ namespace GameServer
 		/// </summary>
 		Reply HandleStation(RequestCode code, User user, Func<int, object> arg)
 		{
+			FinishDue();
 			switch (code)
 			{
+				case RequestCode.ConstructModule:
+					return ConstructModule(user, (ModuleType)Convert.ToInt32(arg(0)), Convert.ToBoolean(arg(1)), Convert.ToInt32(arg(2)), Convert.ToInt32(arg(3)), (ModuleRotation)Convert.ToInt32(arg(4)));
+				case RequestCode.RelocateModule:
+					return RelocateModule(user, repo.ModuleRepo.GetById(Convert.ToInt32(arg(0))), Convert.ToInt32(arg(1)), Convert.ToInt32(arg(2)), (ModuleRotation)Convert.ToInt32(arg(3)));
+				case RequestCode.UpgradeModule:
+					return UpgradeModule(user, repo.ModuleRepo.GetById(Convert.ToInt32(arg(0))), Convert.ToBoolean(arg(1)));
+				case RequestCode.DemolishModule:
+					return DemolishModule(user, repo.ModuleRepo.GetById(Convert.ToInt32(arg(0))));
+				case RequestCode.ConstructShip:
+					return ConstructShip(user, repo.ShipComponentsRepo.GetByType((ShipType)Convert.ToInt32(arg(0))), Convert.ToInt32(arg(1)), Convert.ToBoolean(arg(2)));
+				case RequestCode.DecommissionShip:
+					return DecommissionShip(user, repo.ShipRepo.GetUserShip(user.Id, Convert.ToInt32(arg(0))), Convert.ToInt32(arg(1)));
+				case RequestCode.ResearchTechnology:
+					return ResearchTechnology(user, repo.TechnologyRepo.GetById(Convert.ToInt32(arg(0))), Convert.ToBoolean(arg(1)));
+				case RequestCode.GetStarInfo:
+					var star = repo.StarRepo.GetById(Convert.ToInt32(arg(0)));
+					return star == null ? Reply.Fail("Common.ServerError") : Reply.Ok(star);
 				default:
 					return null;
 			}
+		}
+
+		/// <summary>
+		/// A new module at the place asked for, with CanConstructModule (place included) or, bought,
+		/// CanBuyModule; it costs the resources of level 0 and takes the construction time.
+		/// </summary>
+		Reply ConstructModule(User user, ModuleType type, bool isBuyCompleted, int x, int y, ModuleRotation rotation)
+		{
+			var mc = repo.ModuleComponentsRepo.GetByType(type);
+			if (mc == null)
+			{
+				return Reply.Fail("Common.ServerError");
+			}
+			var verification = new Verification(repo);
+			string message;
+			if (!(isBuyCompleted
+				? verification.CanBuyModule(out message, user, x, y, rotation, type, mc, true)
+				: verification.CanConstructModule(out message, user, x, y, rotation, type, mc, true)))
+			{
+				return Reply.Fail(message);
+			}
+			var module = new Module { Id = NextId<Module>(), UserId = user.Id, Type = type, Level = 1, CoordX = x, CoordY = y, Rotation = rotation };
+			if (!verification.CanDemolishModule(user, mc, module, repo.ModuleRepo.GetUserModules(user.Id).ToList(), false, out message))
+			{
+				return Reply.Fail(message);
+			}
+
+			Pay(user, Calculator.CalcModuleReqDarkMatter(null, mc), Calculator.CalcModuleReqSilver(null, mc), Calculator.CalcModuleReqAlloys(null, mc),
+				Calculator.CalcModuleReqElectronics(null, mc), Calculator.CalcModuleReqHelium(null, mc));
+			var seconds = Calculator.CalcModuleConstructionOrUpgradeTimeSec(null, mc, Boosters(user, BonusType.DecreaseModulesConstructionTime));
+			if (isBuyCompleted)
+			{
+				user.Imperials -= Calculator.CalcModuleCostImperials(null, mc);
+				seconds = 0;
+			}
+			Start(module, seconds);
+			repo.ModuleRepo.AddOrUpdate(module);
+			Push(user.Id, module);
+			Push(user.Id, user);
+			return Reply.Ok((int)seconds);
+		}
+
+		/// <summary>
+		/// Moves a module where the station's placing view shows it green: CanBuildModuleInPlace
+		/// among the other modules, and CanDemolishModule with it at the new place.
+		/// </summary>
+		Reply RelocateModule(User user, Module module, int x, int y, ModuleRotation rotation)
+		{
+			if (module == null || module.UserId != user.Id)
+			{
+				return Reply.Fail("Common.VerificationError");
+			}
+			var others = repo.ModuleRepo.GetUserModules(user.Id).Where(m => m.Id != module.Id).ToList();
+			var verification = new Verification(repo);
+			if (!verification.CanBuildModuleInPlace(x, y, rotation, module.Type, others))
+			{
+				return Reply.Fail("ModuleInfo.CantConstractInThisPlace");
+			}
+			string message;
+			var before = Tuple.Create(module.CoordX, module.CoordY, module.Rotation);
+			Place(module, x, y, rotation);
+			if (!verification.CanDemolishModule(user, repo.ModuleComponentsRepo.GetByType(module.Type), module, repo.ModuleRepo.GetUserModules(user.Id).ToList(), false, out message))
+			{
+				Place(module, before.Item1, before.Item2, before.Item3);
+				return Reply.Fail(message);
+			}
+			Push(user.Id, module);
+			return Reply.Ok(true);
+		}
+
+		/// <summary>
+		/// The next level, with CanUpgradeModule or, instant, CanBuyModuleUpgrade; it costs what the
+		/// panel shows for the current level.
+		/// </summary>
+		Reply UpgradeModule(User user, Module module, bool isInstant)
+		{
+			var verification = new Verification(repo);
+			if (module == null || module.UserId != user.Id
+				|| !(isInstant ? verification.CanBuyModuleUpgrade(user, module) : verification.CanUpgradeModule(user, module)))
+			{
+				return Reply.Fail("Common.VerificationError");
+			}
+			var mc = repo.ModuleComponentsRepo.GetByType(module.Type);
+			Pay(user, Calculator.CalcModuleReqDarkMatter(module, mc), Calculator.CalcModuleReqSilver(module, mc), Calculator.CalcModuleReqAlloys(module, mc),
+				Calculator.CalcModuleReqElectronics(module, mc), Calculator.CalcModuleReqHelium(module, mc));
+			var seconds = Calculator.CalcModuleConstructionOrUpgradeTimeSec(module, mc, Boosters(user, BonusType.DecreaseModulesConstructionTime));
+			if (isInstant)
+			{
+				user.Imperials -= Calculator.CalcModuleCostImperials(module, mc);
+				seconds = 0;
+			}
+			module.Level++;
+			Start(module, seconds);
+			Push(user.Id, module);
+			Push(user.Id, user);
+			return Reply.Ok((int)seconds);
+		}
+
+		/// <summary>
+		/// Removes a module that CanDemolishModule allows and gives back the share the panel's
+		/// confirmation shows. The client keeps rows it is sent, so the removed one goes out with
+		/// no owner (UserId 0).
+		/// </summary>
+		Reply DemolishModule(User user, Module module)
+		{
+			if (module == null)
+			{
+				return Reply.Fail("Common.VerificationError");
+			}
+			var mc = repo.ModuleComponentsRepo.GetByType(module.Type);
+			string message;
+			if (!new Verification(repo).CanDemolishModule(user, mc, module, repo.ModuleRepo.GetUserModules(user.Id).ToList(), true, out message))
+			{
+				return Reply.Fail(message);
+			}
+			var share = SharedConstants.ShipAndModuleDestroyReturnResourcesPercentage / 100f;
+			module.Level -= 1;
+			Pay(user, -(Calculator.CalcModuleReqDarkMatter(module, mc) * share), -(Calculator.CalcModuleReqSilver(module, mc) * share),
+				-(Calculator.CalcModuleReqAlloys(module, mc) * share), -(Calculator.CalcModuleReqElectronics(module, mc) * share),
+				-(Calculator.CalcModuleReqHelium(module, mc) * share));
+			module.Level += 1;
+			repo.ModuleRepo.Delete(module);
+			module.UserId = 0;
+			Push(user.Id, module);
+			Push(user.Id, user);
+			return Reply.Ok(true);
+		}
+
+		/// <summary>
+		/// Ships of a type at the station, with CanConstructShip or, instant, CanBuyShip; the
+		/// quantity times each ship's resources and time.
+		/// </summary>
+		Reply ConstructShip(User user, ShipComponents sc, int quantity, bool isInstant)
+		{
+			var verification = new Verification(repo);
+			if (sc == null || quantity <= 0
+				|| !(isInstant ? verification.CanBuyShip(quantity, user, sc) : verification.CanConstructShip(quantity, user, sc)))
+			{
+				return Reply.Fail("Common.VerificationError");
+			}
+			var urt = repo.UserResearchedTechnologyRepo.GetByUserAndTechId(user.Id, sc.ReqTechnologyId);
+			Pay(user, quantity * Calculator.CalcShipConstructionReqDarkMatter(null, sc, urt), quantity * Calculator.CalcShipConstructionReqSilver(null, sc, urt),
+				quantity * Calculator.CalcShipConstructionReqAlloys(null, sc, urt), quantity * Calculator.CalcShipConstructionReqElectronics(null, sc, urt),
+				quantity * Calculator.CalcShipConstructionReqHelium(null, sc, urt));
+			// The panel shows this time, with the boosters it reads.
+			var seconds = quantity * Calculator.CalcShipConstructionTimeSec(null, sc, urt, Boosters(user, BonusType.DecreaseModulesConstructionTime));
+			if (isInstant)
+			{
+				user.Imperials -= Calculator.CalcShipConstructionCostImperials(null, quantity, sc, urt);
+				seconds = 0;
+			}
+			var now = DateTime.Now;
+			var ship = new Ship { Id = NextId<Ship>(), UserId = user.Id, Type = sc.Type, Quantity = quantity, IsUnderConstruction = seconds > 0,
+				ConstructionStartDate = now, ConstructionEndDate = now.AddSeconds(seconds) };
+			repo.ShipRepo.AddOrUpdate(ship);
+			Push(user.Id, ship);
+			Push(user.Id, user);
+			return Reply.Ok((int)seconds);
+		}
+
+		/// <summary>
+		/// Scraps that many ships of a row and gives back the share the confirmation shows; a row
+		/// left empty is removed (sent with Quantity 0 and no owner).
+		/// </summary>
+		Reply DecommissionShip(User user, Ship ship, int quantity)
+		{
+			if (ship == null || ship.IsUnderConstruction || quantity <= 0 || quantity > ship.Quantity)
+			{
+				return Reply.Fail("Common.VerificationError");
+			}
+			var sc = repo.ShipComponentsRepo.GetByType(ship.Type);
+			var share = quantity * SharedConstants.ShipAndModuleDestroyReturnResourcesPercentage / 100f;
+			Pay(user, -(Calculator.CalcShipConstructionReqDarkMatter(ship, sc, null) * share), -(Calculator.CalcShipConstructionReqSilver(ship, sc, null) * share),
+				-(Calculator.CalcShipConstructionReqAlloys(ship, sc, null) * share), -(Calculator.CalcShipConstructionReqElectronics(ship, sc, null) * share),
+				-(Calculator.CalcShipConstructionReqHelium(ship, sc, null) * share));
+			ship.Quantity -= quantity;
+			if (ship.Quantity <= 0)
+			{
+				repo.ShipRepo.Delete(ship);
+				ship.UserId = 0;
+			}
+			Push(user.Id, ship);
+			Push(user.Id, user);
+			return Reply.Ok(quantity);
+		}
+
+		/// <summary>
+		/// The next level of a technology, with the checks of the panel's research buttons:
+		/// IsEnoughResourcesForTechnology, the required technology's level
+		/// (IsUserResearchedReqTechnologyToLevel), no other research (IsUserResearchingTech) and the
+		/// station level (IsHasRequiredBaseLvl); instant also needs the imperials.
+		/// </summary>
+		Reply ResearchTechnology(User user, Technology tech, bool isInstant)
+		{
+			if (tech == null)
+			{
+				return Reply.Fail("Common.ServerError");
+			}
+			var verification = new Verification(repo);
+			var urt = repo.UserResearchedTechnologyRepo.GetByUserAndTechId(user.Id, tech.Id);
+			if (!verification.IsEnoughResourcesForTechnology(tech, user, urt)
+				|| (tech.ReqTechnologyId.HasValue && !verification.IsUserResearchedReqTechnologyToLevel(user, tech))
+				|| verification.IsUserResearchingTech(user)
+				|| !Calculator.IsHasRequiredBaseLvl(tech, urt, repo.ModuleRepo.GetUserSpaceStationLevel(user.Id))
+				|| (isInstant && user.Imperials < Calculator.CalcTechResearchCostImperials(tech, urt)))
+			{
+				return Reply.Fail("Common.VerificationError");
+			}
+			Pay(user, Calculator.CalcTechResearchReqDarkMatter(tech, urt), Calculator.CalcTechResearchReqSilver(tech, urt), Calculator.CalcTechResearchReqAlloys(tech, urt),
+				Calculator.CalcTechResearchReqElectronics(tech, urt), Calculator.CalcTechResearchReqHelium(tech, urt));
+			var seconds = Calculator.CalcTechResearchTimeSec(tech, urt, Boosters(user, BonusType.DecreaseTechsResearchTime));
+			if (isInstant)
+			{
+				user.Imperials -= Calculator.CalcTechResearchCostImperials(tech, urt);
+				seconds = 0;
+			}
+			if (urt == null)
+			{
+				urt = new UserResearchedTechnology { UserId = user.Id, TechnologyId = tech.Id };
+				repo.UserResearchedTechnologyRepo.AddOrUpdate(urt);
+			}
+			var now = DateTime.Now;
+			urt.Level++;
+			urt.IsResearching = seconds > 0;
+			urt.ResearchStartDate = now;
+			urt.ResearchEndDate = now.AddSeconds(seconds);
+			Push(user.Id, urt);
+			Push(user.Id, user);
+			return Reply.Ok((int)seconds);
+		}
+
+		/// <summary>
+		/// Ends the constructions and research whose end date has passed (the repositories' own
+		/// queries) and pushes them to their owners.
+		/// </summary>
+		void FinishDue()
+		{
+			foreach (var module in repo.ModuleRepo.GetConstructionCompletedModules().ToList())
+			{
+				module.IsUnderConstruction = false;
+				Push(module.UserId, module);
+			}
+			foreach (var ship in repo.ShipRepo.GetConstructionCompletedShips().ToList())
+			{
+				ship.IsUnderConstruction = false;
+				Push(ship.UserId, ship);
+			}
+			foreach (var urt in repo.UserResearchedTechnologyRepo.GetResearchingCompleteTechnologies().ToList())
+			{
+				urt.IsResearching = false;
+				Push(urt.UserId, urt);
+			}
+		}
+
+		/// <summary>
+		/// Takes the resources from the user (negative amounts give them back).
+		/// </summary>
+		static void Pay(User user, double darkMatter, double silver, double alloys, double electronics, double helium)
+		{
+			user.DarkMatter -= darkMatter;
+			user.Silver -= silver;
+			user.Alloys -= alloys;
+			user.Electronics -= electronics;
+			user.Helium -= helium;
+		}
+
+		/// <summary>
+		/// The user's bonuses of a type, as the panels read them for the times they show.
+		/// </summary>
+		List<UserBonus> Boosters(User user, BonusType type)
+		{
+			return repo.UserBonusRepo.GetUserUserBonusesByType(user.Id, type).ToList();
+		}
+
+		/// <summary>
+		/// Starts a construction of that many seconds; 0 ends it at once.
+		/// </summary>
+		static void Start(Module module, double seconds)
+		{
+			var now = DateTime.Now;
+			module.IsUnderConstruction = seconds > 0;
+			module.ConstructionStartDate = now;
+			module.ConstructionEndDate = now.AddSeconds(seconds);
+		}
+
+		static void Place(Module module, int x, int y, ModuleRotation rotation)
+		{
+			module.CoordX = x;
+			module.CoordY = y;
+			module.Rotation = rotation;
 		}
 	}
 }
