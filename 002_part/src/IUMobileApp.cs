@@ -114,6 +114,7 @@ public static class IUMobileApp
             // The repositories read and write through the static entity dictionaries created just
             // above.
             Repo = new RepoContainer(new IUMoblieClientDbWorker());
+            CurrentTechType = TechnologyType.Fundamental;
             IsRequestInProgress = false;
             ChatOperationsEvents = new Queue<ChatEv>();
             InitLocalization();

@@ -1052,7 +1052,7 @@ public class ObjectInfoScript : MonoBehaviour
         // The image is made opaque here because Clean leaves it transparent.
         image.color = Color.white;
         image.sprite = Resources.Load<Sprite>("TechImages/" + tech.Name);
-        bnBuyCompleted.GetComponentInChildren<Text>().text = "TechInfo.InstantResearch".Localize();
+        bnBuyCompleted.GetComponentInChildren<Text>(true).text = "TechInfo.InstantResearch".Localize();
 
         bnBuyCompleted.onClick.SetListener(() =>
         {
@@ -1152,13 +1152,13 @@ public class ObjectInfoScript : MonoBehaviour
         makeBtnTime.gameObject.SetActive(isRequiredBaseLvl);
         if (isRequiredBaseLvl)
         {
-            bnMake.GetComponentInChildren<Text>().text = "TechInfo.Research".Localize();
-            bnBoost.GetComponentInChildren<Text>().text = "TechInfo.BoostResearch".Localize();
+            bnMake.GetComponentInChildren<Text>(true).text = "TechInfo.Research".Localize();
+            bnBoost.GetComponentInChildren<Text>(true).text = "TechInfo.BoostResearch".Localize();
         }
         else
         {
-            bnMake.GetComponentInChildren<Text>().text = ("TechInfo.ReqBaseLvl".Localize() + ": " + reqBaseLvl).AddColorToText(UnityConstants.RedIconColor);
-            bnBoost.GetComponentInChildren<Text>().text = ("TechInfo.ReqBaseLvl".Localize() + ": " + reqBaseLvl).AddColorToText(UnityConstants.RedIconColor);
+            bnMake.GetComponentInChildren<Text>(true).text = ("TechInfo.ReqBaseLvl".Localize() + ": " + reqBaseLvl).AddColorToText(UnityConstants.RedIconColor);
+            bnBoost.GetComponentInChildren<Text>(true).text = ("TechInfo.ReqBaseLvl".Localize() + ": " + reqBaseLvl).AddColorToText(UnityConstants.RedIconColor);
         }
         image.sprite = Resources.Load<Sprite>("TechImages/" + tech.Name);
 
