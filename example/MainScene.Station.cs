@@ -28,6 +28,7 @@ public partial class MainScene
         var cells = SharedConstants.ModulesMaxWidthAndHeightInCoord * 2 + 1;
         plane.AddComponent<BoxCollider>().size = new Vector3(cells, 0, cells);
         Key(s.CancelButton.GetComponentInChildren<Text>(true), "Common.Cancel");
+        Key(s.RotateButtonPrefab.GetComponentInChildren<Text>(true), "Modules.Rotate");
     }
 
     partial void FinishModules(Modules window)
@@ -77,8 +78,29 @@ public partial class MainScene
         Child(info.progressBar.gameObject, "Bar").AddComponent<LayoutElement>();
         Place(info.progressBar.gameObject, info.constructionTimeLeftTxt);
         Key(info.bnBack.GetComponentInChildren<Text>(true), "Common.Back");
+        Key(canvas.okNotificationDialog.bnOK.GetComponentInChildren<Text>(true), "Common.Ok");
+        Key(canvas.okNotificationDialog.bnCancel.GetComponentInChildren<Text>(true), "Common.Cancel");
         Key(info.bnDeepInfo.GetComponentInChildren<Text>(true), "ObjectInfo.DeepInfo");
         Key(info.bnConstructShip.GetComponentInChildren<Text>(true), "ModuleInfo.ConstructShip");
+        foreach (var row in rows)
+        {
+            Key(row.buyBtn.GetComponentInChildren<Text>(true), "ObjectInfo.Buy");
+        }
+        // The panel scales the first child of a ship's model.
+        foreach (var model in realtimeBattle.ShipPrefabs)
+        {
+            Child(model, "Model");
+        }
+        // The ship types the shipyard's button lists, one row each, unless the ships' part of the scene
+        // has put them there.
+        var ships = canvas.shipSelector.shipTypesContent;
+        if (ships.GetComponentsInChildren<ShipItem>(true).Length == 0)
+        {
+            foreach (ShipType type in System.Enum.GetValues(typeof(ShipType)))
+            {
+                Row<ShipItem>(ships, "ShipItem");
+            }
+        }
 
         // Each parameter of the detailed panel is a row of its label and its value.
         var deep = canvas.objectDeepInfo;

@@ -324,8 +324,8 @@ public class ObjectInfoScript : MonoBehaviour
 
         // Both buttons are expected to hold at least two Text children: the first is the label and
         // the second is the time or price.
-        Text[] makeBtnTexts = bnMake.GetComponentsInChildren<Text>();
-        Text[] impBtnTexts = bnBuyCompleted.GetComponentsInChildren<Text>();
+        Text[] makeBtnTexts = bnMake.GetComponentsInChildren<Text>(true);
+        Text[] impBtnTexts = bnBuyCompleted.GetComponentsInChildren<Text>(true);
 
         makeBtnTexts[0].text = "ModuleInfo.Construct".Localize();
         var boosters = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.DecreaseModulesConstructionTime).ToList();
