@@ -1157,8 +1157,8 @@ public class ObjectInfoScript : MonoBehaviour
         }
         else
         {
-            bnMake.GetComponentInChildren<Text>(true).text = ("TechInfo.ReqBaseLvl".Localize() + ": " + reqBaseLvl).AddColorToText(UnityConstants.RedIconColor);
-            bnBoost.GetComponentInChildren<Text>(true).text = ("TechInfo.ReqBaseLvl".Localize() + ": " + reqBaseLvl).AddColorToText(UnityConstants.RedIconColor);
+            bnMake.GetComponentInChildren<Text>().text = ("TechInfo.ReqBaseLvl".Localize() + ": " + reqBaseLvl).AddColorToText(UnityConstants.RedIconColor);
+            bnBoost.GetComponentInChildren<Text>().text = ("TechInfo.ReqBaseLvl".Localize() + ": " + reqBaseLvl).AddColorToText(UnityConstants.RedIconColor);
         }
         image.sprite = Resources.Load<Sprite>("TechImages/" + tech.Name);
 
