@@ -117,6 +117,8 @@ public partial class MainScene
     {
         // A queue slot shows the item's picture in its second Image.
         Child(window.bnCraftQueueItemPrefab.gameObject, "ItemImg").AddComponent<Image>();
+        // The progress bar's filled part.
+        Child(window.progressBar.gameObject, "Bar").AddComponent<LayoutElement>();
         // A recipe row: its background, the item's picture, its name and "needed (owned)".
         window.reqItemPrefab.AddComponent<Image>();
         Child(window.reqItemPrefab, "Img").AddComponent<Image>();
