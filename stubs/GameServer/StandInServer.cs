@@ -221,7 +221,7 @@ namespace GameServer
 				}
 			}
 
-			var handled = user == null ? null : HandleStation(code, user, arg) ?? HandleFleets(code, user, arg) ?? HandleCards(code, user, arg) ?? HandleAlliances(code, user, arg);
+			var handled = user == null ? HandleAlliances(code, null, arg) : HandleStation(code, user, arg) ?? HandleFleets(code, user, arg) ?? HandleCards(code, user, arg) ?? HandleAlliances(code, user, arg);
 			if (handled != null)
 			{
 				return handled;
@@ -424,6 +424,10 @@ namespace GameServer
 			if (type == typeof(User))
 			{
 				return repo.UserRepo.GetActiveUsers().Where(x => x.Id != user.Id).Select(x => PublicCopy(x, true)).ToList();
+			}
+			if (AllianceRows(type, user) != null)
+			{
+				return AllianceRows(type, user);
 			}
 			var rows = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(type));
 			var userId = type.GetProperty("UserId");

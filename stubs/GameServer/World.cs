@@ -56,7 +56,13 @@ namespace GameServer
 				new Bonus { Id = 1, Type = BonusType.DecreaseTechsResearchTime, Value = 10 },
 				new Bonus { Id = 2, Type = BonusType.IncreaseResourcesMining, Value = 10 },
 				new Bonus { Id = 3, Type = BonusType.IncreaseShipsHitpoints, Value = 5, DurationHour = 24 },
-				new Bonus { Id = 4, Type = BonusType.IncreaseNumOfMembersInAlliance, Value = 5, IsForAlliance = true }
+				new Bonus { Id = 4, Type = BonusType.IncreaseNumOfMembersInAlliance, Value = 5, IsForAlliance = true },
+				// The bonuses BonusRepo.GetAllianceBonuses gives the alliance types.
+				new Bonus { Id = 5, Type = BonusType.IncreaseResourcesMining, Value = 10, IsForAlliance = true },
+				new Bonus { Id = 6, Type = BonusType.DecreaseModulesConstructionTime, Value = 10, IsForAlliance = true },
+				new Bonus { Id = 7, Type = BonusType.IncreaseWeaponsDamage, Value = 10, IsForAlliance = true },
+				new Bonus { Id = 8, Type = BonusType.IncreaseShipsSpeed, Value = 10, IsForAlliance = true },
+				new Bonus { Id = 9, Type = BonusType.IncreaseShipsHitpoints, Value = 10, IsForAlliance = true }
 			};
 
 			// One root technology for each type; modules need the Modules root, ships the Ships root.
