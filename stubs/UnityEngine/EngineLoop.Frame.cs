@@ -181,6 +181,7 @@ namespace UnityEngine
 				case "click":
 				case "type":
 				case "toggle":
+				case "set":
 					string path = TakePath(ref rest);
 					if (path.Length == 0)
 						return "error: " + command + " needs a path";
@@ -193,6 +194,8 @@ namespace UnityEngine
 						return Click(target, path);
 					if (command == "type")
 						return TypeCommand(target, path, rest);
+					if (command == "set")
+						return SetCommand(target, path, rest);
 					return ToggleCommand(target, path);
 				case "tap":
 				case "press":
@@ -202,7 +205,7 @@ namespace UnityEngine
 				case "releaseat":
 					return PointerCommand(command.ToLowerInvariant(), rest);
 				default:
-					return "error: unknown command '" + command + "' (click PATH, type PATH TEXT, toggle PATH, tap|press|release PATH, tapat|pressat|releaseat X Y, show, wait SECONDS, quit)";
+					return "error: unknown command '" + command + "' (click PATH, type PATH TEXT, toggle PATH, set PATH VALUE, tap|press|release PATH, tapat|pressat|releaseat X Y, show, wait SECONDS, quit)";
 			}
 		}
 
@@ -403,6 +406,23 @@ namespace UnityEngine
 				return "error: '" + path + "' is not interactable";
 			field.text = text;
 			field.onEndEdit.Invoke(field.text);
+			return "";
+		}
+
+		/// <summary>A Slider's value (a number) or a Dropdown's value (an option's index), with its event.</summary>
+		static string SetCommand(GameObject target, string path, string text)
+		{
+			Selectable control = (Selectable)target.GetComponent<Slider>() ?? target.GetComponent<Dropdown>();
+			if (control == null)
+				return "error: no Slider or Dropdown at '" + path + "'";
+			if (!control.IsInteractable())
+				return "error: '" + path + "' is not interactable";
+			if (!float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float value))
+				return "error: set needs a number";
+			if (control is Slider slider)
+				slider.value = value;
+			else
+				((Dropdown)control).value = (int)value;
 			return "";
 		}
 
