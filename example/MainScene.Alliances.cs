@@ -1,5 +1,6 @@
 using Entities;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
@@ -47,5 +48,96 @@ public partial class MainScene
         Child(help.slider.gameObject, "MaxTxt").AddComponent<Text>();
         help.goBar.AddComponent<LayoutElement>();
         help.gameObject.SetActive(false);
+    }
+}
+
+/// <summary>
+/// The chat, guide, tutorial, settings and help parts of the scene: the guide panel on the main screen with the
+/// guide list and a guide's details, the tutorial's hints under TutorialManager (each with its text, saved under its
+/// own name), the settings' labels, the help window's one category, the mute button in the header.
+/// </summary>
+public partial class MainScene
+{
+    partial void FinishGuides()
+    {
+        var info = Window<GuideInfoWindow>(NewWindow("GuideInfo"), "GuideInfo");
+        var guides = Window<GuidesWindow>(NewWindow("Guides"), "Guides");
+        guides.guideInfoWindow = info;
+        // A guide row: its picture (the second Image), its number, caption and button label, in this order, and the button.
+        guides.guidePrefab.AddComponent<Image>();
+        Child(guides.guidePrefab, "img").AddComponent<Image>();
+        Child(guides.guidePrefab, "numTxt").AddComponent<Text>();
+        Child(guides.guidePrefab, "captionTxt").AddComponent<Text>();
+        NewButton(guides.guidePrefab, "bn", () => { });
+        Child(guides.categoryPrefab, "Text").AddComponent<Text>();
+
+        var panel = Child(canvas.gameObject, "GuideOnMainScreen");
+        panel.SetActive(false);
+        var onMain = panel.AddComponent<GuideOnMainScreen>();
+        onMain.guidesWindow = guides;
+        SceneManager.Fill(onMain);
+        panel.SetActive(true);
+
+        // The hints in their order per view; the ones without a window to wait for close on a tap on them.
+        var manager = Object.FindObjectOfType<TutorialManager>();
+        Hint<TResources>(manager, TutorialScene.SpaceStation, 1, true);
+        Hint<TModules>(manager, TutorialScene.SpaceStation, 2, false);
+        Hint<TTechs>(manager, TutorialScene.SpaceStation, 3, false);
+        Hint<TShips>(manager, TutorialScene.SpaceStation, 4, false);
+        Hint<TChat>(manager, TutorialScene.SpaceStation, 5, false);
+        Hint<TSettings>(manager, TutorialScene.SpaceStation, 6, false);
+        Hint<TMap>(manager, TutorialScene.SpaceStation, 7, false);
+        Hint<TYou>(manager, TutorialScene.Map, 1, true);
+        Hint<TEnemy>(manager, TutorialScene.Map, 2, true);
+        Hint<TMapLegend>(manager, TutorialScene.Map, 3, true);
+    }
+
+    static T Hint<T>(TutorialManager manager, TutorialScene scene, float priority, bool closeOnTap) where T : TutorialBaseItem
+    {
+        var name = typeof(T).Name.Substring(1);
+        var go = Child(manager.gameObject, typeof(T).Name);
+        go.SetActive(false);
+        var hint = go.AddComponent<T>();
+        hint.Scene = scene;
+        hint.Priority = priority;
+        hint.IdToSave = name;
+        Key(Child(go, "Text").AddComponent<Text>(), "Tutorial." + name);
+        if (closeOnTap)
+        {
+            hint.clickAreaToClose = (RectTransform)Child(go, "closeArea").transform;
+        }
+        return hint;
+    }
+
+    partial void FinishSettings(Settings window)
+    {
+        Key(window.bnWriteQuestion.GetComponentInChildren<Text>(true), "Settings.AskQuestion");
+        foreach (var toggle in window.pagesContainer.GetComponentsInChildren<Toggle>(true))
+        {
+            Key(toggle.GetComponentInChildren<Text>(true), "Settings." + toggle.name);
+        }
+        foreach (var slider in window.pagesContainer.GetComponentsInChildren<Slider>(true))
+        {
+            Key(slider.transform.parent.Find("Label").GetComponent<Text>(), "Settings." + slider.name);
+        }
+        // Help about the settings opens by itself the first time they open.
+        window.gameObject.AddComponent<ShowHelp>().helpCategory = HelpCategory.Help;
+
+        var help = canvas.help;
+        var scroll = Child(help.gameObject, "helpButtonsScroll").AddComponent<ScrollRect>();
+        help.helpButtonsContent.transform.SetParent(scroll.transform, false);
+        var page = Child(help.currentContent, "HelpPage");
+        Key(page.AddComponent<Text>(), "Help.Help");
+        var category = NewButton(help.helpButtonsContent, "HelpBtn", () => { }).gameObject.AddComponent<HelpCategoryBtn>();
+        category.Category = HelpCategory.Help;
+        category.helpContentItemToShow = page;
+        Key(category.GetComponentInChildren<Text>(true), "HelpCategory.Help");
+        help.showNextTimeTgl.onValueChanged.AddListener(help.OnIsShowNextTimeValueChanged);
+        help.askQuestionBtn.onClick.AddListener(help.OnAskQuestionBtnClick);
+        Key(help.askQuestionBtn.GetComponentInChildren<Text>(true), "Settings.AskQuestion");
+        Key(help.backBtn.GetComponentInChildren<Text>(true), "Common.GoBack");
+        help.gameObject.SetActive(false);
+
+        NewButton(canvas.header, "muteBtn", () => { }).gameObject.AddComponent<MuteButton>();
     }
 }
