@@ -172,7 +172,8 @@ public class TutorialManager : Singleton<TutorialManager>
         current = tutorialToShow;
         currentScene = tutorialToShow.Scene;
 
-        if (orderedTutorials.Count == 0 && eventTutorials.Count == 0)
+        // The hint shown stays in its list until it is done: showing the last one tells the server.
+        if (orderedTutorials.Count + eventTutorials.Count == 1)
         {
             PhotonClient.Instance.SendRequest<bool>(RequestCode.SetTutorialIsDone, null);
             isTutorialDone = true;
