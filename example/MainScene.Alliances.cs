@@ -135,7 +135,7 @@ public partial class MainScene
         help.showNextTimeTgl.onValueChanged.AddListener(help.OnIsShowNextTimeValueChanged);
         help.askQuestionBtn.onClick.AddListener(help.OnAskQuestionBtnClick);
         Key(help.askQuestionBtn.GetComponentInChildren<Text>(true), "Settings.AskQuestion");
-        Key(help.backBtn.GetComponentInChildren<Text>(true), "Common.GoBack");
+        Key(help.backBtn.GetComponentInChildren<Text>(true), "Help.Back");
         help.gameObject.SetActive(false);
 
         NewButton(canvas.header, "muteBtn", () => { }).gameObject.AddComponent<MuteButton>();

@@ -148,7 +148,7 @@ namespace GameServer
 			}
 			if (user.Imperials < SharedConstants.JoinAllianceCostImp)
 			{
-				return Reply.Fail("Common.NotEnoughImperials");
+				return Reply.Fail("Alliances.NotEnoughImperials");
 			}
 			user.Imperials -= SharedConstants.JoinAllianceCostImp;
 			if (alliance.Type == AllianceType.Anarchy)
@@ -194,7 +194,7 @@ namespace GameServer
 				: SharedConstants.DictatorshipAllianceCostImp;
 			if (user.Imperials < cost)
 			{
-				return Reply.Fail("Common.NotEnoughImperials");
+				return Reply.Fail("Alliances.NotEnoughImperials");
 			}
 			user.Imperials -= cost;
 			var alliance = new Alliance { Id = NextId<Alliance>(), Name = name.Trim(), Type = type, Language = language, EstablishmentDate = DateTime.Now };
@@ -323,7 +323,7 @@ namespace GameServer
 			}
 			if (user.DarkMatter < amounts[0] || user.Silver < amounts[1] || user.Alloys < amounts[2] || user.Electronics < amounts[3] || user.Helium < amounts[4])
 			{
-				return Reply.Fail("Common.NotEnoughResources");
+				return Reply.Fail("Alliances.NotEnoughResources");
 			}
 			user.DarkMatter -= amounts[0];
 			user.Silver -= amounts[1];
