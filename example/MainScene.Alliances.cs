@@ -63,6 +63,7 @@ public partial class MainScene
         var info = Window<GuideInfoWindow>(NewWindow("GuideInfo"), "GuideInfo");
         var guides = Window<GuidesWindow>(NewWindow("Guides"), "Guides");
         guides.guideInfoWindow = info;
+        info.refInfoWindow.gameObject.SetActive(false);
         // A guide row: its picture (the second Image), its number, caption and button label, in this order, and the button.
         guides.guidePrefab.AddComponent<Image>();
         Child(guides.guidePrefab, "img").AddComponent<Image>();
@@ -138,6 +139,11 @@ public partial class MainScene
         Key(help.backBtn.GetComponentInChildren<Text>(true), "Help.Back");
         help.gameObject.SetActive(false);
 
-        NewButton(canvas.header, "muteBtn", () => { }).gameObject.AddComponent<MuteButton>();
+        // The referral window help opens is a window of its own, closed at the start.
+        help.refInfoWin.gameObject.SetActive(false);
+
+        var mute = NewButton(canvas.header, "muteBtn", () => { });
+        mute.gameObject.AddComponent<MuteButton>();
+        Key(mute.GetComponentInChildren<Text>(true), "Settings.Mute");
     }
 }
