@@ -12,12 +12,13 @@ public partial class MainScene
 {
     partial void FinishAlliances(Alliances window)
     {
-        // The rows in their order: research, embassy (to join); research, congress (to found).
+        // The rows in their order: research, embassy (to join); research, congress (to found). The rows' own
+        // listener (set in their Awake) does nothing without an action, so the scene file holds these.
         var rows = window.allianceRequirements.GetComponentsInChildren<AllianceRequirementItem>(true);
-        rows[0].actionBtn.onClick.AddListener(window.OnResearchAlliancesTechBtnClick);
-        rows[1].actionBtn.onClick.AddListener(window.OnBuildEmbassyModuleBtnClick);
-        rows[2].actionBtn.onClick.AddListener(window.OnResearchAlliancesTechBtnClick);
-        rows[3].actionBtn.onClick.AddListener(window.OnBuildCongressModuleBtnClick);
+        rows[0].actionBtn.onClick.AddPersistentListener(window.OnResearchAlliancesTechBtnClick);
+        rows[1].actionBtn.onClick.AddPersistentListener(window.OnBuildEmbassyModuleBtnClick);
+        rows[2].actionBtn.onClick.AddPersistentListener(window.OnResearchAlliancesTechBtnClick);
+        rows[3].actionBtn.onClick.AddPersistentListener(window.OnBuildCongressModuleBtnClick);
 
         // The list of alliances to join, the own alliance's members, and the rows of the alliance type's bonuses;
         // the vote buttons stay outside the poll panel (InitUI labels them while it is off).
