@@ -59,6 +59,16 @@ public partial class MainScene
 /// </summary>
 public partial class MainScene
 {
+    partial void FinishChat()
+    {
+        // An invitation shows in its panel with the buttons to accept or decline it.
+        var invites = chatClient.m_InviteManager;
+        Place(invites.invitePanel, invites.inviteTxt, invites.bnAccept, invites.bnDecline);
+        Key(invites.bnAccept.GetComponentInChildren<Text>(true), "Chat.Accept");
+        Key(invites.bnDecline.GetComponentInChildren<Text>(true), "Chat.Decline");
+        invites.invitePanel.SetActive(false);
+    }
+
     partial void FinishGuides()
     {
         var info = Window<GuideInfoWindow>(NewWindow("GuideInfo"), "GuideInfo");

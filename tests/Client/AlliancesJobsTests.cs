@@ -213,6 +213,26 @@ namespace Tests.Client
         }
 
         [Fact]
+        public void AnInvitationToAPrivateRoomIsAccepted_AndItsMessagesReachTheInvited()
+        {
+            Start();
+            GameServerRun.Do("click MainCanvas/menu/ChatBtn");
+            bob.Request(RequestCode.ChatOperation, (int)ChatOperations.InvitePlayerToPrivateChannelRequest, new object[] { name });
+            run.Settle();
+            Assert.Equal(bob.Name + " invites you to Private", Text("ChatClient1/m_InviteManager/invitePanel/inviteTxt"));
+            GameServerRun.Do("click ChatClient1/m_InviteManager/invitePanel/bnAccept");
+            run.Settle();
+            Assert.Contains(bob.Chat(ChatEvents.UserEnterRoomP), x => (int)x[0] == 1 && (string)x[1] == name);
+
+            bob.Request(RequestCode.ChatOperation, (int)ChatOperations.PrivateSendMessageRequest, new object[] { 1, "Just us" });
+            run.Settle();
+            var room = GameObject.Find("ChatClient1/m_ChatPanel").GetComponentsInChildren<UIChatWindow1>(true).Single(x => x.GetRoomType() == RoomType.Private);
+            Assert.Equal("Just us", room.GetComponentsInChildren<UIMessage1>(true).Single().messageTxt.text);
+            Assert.Empty(GameObject.Find("ChatClient1/m_ChatPanel").GetComponentsInChildren<UIChatWindow1>(true)
+                .Single(x => x.GetRoomType() == RoomType.Public).GetComponentsInChildren<UIMessage1>(true));
+        }
+
+        [Fact]
         public void AGuidesRewardIsTaken_AndTheLastHintShownTellsTheServerTheTutorialIsDone()
         {
             foreach (var hint in new[] { "Resources", "Modules", "Techs", "Ships", "Chat", "Settings", "You", "Enemy", "MapLegend" })
