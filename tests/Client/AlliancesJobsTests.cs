@@ -149,7 +149,7 @@ namespace Tests.Client
         }
 
         [Fact]
-        public void TheFounderVotesNo_AndSendsAMemberResources_WithinTheTradeCentresCap()
+        public void TheFounderVotesNo_SendsAMemberResources_AndRemovesHim()
         {
             Start(ModuleType.Congress, ModuleType.TradeCenter);
             // The player founded a democracy before this start.
@@ -184,6 +184,12 @@ namespace Tests.Client
             var help = Assert.Single(IUMobileApp.Repo.UserHelpRepo.GetCurrentHelpsSendedFromUser(IUMobileApp.User.Id));
             Assert.Equal(500, help.Silver);
             Assert.Equal(10000 - 500, IUMobileApp.User.Silver);
+
+            GameServerRun.Do("click MainCanvas/Alliances/allianceMembers/membersContent/allianceMemberItemPrefab(Clone)#" + Array.FindIndex(rows, x => x.id == bob.Id) + "/kickBtn");
+            GameServerRun.Do("click MainCanvas/okNotificationDialog/bnOK");
+            run.Settle();
+            Assert.Null(Data.UserRepo.GetById(bob.Id).AllianceId);
+            Assert.Single(GameObject.Find("MainCanvas/Alliances/allianceMembers/membersContent").GetComponentsInChildren<AllianceMemberItem>());
         }
 
         [Fact]
