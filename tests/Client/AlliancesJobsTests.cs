@@ -195,13 +195,15 @@ namespace Tests.Client
         [Fact]
         public void AChatMessageFromOnePlayerReachesTheOther_AndABanBlocksTheInput()
         {
+            bob.Request(RequestCode.ChatOperation, (int)ChatOperations.PublicSendMessageRequest, new object[] { SharedConstants.MainChatRoomName, "Earlier" });
             Start();
             GameServerRun.Do("click MainCanvas/menu/ChatBtn");
             run.Settle();
             bob.Request(RequestCode.ChatOperation, (int)ChatOperations.PublicSendMessageRequest, new object[] { SharedConstants.MainChatRoomName, "Hello from Bob" });
             run.Settle();
+            // The room's history comes when the window joins it, then the new message.
             var window = GameObject.Find("ChatClient1/m_ChatPanel/ChatWindow(Clone)");
-            Assert.Equal("Hello from Bob", window.GetComponentsInChildren<UIMessage1>().Single().messageTxt.text);
+            Assert.Equal(new[] { "Earlier", "Hello from Bob" }, window.GetComponentsInChildren<UIMessage1>().Select(x => x.messageTxt.text));
             // The window asks for the room's users a second after it joins.
             GameServerRun.RunUntil(() => Text("ChatClient1/m_ChatPanel/ChatWindow(Clone)/m_PlayersList/usersCountTxt") == "2");
 
@@ -227,12 +229,15 @@ namespace Tests.Client
             run.Settle();
             Assert.Equal(bob.Name + " invites you to Private", Text("ChatClient1/m_InviteManager/invitePanel/inviteTxt"));
             GameServerRun.Do("click ChatClient1/m_InviteManager/invitePanel/bnAccept");
-            run.Settle();
+            // The private room's tab; its window shown asks for the room's users a second after joining.
+            GameServerRun.RunUntil(() => GameObject.Find("ChatClient1/ChatTabs").GetComponentsInChildren<Button>().Length == 2);
+            GameServerRun.Do("click ChatClient1/ChatTabs/ChatTab(Clone)#1");
+            var room = GameObject.Find("ChatClient1/m_ChatPanel").GetComponentsInChildren<UIChatWindow1>(true).Single(x => x.GetRoomType() == RoomType.Private);
+            GameServerRun.RunUntil(() => room.GetComponentsInChildren<UIPlayer1>(true).Length == 2);
             Assert.Contains(bob.Chat(ChatEvents.UserEnterRoomP), x => (int)x[0] == 1 && (string)x[1] == name);
 
             bob.Request(RequestCode.ChatOperation, (int)ChatOperations.PrivateSendMessageRequest, new object[] { 1, "Just us" });
             run.Settle();
-            var room = GameObject.Find("ChatClient1/m_ChatPanel").GetComponentsInChildren<UIChatWindow1>(true).Single(x => x.GetRoomType() == RoomType.Private);
             Assert.Equal("Just us", room.GetComponentsInChildren<UIMessage1>(true).Single().messageTxt.text);
             Assert.Empty(GameObject.Find("ChatClient1/m_ChatPanel").GetComponentsInChildren<UIChatWindow1>(true)
                 .Single(x => x.GetRoomType() == RoomType.Public).GetComponentsInChildren<UIMessage1>(true));
