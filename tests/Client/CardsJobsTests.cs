@@ -20,9 +20,11 @@ namespace Tests.Client
     {
         readonly GameServerRun run = new GameServerRun(Seed);
 
+        /// <summary>The chat events these screens never read (no chat window opens) are not left to the next test.</summary>
         public void Dispose()
         {
             run.Dispose();
+            IUMobileApp.ChatOperationsEvents.Clear();
         }
 
         static void Seed(GameServer.MemoryDbWorker db)
