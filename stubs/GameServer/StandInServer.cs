@@ -99,6 +99,7 @@ namespace GameServer
 		public void Dispose()
 		{
 			listener?.Stop();
+			ticker?.Dispose();
 			lock (clients)
 			{
 				clients.ForEach(c => c.Dispose());
