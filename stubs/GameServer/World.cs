@@ -56,7 +56,8 @@ namespace GameServer
 				new Bonus { Id = 1, Type = BonusType.DecreaseTechsResearchTime, Value = 10 },
 				new Bonus { Id = 2, Type = BonusType.IncreaseResourcesMining, Value = 10 },
 				new Bonus { Id = 3, Type = BonusType.IncreaseShipsHitpoints, Value = 5, DurationHour = 24 },
-				new Bonus { Id = 4, Type = BonusType.IncreaseNumOfMembersInAlliance, Value = 5, IsForAlliance = true }
+				new Bonus { Id = 4, Type = BonusType.IncreaseNumOfMembersInAlliance, Value = 5, IsForAlliance = true },
+				new Bonus { Id = 5, Type = BonusType.AbilityToCreateCompanyFleetType, Value = 1 }
 			};
 
 			// One root technology for each type; modules need the Modules root, ships the Ships root.
@@ -68,7 +69,7 @@ namespace GameServer
 					Id = (int)type,
 					Name = "Technology." + type,
 					Type = type,
-					ProvidedBonusId = type == TechnologyType.Fundamental ? (int?)1 : null,
+					ProvidedBonusId = type == TechnologyType.Fundamental ? (int?)1 : type == TechnologyType.Ships ? (int?)5 : null,
 					ResearchTimeSec = 600,
 					RatingPts = 10,
 					InstantResearchCostImp = Calculator.CalcAnyObjectCostImperials(600),

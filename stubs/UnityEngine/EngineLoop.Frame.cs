@@ -397,6 +397,16 @@ namespace UnityEngine
 		static string TypeCommand(GameObject target, string path, string text)
 		{
 			InputField field = target.GetComponent<InputField>();
+			Selectable picker = (Selectable)target.GetComponent<Slider>() ?? target.GetComponent<Dropdown>();
+			if (field == null && picker != null && picker.IsInteractable() && float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float number))
+			{
+				// A slider dragged to the number (its release is a tap), a dropdown's option picked by its index.
+				if (picker is Slider slider)
+					slider.value = number;
+				else
+					((Dropdown)picker).value = (int)number;
+				return "";
+			}
 			if (field == null)
 				return "error: no InputField at '" + path + "'";
 			if (!field.IsInteractable())
