@@ -493,6 +493,12 @@ public class PhotonClient : IPhotonPeerListener {
 						Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, typeof(Entities.Poll).Name);
                         Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, typeof(UserPoll).Name);
                         break;
+                    case RequestCode.AssignShipToFleet: case RequestCode.DisbandFleet: case RequestCode.SetShipTacticsPosition:
+                        // The server removes emptied rows, which no push can tell: the lists are read again.
+                        Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, typeof(Fleet).Name);
+                        Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, typeof(Ship).Name);
+                        Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, typeof(ShipTacticsPosition).Name);
+                        break;
 					case RequestCode.ApplyCard:
 						Instance.SendRequest<User>(RequestCode.GetUser, null);
 						Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, typeof(UserBonus).Name);
