@@ -32,4 +32,33 @@ public partial class MainScene
             rect.localPosition = new Vector3(70 * (i % 8 - 3.5f), 100 - 70 * (i / 8), 0);
         }
     }
+
+    partial void FinishMap()
+    {
+        // A tap on the map's empty space is a ray that hits the panel under the galaxies (map units: game units / 10).
+        var hitPanel = Child(map.gameObject, "HitPanel").AddComponent<BoxCollider>();
+        hitPanel.center = new Vector3(500, 250, 1);
+        hitPanel.size = new Vector3(4000, 4000, 0.1f);
+
+        var star = map.starInfo;
+        star.setDestinationBtn.onClick.AddListener(star.OnSetDestinationBtnClick);
+        Key(NewButton(star.gameObject, "backBtn", star.OnGoBackBtnClick).GetComponentInChildren<UnityEngine.UI.Text>(true), "Common.GoBack");
+        // A row of the star's objects: its background and its icon, and the name.
+        var item = star.spaceObjectItemPrefab;
+        item.AddComponent<UnityEngine.UI.Image>();
+        Child(item, "Icon").AddComponent<UnityEngine.UI.Image>();
+        Child(item, "Name").AddComponent<UnityEngine.UI.Text>();
+        Keep(item);
+    }
+
+    partial void FinishBattle()
+    {
+        // The battle screen opens through its Show; the scene keeps it closed.
+        realtimeBattle.gameObject.SetActive(false);
+        var result = realtimeBattle.BattleResultModal;
+        var closeBtn = NewButton(result.gameObject, "closeBtn", result.OnCloseBtnClick);
+        Object.Destroy(closeBtn.GetComponentInChildren<UnityEngine.UI.Text>(true).gameObject);
+        Place(closeBtn.gameObject, result.closeBtnTxt);
+        Keep(result.battleLossItemPrefab.gameObject);
+    }
 }
