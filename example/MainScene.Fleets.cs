@@ -55,10 +55,32 @@ public partial class MainScene
     {
         // The battle screen opens through its Show; the scene keeps it closed.
         realtimeBattle.gameObject.SetActive(false);
+        // Each ship's health label is a copy of this prefab.
+        Child(realtimeBattle.HealthPrefab, "Text").AddComponent<UnityEngine.UI.Text>();
+        Keep(realtimeBattle.HealthPrefab, realtimeBattle.SelectionPrefab, realtimeBattle.damageRadiusPrefab, realtimeBattle.armourRadiusPrefab);
+        // The bars' fill, and one toggle per own fleet in the battle (at most MaxFleets).
+        realtimeBattle.youBar.gameObject.AddComponent<UnityEngine.UI.LayoutElement>();
+        realtimeBattle.enemyBar.gameObject.AddComponent<UnityEngine.UI.LayoutElement>();
+        for (int i = 0; i < SharedLib.SharedConstants.MaxFleets; i++)
+        {
+            var toggle = Child(realtimeBattle.UIPlace, "fleetToggle" + i).AddComponent<UnityEngine.UI.Toggle>();
+            Child(toggle.gameObject, "Label").AddComponent<UnityEngine.UI.Text>();
+            toggle.gameObject.SetActive(false);
+            realtimeBattle.bnSelectFleets.Add(toggle);
+        }
+        // A ship is tapped on its model.
+        realtimeBattle.ShipPrefabs.ForEach(x => x.AddComponent<SphereCollider>());
         var result = realtimeBattle.BattleResultModal;
         var closeBtn = NewButton(result.gameObject, "closeBtn", result.OnCloseBtnClick);
         Object.Destroy(closeBtn.GetComponentInChildren<UnityEngine.UI.Text>(true).gameObject);
         Place(closeBtn.gameObject, result.closeBtnTxt);
         Keep(result.battleLossItemPrefab.gameObject);
+        // Each side's losses scroll in a view of their own.
+        foreach (var content in new[] { result.attackerLossContent, result.defenderLossContent })
+        {
+            var view = Child(result.gameObject, content.name + "View");
+            view.AddComponent<UnityEngine.UI.ScrollRect>();
+            content.transform.SetParent(view.transform, false);
+        }
     }
 }

@@ -108,7 +108,7 @@ public class RealtimeBattleScript : MonoBehaviour
                         enemyBarLayoutElement = enemyBar.GetComponent<LayoutElement>();
                         canvas = FindObjectOfType<MainCanvas>();
                         canvas.CloseWindows();
-                        canvas.spaceStationModalWindow.GetComponentInChildren<SpaceStation>().ShowForUser(null, -1);
+                        canvas.spaceStationModalWindow.GetComponentInChildren<SpaceStation>(true).ShowForUser(null, -1);
                         gameObject.SetActive(true);
                         prevFleetsInBattlesIds.Clear();
                     }

@@ -72,6 +72,11 @@ namespace GameServer
 					var battle = battles.Values.FirstOrDefault(b => b.Fleets.Any(f => f.UserId == user.Id && (fleetId == null || f.FleetId == fleetId)));
 					return Reply.Ok(battle == null ? new[] { string.Empty, "0" } : new[] { battle.Id, ((int)(battle.SecondsLeft / timeScale)).ToString() });
 				case RequestCode.IWantBattleData:
+					if (!Convert.ToBoolean(arg(1)) && !battles.ContainsKey(Convert.ToString(arg(0)) ?? string.Empty))
+					{
+						// Leaving the screen of a battle that has ended.
+						return Reply.Ok(true);
+					}
 					return BattleOrder(user, arg, f =>
 					{
 						f.IsWantData = Convert.ToBoolean(arg(1));
@@ -91,8 +96,9 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Fleets are seen by every player (the map draws them all), with the ships in them; the
-		/// tactics positions are the user's ships'. Other types are left to the other handlers.
+		/// Fleets are seen by every player (the map draws them all), with the ships in them, and so
+		/// are the stations; the tactics positions are the user's ships'. Other types are left to
+		/// the other handlers.
 		/// </summary>
 		Reply FleetRows(string typeName, User user)
 		{
@@ -103,6 +109,11 @@ namespace GameServer
 			if (typeName == typeof(Ship).Name)
 			{
 				return Reply.Ok(db.Table<Ship>().Where(x => x.UserId == user.Id || x.FleetId != null).ToList());
+			}
+			if (typeName == typeof(Module).Name)
+			{
+				// The map labels every station and fleet with its owner's station level.
+				return Reply.Ok(db.Table<Module>().Where(x => x.UserId == user.Id || x.Type == ModuleType.SpaceStation).ToList());
 			}
 			if (typeName == typeof(ShipTacticsPosition).Name)
 			{
