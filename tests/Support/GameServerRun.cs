@@ -22,9 +22,16 @@ namespace TestSupport
         readonly GameServer.StandInServer server;
 
         /// <summary>Another run may hold the port for a moment (a server being stopped): retried for a while.</summary>
-        public GameServerRun()
+        public GameServerRun(Action<GameServer.MemoryDbWorker> seed = null)
         {
             ProtobufSerializer.SetTypeModel(new ProtobufTypeModel());
+            if (seed != null)
+            {
+                // The data file the server starts from: the stand-in's world and the rows the test puts in.
+                var db = new GameServer.MemoryDbWorker(GameServer.World.CreateFixedTables());
+                seed(db);
+                db.SaveTables(dataPath, SharedSettings.UserRelatedEntities);
+            }
             var clock = Stopwatch.StartNew();
             while (true)
             {

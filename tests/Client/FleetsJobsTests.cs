@@ -1,0 +1,169 @@
+using System;
+using System.Linq;
+using Entities;
+using SharedLib;
+using TestSupport;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests.Client
+{
+    /// <summary>
+    /// The fleet, tactics, map and battle jobs as the start program runs them, typed in, against the game
+    /// server stand-in. Its data holds two players: Alice with ships at her station and the bonus for a
+    /// Company fleet, and Bob, whose fleet is at Alice's star.
+    /// </summary>
+    [Collection("Client")]
+    public class FleetsJobsTests : IDisposable
+    {
+        readonly GameServerRun run;
+
+        public FleetsJobsTests()
+        {
+            // A battle of 15 minutes lasts 9 seconds.
+            Environment.SetEnvironmentVariable("GAME_SERVER_TIME_SCALE", "100");
+            run = new GameServerRun(Seed);
+            IUMobileSettings.IUUserName = "Alice";
+            IUMobileSettings.PreferedLanguage = Langs.English;
+            IUMobileApp.IsDataLoaded = false;
+            IUMobileApp.User = null;
+            IUMobileApp.CurrentFleetId = 0;
+            Program.DefineScenes();
+            SceneManager.LoadScene("Login");
+            run.Settle();
+            GameServerRun.Do("click LoginCanvas/buttons/startGameBtn");
+            GameServerRun.RunUntil(() => SceneManager.GetActiveScene().name == "Main" && IUMobileApp.IsDataLoaded && run.Logged("-> GetUser ") > 0);
+            run.Settle();
+        }
+
+        public void Dispose()
+        {
+            run.Dispose();
+            Environment.SetEnvironmentVariable("GAME_SERVER_TIME_SCALE", null);
+        }
+
+        static void Seed(GameServer.MemoryDbWorker db)
+        {
+            var star = db.Table<Star>()[0];
+            foreach (var name in new[] { "Alice", "Bob" })
+            {
+                var id = db.Table<User>().Count + 1;
+                var home = db.Table<Star>()[id - 1];
+                db.Table<User>().Add(new User { Id = id, Name = name, GalaxyId = home.GalaxyId, StarId = home.Id, CoordX = home.CoordX, CoordY = home.CoordY,
+                    ProtectionEndDate = DateTime.Now.AddDays(1), RegistrationDate = DateTime.Now, LastLoginDate = DateTime.Now });
+                db.Table<Module>().Add(new Module { Id = id, UserId = id, Type = ModuleType.SpaceStation, Level = 1 });
+            }
+            db.Table<Ship>().Add(new Ship { Id = 1, UserId = 1, Type = ShipType.ScoutLS, Quantity = 10 });
+            db.Table<UserBonus>().Add(new UserBonus { Id = 1, UserId = 1, BonusId = db.Table<Bonus>().First(x => x.Type == BonusType.AbilityToCreateCompanyFleetType).Id, CurrentBonusValue = 1 });
+            db.Table<Fleet>().Add(new Fleet { Id = 1, UserId = 2, Name = "Raiders", FleetType = FleetType.Company, GalaxyId = star.GalaxyId, StarId = star.Id, CoordX = star.CoordX, CoordY = star.CoordY, Speed = 100 });
+            db.Table<Ship>().Add(new Ship { Id = 2, UserId = 2, FleetId = 1, Type = ShipType.ScoutBL, Quantity = 2 });
+        }
+
+        static string Label(string path)
+        {
+            return GameObject.Find(path).GetComponentInChildren<Text>(true).text;
+        }
+
+        /// <summary>Forms a Company fleet "Alpha", picks it and moves six scouts into it.</summary>
+        void FormAlphaWithSixScouts()
+        {
+            GameServerRun.Do("click MainCanvas/menu/ShipsBtn");
+            GameServerRun.Do("click MainCanvas/Ships/formFleetBtn");
+            GameServerRun.Do("type MainCanvas/formFleet/fleetNameInp Alpha");
+            GameServerRun.Do("click MainCanvas/formFleet/formBtn");
+            run.Settle();
+            GameServerRun.Do("type MainCanvas/Ships/fleetDropdown 1");
+            GameServerRun.Do("type MainCanvas/Ships/fleetShipsContent/ShipInFleetItem/quantitySlider 6");
+            GameServerRun.Do("tap MainCanvas/Ships/fleetShipsContent/ShipInFleetItem/quantitySlider");
+            run.Settle();
+        }
+
+        [Fact]
+        public void ShipsMoveIntoAFormedFleet_WhichIsDisbandedOnlyOnceEmpty()
+        {
+            FormAlphaWithSixScouts();
+            Assert.Equal(1, run.Logged("-> FormFleet True"));
+            Assert.Equal(1, run.Logged("<- AssignShipToFleet {0: \"" + PhotonClient.Instance.SessionGuid + "\", 1: 0, 2: 2, 3: 6}"));
+            Assert.Equal("6", Label("MainCanvas/Ships/shipValTxt"));
+            // A fleet with ships in it: CanDisbandFleet refuses, and the button says why.
+            Assert.False(GameObject.Find("MainCanvas/Ships/disbandFleedBtn").GetComponent<Button>().interactable);
+            Assert.Equal(UnityUtils.Localize("Verification.CantDisbandFleetWithShips"), Label("MainCanvas/Ships/disbandFleedBtn"));
+
+            GameServerRun.Do("type MainCanvas/Ships/fleetShipsContent/ShipInFleetItem/quantitySlider 0");
+            GameServerRun.Do("tap MainCanvas/Ships/fleetShipsContent/ShipInFleetItem/quantitySlider");
+            run.Settle();
+            GameServerRun.Do("click MainCanvas/Ships/disbandFleedBtn");
+            run.Settle();
+            Assert.Equal(1, run.Logged("-> DisbandFleet True"));
+            Assert.Empty(IUMobileApp.Repo.FleetRepo.GetUserFleets(IUMobileApp.User.Id));
+            Assert.Equal(10, IUMobileApp.Repo.ShipRepo.GetById(1).Quantity);
+        }
+
+        [Fact]
+        public void TacticsArePlacedAutomatically_ThenMovedAndCut()
+        {
+            FormAlphaWithSixScouts();
+            GameServerRun.Do("click MainCanvas/Ships/changeFleetTacticsBtn");
+            GameServerRun.Do("click MainCanvas/shipsTactics/autoTacticsBtn");
+            run.Settle();
+            Assert.Equal("6", Label("MainCanvas/shipsTactics/WavesRows/Cell4/quantityTxt"));
+
+            // A press on the cell and a release on another moves the ships there.
+            GameServerRun.Do("tap MainCanvas/shipsTactics/WavesRows/Cell4");
+            GameServerRun.Do("press MainCanvas/shipsTactics/WavesRows/Cell4");
+            GameServerRun.Do("release MainCanvas/shipsTactics/WavesRows/Cell10");
+            run.Settle();
+            GameServerRun.Do("type MainCanvas/shipsTactics/slider 4");
+            GameServerRun.Do("tap MainCanvas/shipsTactics/slider");
+            run.Settle();
+            var position = IUMobileApp.Repo.ShipTacticsPositionRepo.GetShipsTacticsByFleet(IUMobileApp.User.Id, IUMobileApp.CurrentFleetId).Single();
+            Assert.Equal(new[] { 1, 2, 4 }, new[] { position.WaveRowIndex, position.WaveColumnIndex, (int)position.Quantity });
+            Assert.Null(GameObject.Find("MainCanvas/shipsTactics/WavesRows/Cell4/img"));
+            Assert.Equal("2", Label("MainCanvas/shipsTactics/shipsInFleetPanel/" + position.ShipId + "/quantityTxt"));
+        }
+
+        [Fact]
+        public void TheStationIsSentToATappedPoint_AndAStarShowsItsDetails()
+        {
+            GameServerRun.Do("click MainCanvas/menu/MapBtn");
+            run.Settle();
+            GameServerRun.Do("tapat 700 400");
+            GameServerRun.Do("click MainCanvas/okNotificationDialog/bnOK");
+            run.Settle();
+            Assert.NotNull(IUMobileApp.User.DestCoordX);
+            Assert.Null(IUMobileApp.User.StarId);
+
+            var star = IUMobileApp.Repo.StarRepo.GetById(1);
+            GameServerRun.Do("tap Map/uiPlaceForStarNames/" + star.Id);
+            run.Settle();
+            Assert.Equal(UnityUtils.Localize("StarInfo.Title") + " \"" + star.Name + "\"", Label("MainCanvas/starInfo/titleTxt"));
+            Assert.Equal(1, run.Logged("-> SetDestinationToSpaceStation True"));
+        }
+
+        [Fact]
+        public void AFleetSentAfterAnotherFightsIt_AndTheReportShowsTheWinner()
+        {
+            FormAlphaWithSixScouts();
+            GameServerRun.Do("click MainCanvas/menu/MapBtn");
+            run.Settle();
+            // Bob's fleet on the map opens it in the fleet window, which attacks it (past the protection warning).
+            GameServerRun.Do("tap Map/uiPlaceForFleetItem/1/1");
+            GameServerRun.Do("click MainCanvas/Ships/attackBtn");
+            GameServerRun.Do("click MainCanvas/okNotificationDialog/bnOK");
+            GameServerRun.RunUntil(() => run.Logged("Battle 1: fleet 2 attacks fleet 1") > 0);
+            run.Settle();
+            // Alpha's row in the map's list enters its battle (the camera is on it already).
+            GameServerRun.Do("click Map/spaceObjects/spaceObjectItemPrefab(Clone)#1");
+            GameServerRun.RunUntil(() => run.Logged("-> IWantBattleData True") > 0);
+            GameServerRun.Do("tap RealtimeBattleScript/bnChangeAutopilot");
+            GameServerRun.RunUntil(() => IUMobileApp.battleResults.ContainsKey("1"));
+            run.Settle();
+
+            Assert.Equal(1, run.Logged("-> ChangeAutopilotInBattle True"));
+            Assert.Equal("'Alice' " + UnityUtils.Localize("BattleResult.WinsTheBattle"), Label("MainCanvas/battleResult/winnerTxt"));
+            Assert.Empty(IUMobileApp.Repo.ShipRepo.GetUserShipsInFleet(2, 1));
+        }
+    }
+}
