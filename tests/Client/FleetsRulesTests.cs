@@ -13,14 +13,19 @@ namespace Tests.Client
     /// over small data (the cases tests/SharedLib already covers are left out).
     /// </summary>
     [Collection("Client")]
-    public class FleetsRulesTests
+    public class FleetsRulesTests : IDisposable
     {
+        readonly Dictionary<Type, IList> fixedEntities, userRelatedEntities;
+        readonly User loggedIn;
         readonly User user = new User { Id = 1, StarId = 1, CoordX = 100, CoordY = 100 };
         readonly Fleet fleet = new Fleet { Id = 3, UserId = 1, StarId = 1, CoordX = 100, CoordY = 100, FleetType = FleetType.Base };
 
         public FleetsRulesTests()
         {
             IUMobileApp.Init();
+            fixedEntities = IUMobileApp.FixedEntities;
+            userRelatedEntities = IUMobileApp.UserRelatedEntities;
+            loggedIn = IUMobileApp.User;
             IUMobileApp.User = user;
             IUMobileApp.FixedEntities = new Dictionary<Type, IList>
             {
@@ -34,6 +39,14 @@ namespace Tests.Client
                 { typeof(Ship), new List<Ship>() },
                 { typeof(UserBonus), new List<UserBonus>() }
             };
+        }
+
+        /// <summary>The client's stores go back as they were, for the tests that run the client.</summary>
+        public void Dispose()
+        {
+            IUMobileApp.FixedEntities = fixedEntities;
+            IUMobileApp.UserRelatedEntities = userRelatedEntities;
+            IUMobileApp.User = loggedIn;
         }
 
         static Verification Verify { get { return new Verification(IUMobileApp.Repo); } }
