@@ -324,8 +324,8 @@ public class ObjectInfoScript : MonoBehaviour
 
         // Both buttons are expected to hold at least two Text children: the first is the label and
         // the second is the time or price.
-        Text[] makeBtnTexts = bnMake.GetComponentsInChildren<Text>();
-        Text[] impBtnTexts = bnBuyCompleted.GetComponentsInChildren<Text>();
+        Text[] makeBtnTexts = bnMake.GetComponentsInChildren<Text>(true);
+        Text[] impBtnTexts = bnBuyCompleted.GetComponentsInChildren<Text>(true);
 
         makeBtnTexts[0].text = "ModuleInfo.Construct".Localize();
         var boosters = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.DecreaseModulesConstructionTime).ToList();
@@ -1052,7 +1052,7 @@ public class ObjectInfoScript : MonoBehaviour
         // The image is made opaque here because Clean leaves it transparent.
         image.color = Color.white;
         image.sprite = Resources.Load<Sprite>("TechImages/" + tech.Name);
-        bnBuyCompleted.GetComponentInChildren<Text>().text = "TechInfo.InstantResearch".Localize();
+        bnBuyCompleted.GetComponentInChildren<Text>(true).text = "TechInfo.InstantResearch".Localize();
 
         bnBuyCompleted.onClick.SetListener(() =>
         {
@@ -1152,8 +1152,8 @@ public class ObjectInfoScript : MonoBehaviour
         makeBtnTime.gameObject.SetActive(isRequiredBaseLvl);
         if (isRequiredBaseLvl)
         {
-            bnMake.GetComponentInChildren<Text>().text = "TechInfo.Research".Localize();
-            bnBoost.GetComponentInChildren<Text>().text = "TechInfo.BoostResearch".Localize();
+            bnMake.GetComponentInChildren<Text>(true).text = "TechInfo.Research".Localize();
+            bnBoost.GetComponentInChildren<Text>(true).text = "TechInfo.BoostResearch".Localize();
         }
         else
         {
