@@ -55,6 +55,11 @@ public partial class MainScene
     {
         // The battle screen opens through its Show; the scene keeps it closed.
         realtimeBattle.gameObject.SetActive(false);
+        // The battle camera looks down on the battlefield's centre (ship positions are drawn 10 times larger).
+        battleCamera.transform.position = new Vector3(SharedLib.SharedConstants.BattleCenterX * 10, 400, SharedLib.SharedConstants.BattleCenterY * 10);
+        battleCamera.transform.rotation = Quaternion.Euler(90, 0, 0);
+        battleCamera.thisCamera = battleCamera.GetComponent<Camera>();
+        battleCamera.thisCamera.orthographicSize = 300;
         // Each ship's health label is a copy of this prefab.
         Child(realtimeBattle.HealthPrefab, "Text").AddComponent<UnityEngine.UI.Text>();
         Keep(realtimeBattle.HealthPrefab, realtimeBattle.SelectionPrefab, realtimeBattle.damageRadiusPrefab, realtimeBattle.armourRadiusPrefab);
@@ -68,6 +73,10 @@ public partial class MainScene
             toggle.gameObject.SetActive(false);
             realtimeBattle.bnSelectFleets.Add(toggle);
         }
+        // A tap off the ships lands on the battlefield's ground.
+        var ground = Child(realtimeBattle.gameObject, "Ground").AddComponent<BoxCollider>();
+        ground.center = new Vector3(SharedLib.SharedConstants.BattleCenterX * 10, -1, SharedLib.SharedConstants.BattleCenterY * 10);
+        ground.size = new Vector3(4000, 0.1f, 4000);
         // A ship is tapped on its model.
         realtimeBattle.ShipPrefabs.ForEach(x => x.AddComponent<SphereCollider>());
         var result = realtimeBattle.BattleResultModal;

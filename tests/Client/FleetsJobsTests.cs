@@ -158,10 +158,15 @@ namespace Tests.Client
             GameServerRun.Do("click Map/spaceObjects/spaceObjectItemPrefab(Clone)#1");
             GameServerRun.RunUntil(() => run.Logged("-> IWantBattleData True") > 0);
             GameServerRun.Do("tap RealtimeBattleScript/bnChangeAutopilot");
+            // Alice's scouts (her fleet's row, ship 3) are picked and sent at Bob's (ship 2).
+            GameServerRun.RunUntil(() => GameObject.Find("RealtimeBattleScript/ShipsPlace/2") != null);
+            GameServerRun.Do("tap RealtimeBattleScript/ShipsPlace/3/ShipScoutLS(Clone)");
+            GameServerRun.Do("tap RealtimeBattleScript/ShipsPlace/2/ShipScoutBL(Clone)");
             GameServerRun.RunUntil(() => IUMobileApp.battleResults.ContainsKey("1"));
             run.Settle();
 
             Assert.Equal(1, run.Logged("-> ChangeAutopilotInBattle True"));
+            Assert.Equal(1, run.Logged("1: \"1\", 2: 3, 3: 0, 4: 4, 5: 2, 6: 0, 7: 4}"));
             Assert.Equal("'Alice' " + UnityUtils.Localize("BattleResult.WinsTheBattle"), Label("MainCanvas/battleResult/winnerTxt"));
             Assert.Empty(IUMobileApp.Repo.ShipRepo.GetUserShipsInFleet(2, 1));
         }
