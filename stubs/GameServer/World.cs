@@ -62,7 +62,8 @@ namespace GameServer
 				new Bonus { Id = 6, Type = BonusType.DecreaseModulesConstructionTime, Value = 10, IsForAlliance = true },
 				new Bonus { Id = 7, Type = BonusType.IncreaseWeaponsDamage, Value = 10, IsForAlliance = true },
 				new Bonus { Id = 8, Type = BonusType.IncreaseShipsSpeed, Value = 10, IsForAlliance = true },
-				new Bonus { Id = 9, Type = BonusType.IncreaseShipsHitpoints, Value = 10, IsForAlliance = true }
+				new Bonus { Id = 9, Type = BonusType.IncreaseShipsHitpoints, Value = 10, IsForAlliance = true },
+				new Bonus { Id = 10, Type = BonusType.AbilityToCreateCompanyFleetType, Value = 1 }
 			};
 
 			// One root technology for each type; modules need the Modules root, ships the Ships root.
@@ -74,7 +75,7 @@ namespace GameServer
 					Id = (int)type,
 					Name = "Technology." + type,
 					Type = type,
-					ProvidedBonusId = type == TechnologyType.Fundamental ? (int?)1 : null,
+					ProvidedBonusId = type == TechnologyType.Fundamental ? (int?)1 : type == TechnologyType.Ships ? (int?)10 : null,
 					ResearchTimeSec = 600,
 					RatingPts = 10,
 					InstantResearchCostImp = Calculator.CalcAnyObjectCostImperials(600),
