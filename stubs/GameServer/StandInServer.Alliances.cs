@@ -287,21 +287,30 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Sets or clears the user's alliance, rebuilds the user's permanent bonuses (the alliance
-		/// type's among them) with Calculator.RecalculateUserPermamentBonusesAndGetChanged, stores the
-		/// new bonus rows and pushes the user and the bonuses.
+		/// Sets or clears the user's alliance, pushes the user and rebuilds the user's permanent
+		/// bonuses (the alliance type's among them).
 		/// </summary>
 		void SetAlliance(User user, int? allianceId, bool founder)
 		{
 			user.AllianceId = allianceId;
 			user.IsAllianceFounder = founder;
+			Push(user.Id, user);
+			UpdateBonuses(user);
+		}
+
+		/// <summary>
+		/// Rebuilds the user's permanent bonuses (of the researched technologies, the modules and the
+		/// alliance) with Calculator.RecalculateUserPermamentBonusesAndGetChanged, stores the new rows
+		/// and pushes the changed ones.
+		/// </summary>
+		void UpdateBonuses(User user)
+		{
 			var bonuses = Calculator.RecalculateUserPermamentBonusesAndGetChanged(repo, user);
 			foreach (var bonus in bonuses.Where(x => x.Id == 0))
 			{
 				bonus.Id = NextId<UserBonus>();
 				repo.UserBonusRepo.AddOrUpdate(bonus);
 			}
-			Push(user.Id, user);
 			Push(user.Id, bonuses.ToArray());
 		}
 

@@ -264,6 +264,10 @@ namespace GameServer
 			var now = DateTime.Now;
 			urt.Level++;
 			urt.IsResearching = seconds > 0;
+			if (!urt.IsResearching)
+			{
+				UpdateBonuses(user);
+			}
 			urt.ResearchStartDate = now;
 			urt.ResearchEndDate = now.AddSeconds(seconds);
 			Push(user.Id, urt);
@@ -273,7 +277,7 @@ namespace GameServer
 
 		/// <summary>
 		/// Ends the constructions and research whose end date has passed (the repositories' own
-		/// queries) and pushes them to their owners.
+		/// queries), pushes them to their owners and rebuilds those owners' bonuses.
 		/// </summary>
 		void FinishDue()
 		{
@@ -281,6 +285,7 @@ namespace GameServer
 			{
 				module.IsUnderConstruction = false;
 				Push(module.UserId, module);
+				UpdateBonuses(repo.UserRepo.GetById(module.UserId));
 			}
 			foreach (var ship in repo.ShipRepo.GetConstructionCompletedShips().ToList())
 			{
@@ -291,6 +296,7 @@ namespace GameServer
 			{
 				urt.IsResearching = false;
 				Push(urt.UserId, urt);
+				UpdateBonuses(repo.UserRepo.GetById(urt.UserId));
 			}
 		}
 
