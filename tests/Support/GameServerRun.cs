@@ -25,6 +25,8 @@ namespace TestSupport
         public GameServerRun(Action<GameServer.MemoryDbWorker> seed = null)
         {
             ProtobufSerializer.SetTypeModel(new ProtobufTypeModel());
+            // The chat events a former run's server sent and no chat window took (the queue is static).
+            IUMobileApp.ChatOperationsEvents?.Clear();
             if (seed != null)
             {
                 // The data file the server starts from: the stand-in's world and the rows the test puts in.
