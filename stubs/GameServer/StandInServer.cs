@@ -246,21 +246,10 @@ namespace GameServer
 					return userType == null ? Reply.Fail("Common.ServerError") : Reply.Ok(UserRows(userType, user));
 				case RequestCode.GetUser:
 					return Reply.Ok(PublicCopy(user, false));
-				case RequestCode.GetStarInfo:
-					var star = repo.StarRepo.GetById(Convert.ToInt32(arg(0)));
-					return star == null ? Reply.Fail("Common.ServerError") : Reply.Ok(star);
 				case RequestCode.GetUserInfo:
 					return GetUserInfo(Convert.ToInt32(arg(0)));
 				case RequestCode.GetHonoursItems:
 					return Reply.Ok(GetHonoursItems());
-				case RequestCode.GetAvailableAlliances:
-					return Reply.Ok(new List<Alliance>());
-				case RequestCode.GetAllianceStat:
-					return Reply.Ok(new AllianceStatResult());
-				case RequestCode.GetFleetBattleId:
-					return Reply.Ok(new[] { string.Empty, "0" });
-				case RequestCode.Vote:
-					return Reply.Ok(null);
 				default:
 					return IntResults.Contains(code) ? Reply.Ok(0) : Reply.Ok(false);
 			}
