@@ -129,9 +129,9 @@ namespace Tests.Client
                 { BoosterCallerType.ConstructShip, () => IUMobileApp.Repo.ShipRepo.GetById(1).ConstructionEndDate < end },
                 // The help's rows reach the client through the alliance screens; here the server's answer tells.
                 { BoosterCallerType.AllianceUserHelp, () => run.Logged("-> BoostHelpToUser True \"\" False") == 1 },
-                // 3600 s at 100 thousandths of a unit a second: 360 units on.
-                { BoosterCallerType.FleetFlying, () => IUMobileApp.Repo.FleetRepo.GetById(1).CoordX == 360 },
-                { BoosterCallerType.UserBaseFlying, () => IUMobileApp.User.CoordX == IUMobileApp.User.InitCoordX + 360 }
+                // 3600 s at 100 thousandths of a unit a second: 360 units on (besides the flight's own seconds).
+                { BoosterCallerType.FleetFlying, () => IUMobileApp.Repo.FleetRepo.GetById(1).CoordX >= 360 },
+                { BoosterCallerType.UserBaseFlying, () => IUMobileApp.User.CoordX >= IUMobileApp.User.InitCoordX + 360 }
             };
             foreach (var caller in callers)
             {
