@@ -557,15 +557,7 @@ namespace GameServer
 			mail.IsAllianceOfferAccepted = true;
 			Push(user.Id, mail);
 			// The member's permanent bonuses change with the alliance's type.
-			user.AllianceId = allianceId;
-			var bonuses = Calculator.RecalculateUserPermamentBonusesAndGetChanged(repo, user);
-			foreach (var bonus in bonuses.Where(x => x.Id == 0))
-			{
-				bonus.Id = NextId<UserBonus>();
-				repo.UserBonusRepo.AddOrUpdate(bonus);
-			}
-			Push(user.Id, user);
-			Push(user.Id, bonuses.ToArray());
+			SetAlliance(user, allianceId, false);
 			Push(user.Id, alliance);
 			Push(user.Id, members.ToArray());
 			Deliver(new Mail { SenderType = MailSenderType.SpaceStationOwner, SubjectType = MailSubjectType.WelcomeToAlliance, SenderName = alliance.Name,
