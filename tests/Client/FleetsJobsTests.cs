@@ -131,7 +131,8 @@ namespace Tests.Client
             run.Settle();
             GameServerRun.Do("tapat 700 400");
             GameServerRun.Do("click MainCanvas/okNotificationDialog/bnOK");
-            run.Settle();
+            // At the time scale of 100 the station flies the 10 units in a second or two: its course is read as pushed.
+            GameServerRun.RunUntil(() => IUMobileApp.User.DestCoordX != null);
             Assert.NotNull(IUMobileApp.User.DestCoordX);
             Assert.Null(IUMobileApp.User.StarId);
 
