@@ -64,19 +64,8 @@ namespace Tests.Client
         /// <summary>Registers the client's player and lands in "Main" with the given modules.</summary>
         MainCanvas Start(params ModuleType[] modules)
         {
-            IUMobileSettings.IUUserName = string.Empty;
-            IUMobileSettings.PreferedLanguage = Langs.English;
-            IUMobileApp.IsDataLoaded = false;
-            IUMobileApp.User = null;
-            Program.DefineScenes();
-            SceneManager.LoadScene("Login");
-            run.Settle();
-            GameServerRun.Do("click LoginCanvas/buttons/startGameBtn");
-            GameServerRun.Do("type LoginCanvas/userRegistration/userNameInp " + name);
-            GameServerRun.Do("type LoginCanvas/userRegistration/userEmailInp " + name + "@example.com");
-            GameServerRun.Do("toggle LoginCanvas/userRegistration/isAcceptRules");
-            GameServerRun.Do("click LoginCanvas/startNewUserBtn");
-            GameServerRun.RunUntil(() => SceneManager.GetActiveScene().name == "Main" && IUMobileApp.IsDataLoaded && run.Logged("-> GetUser ") > 0);
+            run.LoadLogin(string.Empty);
+            run.Register(name);
             GiveModules(IUMobileApp.User.Id, modules);
             Data.UserRepo.GetById(IUMobileApp.User.Id).Imperials = 2000;
             // The client reads the modules as they come at a start.

@@ -63,16 +63,8 @@ namespace Tests.Client
 
         void LogIn(string name)
         {
-            IUMobileSettings.IUUserName = name;
-            IUMobileSettings.PreferedLanguage = Langs.English;
-            IUMobileApp.IsDataLoaded = false;
-            IUMobileApp.User = null;
-            Program.DefineScenes();
-            SceneManager.LoadScene("Login");
-            run.Settle();
-            GameServerRun.Do("click LoginCanvas/buttons/startGameBtn");
-            GameServerRun.RunUntil(() => SceneManager.GetActiveScene().name == "Main" && IUMobileApp.IsDataLoaded && run.Logged("-> GetUser ") > 0);
-            run.Settle();
+            run.LoadLogin(name);
+            run.StartGame();
         }
 
         /// <summary>Clicks a button or taps an object by its path in the scene, as typed in.</summary>

@@ -25,17 +25,9 @@ namespace Tests.Client
             // A battle of 15 minutes lasts 9 seconds.
             Environment.SetEnvironmentVariable("GAME_SERVER_TIME_SCALE", "100");
             run = new GameServerRun(Seed);
-            IUMobileSettings.IUUserName = "Alice";
-            IUMobileSettings.PreferedLanguage = Langs.English;
-            IUMobileApp.IsDataLoaded = false;
-            IUMobileApp.User = null;
             IUMobileApp.CurrentFleetId = 0;
-            Program.DefineScenes();
-            SceneManager.LoadScene("Login");
-            run.Settle();
-            GameServerRun.Do("click LoginCanvas/buttons/startGameBtn");
-            GameServerRun.RunUntil(() => SceneManager.GetActiveScene().name == "Main" && IUMobileApp.IsDataLoaded && run.Logged("-> GetUser ") > 0);
-            run.Settle();
+            run.LoadLogin("Alice");
+            run.StartGame();
         }
 
         public void Dispose()

@@ -26,20 +26,9 @@ namespace Tests.Client
 
         void Register()
         {
-            IUMobileSettings.IUUserName = string.Empty;
-            IUMobileSettings.PreferedLanguage = Langs.English;
-            IUMobileApp.IsDataLoaded = false;
-            IUMobileApp.User = null;
-            Program.DefineScenes();
-            SceneManager.LoadScene("Login");
-            run.Settle();
             var name = "Cmdr" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            GameServerRun.Do("click LoginCanvas/buttons/startGameBtn");
-            GameServerRun.Do("type LoginCanvas/userRegistration/userNameInp " + name);
-            GameServerRun.Do("type LoginCanvas/userRegistration/userEmailInp " + name + "@example.com");
-            GameServerRun.Do("toggle LoginCanvas/userRegistration/isAcceptRules");
-            GameServerRun.Do("click LoginCanvas/startNewUserBtn");
-            GameServerRun.RunUntil(() => SceneManager.GetActiveScene().name == "Main" && IUMobileApp.IsDataLoaded && run.Logged("-> GetUser ") > 0);
+            run.LoadLogin(string.Empty);
+            run.Register(name);
             run.Settle();
             canvas = UnityEngine.Object.FindObjectOfType<MainCanvas>();
             GameServerRun.Do("click MainCanvas/introduction/startPlayBtn");

@@ -6,7 +6,9 @@ using System.Linq;
 using System.Net.Sockets;
 using System.Threading;
 using SharedLib;
+using Entities;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace TestSupport
@@ -106,6 +108,42 @@ namespace TestSupport
                 seen = count;
                 return quiet >= 15;
             });
+        }
+
+        /// <summary>Loads the login scene as the start does, in English, with this name stored (empty: none).</summary>
+        public void LoadLogin(string userName)
+        {
+            IUMobileSettings.IUUserName = userName;
+            IUMobileSettings.PreferedLanguage = Langs.English;
+            IUMobileApp.IsDataLoaded = false;
+            IUMobileApp.User = null;
+            Program.DefineScenes();
+            SceneManager.LoadScene("Login");
+            Settle();
+        }
+
+        /// <summary>Registers the name on the login screen and runs until "Main" has the player's data.</summary>
+        public void Register(string name)
+        {
+            Do("click LoginCanvas/buttons/startGameBtn");
+            Do("type LoginCanvas/userRegistration/userNameInp " + name);
+            Do("type LoginCanvas/userRegistration/userEmailInp " + name + "@example.com");
+            Do("toggle LoginCanvas/userRegistration/isAcceptRules");
+            Do("click LoginCanvas/startNewUserBtn");
+            RunUntilInMain();
+        }
+
+        /// <summary>Starts the game with the stored name and runs until "Main" has the player's data.</summary>
+        public void StartGame()
+        {
+            Do("click LoginCanvas/buttons/startGameBtn");
+            RunUntilInMain();
+            Settle();
+        }
+
+        void RunUntilInMain()
+        {
+            RunUntil(() => SceneManager.GetActiveScene().name == "Main" && IUMobileApp.IsDataLoaded && Logged("-> GetUser ") > 0);
         }
 
         /// <summary>An input command, retried while the screen has input off for a request in flight.</summary>
