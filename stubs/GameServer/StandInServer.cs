@@ -44,14 +44,7 @@ namespace GameServer
 		/// Requests whose callers expect an Int32; every other request outside the served ones
 		/// expects a Boolean.
 		/// </summary>
-		static readonly RequestCode[] IntResults =
-		{
-			RequestCode.GetNumberOfUsersOnline, RequestCode.ResearchTechnology, RequestCode.ConstructModule,
-			RequestCode.UpgradeModule, RequestCode.ApplyCard, RequestCode.MarkMailAsViewed, RequestCode.DeleteMail,
-			RequestCode.ConstructShip, RequestCode.DecommissionShip, RequestCode.FormFleet, RequestCode.DisbandFleet,
-			RequestCode.BuyCard, RequestCode.LeaveAlliance, RequestCode.CreateAlliance, RequestCode.ChatOperation,
-			RequestCode.ApplyShopItem, RequestCode.SendMail, RequestCode.SetAutoShipsTacticsPositions, RequestCode.JoinAlliance
-		};
+		static readonly RequestCode[] IntResults = { RequestCode.GetNumberOfUsersOnline };
 
 		readonly object sync = new object();
 		readonly string dataPath;
