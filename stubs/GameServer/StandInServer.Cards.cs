@@ -246,13 +246,13 @@ namespace GameServer
 			{
 				urt.ResearchEndDate = shorten(urt.ResearchEndDate);
 				isOver = urt.ResearchEndDate <= DateTime.Now;
-				Push(user.Id, urt);
+				PushToAll(urt);
 			}
 			else if (target is Module module)
 			{
 				module.ConstructionEndDate = shorten(module.ConstructionEndDate);
 				isOver = module.ConstructionEndDate <= DateTime.Now;
-				Push(user.Id, module);
+				PushToAll(module);
 			}
 			else if (target is Ship ship)
 			{

@@ -97,8 +97,9 @@ namespace GameServer
 
 		/// <summary>
 		/// Fleets are seen by every player (the map draws them all), with the ships in them, and so
-		/// are the stations; the tactics positions are the user's ships'. Other types are left to
-		/// the other handlers.
+		/// are every player's modules and researched technologies (the client picks a player's by
+		/// UserId: the map's stations, a commander's profile asking Verification.CanJoinAlliance);
+		/// the tactics positions are the user's ships'. Other types are left to the other handlers.
 		/// </summary>
 		Reply FleetRows(string typeName, User user)
 		{
@@ -112,8 +113,11 @@ namespace GameServer
 			}
 			if (typeName == typeof(Module).Name)
 			{
-				// The map labels every station and fleet with its owner's station level.
-				return Reply.Ok(db.Table<Module>().Where(x => x.UserId == user.Id || x.Type == ModuleType.SpaceStation).ToList());
+				return Reply.Ok(db.Table<Module>().ToList());
+			}
+			if (typeName == typeof(UserResearchedTechnology).Name)
+			{
+				return Reply.Ok(db.Table<UserResearchedTechnology>().ToList());
 			}
 			if (typeName == typeof(ShipTacticsPosition).Name)
 			{

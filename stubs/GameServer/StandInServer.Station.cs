@@ -77,7 +77,7 @@ namespace GameServer
 			}
 			Start(module, seconds);
 			repo.ModuleRepo.AddOrUpdate(module);
-			Push(user.Id, module);
+			PushToAll(module);
 			Push(user.Id, user);
 			return Reply.Ok((int)seconds);
 		}
@@ -106,7 +106,7 @@ namespace GameServer
 				Place(module, before.Item1, before.Item2, before.Item3);
 				return Reply.Fail(message);
 			}
-			Push(user.Id, module);
+			PushToAll(module);
 			return Reply.Ok(true);
 		}
 
@@ -133,7 +133,7 @@ namespace GameServer
 			}
 			module.Level++;
 			Start(module, seconds);
-			Push(user.Id, module);
+			PushToAll(module);
 			Push(user.Id, user);
 			return Reply.Ok((int)seconds);
 		}
@@ -163,7 +163,7 @@ namespace GameServer
 			module.Level += 1;
 			repo.ModuleRepo.Delete(module);
 			module.UserId = 0;
-			Push(user.Id, module);
+			PushToAll(module);
 			Push(user.Id, user);
 			return Reply.Ok(true);
 		}
@@ -270,7 +270,7 @@ namespace GameServer
 			}
 			urt.ResearchStartDate = now;
 			urt.ResearchEndDate = now.AddSeconds(seconds);
-			Push(user.Id, urt);
+			PushToAll(urt);
 			Push(user.Id, user);
 			return Reply.Ok((int)seconds);
 		}
@@ -284,7 +284,7 @@ namespace GameServer
 			foreach (var module in repo.ModuleRepo.GetConstructionCompletedModules().ToList())
 			{
 				module.IsUnderConstruction = false;
-				Push(module.UserId, module);
+				PushToAll(module);
 				UpdateBonuses(repo.UserRepo.GetById(module.UserId));
 			}
 			foreach (var ship in repo.ShipRepo.GetConstructionCompletedShips().ToList())
@@ -295,7 +295,7 @@ namespace GameServer
 			foreach (var urt in repo.UserResearchedTechnologyRepo.GetResearchingCompleteTechnologies().ToList())
 			{
 				urt.IsResearching = false;
-				Push(urt.UserId, urt);
+				PushToAll(urt);
 				UpdateBonuses(repo.UserRepo.GetById(urt.UserId));
 			}
 		}

@@ -4,7 +4,8 @@
 // {0: success, 1: message key, 2: payload}. Registering, logging in, restoring an account and
 // reading data are served from its data. The requests of each screen (StandInServer.*.cs) apply the
 // change they name, with SharedLib's checks, costs and times, and push the changed rows to their
-// owners; every other request gets success and a plain value of the type its caller expects.
+// owners (rows every player keeps, as users, fleets, modules and researched technologies, to every
+// player online); every other request gets success and a plain value of the type its caller expects.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -327,7 +328,7 @@ namespace GameServer
 				PirateProtectionEndDate = now.AddHours(SharedConstants.InitialProtectionTimeHours)
 			};
 			repo.UserRepo.AddOrUpdate(user);
-			repo.ModuleRepo.AddOrUpdate(new Module
+			var station = repo.ModuleRepo.AddOrUpdate(new Module
 			{
 				Id = db.Table<Module>().Select(x => x.Id).DefaultIfEmpty().Max() + 1,
 				UserId = user.Id,
@@ -337,6 +338,9 @@ namespace GameServer
 				ConstructionStartDate = now,
 				ConstructionEndDate = now
 			});
+			// The players online see him as the others (his public copy) and his station on the map.
+			PushToAll(user);
+			PushToAll(station);
 			db.SaveTables(dataPath, SavedTables);
 			return Reply.Ok(user.Id);
 		}
