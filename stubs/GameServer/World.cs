@@ -82,6 +82,20 @@ namespace GameServer
 					ReqDarkMatter = 100, ReqSilver = 1000, ReqAlloys = 1000, ReqElectronics = 1000, ReqHelium = 500
 				});
 			}
+			// The Alliances technology TechnologyRepo.GetAlliancesTechnology finds, under the Diplomacy root: joining an
+			// alliance needs it, founding one needs it to SharedConstants.TechLevelForAllianceCreation. Each of its levels
+			// needs a higher Diplomacy level, so that branch costs a tenth (and takes a tenth of the time) for a new player
+			// to reach it.
+			technologies.Add(new Technology { Id = technologies.Count + 1, Name = "Technology.Alliances", Type = TechnologyType.Diplomacy,
+				ReqTechnologyId = (int)TechnologyType.Diplomacy });
+			foreach (var tech in technologies.FindAll(x => x.Type == TechnologyType.Diplomacy))
+			{
+				tech.ResearchTimeSec = 60;
+				tech.InstantResearchCostImp = Calculator.CalcAnyObjectCostImperials(60);
+				tech.ReqDarkMatter = 10;
+				tech.ReqSilver = tech.ReqAlloys = tech.ReqElectronics = 100;
+				tech.ReqHelium = 50;
+			}
 
 			var moduleComponents = new List<ModuleComponents>();
 			foreach (ModuleType type in Enum.GetValues(typeof(ModuleType)))

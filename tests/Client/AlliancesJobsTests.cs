@@ -33,6 +33,7 @@ namespace Tests.Client
         {
             bob = new Player("Bob" + name);
             GiveModules(bob.Id, ModuleType.Embassy, ModuleType.Congress, ModuleType.TradeCenter);
+            GiveAlliances(bob.Id);
         }
 
         public void Dispose()
@@ -61,15 +62,24 @@ namespace Tests.Client
             }
         }
 
-        /// <summary>Registers the client's player and lands in "Main" with the given modules.</summary>
+        /// <summary>The Alliances technology researched to the level founding asks for (researching is the technologies' job).</summary>
+        void GiveAlliances(int userId)
+        {
+            Data.UserResearchedTechnologyRepo.AddOrUpdate(new UserResearchedTechnology { UserId = userId,
+                TechnologyId = Data.TechnologyRepo.GetAlliancesTechnology().Id, Level = SharedConstants.TechLevelForAllianceCreation });
+        }
+
+        /// <summary>Registers the client's player and lands in "Main" with the given modules and the Alliances technology.</summary>
         MainCanvas Start(params ModuleType[] modules)
         {
             run.LoadLogin(string.Empty);
             run.Register(name);
             GiveModules(IUMobileApp.User.Id, modules);
+            GiveAlliances(IUMobileApp.User.Id);
             Data.UserRepo.GetById(IUMobileApp.User.Id).Imperials = 2000;
-            // The client reads the modules as they come at a start.
+            // The client reads the modules and technologies as they come at a start.
             PhotonClient.Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, typeof(Module).Name);
+            PhotonClient.Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, typeof(UserResearchedTechnology).Name);
             PhotonClient.Instance.SendRequest<User>(RequestCode.GetUser, null);
             run.Settle();
             GameServerRun.Do("click MainCanvas/introduction/startPlayBtn");

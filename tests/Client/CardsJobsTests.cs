@@ -44,6 +44,7 @@ namespace Tests.Client
             db.Table<Alliance>().Add(new Alliance { Id = 1, Name = "Vanguard", EstablishmentDate = now, Language = "English" });
             db.Table<Module>().Add(new Module { Id = 3, UserId = 1, Type = ModuleType.ScienceLab, Level = 1, CoordY = 1, ConstructionStartDate = now, ConstructionEndDate = now });
             db.Table<Module>().Add(new Module { Id = 5, UserId = 2, Type = ModuleType.Embassy, CoordY = 1, ConstructionStartDate = now, ConstructionEndDate = now });
+            db.Table<UserResearchedTechnology>().Add(new UserResearchedTechnology { UserId = 2, TechnologyId = db.Table<Technology>().Single(x => x.Name == "Technology.Alliances").Id, Level = 1 });
             db.Table<UserCard>().Add(new UserCard { UserId = 1, CardId = 8, Quantity = 7 });
             // Alice's tasks a booster can shorten, each two hours from its end, and her station on its way.
             db.Table<UserResearchedTechnology>().Add(new UserResearchedTechnology { UserId = 1, TechnologyId = 1, IsResearching = true, ResearchStartDate = now, ResearchEndDate = now.AddHours(2) });
