@@ -192,6 +192,39 @@ namespace Tests.Client
         }
 
         [Fact]
+        public void ACommanderWhoRegistersAndBuildsAnEmbassyMeanwhile_IsInvitedFromHisProfile()
+        {
+            Start();
+            Data.AllianceRepo.AddOrUpdate(new Alliance { Id = 7, Name = "Vega", Type = AllianceType.Anarchy, Language = "English" });
+            Data.UserRepo.GetById(IUMobileApp.User.Id).AllianceId = 7;
+            Data.UserRepo.GetById(IUMobileApp.User.Id).IsAllianceFounder = true;
+            PhotonClient.Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, typeof(Alliance).Name);
+            PhotonClient.Instance.SendRequest<User>(RequestCode.GetUser, null);
+            run.Settle();
+            // Carol's row, her station, her research and her embassy reach the player only as they are pushed.
+            using (var carol = new Player("Carol" + name))
+            {
+                carol.Request(RequestCode.ResearchTechnology, (int)TechnologyType.Modules, true);
+                carol.Request(RequestCode.ConstructModule, (int)ModuleType.Embassy, true, 0, 1, (int)ModuleRotation.Deg0);
+                carol.Request(RequestCode.ResearchTechnology, (int)TechnologyType.Diplomacy, true);
+                carol.Request(RequestCode.ResearchTechnology, Data.TechnologyRepo.GetAlliancesTechnology().Id, true);
+                run.Settle();
+                GameServerRun.Do("click MainCanvas/menu/HonoursBtn");
+                run.Settle();
+                var rows = GameObject.Find("MainCanvas/Honours/commandersTableContent").GetComponentsInChildren<HonoursItem>();
+                GameServerRun.Do("click MainCanvas/Honours/commandersTableContent/honoursItemPrefab(Clone)#" + Array.FindIndex(rows, x => x.id == carol.Id) + "/posBtn");
+                var info = UnityEngine.Object.FindObjectOfType<MainCanvas>().userInfo;
+                GameServerRun.RunUntil(() => info.commanderNameTxt.text == carol.Name);
+                var invite = info.inviteToAllianceBtn.GetComponentInChildren<Text>();
+                Assert.Equal("Invite to alliance", invite.text);
+                GameServerRun.Do("click MainCanvas/UserInfo/inviteToAllianceBtn");
+                run.Settle();
+                Assert.Contains("1: " + carol.Id + ", 2: \"\", 3: \"\", 4: " + (int)MailType.AllianceJoinOffer + ", 5: 7}", run.LastLine("<- SendMail"));
+                Assert.Equal("Already invited", invite.text);
+            }
+        }
+
+        [Fact]
         public void AChatMessageFromOnePlayerReachesTheOther_AndABanBlocksTheInput()
         {
             bob.Request(RequestCode.ChatOperation, (int)ChatOperations.PublicSendMessageRequest, new object[] { SharedConstants.MainChatRoomName, "Earlier" });
