@@ -21,7 +21,7 @@ namespace GameServer
 		/// </summary>
 		Reply HandleCards(RequestCode code, User user, Func<int, object> arg)
 		{
-			FinishCraftings(user);
+			FinishCraftings();
 			Func<int, int> number = i => Convert.ToInt32(arg(i));
 			Func<int, string> text = i => (Convert.ToString(arg(i)) ?? string.Empty).Trim();
 			switch (code)
@@ -293,7 +293,7 @@ namespace GameServer
 				var crafting = (UserCraftItem)target;
 				crafting.ConstructionEndDate = shorten(crafting.ConstructionEndDate).AddMilliseconds(-1);
 				Push(user.Id, crafting);
-				FinishCraftings(user);
+				FinishCraftings();
 				isOver = crafting.UnderConstructionQuantity == 0;
 			}
 			return Reply.Ok(isOver);
@@ -392,18 +392,20 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Gives the user the items of the craftings whose time is over.
+		/// Gives their owners the items of the craftings whose time is over; answers whether there were any.
 		/// </summary>
-		void FinishCraftings(User user)
+		bool FinishCraftings()
 		{
-			var finished = repo.UserCraftItemRepo.GetCompletedCraftings().Where(x => x.UserId == user.Id).ToList();
+			var finished = repo.UserCraftItemRepo.GetCompletedCraftings().ToList();
 			foreach (var crafting in finished)
 			{
+				var user = repo.UserRepo.GetById(crafting.UserId);
 				var quantity = crafting.UnderConstructionQuantity;
 				crafting.UnderConstructionQuantity = 0;
 				PushRow(user.Id, repo.UserCraftItemRepo.sGiveItemForUser(repo.CraftItemRepo.GetById(crafting.CraftItemId), quantity, user, crafting));
 				Push(user.Id, crafting);
 			}
+			return finished.Count > 0;
 		}
 
 		/// <summary>

@@ -1,7 +1,8 @@
 // Plain stand-in of the game server: the requests of fleets, tactics, flights and the real-time battle (AssignShipToFleet, FormFleet, DisbandFleet, SetDestinationToFleet, SetDestinationToSpaceStation, SetShipTacticsPosition, SetAutoShipsTacticsPositions, GetFleetBattleId, IWantBattleData and the battle orders).
 // A timer moves fleets and stations as the client's Calculator does, starts a battle when a fleet
 // sent after another reaches it and ends it when its time is over. GAME_SERVER_TIME_SCALE (default
-// 1) runs that clock faster, so a run can see a flight and a battle end.
+// 1) runs that clock faster, so a run can see a flight and a battle end. The same timer finishes the
+// constructions, research and craftings whose end (on the real clock) has come.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -340,7 +341,8 @@ namespace GameServer
 
 		/// <summary>
 		/// Once a second: moves fleets and stations, starts and ends battles, sends the battles'
-		/// state to who wants it, and writes the events out (Serve writes only after a request).
+		/// state to who wants it, finishes the constructions, research and craftings whose time is
+		/// over, and writes the events out (Serve writes only after a request).
 		/// </summary>
 		void Tick()
 		{
@@ -350,7 +352,7 @@ namespace GameServer
 				var now = DateTime.Now;
 				var seconds = (float)((now - lastTick).TotalSeconds * timeScale);
 				lastTick = now;
-				var changed = MoveFleets(seconds) | MoveStations(seconds);
+				var changed = MoveFleets(seconds) | MoveStations(seconds) | FinishDue() | FinishCraftings();
 				foreach (var battle in battles.Values.ToList())
 				{
 					battle.SecondsLeft -= seconds;

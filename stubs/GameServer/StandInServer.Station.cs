@@ -1,7 +1,8 @@
 // Plain stand-in of the game server: the requests of the space station, modules, ships' construction and technologies (ConstructModule, RelocateModule, UpgradeModule, DemolishModule, ConstructShip, DecommissionShip, ResearchTechnology, GetStarInfo).
 // Each takes the checks, costs and times the client's screens take before sending (Verification,
 // Calculator); an instant one also pays the imperials the screen shows and ends at once (start = end).
-// Constructions and research whose end has passed are finished when the player's next request comes.
+// Constructions and research are finished at their end by the once-a-second ticker (StandInServer.Fleets.cs)
+// and at any request.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -277,27 +278,32 @@ namespace GameServer
 
 		/// <summary>
 		/// Ends the constructions and research whose end date has passed (the repositories' own
-		/// queries), pushes them to their owners and rebuilds those owners' bonuses.
+		/// queries), pushes them to their owners and rebuilds those owners' bonuses. Answers
+		/// whether anything ended.
 		/// </summary>
-		void FinishDue()
+		bool FinishDue()
 		{
-			foreach (var module in repo.ModuleRepo.GetConstructionCompletedModules().ToList())
+			var modules = repo.ModuleRepo.GetConstructionCompletedModules().ToList();
+			foreach (var module in modules)
 			{
 				module.IsUnderConstruction = false;
 				Push(module.UserId, module);
 				UpdateBonuses(repo.UserRepo.GetById(module.UserId));
 			}
-			foreach (var ship in repo.ShipRepo.GetConstructionCompletedShips().ToList())
+			var ships = repo.ShipRepo.GetConstructionCompletedShips().ToList();
+			foreach (var ship in ships)
 			{
 				ship.IsUnderConstruction = false;
 				Push(ship.UserId, ship);
 			}
-			foreach (var urt in repo.UserResearchedTechnologyRepo.GetResearchingCompleteTechnologies().ToList())
+			var urts = repo.UserResearchedTechnologyRepo.GetResearchingCompleteTechnologies().ToList();
+			foreach (var urt in urts)
 			{
 				urt.IsResearching = false;
 				Push(urt.UserId, urt);
 				UpdateBonuses(repo.UserRepo.GetById(urt.UserId));
 			}
+			return modules.Count + ships.Count + urts.Count > 0;
 		}
 
 		/// <summary>
