@@ -2,7 +2,7 @@
 // Each takes the checks, costs and times the client's screens take before sending (Verification,
 // Calculator); an instant one also pays the imperials the screen shows and ends at once (start = end).
 // Constructions and research are finished at their end by the once-a-second ticker (StandInServer.Fleets.cs)
-// and at any request.
+// and at any request; each finished one completes its guide task (a UserGuideProgress row with its reward).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -80,6 +80,7 @@ namespace GameServer
 			repo.ModuleRepo.AddOrUpdate(module);
 			Push(user.Id, module);
 			Push(user.Id, user);
+			CompleteGuide(module);
 			return Reply.Ok((int)seconds);
 		}
 
@@ -136,6 +137,7 @@ namespace GameServer
 			Start(module, seconds);
 			Push(user.Id, module);
 			Push(user.Id, user);
+			CompleteGuide(module);
 			return Reply.Ok((int)seconds);
 		}
 
@@ -268,6 +270,7 @@ namespace GameServer
 			if (!urt.IsResearching)
 			{
 				UpdateBonuses(user);
+				CompleteGuide(urt);
 			}
 			urt.ResearchStartDate = now;
 			urt.ResearchEndDate = now.AddSeconds(seconds);
@@ -278,8 +281,8 @@ namespace GameServer
 
 		/// <summary>
 		/// Ends the constructions and research whose end date has passed (the repositories' own
-		/// queries), pushes them to their owners and rebuilds those owners' bonuses. Answers
-		/// whether anything ended.
+		/// queries), pushes them to their owners, rebuilds those owners' bonuses and completes their
+		/// guide tasks. Answers whether anything ended.
 		/// </summary>
 		bool FinishDue()
 		{
@@ -289,6 +292,7 @@ namespace GameServer
 				module.IsUnderConstruction = false;
 				Push(module.UserId, module);
 				UpdateBonuses(repo.UserRepo.GetById(module.UserId));
+				CompleteGuide(module);
 			}
 			var ships = repo.ShipRepo.GetConstructionCompletedShips().ToList();
 			foreach (var ship in ships)
@@ -302,8 +306,59 @@ namespace GameServer
 				urt.IsResearching = false;
 				Push(urt.UserId, urt);
 				UpdateBonuses(repo.UserRepo.GetById(urt.UserId));
+				CompleteGuide(urt);
 			}
 			return modules.Count + ships.Count + urts.Count > 0;
+		}
+
+		/// <summary>
+		/// The guide task a finished construction (level 1) or upgrade completes, for the guides'
+		/// lists (GuidesWindow): connection chambers have none there.
+		/// </summary>
+		void CompleteGuide(Module module)
+		{
+			if (module.IsUnderConstruction || Calculator.IsConnectionChamber(module.Type))
+			{
+				return;
+			}
+			var mc = repo.ModuleComponentsRepo.GetByType(module.Type);
+			// GuideInfoWindow's reward is the share of what the level before cost (level 0: the blueprint's cost).
+			var before = new Module { Type = module.Type, Level = module.Level - 1 };
+			AddGuideProgress(new UserGuideProgress { UserId = module.UserId, GuideType = module.Level == 1 ? GuideType.BuildModule : GuideType.UpgradeModule,
+				ModuleComponentType = module.Type, CurrentValue = module.Level },
+				Calculator.CalcModuleReqDarkMatter(before, mc), Calculator.CalcModuleReqSilver(before, mc), Calculator.CalcModuleReqAlloys(before, mc),
+				Calculator.CalcModuleReqElectronics(before, mc), Calculator.CalcModuleReqHelium(before, mc));
+		}
+
+		/// <summary>
+		/// The guide task a finished research completes: the technology to its new level.
+		/// </summary>
+		void CompleteGuide(UserResearchedTechnology urt)
+		{
+			var tech = repo.TechnologyRepo.GetById(urt.TechnologyId);
+			// GuideInfoWindow's reward is the share of what the level before cost (none: not opened).
+			var before = urt.Level == 1 ? null : new UserResearchedTechnology { TechnologyId = tech.Id, Level = urt.Level - 1 };
+			AddGuideProgress(new UserGuideProgress { UserId = urt.UserId, GuideType = GuideType.StudyTechnology, TechnologyId = tech.Id, CurrentValue = urt.Level },
+				Calculator.CalcTechResearchReqDarkMatter(tech, before), Calculator.CalcTechResearchReqSilver(tech, before), Calculator.CalcTechResearchReqAlloys(tech, before),
+				Calculator.CalcTechResearchReqElectronics(tech, before), Calculator.CalcTechResearchReqHelium(tech, before));
+		}
+
+		/// <summary>
+		/// Adds the completed task with the reward GuideInfoWindow shows for it,
+		/// SharedConstants.RewardPercentageForTask percent of the cost (no imperials), and pushes it.
+		/// </summary>
+		void AddGuideProgress(UserGuideProgress progress, double darkMatter, double silver, double alloys, double electronics, double helium)
+		{
+			var share = SharedConstants.RewardPercentageForTask / 100d;
+			progress.Id = NextId<UserGuideProgress>();
+			progress.IsCompleted = true;
+			progress.RewardDarkMatter = share * darkMatter;
+			progress.RewardSilver = share * silver;
+			progress.RewardAlloys = share * alloys;
+			progress.RewardElectronics = share * electronics;
+			progress.RewardHelium = share * helium;
+			repo.UserGuideProgressRepo.AddOrUpdate(progress);
+			Push(progress.UserId, progress);
 		}
 
 		/// <summary>
