@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Sockets;
-using BindingFlags = System.Reflection.BindingFlags;
 using Chat;
 using Entities;
 using Entities.RequestResults;
@@ -46,11 +45,7 @@ namespace Tests.Client
         /// </summary>
         RepoContainer Data
         {
-            get
-            {
-                var server = typeof(GameServerRun).GetField("server", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(run);
-                return (RepoContainer)server.GetType().GetField("repo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(server);
-            }
+            get { return run.Data; }
         }
 
         void GiveModules(int userId, params ModuleType[] types)
@@ -244,16 +239,23 @@ namespace Tests.Client
             Assert.Equal(1, run.Logged("<- SetTutorialIsDone"));
             Assert.True(Data.UserRepo.GetById(IUMobileApp.User.Id).IsTutorialDone);
 
-            Data.UserGuideProgressRepo.AddOrUpdate(new UserGuideProgress { Id = 1, UserId = IUMobileApp.User.Id, GuideType = GuideType.BuildModule,
-                ModuleComponentType = ModuleType.Embassy, IsCompleted = true, RewardImperials = 30, RewardSilver = 100 });
-            PhotonClient.Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, typeof(UserGuideProgress).Name);
+            // A research bought at once completes its guide task: a tenth of its 1000 silver is the reward.
+            GameServerRun.Do("click MainCanvas/menu/TechBtn");
+            GameServerRun.Do("click MainCanvas/Tech/techTypes/Modules");
+            GameServerRun.Do("click MainCanvas/Tech/techTreeScrollView/techTree/Depth0/Technology.Modules/btn");
+            GameServerRun.Do("wait 1");
+            GameServerRun.Do("click MainCanvas/objectInfo/bnBuyCompleted");
+            GameServerRun.Do("click MainCanvas/okNotificationDialog/bnOK");
             run.Settle();
+            Assert.Equal(9000, IUMobileApp.User.Silver);
+            GameServerRun.Do("click MainCanvas/objectInfo/bnBack");
             GameServerRun.Do("click MainCanvas/GuideOnMainScreen/lbCaption");
             var container = GameObject.Find("MainCanvas/Guides/container").transform;
             Assert.Equal("Take the reward", container.GetChild(0).GetComponentsInChildren<Text>()[2].text);
             GameServerRun.Do("click MainCanvas/Guides/container/guidePrefab(Clone)#0/bn");
             run.Settle();
-            Assert.Equal(2000 + 30, IUMobileApp.User.Imperials);
+            Assert.Equal(1, run.Logged("<- TakeGuideReward"));
+            Assert.Equal(9000 + 100, IUMobileApp.User.Silver);
             Assert.True(IUMobileApp.Repo.UserGuideProgressRepo.GetById(1).IsRewardTaked);
             Assert.NotEqual("Take the reward", container.GetChild(0).GetComponentsInChildren<Text>().Last().text);
         }

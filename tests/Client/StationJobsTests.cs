@@ -122,6 +122,25 @@ namespace Tests.Client
         }
 
         [Fact]
+        public void AQueuedResearch_FinishesAtItsEnd_WithNoOtherRequestThanPing()
+        {
+            Register();
+            // The player's boosters take all but 5 of the research's 600 seconds off.
+            run.Data.UserBonusRepo.AddOrUpdate(new UserBonus { Id = 1, UserId = IUMobileApp.User.Id, BonusId = 1, CurrentBonusValue = 595 });
+            OpenTechnology(TechnologyType.Ships);
+            GameServerRun.Do("click " + Panel + "bnMake");
+            Answered("ResearchTechnology");
+            Assert.True(canvas.objectInfo.progressBar.gameObject.activeSelf);
+            var others = run.Logged("<- ") - run.Logged("<- Ping");
+
+            GameServerRun.RunUntil(() => !canvas.objectInfo.progressBar.gameObject.activeSelf);
+            Assert.False(IUMobileApp.Repo.UserResearchedTechnologyRepo.GetByUserAndTechId(IUMobileApp.User.Id, (int)TechnologyType.Ships).IsResearching);
+            Assert.Equal(others, run.Logged("<- ") - run.Logged("<- Ping"));
+            Assert.Equal(1, run.Logged("[timer] -> event UserObjectChanged {0: \"UserResearchedTechnology\""));
+            Assert.Equal("Ships technology (Level: 1)", canvas.objectInfo.lbCaption.text);
+        }
+
+        [Fact]
         public void PlacingAModule_IsRefusedWhereItLinksToNothing_AndBuildsWhereItDoes()
         {
             Register();

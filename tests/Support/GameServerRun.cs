@@ -59,6 +59,12 @@ namespace TestSupport
             File.Delete(dataPath);
         }
 
+        /// <summary>The server's data, to give a player what another screen's job makes.</summary>
+        public SharedLib.Data.RepoContainer Data
+        {
+            get { return (SharedLib.Data.RepoContainer)server.GetType().GetField("repo", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(server); }
+        }
+
         void Record(string line)
         {
             lock (log)
