@@ -11,6 +11,11 @@ public class UIPlayersList1 : MonoBehaviour
 {
     public GameObject playersContent;
     public Text usersCountTxt;
+    /// <summary>
+    /// The window the list is part of (its prefab's reference): a private room's window is off while
+    /// its users arrive, where GetComponentInParent would find none.
+    /// </summary>
+    public UIChatWindow1 chatWindow;
 
     private List<UIPlayer1> players = new List<UIPlayer1>();
     private int usersCount;
@@ -53,10 +58,9 @@ public class UIPlayersList1 : MonoBehaviour
         {
             return;
         }
-        var window = GetComponentInParent<UIChatWindow1>();
-        var player = playersContent.AddChild(window.chatPrefabs.PlayerlistUser);
+        var player = playersContent.AddChild(chatWindow.chatPrefabs.PlayerlistUser);
         player.gameObject.SetActive(true);
-        player.Setup(playerName, window);
+        player.Setup(playerName, chatWindow);
         players.Add(player);
         LoadPlayersCount(players.Count);
     }

@@ -210,7 +210,7 @@ namespace Tests.Client
         }
 
         [Fact]
-        public void AnInvitationToAPrivateRoomIsAccepted_AndItsMessagesReachTheInvited()
+        public void AnInvitationToAPrivateRoomIsAccepted_ItsListShowsBothPlayers_AndItsMessagesReachTheInvited()
         {
             Start();
             GameServerRun.Do("click MainCanvas/menu/ChatBtn");
@@ -218,11 +218,12 @@ namespace Tests.Client
             run.Settle();
             Assert.Equal(bob.Name + " invites you to Private", Text("ChatClient1/m_InviteManager/invitePanel/inviteTxt"));
             GameServerRun.Do("click ChatClient1/m_InviteManager/invitePanel/bnAccept");
-            // The private room's tab; its window shown asks for the room's users a second after joining.
+            // The private room's window waits behind its tab while the room's users come, a second after joining.
             GameServerRun.RunUntil(() => GameObject.Find("ChatClient1/ChatTabs").GetComponentsInChildren<Button>().Length == 2);
-            GameServerRun.Do("click ChatClient1/ChatTabs/ChatTab(Clone)#1");
             var room = GameObject.Find("ChatClient1/m_ChatPanel").GetComponentsInChildren<UIChatWindow1>(true).Single(x => x.GetRoomType() == RoomType.Private);
             GameServerRun.RunUntil(() => room.GetComponentsInChildren<UIPlayer1>(true).Length == 2);
+            GameServerRun.Do("click ChatClient1/ChatTabs/ChatTab(Clone)#1");
+            Assert.Equal("2", room.m_PlayersList.usersCountTxt.text);
             Assert.Contains(bob.Chat(ChatEvents.UserEnterRoomP), x => (int)x[0] == 1 && (string)x[1] == name);
 
             bob.Request(RequestCode.ChatOperation, (int)ChatOperations.PrivateSendMessageRequest, new object[] { 1, "Just us" });
