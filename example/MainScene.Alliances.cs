@@ -53,9 +53,10 @@ public partial class MainScene
 }
 
 /// <summary>
-/// The chat, guide, tutorial, settings and help parts of the scene: the guide panel on the main screen with the
-/// guide list and a guide's details, the tutorial's hints under TutorialManager (each with its text, saved under its
-/// own name), the settings' labels, the help window's one category, the mute button in the header.
+/// The chat, guide, tutorial, settings and help parts of the scene: the chat's invitation panel and copy tool, the
+/// guide panel on the main screen with the guide list and a guide's details, the tutorial's hints under
+/// TutorialManager (each with its text, saved under its own name), the settings' labels, the help window's one
+/// category, the mute button in the header.
 /// </summary>
 public partial class MainScene
 {
@@ -67,6 +68,17 @@ public partial class MainScene
         Key(invites.bnAccept.GetComponentInChildren<Text>(true), "Chat.Accept");
         Key(invites.bnDecline.GetComponentInChildren<Text>(true), "Chat.Decline");
         invites.invitePanel.SetActive(false);
+
+        // Each chat window's copy tool, off until a click on a message opens it: its panel (the first child) with
+        // the copy button, whose listener the prefab holds (so each window's copy calls its own tool).
+        var copyTool = Child(chatClient.m_ChatPanel.chatPrefabs.ChatWindow.gameObject, "copyTool");
+        copyTool.SetActive(false);
+        var tool = copyTool.AddComponent<UICopyTool1>();
+        var content = Child(copyTool, "content");
+        content.AddComponent<RectTransform>();
+        var copyBtn = NewButton(content, "copyBtn", () => { });
+        copyBtn.onClick.AddPersistentListener(tool.OnCopyButton);
+        Key(copyBtn.GetComponentInChildren<Text>(true), "Chat.Copy");
     }
 
     partial void FinishGuides()

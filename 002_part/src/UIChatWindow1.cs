@@ -158,6 +158,7 @@ public class UIChatWindow1 : MonoBehaviour {
     #endregion
 
     public void ActivateCopyToolBox(UIMessage1 message) {
+        GetComponentInChildren<UICopyTool1>(true).ActivateToolbox(message);
     }
 
     public void ActivateSettingsToolBox() {

@@ -467,8 +467,11 @@ namespace UnityEngine
 				case Object o:
 					return map.TryGetValue(o, out Object mapped) ? mapped : o;
 				case Events.UnityEventBase e:
-					// Listeners added at run time are not copied.
-					return Activator.CreateInstance(e.GetType(), true);
+					// Listeners added at run time are not copied; the scene's are, on the copy's own objects.
+					Events.UnityEventBase events = (Events.UnityEventBase)Activator.CreateInstance(e.GetType(), true);
+					foreach (Delegate d in e.persistent)
+						events.persistent.Add(d.Target is Object target && map.TryGetValue(target, out Object own) ? Delegate.CreateDelegate(d.GetType(), own, d.Method) : d);
+					return events;
 				case Array a:
 					Array array = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
 					for (int i = 0; i < a.Length; i++)

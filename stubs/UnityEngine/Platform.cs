@@ -1,7 +1,7 @@
 // Plain stand-in of the Unity engine, not Unity itself: Time, Debug (to standard output), Application,
 // Screen, SystemInfo, Input (a mouse whose left button the input commands press), PlayerPrefs (kept in a
 // file), Resources (text assets from the client's Resources folder, blank placeholders for art),
-// QualitySettings and attributes.
+// QualitySettings, attributes and the clipboard (TextEditor, GUIUtility).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -483,11 +483,11 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Text selection for the clipboard; the clipboard is held in memory.
+	/// Text selection for the clipboard: Copy puts the selected text on GUIUtility.systemCopyBuffer and prints it
+	/// ("Copied: TEXT"), so a copy can be seen on the console.
 	/// </summary>
 	public class TextEditor
 	{
-		internal static string clipboard = "";
 		bool selected;
 
 		public string text { get; set; } = "";
@@ -496,9 +496,20 @@ namespace UnityEngine
 
 		public void Copy()
 		{
-			if (selected)
-				clipboard = text;
+			if (!selected)
+				return;
+			GUIUtility.systemCopyBuffer = text;
+			Console.Out.WriteLine("Copied: " + text);
+			Console.Out.Flush();
 		}
+	}
+
+	/// <summary>
+	/// The system clipboard, held in memory.
+	/// </summary>
+	public class GUIUtility
+	{
+		public static string systemCopyBuffer { get; set; } = "";
 	}
 }
 

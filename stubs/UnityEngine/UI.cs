@@ -65,9 +65,12 @@ namespace UnityEngine.UI
 		}
 	}
 
-	/// <summary>Base of the controls: interactable (also refused by a non-interactable CanvasGroup above), colours, target graphic.</summary>
+	/// <summary>
+	/// Base of the controls: interactable (also refused by a non-interactable CanvasGroup above), colours, target graphic.
+	/// As in Unity, a control takes the presses on it (pointer down and up), so they reach no handler above it.
+	/// </summary>
 	[RequireComponent(typeof(RectTransform))]
-	public class Selectable : UIBehaviour
+	public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler
 	{
 		bool interactableValue = true;
 
@@ -103,6 +106,14 @@ namespace UnityEngine.UI
 				}
 			}
 			return true;
+		}
+
+		public virtual void OnPointerDown(PointerEventData eventData)
+		{
+		}
+
+		public virtual void OnPointerUp(PointerEventData eventData)
+		{
 		}
 	}
 

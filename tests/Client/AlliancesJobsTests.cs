@@ -182,7 +182,7 @@ namespace Tests.Client
         }
 
         [Fact]
-        public void AChatMessageFromOnePlayerReachesTheOther_AndABanBlocksTheInput()
+        public void AChatMessageFromOnePlayerReachesTheOther_IsCopied_AndABanBlocksTheInput()
         {
             bob.Request(RequestCode.ChatOperation, (int)ChatOperations.PublicSendMessageRequest, new object[] { SharedConstants.MainChatRoomName, "Earlier" });
             Start();
@@ -193,6 +193,10 @@ namespace Tests.Client
             // The room's history comes when the window joins it, then the new message.
             var window = GameObject.Find("ChatClient1/m_ChatPanel/ChatWindow(Clone)");
             Assert.Equal(new[] { "Earlier", "Hello from Bob" }, window.GetComponentsInChildren<UIMessage1>().Select(x => x.messageTxt.text));
+            // A click on a message and the copy tool's button put its text on the clipboard.
+            GameServerRun.Do("tap ChatClient1/m_ChatPanel/ChatWindow(Clone)/contentRect/ChatMessage(Clone)#1");
+            GameServerRun.Do("click ChatClient1/m_ChatPanel/ChatWindow(Clone)/copyTool/content/copyBtn");
+            Assert.Equal("Hello from Bob", GUIUtility.systemCopyBuffer);
             // The window asks for the room's users a second after it joins.
             GameServerRun.RunUntil(() => Text("ChatClient1/m_ChatPanel/ChatWindow(Clone)/m_PlayersList/usersCountTxt") == "2");
 
