@@ -101,6 +101,9 @@ public partial class MainScene
                 Row<ShipItem>(ships, "ShipItem");
             }
         }
+        // The selector goes back to the shipyard's panel with its close button, as the module selector does.
+        var shipSelector = canvas.shipSelector;
+        Key(NewButton(shipSelector.gameObject, "closeBtn", shipSelector.OnCloseBtnClick).GetComponentInChildren<Text>(true), "Common.Close");
 
         // Each parameter of the detailed panel is a row of its label and its value.
         var deep = canvas.objectDeepInfo;

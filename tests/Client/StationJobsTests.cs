@@ -210,7 +210,7 @@ namespace Tests.Client
         }
 
         [Fact]
-        public void ShipPanel_BuildsAtOnce_Scraps_AndQueuesShips()
+        public void ShipPanel_BuildsAtOnce_Scraps_AndQueuesShips_AndTheSelectorGoesBack()
         {
             Register();
             ResearchAtOnce(TechnologyType.Modules);
@@ -218,6 +218,9 @@ namespace Tests.Client
             var yard = BuyShipyard();
             GameServerRun.Do("tap SpaceStation/modulesPlace/" + yard.Id);
             GameServerRun.RunUntil(() => canvas.objectInfo.gameObject.activeInHierarchy);
+            GameServerRun.Do("click " + Panel + "bnConstructShip");
+            GameServerRun.Do("click MainCanvas/shipSelector/closeBtn");
+            Assert.Same(canvas.objectInfo.gameObject, canvas.currentWindow);
             GameServerRun.Do("click " + Panel + "bnConstructShip");
             GameServerRun.Do("click MainCanvas/shipSelector/shipTypesContent/ShipItem#0/btn");
             GameServerRun.RunUntil(() => canvas.objectInfo.objectToShow is ShipComponents);
