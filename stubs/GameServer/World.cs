@@ -126,7 +126,8 @@ namespace GameServer
 			foreach (ShipType type in Enum.GetValues(typeof(ShipType)))
 			{
 				// The name gives the class and, after the class, the armaments (LS, BL, GN, MS) and
-				// after '_' the armour (ES, TH, HA, AMS); the utility ships from Wanderer on have none.
+				// after '_' the armour (ES, TH, HA, AMS); the scouts and the utility ships from Wanderer on
+				// name no armour and take the energy shield as primary (as a ship naming no armament takes laser).
 				var name = type.ToString();
 				var tier = (int)type < (int)ShipType.Wanderer ? 1 + Array.FindIndex(ShipClasses, c => name.StartsWith(c)) : 2;
 				var armaments = ReadCodes(name.Split('_')[0], ArmamentCodes);
@@ -155,7 +156,7 @@ namespace GameServer
 					ExtraArmamentType = armaments.Count > 2 ? (ArmamentType?)armaments[2] : null,
 					ExtraDmg = armaments.Count > 2 ? 10 * tier : 0,
 					ExtraWeaponShootsMin = armaments.Count > 2 ? 10 : 0,
-					PrimaryArmourType = armours.Count > 0 ? (ArmourType?)armours[0] : null,
+					PrimaryArmourType = armours.Count > 0 ? (ArmourType)armours[0] : ArmourType.EnergyShield,
 					SecondaryArmourType = armours.Count > 1 ? (ArmourType?)armours[1] : null,
 					ExtraArmourType = armours.Count > 2 ? (ArmourType?)armours[2] : null,
 					ReqDarkMatter = 5 * tier, ReqSilver = 100 * tier, ReqAlloys = 100 * tier, ReqElectronics = 100 * tier, ReqHelium = 50 * tier
