@@ -265,6 +265,17 @@ public partial class MainScene : MonoBehaviour
             }
             slider.transform.SetParent(row.transform, false);
         }
+        // The ranges of the sliders whose value IUMobileSettings stores as an int (the volumes keep 0..1): camera
+        // inertia 0..2 (the map camera's three modes), anti-aliasing's power of two 0..3 (1x..8x), texture quality
+        // 0..3 (3 - masterTextureLimit), pixel lights 0..4, ShadowQuality's and ShadowResolution's members, the
+        // shadow distance 0..150 and 0..4 cascades.
+        var maxima = new[] { (w.lbCameraInertia, 2), (w.lbAA, 3), (w.lbTQ, 3), (w.lbLQ, 4), (w.lbShadows, (int)ShadowQuality.All),
+            (w.lbShadowsResolution, (int)ShadowResolution.VeryHigh), (w.lbShadowDistance, 150), (w.lbShadowCascades, 4) };
+        foreach (var (slider, max) in maxima)
+        {
+            slider.maxValue = max;
+            slider.wholeNumbers = true;
+        }
         Place(SettingsPage(w, "Notifications"), w.isPushNotification, w.isNewsEmail, w.isUpdatesEmail);
         // CloseWindows leaves the settings window as it is: the scene keeps it closed.
         canvas.settings.SetActive(false);
