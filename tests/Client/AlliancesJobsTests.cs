@@ -220,7 +220,7 @@ namespace Tests.Client
         }
 
         [Fact]
-        public void AChatMessageFromOnePlayerReachesTheOther_AndABanBlocksTheInput()
+        public void AChatMessageFromOnePlayerReachesTheOther_IsCopied_AndABanBlocksTheInput()
         {
             bob.Request(RequestCode.ChatOperation, (int)ChatOperations.PublicSendMessageRequest, new object[] { SharedConstants.MainChatRoomName, "Earlier" });
             Start();
@@ -231,6 +231,10 @@ namespace Tests.Client
             // The room's history comes when the window joins it, then the new message.
             var window = GameObject.Find("ChatClient1/m_ChatPanel/ChatWindow(Clone)");
             Assert.Equal(new[] { "Earlier", "Hello from Bob" }, window.GetComponentsInChildren<UIMessage1>().Select(x => x.messageTxt.text));
+            // A click on a message and the copy tool's button put its text on the clipboard.
+            GameServerRun.Do("tap ChatClient1/m_ChatPanel/ChatWindow(Clone)/contentRect/ChatMessage(Clone)#1");
+            GameServerRun.Do("click ChatClient1/m_ChatPanel/ChatWindow(Clone)/copyTool/content/copyBtn");
+            Assert.Equal("Hello from Bob", GUIUtility.systemCopyBuffer);
             // The window asks for the room's users a second after it joins.
             GameServerRun.RunUntil(() => Text("ChatClient1/m_ChatPanel/ChatWindow(Clone)/m_PlayersList/usersCountTxt") == "2");
 
@@ -248,7 +252,7 @@ namespace Tests.Client
         }
 
         [Fact]
-        public void AnInvitationToAPrivateRoomIsAccepted_AndItsMessagesReachTheInvited()
+        public void AnInvitationToAPrivateRoomIsAccepted_ItsListShowsBothPlayers_AndItsMessagesReachTheInvited()
         {
             Start();
             GameServerRun.Do("click MainCanvas/menu/ChatBtn");
@@ -256,11 +260,12 @@ namespace Tests.Client
             run.Settle();
             Assert.Equal(bob.Name + " invites you to Private", Text("ChatClient1/m_InviteManager/invitePanel/inviteTxt"));
             GameServerRun.Do("click ChatClient1/m_InviteManager/invitePanel/bnAccept");
-            // The private room's tab; its window shown asks for the room's users a second after joining.
+            // The private room's window waits behind its tab while the room's users come, a second after joining.
             GameServerRun.RunUntil(() => GameObject.Find("ChatClient1/ChatTabs").GetComponentsInChildren<Button>().Length == 2);
-            GameServerRun.Do("click ChatClient1/ChatTabs/ChatTab(Clone)#1");
             var room = GameObject.Find("ChatClient1/m_ChatPanel").GetComponentsInChildren<UIChatWindow1>(true).Single(x => x.GetRoomType() == RoomType.Private);
             GameServerRun.RunUntil(() => room.GetComponentsInChildren<UIPlayer1>(true).Length == 2);
+            GameServerRun.Do("click ChatClient1/ChatTabs/ChatTab(Clone)#1");
+            Assert.Equal("2", room.m_PlayersList.usersCountTxt.text);
             Assert.Contains(bob.Chat(ChatEvents.UserEnterRoomP), x => (int)x[0] == 1 && (string)x[1] == name);
 
             bob.Request(RequestCode.ChatOperation, (int)ChatOperations.PrivateSendMessageRequest, new object[] { 1, "Just us" });

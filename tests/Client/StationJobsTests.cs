@@ -229,7 +229,7 @@ namespace Tests.Client
         }
 
         [Fact]
-        public void ShipPanel_BuildsAtOnce_Scraps_AndQueuesShips()
+        public void ShipPanel_BuildsAtOnce_Scraps_AndQueuesShips_AndTheSelectorGoesBack()
         {
             Register();
             ResearchAtOnce(TechnologyType.Modules);
@@ -237,6 +237,9 @@ namespace Tests.Client
             var yard = BuyShipyard();
             GameServerRun.Do("tap SpaceStation/modulesPlace/" + yard.Id);
             GameServerRun.RunUntil(() => canvas.objectInfo.gameObject.activeInHierarchy);
+            GameServerRun.Do("click " + Panel + "bnConstructShip");
+            GameServerRun.Do("click MainCanvas/shipSelector/closeBtn");
+            Assert.Same(canvas.objectInfo.gameObject, canvas.currentWindow);
             GameServerRun.Do("click " + Panel + "bnConstructShip");
             GameServerRun.Do("click MainCanvas/shipSelector/shipTypesContent/ShipItem#0/btn");
             GameServerRun.RunUntil(() => canvas.objectInfo.objectToShow is ShipComponents);
