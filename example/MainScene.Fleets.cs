@@ -79,6 +79,8 @@ public partial class MainScene
         ground.size = new Vector3(4000, 0.1f, 4000);
         // A ship is tapped on its model.
         realtimeBattle.ShipPrefabs.ForEach(x => x.AddComponent<SphereCollider>());
+        // The effects' pool the battle takes destroyed ships and modules out of play with.
+        Child(gameObject, "GeneratedPool").AddComponent<F3DPool>().poolName = "GeneratedPool";
         var result = realtimeBattle.BattleResultModal;
         var closeBtn = NewButton(result.gameObject, "closeBtn", result.OnCloseBtnClick);
         Object.Destroy(closeBtn.GetComponentInChildren<UnityEngine.UI.Text>(true).gameObject);

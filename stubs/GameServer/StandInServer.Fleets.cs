@@ -1,7 +1,8 @@
 // Plain stand-in of the game server: the requests of fleets, tactics, flights and the real-time battle (AssignShipToFleet, FormFleet, DisbandFleet, SetDestinationToFleet, SetDestinationToSpaceStation, SetShipTacticsPosition, SetAutoShipsTacticsPositions, GetFleetBattleId, IWantBattleData and the battle orders).
 // A timer moves fleets and stations as the client's Calculator does, starts a battle when a fleet
-// sent after another reaches it and ends it when its time is over. GAME_SERVER_TIME_SCALE (default
-// 1) runs that clock faster, so a run can see a flight and a battle end.
+// sent after another reaches it, or reaches the star of another player's station, and ends it when
+// its time is over. GAME_SERVER_TIME_SCALE (default 1) runs that clock faster, so a run can see a
+// flight and a battle end.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -69,7 +70,8 @@ namespace GameServer
 					return Reply.Ok(positions.Count);
 				case RequestCode.GetFleetBattleId:
 					var fleetId = arg(0) == null ? (int?)null : number(0);
-					var battle = battles.Values.FirstOrDefault(b => b.Fleets.Any(f => f.UserId == user.Id && (fleetId == null || f.FleetId == fleetId)));
+					// Fleet id 0 is the station's battle (RealtimeBattleScript's battle buttons).
+					var battle = battles.Values.FirstOrDefault(b => b.Fleets.Any(f => f.UserId == user.Id && (fleetId == null || (f.FleetId ?? 0) == fleetId)));
 					return Reply.Ok(battle == null ? new[] { string.Empty, "0" } : new[] { battle.Id, ((int)(battle.SecondsLeft / timeScale)).ToString() });
 				case RequestCode.IWantBattleData:
 					if (!Convert.ToBoolean(arg(1)) && !battles.ContainsKey(Convert.ToString(arg(0)) ?? string.Empty))
@@ -233,18 +235,39 @@ namespace GameServer
 			}
 			if (fleet.FollowFleetId != null)
 			{
-				if (repo.UserRepo.GetById(target.UserId).Role == UserRole.Pirate)
-				{
-					user.PirateProtectionEndDate = DateTime.Now;
-				}
-				else
-				{
-					user.ProtectionEndDate = DateTime.Now;
-				}
-				PushToAll(user);
+				EndProtection(user, repo.UserRepo.GetById(target.UserId));
 			}
 			PushToAll(fleet);
 			return Reply.Ok(true);
+		}
+
+		/// <summary>
+		/// An attack ends the attacker's protection against the defender's kind (pirates or players).
+		/// </summary>
+		void EndProtection(User attacker, User defender)
+		{
+			if (defender.Role == UserRole.Pirate)
+			{
+				attacker.PirateProtectionEndDate = DateTime.Now;
+			}
+			else
+			{
+				attacker.ProtectionEndDate = DateTime.Now;
+			}
+			PushToAll(attacker);
+		}
+
+		/// <summary>
+		/// A station can be attacked by another player out of its alliance (Calculator.IsUserFromOneAlliance),
+		/// with the station level UserRepo.IsHasRequeredStationLevelForAttack asks, once its protection
+		/// against the attacker's kind is over (the dates the map's shield shows); one battle at a time.
+		/// </summary>
+		bool CanAttackStation(User attacker, User station)
+		{
+			var galaxy = Calculator.GetGalaxyByCoords(repo.GalaxyRepo.GetAll().ToList(), station.CoordX, station.CoordY);
+			var protectionEnd = attacker.Role == UserRole.Pirate ? station.PirateProtectionEndDate : station.ProtectionEndDate;
+			return station.Id != attacker.Id && !station.IsInBattle && !Calculator.IsUserFromOneAlliance(attacker, station)
+				&& repo.UserRepo.IsHasRequeredStationLevelForAttack(attacker, station, galaxy) && protectionEnd <= DateTime.Now;
 		}
 
 		/// <summary>
@@ -339,8 +362,9 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Once a second: moves fleets and stations, starts and ends battles, sends the battles'
-		/// state to who wants it, and writes the events out (Serve writes only after a request).
+		/// Once a second: moves fleets and stations, starts and ends battles, lowers the modules
+		/// aimed at, sends the battles' state to who wants it, and writes the events out (Serve
+		/// writes only after a request).
 		/// </summary>
 		void Tick()
 		{
@@ -361,6 +385,7 @@ namespace GameServer
 					}
 					else
 					{
+						HitModules(battle, seconds);
 						SendBattleUpdate(battle);
 					}
 				}
@@ -393,7 +418,8 @@ namespace GameServer
 
 		/// <summary>
 		/// Moves each flying fleet with Calculator.CalcSpaceObjectNewCoords, as the map does; a
-		/// fleet following another aims at its place and starts a battle when it gets there.
+		/// fleet following another aims at its place and starts a battle when it gets there, and a
+		/// fleet arriving at the star of a station it can attack starts one against the station.
 		/// </summary>
 		bool MoveFleets(float seconds)
 		{
@@ -417,7 +443,17 @@ namespace GameServer
 					fleet.StarId = target != null ? target.StarId : StarAt(x, y);
 					if (target != null && !target.IsInBattle)
 					{
-						StartBattle(fleet, target);
+						StartBattle(fleet, BattleSide(target.UserId, target.Id, 0), "fleet " + target.Id);
+						target.IsInBattle = true;
+						PushToAll(target);
+					}
+					var station = target == null && fleet.StarId != null ? repo.UserRepo.GetUserInStar(fleet.StarId.Value) : null;
+					if (station != null && CanAttackStation(repo.UserRepo.GetById(fleet.UserId), station))
+					{
+						StartBattle(fleet, BattleSide(station.Id, null, 0), "the station of user " + station.Id);
+						EndProtection(repo.UserRepo.GetById(fleet.UserId), station);
+						station.IsInBattle = true;
+						PushToAll(station);
 					}
 					PushToAll(fleet);
 					changed = true;
@@ -453,31 +489,42 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The attacker is team 1 and the defender team 0 (as BattleResult reads them); each side's
-		/// ships stand on their tactics positions, placed automatically where missing.
+		/// The attacking fleet is team 1 and the defender (a fleet, or a station: its modules and
+		/// its defence ships) team 0 (as BattleResult reads them); each side's ships stand on their
+		/// tactics positions, placed automatically where missing.
 		/// </summary>
-		void StartBattle(Fleet attacker, Fleet defender)
+		void StartBattle(Fleet attacker, RealtimeUserFleet defender, string defenderName)
 		{
 			var battle = new RealtimeBattle
 			{
 				Id = (++battleCount).ToString(),
 				SecondsLeft = SharedConstants.BattleTimeMin * 60,
-				Fleets = new List<RealtimeUserFleet> { BattleSide(defender, 0), BattleSide(attacker, 1) }
+				Fleets = new List<RealtimeUserFleet> { defender, BattleSide(attacker.UserId, attacker.Id, 1) }
 			};
 			battles.Add(battle.Id, battle);
-			attacker.IsInBattle = defender.IsInBattle = true;
-			PushToAll(defender);
-			Log(string.Format("Battle {0}: fleet {1} attacks fleet {2}", battle.Id, attacker.Id, defender.Id));
+			attacker.IsInBattle = true;
+			if (defender.FleetId == null)
+			{
+				// The attacker's battle screen draws the station's modules from its own copy of them.
+				Push(attacker.UserId, repo.ModuleRepo.GetUserModules(defender.UserId).ToArray());
+			}
+			Log(string.Format("Battle {0}: fleet {1} attacks {2}", battle.Id, attacker.Id, defenderName));
 		}
 
-		RealtimeUserFleet BattleSide(Fleet fleet, int teamId)
+		/// <summary>
+		/// The side of a fleet, or of a station (no fleet id): its defence ships and its modules,
+		/// with their hit points and weapon power from Calculator as the object panels show them.
+		/// </summary>
+		RealtimeUserFleet BattleSide(int userId, int? fleetId, int teamId)
 		{
-			var side = new RealtimeUserFleet(fleet.UserId, fleet.Id, teamId);
-			Push(fleet.UserId, SetAutoTactics(fleet.UserId, fleet.Id).ToArray());
+			var side = new RealtimeUserFleet(userId, fleetId, teamId);
+			Push(userId, SetAutoTactics(userId, fleetId).ToArray());
 			var components = repo.ShipComponentsRepo.GetAll().ToList();
-			var speedBonuses = repo.UserBonusRepo.GetUserUserBonusesByType(fleet.UserId, BonusType.IncreaseShipsSpeed).ToList();
-			var hitPointBonuses = repo.UserBonusRepo.GetUserUserBonusesByType(fleet.UserId, BonusType.IncreaseShipsHitpoints).ToList();
-			foreach (var position in repo.ShipTacticsPositionRepo.GetShipsTacticsByFleet(fleet.UserId, fleet.Id))
+			var speedBonuses = repo.UserBonusRepo.GetUserUserBonusesByType(userId, BonusType.IncreaseShipsSpeed).ToList();
+			var hitPointBonuses = repo.UserBonusRepo.GetUserUserBonusesByType(userId, BonusType.IncreaseShipsHitpoints).ToList();
+			Func<Ship, long, ArmamentType?, long> weaponPower = (ship, damage, armament) =>
+				ship.CalcShipWeaponPower(damage, null, repo.UserBonusRepo.GetUserUserShipBonusesByWeaponType(userId, armament).ToList());
+			foreach (var position in repo.ShipTacticsPositionRepo.GetShipsTacticsByFleet(userId, fleetId))
 			{
 				var ship = repo.ShipRepo.GetById(position.ShipId);
 				var component = components.Find(x => x.Type == ship.Type);
@@ -486,10 +533,46 @@ namespace GameServer
 				{
 					// Waves stand one behind the other on each side of the centre, the cells across.
 					Position = new SVector3(SharedConstants.BattleCenterX + (teamId == 0 ? -1 : 1) * (5 + 3 * position.WaveRowIndex), 0,
-						SharedConstants.BattleCenterY + 3 * (position.WaveColumnIndex - SharedConstants.AttackLinesTotal / 2))
+						SharedConstants.BattleCenterY + 3 * (position.WaveColumnIndex - SharedConstants.AttackLinesTotal / 2)),
+					PrimaryWeaponPower = weaponPower(ship, component.PrimaryDmg, component.PrimaryArmamentType),
+					SecondaryWeaponPower = weaponPower(ship, component.SecondaryDmg, component.SecondaryArmamentType),
+					ExtraWeaponPower = weaponPower(ship, component.ExtraDmg, component.ExtraArmamentType)
 				});
 			}
+			if (fleetId == null)
+			{
+				var moduleHitPointBonuses = repo.UserBonusRepo.GetUserUserBonusesByType(userId, BonusType.IncreaseModulesHitpoints).ToList();
+				foreach (var module in repo.ModuleRepo.GetUserModules(userId))
+				{
+					var component = repo.ModuleComponentsRepo.GetByType(module.Type);
+					side.RealtimeModules.Add(new RealtimeModule(module.Id, module.CalcModuleHitPoints(component, moduleHitPointBonuses), module.Type,
+						module.CalcModuleWeaponPower(component.WeaponPower, null, repo.UserBonusRepo.GetUserUserModuleBonusesByWeaponType(userId, component.ArmamentType).ToList()))
+					{
+						// The station keeps its layout (a cell a unit) behind its waves.
+						Position = new SVector3(SharedConstants.BattleCenterX - 20 + module.CoordX, 0, SharedConstants.BattleCenterY + module.CoordY),
+						Rotation = module.Rotation
+					});
+				}
+			}
 			return side;
+		}
+
+		/// <summary>
+		/// Each ship aimed at a module (AttackModuleInBattle) takes its weapons' power a second off
+		/// the module's hit points; the module's quantity is the part of its hit points left.
+		/// </summary>
+		void HitModules(RealtimeBattle battle, double seconds)
+		{
+			var modules = battle.Fleets.SelectMany(f => f.RealtimeModules).ToList();
+			foreach (var ship in battle.Fleets.SelectMany(f => f.RealtimeShips).Where(s => s.AimedModule != null && s.Quantity > 0))
+			{
+				var module = modules.FirstOrDefault(m => m.ModuleId == ship.AimedModule && m.Quantity > 0);
+				if (module != null)
+				{
+					var damage = (ship.PrimaryWeaponPower + ship.SecondaryWeaponPower + ship.ExtraWeaponPower) * ship.Quantity * seconds;
+					module.Quantity = Math.Max(0, module.Quantity - damage / module.HitPoints);
+				}
+			}
 		}
 
 		void SendBattleUpdate(RealtimeBattle battle)
@@ -502,25 +585,28 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The side with the larger total of its ships' hit points wins (equal totals: no winner);
-		/// the loser's ships in the battle are lost and its fleet's cargo is the winner's loot.
+		/// The side with the larger total of its ships' and modules' hit points wins (equal totals:
+		/// no winner); the loser's ships in the battle are lost and its fleet's cargo is the
+		/// winner's loot (a station has none; one that wins takes the loot into its stock).
 		/// </summary>
 		void EndBattle(RealtimeBattle battle)
 		{
 			battles.Remove(battle.Id);
-			var totals = battle.Fleets.Select(f => f.RealtimeShips.Sum(s => s.HitPoints * s.Quantity)).ToList();
+			var totals = battle.Fleets.Select(f => f.RealtimeShips.Sum(s => s.HitPoints * s.Quantity) + f.RealtimeModules.Sum(m => m.HitPoints * m.Quantity)).ToList();
 			var result = new BattleOutputParams { UserFleetsOfBattle = battle.Fleets };
 			result.WinnerTeamId = totals[0] == totals[1] ? (int?)null : totals[0] > totals[1] ? battle.Fleets[0].TeamId : battle.Fleets[1].TeamId;
-			var fleets = battle.Fleets.Select(f => repo.FleetRepo.GetById(f.FleetId.Value)).ToList();
+			var fleets = battle.Fleets.Where(f => f.FleetId != null).Select(f => repo.FleetRepo.GetById(f.FleetId.Value)).ToList();
+			var stations = battle.Fleets.Where(f => f.FleetId == null).Select(f => repo.UserRepo.GetById(f.UserId)).ToList();
 			fleets.ForEach(f => f.IsInBattle = false);
+			stations.ForEach(u => u.IsInBattle = false);
 			if (result.WinnerTeamId != null)
 			{
 				var winner = battle.Fleets.First(f => f.TeamId == result.WinnerTeamId);
 				var loser = battle.Fleets.First(f => f.TeamId != result.WinnerTeamId);
-				var winnerFleet = fleets.First(f => f.Id == winner.FleetId);
-				var loserFleet = fleets.First(f => f.Id == loser.FleetId);
+				// A station's side carries no cargo: an empty fleet stands for it.
+				var loserFleet = fleets.FirstOrDefault(f => f.Id == loser.FleetId) ?? new Fleet();
 				loser.RealtimeShips.ForEach(s => s.Quantity = 0);
-				var lost = repo.ShipRepo.GetUserShipsInFleet(loser.UserId, loser.FleetId).Select(s => s.Id).ToList();
+				var lost = loser.RealtimeShips.Select(s => s.ShipInFleet.ShipId).ToList();
 				db.Table<Ship>().RemoveAll(s => lost.Contains(s.Id));
 				db.Table<ShipTacticsPosition>().RemoveAll(p => lost.Contains(p.ShipId));
 				winner.Loot = new Loot
@@ -531,14 +617,31 @@ namespace GameServer
 					ElectronicsLoot = (long)loserFleet.ElectronicsInWarehouse,
 					HeliumLoot = (long)loserFleet.HeliumInWarehouse
 				};
-				winnerFleet.DarkMatterInWarehouse += winner.Loot.DarkMatterLoot;
-				winnerFleet.SilverInWarehouse += winner.Loot.SilverLoot;
-				winnerFleet.AlloysInWarehouse += winner.Loot.AlloysLoot;
-				winnerFleet.ElectronicsInWarehouse += winner.Loot.ElectronicsLoot;
-				winnerFleet.HeliumInWarehouse += winner.Loot.HeliumLoot;
+				var winnerFleet = fleets.FirstOrDefault(f => f.Id == winner.FleetId);
+				if (winnerFleet != null)
+				{
+					winnerFleet.DarkMatterInWarehouse += winner.Loot.DarkMatterLoot;
+					winnerFleet.SilverInWarehouse += winner.Loot.SilverLoot;
+					winnerFleet.AlloysInWarehouse += winner.Loot.AlloysLoot;
+					winnerFleet.ElectronicsInWarehouse += winner.Loot.ElectronicsLoot;
+					winnerFleet.HeliumInWarehouse += winner.Loot.HeliumLoot;
+				}
+				else
+				{
+					var station = stations.First();
+					station.DarkMatter += winner.Loot.DarkMatterLoot;
+					station.Silver += winner.Loot.SilverLoot;
+					station.Alloys += winner.Loot.AlloysLoot;
+					station.Electronics += winner.Loot.ElectronicsLoot;
+					station.Helium += winner.Loot.HeliumLoot;
+				}
 				loserFleet.DarkMatterInWarehouse = loserFleet.SilverInWarehouse = loserFleet.AlloysInWarehouse = loserFleet.ElectronicsInWarehouse = loserFleet.HeliumInWarehouse = 0;
 				loserFleet.Speed = Calculator.CalcFleetSpeed(new List<Ship>(), null, null, null);
 				result.UsersLoot[winner.UserId] = winner.Loot;
+			}
+			if (stations.Count > 0)
+			{
+				PushToAll(stations.ToArray());
 			}
 			PushToAll(fleets.ToArray());
 			var parameters = new Dictionary<byte, object> { { 0, battle.Id }, { 1, Utils.Serialize(result) } };

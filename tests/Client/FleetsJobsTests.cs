@@ -12,8 +12,9 @@ namespace Tests.Client
 {
     /// <summary>
     /// The fleet, tactics, map and battle jobs as the start program runs them, typed in, against the game
-    /// server stand-in. Its data holds two players: Alice with ships at her station and the bonus for a
-    /// Company fleet, and Bob, whose fleet is at Alice's star.
+    /// server stand-in. Its data holds two players: Alice with ships at her station, the bonus for a
+    /// Company fleet and one that makes her ships a hundred times faster (Bob's star is a moment away),
+    /// and Bob, whose fleet is at Alice's star and whose station's protection is over.
     /// </summary>
     [Collection("Client")]
     public class FleetsJobsTests : IDisposable
@@ -34,6 +35,8 @@ namespace Tests.Client
         {
             run.Dispose();
             Environment.SetEnvironmentVariable("GAME_SERVER_TIME_SCALE", null);
+            // The client keeps battle results by id, and the next run's battle has the same id.
+            IUMobileApp.battleResults.Clear();
         }
 
         static void Seed(GameServer.MemoryDbWorker db)
@@ -44,11 +47,12 @@ namespace Tests.Client
                 var id = db.Table<User>().Count + 1;
                 var home = db.Table<Star>()[id - 1];
                 db.Table<User>().Add(new User { Id = id, Name = name, GalaxyId = home.GalaxyId, StarId = home.Id, CoordX = home.CoordX, CoordY = home.CoordY,
-                    ProtectionEndDate = DateTime.Now.AddDays(1), RegistrationDate = DateTime.Now, LastLoginDate = DateTime.Now });
+                    ProtectionEndDate = name == "Alice" ? DateTime.Now.AddDays(1) : DateTime.Now, RegistrationDate = DateTime.Now, LastLoginDate = DateTime.Now });
                 db.Table<Module>().Add(new Module { Id = id, UserId = id, Type = ModuleType.SpaceStation, Level = 1 });
             }
             db.Table<Ship>().Add(new Ship { Id = 1, UserId = 1, Type = ShipType.ScoutLS, Quantity = 10 });
             db.Table<UserBonus>().Add(new UserBonus { Id = 1, UserId = 1, BonusId = db.Table<Bonus>().First(x => x.Type == BonusType.AbilityToCreateCompanyFleetType).Id, CurrentBonusValue = 1 });
+            db.Table<UserBonus>().Add(new UserBonus { Id = 2, UserId = 1, BonusId = db.Table<Bonus>().First(x => x.Type == BonusType.IncreaseShipsSpeed).Id, CurrentBonusValue = 9900 });
             db.Table<Fleet>().Add(new Fleet { Id = 1, UserId = 2, Name = "Raiders", FleetType = FleetType.Company, GalaxyId = star.GalaxyId, StarId = star.Id, CoordX = star.CoordX, CoordY = star.CoordY, Speed = 100 });
             db.Table<Ship>().Add(new Ship { Id = 2, UserId = 2, FleetId = 1, Type = ShipType.ScoutBL, Quantity = 2 });
         }
@@ -162,6 +166,38 @@ namespace Tests.Client
             Assert.Equal(1, run.Logged("1: \"1\", 2: 3, 3: 0, 4: 4, 5: 2, 6: 0, 7: 4}"));
             Assert.Equal("'Alice' " + UnityUtils.Localize("BattleResult.WinsTheBattle"), Label("MainCanvas/battleResult/winnerTxt"));
             Assert.Empty(IUMobileApp.Repo.ShipRepo.GetUserShipsInFleet(2, 1));
+        }
+
+        [Fact]
+        public void AFleetSentToAStationFightsItsModules_AndTheReportShowsTheWinner()
+        {
+            FormAlphaWithSixScouts();
+            // Bob's profile (his row in the honours table) attacks: Alpha flies to his star (past the protection warning).
+            GameServerRun.Do("click MainCanvas/menu/HonoursBtn");
+            run.Settle();
+            GameServerRun.Do("click MainCanvas/Honours/commandersTableContent/honoursItemPrefab(Clone)#1/posBtn");
+            GameServerRun.RunUntil(() => run.Logged("<- GetUserInfo {0: 2}") > 0);
+            run.Settle();
+            GameServerRun.Do("click MainCanvas/UserInfo/attackBtn");
+            GameServerRun.Do("click MainCanvas/okNotificationDialog/bnOK");
+            GameServerRun.RunUntil(() => run.Logged("Battle 1: fleet 2 attacks the station of user 2") > 0);
+            run.Settle();
+            Assert.True(IUMobileApp.Repo.UserRepo.GetById(2).IsInBattle);
+            // The attack opened the map on Bob's star, where Alpha is: once the camera rests there, Alpha's row enters its battle.
+            GameServerRun.Do("wait 1");
+            GameServerRun.Do("click Map/spaceObjects/spaceObjectItemPrefab(Clone)#1");
+            GameServerRun.RunUntil(() => GameObject.Find("RealtimeBattleScript/ModulesPlace/2") != null);
+            GameServerRun.Do("tap RealtimeBattleScript/bnChangeAutopilot");
+            // Bob's station alone (5500 hit points) outweighs the six scouts (600) until they lower it.
+            GameServerRun.Do("tap RealtimeBattleScript/ShipsPlace/3/ShipScoutLS(Clone)");
+            GameServerRun.Do("tap RealtimeBattleScript/ModulesPlace/2");
+            GameServerRun.RunUntil(() => IUMobileApp.battleResults.ContainsKey("1"));
+            run.Settle();
+
+            Assert.Equal(1, run.Logged("1: \"1\", 2: 3, 3: 0, 4: 4, 5: 2}"));
+            Assert.Equal(1, run.Logged("Battle 1 ended: hit points 0 (team 0) to 600 (team 1), winner team 1"));
+            Assert.Equal("'Alice' " + UnityUtils.Localize("BattleResult.WinsTheBattle"), Label("MainCanvas/battleResult/winnerTxt"));
+            Assert.False(IUMobileApp.Repo.UserRepo.GetById(2).IsInBattle);
         }
     }
 }
