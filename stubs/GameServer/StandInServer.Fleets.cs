@@ -509,11 +509,6 @@ namespace GameServer
 			};
 			battles.Add(battle.Id, battle);
 			attacker.IsInBattle = true;
-			if (defender.FleetId == null)
-			{
-				// The attacker's battle screen draws the station's modules from its own copy of them.
-				Push(attacker.UserId, repo.ModuleRepo.GetUserModules(defender.UserId).ToArray());
-			}
 			Log(string.Format("Battle {0}: fleet {1} attacks {2}", battle.Id, attacker.Id, defenderName));
 		}
 
