@@ -281,8 +281,8 @@ namespace GameServer
 
 		/// <summary>
 		/// Ends the constructions and research whose end date has passed (the repositories' own
-		/// queries), pushes them to their owners, rebuilds those owners' bonuses and completes their
-		/// guide tasks. Answers whether anything ended.
+		/// queries), pushes them (modules and research to every player, ships to their owners),
+		/// rebuilds the owners' bonuses and completes their guide tasks. Answers whether anything ended.
 		/// </summary>
 		bool FinishDue()
 		{
