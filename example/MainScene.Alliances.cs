@@ -157,6 +157,8 @@ public partial class MainScene
         category.helpContentItemToShow = page;
         Key(category.GetComponentInChildren<Text>(true), "HelpCategory.Help");
         help.showNextTimeTgl.onValueChanged.AddListener(help.OnIsShowNextTimeValueChanged);
+        Key(help.showNextTimeTgl.GetComponentInChildren<Text>(true), "Help.ShowNextTime");
+        Key(help.bnReferalProgram.GetComponentInChildren<Text>(true), "Guide.ReferralProgram");
         help.askQuestionBtn.onClick.AddListener(help.OnAskQuestionBtnClick);
         Key(help.askQuestionBtn.GetComponentInChildren<Text>(true), "Settings.AskQuestion");
         Key(help.backBtn.GetComponentInChildren<Text>(true), "Help.Back");

@@ -178,7 +178,7 @@ public class ObjectDeepInfoScript : MonoBehaviour
     void SetParameter(GameObject diGoParam, string value)
     {
         diGoParam.gameObject.SetActive(true);
-        diGoParam.GetComponentsInChildren<Text>()[1].text = value;
+        diGoParam.GetComponentsInChildren<Text>(true)[1].text = value;
     }
 
     /// <summary>

@@ -201,7 +201,7 @@ public class UserInfo : MonoBehaviour
 
         shipsHeaderTxt.text = UnityUtils.Localize("UserInfo.Ships");
         fleetsHeaderTxt.text = UnityUtils.Localize("UserInfo.Fleets");
-        shipTypesValTxt.text = UnityUtils.Localize("UserInfo.ShipTypes");
+        shipTypesHeaderTxt.text = UnityUtils.Localize("UserInfo.ShipTypes");
         
         userBonusesHeaderTxt.text = UnityUtils.Localize("Alliances.Bonuses");
         allianceBonusesHeaderTxt.text = UnityUtils.Localize("UserInfo.AllianceBonuses");

@@ -191,6 +191,7 @@ namespace Tests.Client
             LogIn("Alice");
             GameServerRun.Do("click MainCanvas/menu/InfoBtn");
             GameServerRun.RunUntil(() => Canvas.userInfo.commanderNameTxt.text == "Alice");
+            Assert.Equal(("Ship types", "1"), (Canvas.userInfo.shipTypesHeaderTxt.text, Canvas.userInfo.shipTypesValTxt.text));
             GameServerRun.Do("click MainCanvas/UserInfo/bnReferalProgram");
             GameServerRun.Do("click MainCanvas/ReferralInfoWindow/bnReffer");
             GameServerRun.RunUntil(() => run.LastLine("E-mail code for Alice") != null && !string.IsNullOrEmpty(IUMobileApp.User.RestoreCode));

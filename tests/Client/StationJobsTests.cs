@@ -224,6 +224,12 @@ namespace Tests.Client
             GameServerRun.Do("click " + Panel + "bnDeepInfo");
             GameServerRun.RunUntil(() => canvas.objectDeepInfo.gameObject.activeInHierarchy);
             run.Settle();
+            // Left on "Next level", the details still open at the first click.
+            GameServerRun.Do("toggle MainCanvas/objectDeepInfo/isNextLvl");
+            GameServerRun.Do("click MainCanvas/objectDeepInfo/bnBack");
+            GameServerRun.Do("click " + Panel + "bnDeepInfo");
+            Assert.True(canvas.objectDeepInfo.gameObject.activeInHierarchy);
+            run.Settle();
             Assert.Equal("Space station (Level: 1)", canvas.objectDeepInfo.lbCaption.text);
             Assert.Equal("5.5K", canvas.objectDeepInfo.diHP.GetComponentsInChildren<UnityEngine.UI.Text>()[1].text);
         }
