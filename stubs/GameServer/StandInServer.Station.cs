@@ -68,14 +68,7 @@ namespace GameServer
 				return Reply.Fail(message);
 			}
 
-			Pay(user, Calculator.CalcModuleReqDarkMatter(null, mc), Calculator.CalcModuleReqSilver(null, mc), Calculator.CalcModuleReqAlloys(null, mc),
-				Calculator.CalcModuleReqElectronics(null, mc), Calculator.CalcModuleReqHelium(null, mc));
-			var seconds = Calculator.CalcModuleConstructionOrUpgradeTimeSec(null, mc, Boosters(user, BonusType.DecreaseModulesConstructionTime));
-			if (isBuyCompleted)
-			{
-				user.Imperials -= Calculator.CalcModuleCostImperials(null, mc);
-				seconds = 0;
-			}
+			var seconds = PayForModule(user, null, mc, isBuyCompleted);
 			Start(module, seconds);
 			repo.ModuleRepo.AddOrUpdate(module);
 			PushToAll(module);
@@ -125,14 +118,7 @@ namespace GameServer
 				return Reply.Fail("Common.VerificationError");
 			}
 			var mc = repo.ModuleComponentsRepo.GetByType(module.Type);
-			Pay(user, Calculator.CalcModuleReqDarkMatter(module, mc), Calculator.CalcModuleReqSilver(module, mc), Calculator.CalcModuleReqAlloys(module, mc),
-				Calculator.CalcModuleReqElectronics(module, mc), Calculator.CalcModuleReqHelium(module, mc));
-			var seconds = Calculator.CalcModuleConstructionOrUpgradeTimeSec(module, mc, Boosters(user, BonusType.DecreaseModulesConstructionTime));
-			if (isInstant)
-			{
-				user.Imperials -= Calculator.CalcModuleCostImperials(module, mc);
-				seconds = 0;
-			}
+			var seconds = PayForModule(user, module, mc, isInstant);
 			module.Level++;
 			Start(module, seconds);
 			PushToAll(module);
@@ -384,6 +370,22 @@ namespace GameServer
 		/// <summary>
 		/// Starts a construction of that many seconds; 0 ends it at once.
 		/// </summary>
+		/// <summary>
+		/// Takes what the panel shows for the level before (null for a new module) and, bought at once, its
+		/// imperials; gives the seconds it takes, none when bought at once.
+		/// </summary>
+		double PayForModule(User user, Module before, ModuleComponents mc, bool isInstant)
+		{
+			Pay(user, Calculator.CalcModuleReqDarkMatter(before, mc), Calculator.CalcModuleReqSilver(before, mc), Calculator.CalcModuleReqAlloys(before, mc),
+				Calculator.CalcModuleReqElectronics(before, mc), Calculator.CalcModuleReqHelium(before, mc));
+			if (isInstant)
+			{
+				user.Imperials -= Calculator.CalcModuleCostImperials(before, mc);
+				return 0;
+			}
+			return Calculator.CalcModuleConstructionOrUpgradeTimeSec(before, mc, Boosters(user, BonusType.DecreaseModulesConstructionTime));
+		}
+
 		static void Start(Module module, double seconds)
 		{
 			var now = DateTime.Now;
