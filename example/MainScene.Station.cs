@@ -80,6 +80,8 @@ public partial class MainScene
         Key(info.bnBack.GetComponentInChildren<Text>(true), "Common.Back");
         Key(canvas.okNotificationDialog.bnOK.GetComponentInChildren<Text>(true), "Common.Ok");
         Key(canvas.okNotificationDialog.bnCancel.GetComponentInChildren<Text>(true), "Common.Cancel");
+        // CloseWindows leaves the confirmation as it is: the scene keeps it closed until okNotification.Show opens it.
+        canvas.okNotificationDialog.gameObject.SetActive(false);
         Key(info.bnDeepInfo.GetComponentInChildren<Text>(true), "ObjectInfo.DeepInfo");
         Key(info.bnConstructShip.GetComponentInChildren<Text>(true), "ModuleInfo.ConstructShip");
         foreach (var row in rows)

@@ -30,6 +30,7 @@ namespace Tests.Client
 
             var canvas = UnityEngine.Object.FindObjectOfType<MainCanvas>();
             Assert.True(canvas.introduction.activeSelf);
+            Assert.False(canvas.okNotificationDialog.gameObject.activeSelf);
             Assert.Equal(IUMobileApp.User.Imperials.NumToShortStr(), canvas.imperialsTxt.text);
             Assert.Equal(IUMobileApp.User.Helium.NumToShortStr(), canvas.heliumTxt.text);
 
