@@ -518,9 +518,9 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Accepting joins the alliance if the player may join one (Verification.CanJoinAlliance) and it has room (Calculator.CalcMaxNumberOfMembers with its leader's bonuses,
-		/// as UserInfo reckons it): the player gets a welcome, the members a new-member mail. Declining tells the
-		/// inviter. Answers false only for a full alliance.
+		/// Accepting joins the alliance if the player may join one (Verification.CanJoinAlliance) and it has room
+		/// (Calculator.CalcMaxNumberOfMembers with its leader's bonuses, as UserInfo reckons it): the player gets a
+		/// welcome, the members a new-member mail. Declining tells the inviter. Answers false only for a full alliance.
 		/// </summary>
 		Reply ResponseToAllianceInvitation(User user, int allianceId, bool isAccepted)
 		{

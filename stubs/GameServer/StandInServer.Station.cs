@@ -368,9 +368,6 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Starts a construction of that many seconds; 0 ends it at once.
-		/// </summary>
-		/// <summary>
 		/// Takes what the panel shows for the level before (null for a new module) and, bought at once, its
 		/// imperials; gives the seconds it takes, none when bought at once.
 		/// </summary>
@@ -386,6 +383,9 @@ namespace GameServer
 			return Calculator.CalcModuleConstructionOrUpgradeTimeSec(before, mc, Boosters(user, BonusType.DecreaseModulesConstructionTime));
 		}
 
+		/// <summary>
+		/// Starts a construction of that many seconds; 0 ends it at once.
+		/// </summary>
 		static void Start(Module module, double seconds)
 		{
 			var now = DateTime.Now;
