@@ -6,6 +6,7 @@ namespace Entities
 	/// <summary>
 	/// Log Entry
 	/// </summary>
+	[Serializable]
 	public class LogEntry : IEqualityComparer<LogEntry>, IEquatable<LogEntry>, IHasId
 	{
 		/// <summary>
