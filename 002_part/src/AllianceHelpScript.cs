@@ -230,7 +230,7 @@ public class AllianceHelpScript : MonoBehaviour
     private void OnSliderValueChanged(float value)
     {
         Button btn = GetButtonOfCategory(curCategory);
-        btn.GetComponentInChildren<Text>().text = value.ToString();
+        btn.GetComponentInChildren<Text>().text = ((long)value).ToString();
 
         long curResTotalValue = GetCurrentResourcesTotalValue();
         SetProgressValue(curResTotalValue, GetMaxResourcesValue());
