@@ -218,7 +218,7 @@ public class Alliances : MonoBehaviour {
 		createAllianceBtnImpTxt.text = SharedConstants.AnarchyAllianceCostImp + " - " +
 									SharedConstants.DictatorshipAllianceCostImp;
 		leaveAllianceBtnTxt.text = UnityUtils.Localize("Alliances.LeaveAlliance");
-		leaveAllianceBtnImpTxt.text = UnityUtils.NumToShortStr(SharedConstants.JoinAllianceCostImp);
+		leaveAllianceBtnImpTxt.text = UnityUtils.NumToShortStr(SharedConstants.LeaveAllianceCostImp);
 
 		joinAllianceBtnTxt.text = UnityUtils.Localize("Alliances.JoinAlliance");
 		joinAllianceBtnImpTxt.text = UnityUtils.NumToShortStr(SharedConstants.JoinAllianceCostImp);
@@ -468,6 +468,10 @@ public class Alliances : MonoBehaviour {
 			User candidateUser = IUMobileApp.Repo.UserRepo.GetById(aPolls[0].CandidateUserId.Value);
 			this.applicantCommanderNameTxt.text = candidateUser.Name;
 			candidateUserId = candidateUser.Id;
+			poll.gameObject.SetActive(true);
+			applicantCommanderNameBtn.gameObject.SetActive(true);
+			yesBtn.interactable = true;
+			noBtn.interactable = true;
 		} else {
 			poll.gameObject.SetActive(false);
 		}
@@ -519,10 +523,10 @@ public class Alliances : MonoBehaviour {
 			joinAllianceBtn.interactable = false;
 		} else {
 			// The previously selected alliance may no longer be available.
-			Alliance alliance = availableAlliances.Find(x => x.Id == selectedAllianceId);
+			Alliance alliance = this.availableAlliances.Find(x => x.Id == selectedAllianceId);
 			if (alliance == null) {
-				if (availableAlliances.Count > 1) {
-					alliance = availableAlliances[0];
+				if (this.availableAlliances.Count > 1) {
+					alliance = this.availableAlliances[0];
 					selectedAllianceId = alliance.Id;
 				} else {
 					joinAllianceBtn.interactable = false;

@@ -134,6 +134,8 @@ namespace Tests.Client
             Assert.Empty(Data.PollRepo.GetAll());
             Assert.Equal(2, GameObject.Find("MainCanvas/Alliances/allianceMembers/membersContent").GetComponentsInChildren<AllianceMemberItem>().Length);
 
+            // The button shows the price of leaving, which is what leaving takes.
+            Assert.Equal(UnityUtils.NumToShortStr(SharedConstants.LeaveAllianceCostImp), GameObject.Find("MainCanvas/Alliances/leaveAllianceBtn").GetComponentsInChildren<Text>()[1].text);
             GameServerRun.Do("click MainCanvas/Alliances/leaveAllianceBtn");
             GameServerRun.Do("click MainCanvas/okNotificationDialog/bnOK");
             run.Settle();
