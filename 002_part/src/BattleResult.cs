@@ -57,6 +57,8 @@ public class BattleResult : MonoBehaviour {
         // the lookup throws.
         User attacker = IUMobileApp.Repo.UserRepo.GetById(battleOutputParams.UserFleetsOfBattle.Find(x => x.TeamId == 1).UserId);
         User defender = IUMobileApp.Repo.UserRepo.GetById(battleOutputParams.UserFleetsOfBattle.Find(x => x.TeamId == 0).UserId);
+        // Team shown in the attacker slot (labels swap when the viewer is the defender).
+        int attackerSlotTeamId = IUMobileApp.User.Id == defender.Id ? 0 : 1;
 
         string defenderNickName = "'" + defender.Name + "'";
         string attackerNickName = "'" + attacker.Name + "'";
@@ -64,9 +66,8 @@ public class BattleResult : MonoBehaviour {
         titleTxt.text = defenderNickName + " " + UnityUtils.Localize("BattleResult.vs") + " " + attackerNickName;
 
         if (battleOutputParams.WinnerTeamId != null) {
-            // Note the colors here pair WinnerTeamId 0 with the attacker label, while the verdict
-            // below pairs team 1 with the attacker.
-            if (battleOutputParams.WinnerTeamId == 0) {
+            // Colors follow the team whose name is shown in each slot.
+            if (battleOutputParams.WinnerTeamId == attackerSlotTeamId) {
                 attackerNameTxt.color = UnityConstants.GreenIconColor;
                 defenderNameTxt.color = UnityConstants.RedIconColor;
             } else {
@@ -95,13 +96,13 @@ public class BattleResult : MonoBehaviour {
         defenderLossContent.DeleteChildrenOnly();
 
         // create dynamically elements of attacker loss list, each element - is a ship by its type:
-        foreach (var ship in battleOutputParams.UserFleetsOfBattle.Where(x => x.TeamId == 0).SelectMany(x => x.RealtimeShips).GroupBy(x => x.ShipType)) {            
+        foreach (var ship in battleOutputParams.UserFleetsOfBattle.Where(x => x.TeamId == attackerSlotTeamId).SelectMany(x => x.RealtimeShips).GroupBy(x => x.ShipType)) {            
             battleLossItem = attackerLossContent.AddChild<BattleLossItem>(battleLossItemPrefab);
             SetBattleLossItemFields(ship.Key, ship.Sum(x => x.StartQuantity - x.Quantity), ship.Sum(x => x.Quantity));
         }
 
         // same with defender:
-        foreach (var ship in battleOutputParams.UserFleetsOfBattle.Where(x => x.TeamId == 1).SelectMany(x => x.RealtimeShips).GroupBy(x => x.ShipType)) {
+        foreach (var ship in battleOutputParams.UserFleetsOfBattle.Where(x => x.TeamId == 1 - attackerSlotTeamId).SelectMany(x => x.RealtimeShips).GroupBy(x => x.ShipType)) {
             battleLossItem = defenderLossContent.AddChild<BattleLossItem>(battleLossItemPrefab);
             SetBattleLossItemFields(ship.Key, ship.Sum(x => x.StartQuantity - x.Quantity), ship.Sum(x => x.Quantity));
         }
@@ -129,13 +130,17 @@ public class BattleResult : MonoBehaviour {
         lootElectronicsTxt.text = UnityUtils.NumToShortStr(loot.ElectronicsLoot);
         lootHeliumTxt.text = UnityUtils.NumToShortStr(loot.HeliumLoot);
 
-        // Card text and image are left unchanged when there is no card, so values from an earlier
-        // report can remain.
+        // Card text and image are cleared when there is no card.
         if (loot.CardLoot != null) {
             var card = IUMobileApp.Repo.CardRepo.GetById(loot.CardLoot.Id);
 
             lootCardTxt.text = loot.CardLootQuantity.ToString();
             lootCardImg.sprite = CardSelector.GetImageByCard(card);
+            lootCardImg.enabled = true;
+        } else {
+            lootCardTxt.text = "0";
+            lootCardImg.sprite = null;
+            lootCardImg.enabled = false;
         }
     }
 

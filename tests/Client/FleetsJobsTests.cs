@@ -165,6 +165,10 @@ namespace Tests.Client
             Assert.Equal(1, run.Logged("-> ChangeAutopilotInBattle True"));
             Assert.Equal(1, run.Logged("1: \"1\", 2: 3, 3: 0, 4: 4, 5: 2, 6: 0, 7: 4}"));
             Assert.Equal("'Alice' " + UnityUtils.Localize("BattleResult.WinsTheBattle"), Label("MainCanvas/battleResult/winnerTxt"));
+            // Alice, the attacker, won: her name is green, over the list of her own ships.
+            var report = UnityEngine.Object.FindObjectOfType<BattleResult>();
+            Assert.Equal(UnityConstants.GreenIconColor, report.attackerNameTxt.color);
+            Assert.Equal(UnityUtils.Localize(ShipType.ScoutLS.GetLName()), report.attackerLossContent.GetComponentInChildren<BattleLossItem>().nameTxt.text);
             Assert.Empty(IUMobileApp.Repo.ShipRepo.GetUserShipsInFleet(2, 1));
         }
 
