@@ -43,8 +43,8 @@ public class CreateAlliance : MonoBehaviour
 
         allianceCreationErrorTxt.gameObject.SetActive(false);
 
-        // Each opening resets the language to English, but the typed name and the dropdown
-        // selection carry over from the last opening.
+        // Each opening resets the language and the dropdown selection, but the typed name
+        // carries over from the last opening.
         allianceLanguage = SystemLanguage.English;
         parentWin = parentWindow;
 
@@ -75,6 +75,7 @@ public class CreateAlliance : MonoBehaviour
             option.text = UnityUtils.Localize(((AllianceType) values.GetValue(i++)).GetLName());
         }
 
+        typeDropdown.value = 0;
         typeDropdown.captionText.text = UnityUtils.Localize(((AllianceType) values.GetValue(0)).GetLName());
     }
 
