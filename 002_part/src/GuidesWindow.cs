@@ -22,8 +22,7 @@ public class GuidesWindow : MonoBehaviour
 
     private void Awake()
     {
-        // The checker is registered for these entity types, though only ReferralInfoWindow reads
-        // IsUpdated; this window rebuilds every frame regardless.
+        // The window is rebuilt when a row of one of these entity types changes.
         ChangeNotifier.AddListener(checker,
             typeof (UserGuideProgress),
             typeof (Module),
@@ -41,9 +40,12 @@ public class GuidesWindow : MonoBehaviour
 
     private void Update()
     {
-        // Fill runs every frame and deletes and recreates all items, so any per-item UI state is
-        // lost each frame.
-        Fill();
+        // Fill deletes and recreates all items, so it runs only after a change: a press and its
+        // release then reach the same button.
+        if (checker.IsUpdated)
+        {
+            Fill();
+        }
     }
 
     /// <summary>
