@@ -78,6 +78,7 @@ public class Honours : MonoBehaviour {
             honoursItemsResult = honoursItems;
         }
         InitUI();
+        isOrderByDescNow = false;
         // A fresh load always starts with Current Rating. After a failed request the list is
         // empty, so the tables are cleared instead of left stale.
         PrintHonoursItemsByTab(x => x.CurrentRating);

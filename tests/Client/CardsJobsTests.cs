@@ -239,10 +239,13 @@ namespace Tests.Client
             IUMobileApp.CurrentFleetId = 1;
             GameServerRun.Do("click MainCanvas/menu/HonoursBtn");
             GameServerRun.RunUntil(() => Canvas.honours.GetComponentsInChildren<HonoursItem>().Length == 2);
+            GameServerRun.Do("click MainCanvas/menu/HonoursBtn");
+            GameServerRun.Do("click MainCanvas/menu/HonoursBtn");
+            run.Settle();
             GameServerRun.Do("click MainCanvas/Honours/header/bnModule");
             var rows = Canvas.honours.GetComponentsInChildren<HonoursItem>();
-            // Loading sorted by the current rating, descending; the next sort goes the other way: Alice's science
-            // lab puts her last by module rating.
+            // Each opening loads sorted by the current rating, descending; the next sort goes the other way:
+            // Alice's science lab puts her last by module rating.
             Assert.Equal(new[] { 2, 1 }, rows.Select(x => x.id));
             GameServerRun.Do("click MainCanvas/Honours/alliancesOverallBtn");
             Assert.Equal("Vanguard (0)", Canvas.honours.GetComponent<Honours>().alliancesTableContent.GetComponentInChildren<HonoursItem>().nameTxt.text);
