@@ -562,6 +562,8 @@ public class MainCanvas : MonoBehaviour
         starInfo.gameObject.SetActive(false);
         craft.gameObject.SetActive(false);
         realtimeBattleScript.gameObject.SetActive(false);
+        settings.gameObject.SetActive(false);
+        battleModalWindow.gameObject.SetActive(false);
 
         if (currentMainMenuBtn != null)
         {
