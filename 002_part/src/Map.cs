@@ -700,10 +700,11 @@ public class Map : Singleton<Map>
             var hitCoord = GetWorldCoordsFromMap(hit.point.x, hit.point.y);
             var star = stars.FirstOrDefault(x =>
             {
-                var osize = GetStarRadius(x.Type);
-                // A star is hit when the point lies inside a square of half-width equal to its
-                // radius, in game units. The first match in list order wins when stars overlap.
-                return x.CoordX > hitCoord.x - osize && x.CoordX < hitCoord.x + osize && x.CoordY > hitCoord.y - osize && x.CoordY < hitCoord.y + osize;
+                // The particle is GetStarRadius wide in map units: its radius in game units is this.
+                var osize = GetStarRadius(x.Type) * starsDistanceShrinkCoef / 2;
+                // A star is hit when the point lies within its drawn disc, in game units. The first
+                // match in list order wins when stars overlap.
+                return Vector3.Distance(new Vector3(x.CoordX, x.CoordY, 0), hitCoord) < osize;
             });
 
             if (star != null)

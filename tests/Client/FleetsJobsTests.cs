@@ -137,6 +137,15 @@ namespace Tests.Client
             run.Settle();
             Assert.Equal(UnityUtils.Localize("StarInfo.Title") + " \"" + star.Name + "\"", Label("MainCanvas/starInfo/titleTxt"));
             Assert.Equal(1, run.Logged("-> SetDestinationToSpaceStation True"));
+
+            // Back on the map, a tap half a map unit off the star's centre, within its drawn disc, opens it too.
+            GameServerRun.Do("click MainCanvas/starInfo/backBtn");
+            run.Settle();
+            var map = UnityEngine.Object.FindObjectOfType<Map>();
+            var at = map.mapCamera.WorldToScreenPoint(new Vector3(star.CoordX / map.starsDistanceShrinkCoef + 0.5f, star.CoordY / map.starsDistanceShrinkCoef, 0));
+            GameServerRun.Do("tapat " + (int)at.x + " " + (int)at.y);
+            run.Settle();
+            Assert.Equal(UnityUtils.Localize("StarInfo.Title") + " \"" + star.Name + "\"", Label("MainCanvas/starInfo/titleTxt"));
         }
 
         [Fact]
