@@ -176,8 +176,8 @@ public class ModuleInfo : MonoBehaviour {
         if (changeCheckerModule.IsUpdated) {
             moduleUnderConstr = IUMobileApp.Repo.ModuleRepo.GetUserModuleUnderConstruction(IUMobileApp.User.Id);
             // When the window opened on a blueprint, module is null. It is switched to the module
-            // under construction so later refreshes follow the real record.
-            if (module == null && moduleUnderConstr != null) {
+            // under construction of the same type so later refreshes follow the real record.
+            if (module == null && moduleUnderConstr != null && moduleUnderConstr.Type == moduleComponents.Type) {
                 // We can have no module castings if this is a moduleUnderConstruction!
                 module = IUMobileApp.Repo.ModuleRepo.GetById(moduleUnderConstr.Id);
             }
