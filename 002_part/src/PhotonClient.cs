@@ -512,7 +512,7 @@ public class PhotonClient : IPhotonPeerListener {
         {
             IUMobileApp.RequestStatus = RequestStatus.Error;
             if (currentUserRequest.callback != null) {
-                currentUserRequest.callback.DynamicInvoke(false, "Common.ClientResponseDispatchError", new object());
+                currentUserRequest.callback.DynamicInvoke(false, "Common.ClientResponseDispatchError", null);
             }
 
             if (OnRequestError != null) {
