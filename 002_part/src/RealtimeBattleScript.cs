@@ -100,6 +100,11 @@ public class RealtimeBattleScript : MonoBehaviour
                     string battleId = battleIds[0];
                     if (!string.IsNullOrEmpty(battleId))
                     {
+                        bool wasActive = gameObject.activeInHierarchy;
+                        if (wasActive)
+                        {
+                            PhotonClient.Instance.SendRequest<bool>(SharedLib.RequestCode.IWantBattleData, null, mBattleId, false);
+                        }
                         mBattleId = battleId;
                         Debug.Log(battleId);
                         Clean();
@@ -195,7 +200,7 @@ public class RealtimeBattleScript : MonoBehaviour
                     if (createdModules.ContainsKey(rModule.ModuleId))
                     {
                         GameObject moduleObj = createdModules[rModule.ModuleId];
-                        if (rModule.ShootShip != null)
+                        if (rModule.ShootShip != null && createdShips.ContainsKey(rModule.ShootShip))
                         {
                             // The Shoot* fields are one-shot fire events. Each one plays its
                             // effect once and is then cleared to null, so the same shot never
@@ -235,7 +240,7 @@ public class RealtimeBattleScript : MonoBehaviour
                         // frame time each frame, rather than snapping to it.
                         shipObj.transform.localRotation = Quaternion.Lerp(shipObj.transform.localRotation, new Quaternion(quat.X, quat.Y, quat.Z, quat.W), Time.deltaTime * 5);
 
-                        if (rShip.primaryShootShip != null)
+                        if (rShip.primaryShootShip != null && createdShips.ContainsKey(rShip.primaryShootShip))
                         {
                             GameObject shootShip = createdShips[rShip.primaryShootShip];
 
@@ -245,7 +250,7 @@ public class RealtimeBattleScript : MonoBehaviour
                             Fire(shipObj.transform, shootShip.transform, shipModelComponents.PrimaryArmamentType);
                             rShip.primaryShootShip = null;
                         }
-                        if (rShip.secondaryShootShip != null)
+                        if (rShip.secondaryShootShip != null && createdShips.ContainsKey(rShip.secondaryShootShip))
                         {
                             GameObject shootShip = createdShips[rShip.secondaryShootShip];
 
@@ -255,7 +260,7 @@ public class RealtimeBattleScript : MonoBehaviour
                             Fire(shipObj.transform, shootShip.transform, shipModelComponents.SecondaryArmamentType.Value);
                             rShip.secondaryShootShip = null;
                         }
-                        if (rShip.extraShootShip != null)
+                        if (rShip.extraShootShip != null && createdShips.ContainsKey(rShip.extraShootShip))
                         {
                             GameObject shootShip = createdShips[rShip.extraShootShip];
 
@@ -266,7 +271,7 @@ public class RealtimeBattleScript : MonoBehaviour
                             rShip.extraShootShip = null;
                         }
 
-                        if (rShip.primaryShootModule.HasValue)
+                        if (rShip.primaryShootModule.HasValue && createdModules.ContainsKey(rShip.primaryShootModule.Value))
                         {
                             GameObject moduleObj = createdModules[rShip.primaryShootModule.Value];
 
@@ -276,7 +281,7 @@ public class RealtimeBattleScript : MonoBehaviour
                             Fire(shipObj.transform, moduleObj.transform, shipModelComponents.PrimaryArmamentType);
                             rShip.primaryShootModule = null;
                         }
-                        if (rShip.secondaryShootModule.HasValue)
+                        if (rShip.secondaryShootModule.HasValue && createdModules.ContainsKey(rShip.secondaryShootModule.Value))
                         {
                             GameObject moduleObj = createdModules[rShip.secondaryShootModule.Value];
 
@@ -286,7 +291,7 @@ public class RealtimeBattleScript : MonoBehaviour
                             Fire(shipObj.transform, moduleObj.transform, shipModelComponents.SecondaryArmamentType.Value);
                             rShip.secondaryShootModule = null;
                         }
-                        if (rShip.extraShootModule.HasValue)
+                        if (rShip.extraShootModule.HasValue && createdModules.ContainsKey(rShip.extraShootModule.Value))
                         {
                             GameObject moduleObj = createdModules[rShip.extraShootModule.Value];
 
