@@ -226,11 +226,11 @@ public class ReferralInfoWindow : MonoBehaviour
             foreach (var item in takenRewards)
             {
                 var g = refferalRewardsContainer.AddChild(refferalRewardPrefab);
-                // Assumes the rewarded user still exists; a deleted one would throw on user.Name.
+                // A rewarded user no longer in the repo is shown as deleted.
                 var user = IUMobileApp.Repo.UserRepo.GetById(item.UserId);
 
                 var texts = g.GetComponentsInChildren<Text>();
-                texts[0].text = user.Name + "\n" + SharedTime.FromDbTime(item.TakeRewardTime);
+                texts[0].text = (user != null ? user.Name : "Guide.Deleted".Localize()) + "\n" + SharedTime.FromDbTime(item.TakeRewardTime);
                 // The referrer gets a percentage of each reward; e.g. 1000 alloys at 10% shows
                 // 100. The division uses 100d so the percentage is not truncated by integer
                 // division.
