@@ -327,7 +327,7 @@ public class Settings : MonoBehaviour
     /// </summary>
     private void SetSliderValue(Slider slider)
     {
-        var parameters = slider.transform.parent.GetComponentsInChildren<Text>();
+        var parameters = slider.transform.parent.GetComponentsInChildren<Text>(true);
         parameters[1].text = slider.value.NumToShortStr();
         parameters[2].text = slider.maxValue.NumToShortStr();
     }
