@@ -111,7 +111,7 @@ public class ShipInfo : MonoBehaviour
 	void OnEnable()
 	{        
         // Загрузка информации об уже исследованной технологии
-        reqUrt = IUMobileApp.Repo.UserResearchedTechnologyRepo.GetByUserAndTechId(IUMobileApp.User.Id, reqTech.Id);
+        reqUrt = reqTech != null ? IUMobileApp.Repo.UserResearchedTechnologyRepo.GetByUserAndTechId(IUMobileApp.User.Id, reqTech.Id) : null;
 
         // The previous preview is cleared first, so that reopening the window does not stack 3D
         // models. OnDisable clears it again.
