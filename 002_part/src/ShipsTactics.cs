@@ -105,13 +105,13 @@ public class ShipsTactics : MonoBehaviour
             if (Int32.TryParse(strVal, out val))
             {
                 // Setting the slider also fires its change handler, which rewrites the field with
-                // the same value.
+                // the value it clamps to, which is the one sent.
                 slider.value = val;
 
                 var shipTacticsPosition = ShipsTactics.GetTacticInCurrentCell(userFleets);
                 if (shipTacticsPosition != null)
                 {
-                    ChangeCellQuantity(shipTacticsPosition.ShipId, val);
+                    ChangeCellQuantity(shipTacticsPosition.ShipId, (int)slider.value);
                 }
             }
         });
@@ -255,7 +255,7 @@ public class ShipsTactics : MonoBehaviour
         {
             var shipConfig = IUMobileApp.Repo.ShipComponentsRepo.GetByType(ship.Type);
             var tech = IUMobileApp.Repo.TechnologyRepo.GetById(shipConfig.ReqTechnologyId);
-            var userTech = IUMobileApp.Repo.UserResearchedTechnologyRepo.GetByUserAndTechId(IUMobileApp.User.Id, tech.Id);
+            var userTech = tech != null ? IUMobileApp.Repo.UserResearchedTechnologyRepo.GetByUserAndTechId(IUMobileApp.User.Id, tech.Id) : null;
             var bonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.IncreaseShipsSpeed).ToList();
             SpeedValueTxt.text = UnityUtils.NumToShortStr(Calculator.CalcShipSpeed(ship, shipConfig, userTech, bonuses));
 
