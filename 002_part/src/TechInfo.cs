@@ -115,6 +115,11 @@ public class TechInfo : MonoBehaviour
 			userUserBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.DecreaseTechsResearchTime).ToList();
 			urt = IUMobileApp.Repo.UserResearchedTechnologyRepo.GetByUserAndTechId(IUMobileApp.User.Id, tech.Id);
 			currentUrt = IUMobileApp.Repo.UserResearchedTechnologyRepo.GetUserResearchingTechnology(IUMobileApp.User.Id);
+			if (currentUrt != null) {
+				currentResearchingTech = IUMobileApp.Repo.TechnologyRepo.GetById(currentUrt.TechnologyId);
+			} else {
+				currentResearchingTech = null;
+			}
 			InitUI();
 			PrintInfo();
        	}
