@@ -217,6 +217,7 @@ public class UIChatWindow1 : MonoBehaviour {
         // Switching rooms clears the old messages and the player list, so history must be loaded
         // again afterwards.
         contentRect.DeleteChildrenOnly();
+        isHistoryLoaded = false;
         m_PlayersList.Setup();
     }
 
