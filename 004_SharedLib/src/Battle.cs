@@ -32,6 +32,7 @@ namespace SharedLib
         public bool isDefenderOnBottomOfTheScreen = true;
         private List<ShipInWave> createdShips = new List<ShipInWave>();
         private List<ModuleInBattle> createdModules = new List<ModuleInBattle>();
+        private List<ModuleInBattle> destroyedModules = new List<ModuleInBattle>();
         private int currentRound = 1;
         private uint emulationSpeed = 1;
         private float stepSizeSec = 0.01f;
@@ -632,19 +633,19 @@ namespace SharedLib
 
                 #endregion Damage to ship tactic positions
 
-                foreach (var moduleGroup in createdModules)
+                foreach (var moduleGroup in createdModules.Concat(destroyedModules))
                 {
                     long deathCount = 0;
                     var allModules = new List<Module>();
                     if (moduleGroup.ModuleGroup.First().UserId == DefenderUserId)
                     {
-                        deathCount = modulesOfDefenderBase.Where(y => y.Type == moduleGroup.ModuleGroup.Key).GroupBy(x => x.Type).Count() - moduleGroup.Quantity;
                         allModules = repo.ModuleRepo.GetUserModulesOfType(DefenderUserId, moduleGroup.ModuleGroup.Key).ToList();
+                        deathCount = allModules.Count - moduleGroup.Quantity;
                     }
                     else
                     {
-                        deathCount = modulesOfAttackerBase.Where(y => y.Type == moduleGroup.ModuleGroup.Key).GroupBy(x => x.Type).Count() - moduleGroup.Quantity;
                         allModules = repo.ModuleRepo.GetUserModulesOfType(AttackUserId, moduleGroup.ModuleGroup.Key).ToList();
+                        deathCount = allModules.Count - moduleGroup.Quantity;
                     }
 
                     DebugLog("modules deathCount: " + deathCount);
@@ -789,8 +790,8 @@ namespace SharedLib
                                 // always gives the same coordinates.
                                 Random r = new Random(this.BattleId);
                                 defenderUser.StarId = null;
-                                defenderUser.CoordX = r.Next(0, SharedConstants.GalaxyMapSize) + r.Next();
-                                defenderUser.CoordY = r.Next(0, SharedConstants.GalaxyMapSize) + r.Next();
+                                defenderUser.CoordX = (float)(r.Next(0, SharedConstants.GalaxyMapSize) + r.NextDouble());
+                                defenderUser.CoordY = (float)(r.Next(0, SharedConstants.GalaxyMapSize) + r.NextDouble());
                             }
                             defenderUser.DestCoordX = null;
                             defenderUser.DestCoordY = null;
@@ -1426,6 +1427,7 @@ namespace SharedLib
             DeleteLabel(module);
             DestroyModuleObject(module, isDestroyed);
             createdModules.Remove(module);
+            destroyedModules.Add(module);
         }
 
         private void CreateOrAdd<TKey>(IDictionary<TKey, double> dictionary, TKey key, double value)

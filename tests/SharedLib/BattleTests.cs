@@ -18,7 +18,7 @@ namespace SharedLibTests
 		/// </summary>
 		private class ServerBattle : Battle
 		{
-			public ServerBattle(IDbWorker db) : base(true, db, 1, 2, 20, 1, 10, 1) { }
+			public ServerBattle(IDbWorker db, int? defenderFleetId = 20) : base(true, db, 1, 2, defenderFleetId, 1, 10, 1) { }
 
 			protected override void SetUserReadyState()
 			{
@@ -59,6 +59,33 @@ namespace SharedLibTests
 			Assert.Equal(1100, db.Repo.UserRepo.GetById(2).RatingOverall);
 			Assert.Equal(LogActionType.BattleWinLoot, db.Repo.LogEntryRepo.GetAll().Single(x => x.UserId == 2).Type);
 			Assert.True(db.Repo.ShipRepo.GetById(22).Quantity < 12);
+		}
+
+		[Fact]
+		public void ABeatenBaseLosesItsDestroyedModules_AndMovesWithinTheMap()
+		{
+			var db = new MemoryDbWorker()
+				.With(new User { Id = 1, IsInBattle = true }, new User { Id = 2, IsInBattle = true })
+				.With(new ShipComponents { Type = ShipType.FighterLS_ES, HitPoints = 10, PrimaryDmg = 1000, PrimaryArmamentType = ArmamentType.Laser, Speed = 100 })
+				.With(new ModuleComponents { Type = ModuleType.LaserArmament, HitPoints = 100 })
+				.With(new Fleet { Id = 10, UserId = 1, IsInBattle = true })
+				.With(new Ship { Id = 11, UserId = 1, FleetId = 10, Type = ShipType.FighterLS_ES, Quantity = 12 })
+				// The attacker's line is mirrored: its last column flies down the line of the modules.
+				.With(new ShipTacticsPosition { ShipId = 11, WaveRowIndex = 0, WaveColumnIndex = 7, Quantity = 12 })
+				.With(new Module { Id = 1, UserId = 2, Type = ModuleType.LaserArmament, Level = 1 }, new Module { Id = 2, UserId = 2, Type = ModuleType.LaserArmament, Level = 1 });
+			var battle = new ServerBattle(db, null);
+			bool finished = false;
+			battle.OnFinishEvent += b => finished = true;
+
+			battle.Start();
+			for (int i = 0; i < 20000 && !finished; i++)
+				battle.Update(0.05f);
+
+			Assert.True(finished);
+			Assert.Equal(1, battle.BattleResult.WinnerUser.Id);
+			Assert.Empty(db.Repo.ModuleRepo.GetUserModulesOfType(2, ModuleType.LaserArmament));
+			// No free yellow giant is left, so the station moves to a point of the map.
+			Assert.InRange(db.Repo.UserRepo.GetById(2).CoordX, 0, SharedConstants.GalaxyMapSize);
 		}
 
 		[Fact]
