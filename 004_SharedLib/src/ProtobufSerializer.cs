@@ -196,7 +196,7 @@ namespace SharedLib
                 else
                 {
                     var compilerOptions = new RuntimeTypeModel.CompilerOptions();
-                    compilerOptions.OutputPath = dllName + ".dll";
+                    compilerOptions.OutputPath = Path.Combine(directory, dllName + ".dll");
                     compilerOptions.TypeName = dllName;
                     // The written DLL targets the same runtime version as the entities assembly.
                     compilerOptions.ImageRuntimeVersion = typeof(User).Assembly.ImageRuntimeVersion;
