@@ -32,9 +32,8 @@ namespace SharedLib.Repositories
 
         public IEnumerable<Poll> GetCandidateUserPolls(int userId)
         {
-            // Value throws for any poll with no candidate, so every poll needs CandidateUserId
-            // set.
-            return GetAll().WhereExt(x => x.CandidateUserId.Value == userId);
+            // Polls with no candidate never match, so CandidateUserId may be unset on any poll.
+            return GetAll().WhereExt(x => x.CandidateUserId == userId);
         }
 
         /// <summary>
