@@ -125,9 +125,9 @@ namespace SharedLib.Repositories
                     return user;
                 case CraftItemType.Card:
                     UserCard userCard = RepoContainer.UserCardRepo.GetUserUserCard(user.Id, reqCraftItem.CardId.Value);
-                    // The card is changed in memory but not passed to AddOrUpdate here, and a
-                    // missing card row throws on null.
+                    // A missing card row throws on null.
                     userCard.Quantity -= quantity;
+                    RepoContainer.UserCardRepo.AddOrUpdate(userCard);
                     return userCard;
                 default://CraftItemType.Item
                     // Searches userCraftItems when given, so the row must already exist in that
