@@ -257,6 +257,10 @@ namespace SharedLib
                 {
                     return false;
                 }
+                if (fleetOfShip.StarId == null || fleetOfShip.StarId.Value != user.StarId.Value)
+                {
+                    return false;
+                }
             }
             else
             {
@@ -928,6 +932,12 @@ namespace SharedLib
             User user,
             Module module)
         {
+            //Принадлежит ли юзверю
+            if (module.UserId != user.Id)
+            {
+                return false;
+            }
+
             //Нельзя если с кем-то дерешься
             if (user.IsInBattle)
             {

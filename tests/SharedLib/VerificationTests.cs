@@ -154,6 +154,8 @@ namespace SharedLibTests
 			Assert.False(Verify.CanAssignShipToFleet(user, ShipType.ScoutLS, new Fleet { StarId = 1 }, fleet, components, none, 4));
 			// Ships sent back to the station are measured against the Base capacity.
 			Assert.True(Verify.CanAssignShipToFleet(user, ShipType.ScoutLS, fleet, null, components, none, 2));
+			// ...but only from a fleet at the station's star.
+			Assert.False(Verify.CanAssignShipToFleet(user, ShipType.ScoutLS, new Fleet { StarId = 2 }, null, components, none, 2));
 			fleet.IsInBattle = true;
 			Assert.False(Verify.CanAssignShipToFleet(user, ShipType.ScoutLS, fleet, null, components, none, 2));
 		}
