@@ -315,7 +315,7 @@ namespace UnityEngine
 
 	/// <summary>
 	/// Assets by path: text files from the client's Resources folder (environment variable UNITY_RESOURCES, else
-	/// "002_part/Resources" found upwards from the current directory, else "Resources" next to the program);
+	/// "Client/Resources" found upwards from the current directory, else "Resources" next to the program);
 	/// art (sprites, textures, audio, materials) and prefabs are blank placeholders, one per path and type.
 	/// </summary>
 	public static class Resources
@@ -333,8 +333,8 @@ namespace UnityEngine
 				if (string.IsNullOrEmpty(path))
 				{
 					for (DirectoryInfo d = new DirectoryInfo(Directory.GetCurrentDirectory()); d != null && path == null; d = d.Parent)
-						if (Directory.Exists(Path.Combine(d.FullName, "002_part", "Resources")))
-							path = Path.Combine(d.FullName, "002_part", "Resources");
+						if (Directory.Exists(Path.Combine(d.FullName, "Client", "Resources")))
+							path = Path.Combine(d.FullName, "Client", "Resources");
 				}
 				if (string.IsNullOrEmpty(path))
 					path = Path.Combine(AppContext.BaseDirectory, "Resources");
