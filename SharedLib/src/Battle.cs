@@ -28,7 +28,7 @@ namespace SharedLib
         public int? AttackFleetId { get; private set; }
         List<Module> modulesOfDefenderBase = new List<Module>();
         List<Module> modulesOfAttackerBase = new List<Module>();
-        private float PauseBetweenWavesSec = 5f;
+        private float PauseBetweenWavesSec = SharedConstants.PauseBetweenWavesSec;
         public bool isDefenderOnBottomOfTheScreen = true;
         private List<ShipInWave> createdShips = new List<ShipInWave>();
         private List<ModuleInBattle> createdModules = new List<ModuleInBattle>();
@@ -386,8 +386,8 @@ namespace SharedLib
 
                             // PosY runs from 0 to 1000. A ship that leaves this range is removed
                             // without counting as dead.
-                            ship.PosY += (float)(deltaTime * ship.Speed * 0.02f) * ship.Direction;
-                            if (ship.PosY > 1000 || ship.PosY < 0)
+                            ship.PosY += (float)(deltaTime * ship.Speed * SharedConstants.BattleShipSpeedCoeff) * ship.Direction;
+                            if (ship.PosY > SharedConstants.BattleFieldSize || ship.PosY < 0)
                             {
                                 DestroyFlyingShip(ship, false);
                             }
@@ -398,7 +398,7 @@ namespace SharedLib
                         }
                         // A round ends only after all 3 waves have been pushed and every ship has
                         // died or left the field.
-                        if (createdShips.Count == 0 && currentWave >= 3)
+                        if (createdShips.Count == 0 && currentWave >= SharedConstants.WavesTotal)
                         {
                             // The server waits until both users report ready. SetUserReadyState is
                             // expected to set those flags.
@@ -455,7 +455,7 @@ namespace SharedLib
 
             // The first wave goes out at once. Waves 2 and 3 follow after 1x and 2x
             // PauseBetweenWavesSec, for example at 5 s and 10 s at speed 1.
-            for (int i = 1; i < 3; i++)
+            for (int i = 1; i < SharedConstants.WavesTotal; i++)
             {
                 DebugLog("BATTLE: Add action: after sec " + i * PauseBetweenWavesSec);
                 ActionsForDispatch.Add(new ActionByTime(() => { PushNextWave(); }, i * PauseBetweenWavesSec));
@@ -473,11 +473,11 @@ namespace SharedLib
             {
                 #region Defenders Shipis
 
-                shipsInDefenderWaves = new ShipInWave[3][];
-                for (int rowInd = 0; rowInd < 3; rowInd++)
+                shipsInDefenderWaves = new ShipInWave[SharedConstants.WavesTotal][];
+                for (int rowInd = 0; rowInd < SharedConstants.WavesTotal; rowInd++)
                 {
-                    shipsInDefenderWaves[rowInd] = new ShipInWave[8];
-                    for (int cellInd = 0; cellInd < 8; cellInd++)
+                    shipsInDefenderWaves[rowInd] = new ShipInWave[SharedConstants.AttackLinesTotal];
+                    for (int cellInd = 0; cellInd < SharedConstants.AttackLinesTotal; cellInd++)
                     {
                         var tacticsPosition = repo.ShipTacticsPositionRepo.GetShipTacticsInCell(DefenderUserId, DefenderFleetId, rowInd, cellInd);
 
@@ -505,11 +505,11 @@ namespace SharedLib
 
                 #region Attacker shipq
 
-                shipsInAttackerWaves = new ShipInWave[3][];
-                for (int rowInd = 0; rowInd < 3; rowInd++)
+                shipsInAttackerWaves = new ShipInWave[SharedConstants.WavesTotal][];
+                for (int rowInd = 0; rowInd < SharedConstants.WavesTotal; rowInd++)
                 {
-                    shipsInAttackerWaves[rowInd] = new ShipInWave[8];
-                    for (int cellInd = 0; cellInd < 8; cellInd++)
+                    shipsInAttackerWaves[rowInd] = new ShipInWave[SharedConstants.AttackLinesTotal];
+                    for (int cellInd = 0; cellInd < SharedConstants.AttackLinesTotal; cellInd++)
                     {
                         var tacticsPosition = repo.ShipTacticsPositionRepo.GetShipTacticsInCell(AttackUserId, AttackFleetId, rowInd, cellInd);
 
@@ -544,7 +544,7 @@ namespace SharedLib
             DebugLog("BATTLE: CreateWave: " + currentWave);
             var defShips = shipsInDefenderWaves[currentWave - 1];
             var atacShips = shipsInAttackerWaves[currentWave - 1];
-            for (int lineInd = 0; lineInd < 8; lineInd++)
+            for (int lineInd = 0; lineInd < SharedConstants.AttackLinesTotal; lineInd++)
             {
                 CreateShip(defShips[lineInd], lineInd);
                 CreateShip(atacShips[lineInd], lineInd);
@@ -673,7 +673,7 @@ namespace SharedLib
                 DebugLog("BATTLE: finish: no dmg");
                 OnFinish();
             }
-            else if (currentRound == 10)
+            else if (currentRound == SharedConstants.MaxRounds)
             {
                 DebugLog("BATTLE: finish: max round");
                 OnFinish();
@@ -687,7 +687,7 @@ namespace SharedLib
                 // client waits for the server.
                 if (IsServer)
                 {
-                    ActionsForDispatch.Add(new ActionByTime(() => FillAndPushWaves(false), 20f));
+                    ActionsForDispatch.Add(new ActionByTime(() => FillAndPushWaves(false), SharedConstants.PauseBetweeenRounds));
                     OnRoundEndOnServer();
                 }
                 else
@@ -722,7 +722,7 @@ namespace SharedLib
                 // The winner is decided by ships alone. The defender wins if any defender ship
                 // quantity remains.
                 var isDefenderWin = shipsInDefenderWaves.Sum(x => x.Sum(y => y.Quantity)) > 0;
-                var isAttackerWin = shipsInAttackerWaves.Sum(x => x.Sum(y => y.Quantity)) <= 0;
+                var isAttackerWithoutShips = shipsInAttackerWaves.Sum(x => x.Sum(y => y.Quantity)) <= 0;
 
                 bool isAttackerDestroyed = false;
                 bool isDefendersFleetDestroyed = false;
@@ -735,7 +735,7 @@ namespace SharedLib
                         #region Defender Win
                         DebugLog("BATTLE: #defender win");
                         winnerUser = defenderUser;
-                        if (isAttackerWin)
+                        if (isAttackerWithoutShips)
                         {
                             DebugLog("BATTLE: #attacker destroyed");
                             isAttackerDestroyed = true;
@@ -928,7 +928,7 @@ namespace SharedLib
                 double defAlreadyLostShipsSped = 1;
                 if (defSumPoints != 0)
                 {
-                    defAlreadyLostShipsSped = (double)deflostPoints / (double)defSumPoints;
+                    defAlreadyLostShipsSped = deflostPoints / defSumPoints;
                 }
 
                 var attLostPoints = BattleResult.AttackerLostShips.Sum(x => x.Value.Lost);
@@ -937,7 +937,7 @@ namespace SharedLib
                 double attAlreadyLostShipsSped = 1;
                 if (attSumPoints != 0)
                 {
-                    attAlreadyLostShipsSped = (double)attLostPoints / (double)attSumPoints;
+                    attAlreadyLostShipsSped = attLostPoints / attSumPoints;
                 }
 
                 if (winnerUser == defenderUser)
@@ -1010,31 +1010,31 @@ namespace SharedLib
                     lootSilver = (long)(defenderUser.Silver * allResoursesUserMultiplier * defAlreadyLostShipsSped);
                 }
 
-                Fleet loserFleet = null;
+                Fleet winnerFleet = null;
                 if (winnerUser == attackerUser && attackerFleet != null)
                 {
-                    loserFleet = attackerFleet;
+                    winnerFleet = attackerFleet;
                 }
                 else if (winnerUser == defenderUser && defendersFleet != null)
                 {
-                    loserFleet = defendersFleet;
+                    winnerFleet = defendersFleet;
                 }
 
-                if (loserFleet != null)
+                if (winnerFleet != null)
                 {
-                    var loserShips = repo.ShipRepo.GetUserShipsInFleet(winnerUser.Id, loserFleet.Id).ToList();
+                    var winnerShips = repo.ShipRepo.GetUserShipsInFleet(winnerUser.Id, winnerFleet.Id).ToList();
                     var allShipComponents = repo.ShipComponentsRepo.GetAll().ToList();
                     var usersResearchedTechnologies = repo.UserResearchedTechnologyRepo.GetUserResearchedTechnologies(winnerUser.Id).ToList();
                     long lootedWarehouse = lootAlloys + lootDarkMatter + lootElectronics + lootHelium + lootSilver;
-                    long loserFleetPosWarehouse = (long)Calculator.CalcShipPossibleResourceСapacity(loserFleet, lootedWarehouse,
-                                                                                loserShips, allShipComponents,
+                    long winnerFleetPosWarehouse = (long)Calculator.CalcShipPossibleResourceСapacity(winnerFleet, lootedWarehouse,
+                                                                                winnerShips, allShipComponents,
                                                                                 usersResearchedTechnologies);
                     double multiplier = 1;
                     // Loot is scaled down to the carrying capacity. 1000 looted with capacity 600
                     // gives 0.6.
-                    if (lootedWarehouse > loserFleetPosWarehouse)
+                    if (lootedWarehouse > winnerFleetPosWarehouse)
                     {
-                        multiplier = 1 / (double)lootedWarehouse * (double)loserFleetPosWarehouse;
+                        multiplier = 1 / (double)lootedWarehouse * (double)winnerFleetPosWarehouse;
                     }
 
                     lootAlloys = (long)(lootAlloys * multiplier);
@@ -1043,22 +1043,22 @@ namespace SharedLib
                     lootHelium = (long)(lootHelium * multiplier);
                     lootSilver = (long)(lootSilver * multiplier);
 
-                    loserFleet.AlloysInWarehouse += lootAlloys;
-                    loserFleet.DarkMatterInWarehouse += lootDarkMatter;
-                    loserFleet.ElectronicsInWarehouse += lootElectronics;
-                    loserFleet.HeliumInWarehouse += lootHelium;
-                    loserFleet.SilverInWarehouse += lootSilver;
-                    repo.FleetRepo.AddOrUpdate(loserFleet);
+                    winnerFleet.AlloysInWarehouse += lootAlloys;
+                    winnerFleet.DarkMatterInWarehouse += lootDarkMatter;
+                    winnerFleet.ElectronicsInWarehouse += lootElectronics;
+                    winnerFleet.HeliumInWarehouse += lootHelium;
+                    winnerFleet.SilverInWarehouse += lootSilver;
+                    repo.FleetRepo.AddOrUpdate(winnerFleet);
 
-                    Fleet winnerFleet = defendersFleet;
+                    Fleet loserFleet = defendersFleet;
                     if (winnerUser == defenderUser)
                     {
-                        winnerFleet = attackerFleet;
+                        loserFleet = attackerFleet;
                     }
 
                     // Resources are taken from the base user only when the losing side fought
                     // without a fleet.
-                    if (winnerFleet == null)
+                    if (loserFleet == null)
                     {
                         loserUser.Alloys -= lootAlloys;
                         loserUser.DarkMatter -= lootDarkMatter;
@@ -1113,7 +1113,7 @@ namespace SharedLib
         private long GiveCardOrImpToWinnerUser(RepoContainer repo, User winnerUser, User lostUser, Dictionary<ShipType, RequestResults.BattleOutputParams.LostAndSurivied> lostUserlostShips)
         {
             long lostShipsCost = (long)lostUserlostShips.Sum(x => Calculator.CalcShipConstructionCostImperials(null, 1, GetShipComponents(x.Key), null) * x.Value.Lost);
-            long lostShipsCostWithPerc = (long)(lostShipsCost * 0.3);
+            long lostShipsCostWithPerc = (long)(lostShipsCost * SharedConstants.GiveCardCostPerc01);
             var allCards = repo.CardRepo.GetAll().OrderBy(x => x.CostImp).ToList();
             if (winnerUser.Role != UserRole.Pirate && lostUser.Role == UserRole.Pirate)
             {
@@ -1220,7 +1220,7 @@ namespace SharedLib
             waveColumnIndex = 0;
 
             // 24 is the full grid of 3 waves x 8 cells.
-            if (shipsInFleetTacticsPositions.Count >= 24)
+            if (shipsInFleetTacticsPositions.Count >= SharedConstants.WavesTotal * SharedConstants.AttackLinesTotal)
                 return false;
 
             // Light types prefer row 0, then 1, then 2. Medium types prefer row 1, then 2, then 0.
@@ -1312,7 +1312,7 @@ namespace SharedLib
         /// </summary>
         private static int FindFreeWaveColumnIndexInRow(int waveRowIndex, List<ShipTacticsPosition> shipsInFleetTacticsPositions)
         {
-            int waveColumnIndex = 8 / 2;
+            int waveColumnIndex = SharedConstants.AttackLinesTotal / 2;
             int dir = -1;
 
             while (true)
@@ -1323,7 +1323,7 @@ namespace SharedLib
                     return waveColumnIndex;
                 }
                 waveColumnIndex += dir;
-                if (waveColumnIndex < 0 || waveColumnIndex >= 8)
+                if (waveColumnIndex < 0 || waveColumnIndex >= SharedConstants.AttackLinesTotal)
                     return -1;
                 dir = 0 - dir;
                 if (dir > 0)
@@ -1342,7 +1342,7 @@ namespace SharedLib
             if (shipInWave.Ship != null && shipInWave.Quantity > 0)
             {
                 if (shipInWave.Direction < 0)
-                    shipInWave.PosY = 1000;
+                    shipInWave.PosY = SharedConstants.BattleFieldSize;
                 else
                     shipInWave.PosY = 0;
 
@@ -1355,7 +1355,7 @@ namespace SharedLib
                 }
                 else
                 {
-                    shipInWave.LineIndex = 8 - lineIndex - 1;
+                    shipInWave.LineIndex = SharedConstants.AttackLinesTotal - lineIndex - 1;
                     xPos = 1000;
                 }
                 createdShips.Add(shipInWave);
@@ -1408,8 +1408,8 @@ namespace SharedLib
                 // the top of the screen.
                 if (isAttacker == isDefenderOnBottomOfTheScreen)
                 {
-                    y = 1000;
-                    linedid = 8 - linedid - 1;
+                    y = SharedConstants.BattleFieldSize;
+                    linedid = SharedConstants.AttackLinesTotal - linedid - 1;
                     dir = -1;
                 }
 
