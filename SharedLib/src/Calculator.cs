@@ -731,16 +731,16 @@ namespace SharedLib
 			if (module == null)
 				return 0.0d;
 
-			Module newlvlMoudule = null;
+			Module prevLevelModule = null;
 			if (module.Level > 0)
 			{
-				newlvlMoudule = module;
-				newlvlMoudule.Level--;
+				prevLevelModule = module;
+				prevLevelModule.Level--;
 			}
 
-			// Called as an extension method, so it is valid on a null newlvlMoudule.
-			var oldValue = newlvlMoudule.CalcModuleBonusValue(bonus);
-			if (newlvlMoudule != null) newlvlMoudule.Level++;
+			// Called as an extension method, so it is valid on a null prevLevelModule.
+			var oldValue = prevLevelModule.CalcModuleBonusValue(bonus);
+			if (prevLevelModule != null) prevLevelModule.Level++;
 
 			var newValue = (bonus.Value * (module.Level == 0 ? 1 : 1 * module.Level));
 
@@ -842,15 +842,14 @@ namespace SharedLib
 		{
 			if (_tech.ReqBaseLvl != null)
 			{
-				var needBaseLvl = userSpaceStationLvl;
 				if (_urt == null)
 				{
-					if (needBaseLvl < _tech.ReqBaseLvl.Value)
+					if (userSpaceStationLvl < _tech.ReqBaseLvl.Value)
 					{
 						return false;
 					}
 				}
-				else if (needBaseLvl < _tech.ReqBaseLvl.Value + _urt.GetTechTrueLevel())
+				else if (userSpaceStationLvl < _tech.ReqBaseLvl.Value + _urt.GetTechTrueLevel())
 				{
 					return false;
 				}
@@ -863,7 +862,6 @@ namespace SharedLib
 		{
 			if (_tech.ReqBaseLvl != null)
 			{
-				var needBaseLvl = userSpaceStationLvl;
 				if (_urt == null)
 				{
 					return _tech.ReqBaseLvl.Value;
@@ -975,15 +973,15 @@ namespace SharedLib
 			if (urt == null)
 				return 0.0d;
 
-			UserResearchedTechnology newlvlUrt = null;
+			UserResearchedTechnology prevLevelUrt = null;
 			if (urt.Level > 0)
 			{
-				newlvlUrt = urt;
-				newlvlUrt.Level--;
+				prevLevelUrt = urt;
+				prevLevelUrt.Level--;
 			}
 
-			var oldValue = tech.CalcTechBonusValue(bonus, newlvlUrt);
-			if (newlvlUrt != null) urt.Level++;
+			var oldValue = tech.CalcTechBonusValue(bonus, prevLevelUrt);
+			if (prevLevelUrt != null) urt.Level++;
 
 			var newValue = (bonus.Value * (urt.Level == 0 ? 1 : 1 * urt.Level));
 
@@ -1226,9 +1224,7 @@ namespace SharedLib
 			var cardName = card.Name;
 			cardName = cardName.Replace("ShipType.", string.Empty);
 
-			var pt = (ShipType)Enum.Parse(typeof(ShipType), cardName);
-
-			return pt;
+			return (ShipType)Enum.Parse(typeof(ShipType), cardName);
 		}
 
 		/// <summary>
@@ -1253,9 +1249,9 @@ namespace SharedLib
 
 			long allShipsInFleetsPts = ShipsInFleetPts(repo.ShipRepo.GetUserShipsNotInBaseDefenceFleet(_userId).ToList(), repo.ShipComponentsRepo.GetAll().ToList());
 
-			var userBonusesOfInvaderFleetExtraSlots = (repo.UserBonusRepo.GetUserUserBonuses(_userId));
+			var userBonuses = repo.UserBonusRepo.GetUserUserBonuses(_userId);
 
-			long maxPts = Calculator.CalcFleetMaxShips(repo, FleetType.Base, userBonusesOfInvaderFleetExtraSlots.ToList());
+			long maxPts = Calculator.CalcFleetMaxShips(repo, FleetType.Base, userBonuses.ToList());
 
 			return (allShipsInFleetsPts + countCommandPts <= maxPts);
 		}
@@ -1498,13 +1494,13 @@ namespace SharedLib
 		/// </summary>
 		public static long CalcAnyObjectCostImperials(double reqTimeSec)
 		{
-			double minPerImp = 5;
+			double impPerMin = 5;
 
-			var cardMin = (double)reqTimeSec / (double)60;
+			var reqTimeMin = reqTimeSec / 60;
 
-			if (cardMin < 5) { return 0; }
+			if (reqTimeMin < 5) { return 0; }
 
-			return (long)Math.Ceiling(cardMin * minPerImp);
+			return (long)Math.Ceiling(reqTimeMin * impPerMin);
 		}
 
 		public static long GetShipTotalWarehouse(this Ship ship, List<ShipComponents> shipComponents, List<UserResearchedTechnology> userResearchedTechs)
@@ -1581,7 +1577,7 @@ namespace SharedLib
 				});
 
 			var resultGalaxy = galaxyes.First();
-			var minDist = (float)float.MaxValue;
+			var minDist = float.MaxValue;
 
 			foreach (var galaxyInfo in galaxiesWithCenter)
 			{
