@@ -469,13 +469,13 @@ namespace SharedLib
         //Проверка на наличие постойки конгресса
         public bool IsUserConstructedCongressModule(User user)
         {
-            List<Module> userEmbassyModules = repoContainer.ModuleRepo.GetUserModulesOfType(user.Id, ModuleType.Congress).ToList();
-            int userEmbassyCount = userEmbassyModules.Count();
-            if (userEmbassyCount == 0)
+            List<Module> userCongressModules = repoContainer.ModuleRepo.GetUserModulesOfType(user.Id, ModuleType.Congress).ToList();
+            int userCongressCount = userCongressModules.Count();
+            if (userCongressCount == 0)
             {
                 return false;
             }
-            if (userEmbassyCount == 1 && userEmbassyModules[0].IsUnderConstruction)
+            if (userCongressCount == 1 && userCongressModules[0].IsUnderConstruction)
             {
                 return false;
             }
@@ -820,8 +820,8 @@ namespace SharedLib
 
             // Buying adds an imperial cost on top of every construction condition; it does not
             // bypass any of them.
-            long b = Calculator.CalcModuleCostImperials(null, moduleComponents);
-            if (user.Imperials < b)
+            long costImperials = Calculator.CalcModuleCostImperials(null, moduleComponents);
+            if (user.Imperials < costImperials)
             {
                 message = "ModuleInfo.CantConstractNoImp";
                 return false;
@@ -838,13 +838,13 @@ namespace SharedLib
         {
             //Особенности проверки на возможность постройки
             bool isAbleToConstruct = false;
-            string a;
+            string constructMessage;
             // Placement is ignored (coordinates 0,0 with checkPlace false). The call is used for
             // its verdict and its message key.
-            isAbleToConstruct = CanConstructModule(out a, user, 0, 0, ModuleRotation.Deg0, moduleComponents.Type, moduleComponents, false, urs, userModules);
+            isAbleToConstruct = CanConstructModule(out constructMessage, user, 0, 0, ModuleRotation.Deg0, moduleComponents.Type, moduleComponents, false, urs, userModules);
             //Даже если не может констуировать от недостаточности ресурсов, то все равно его используем для проверки на макс кол-во зданий уже построеных, вся инфо то же
 
-            if (a.Equals("Verification.CantConstructModuleMaxReached"))
+            if (constructMessage.Equals("Verification.CantConstructModuleMaxReached"))
             {
                 return false;
             }
@@ -1154,9 +1154,7 @@ namespace SharedLib
 
             // One queue slot, plus one for every full 10 lab levels. For example, level 25 gives
             // 25 / 10 + 1 = 3.
-            int maxCraftQueueLevel = checked(trueLevel / 10 + 1);
-
-            return maxCraftQueueLevel;
+            return checked(trueLevel / 10 + 1);
         }
 
         public bool CanCraft(SharedLib.Data.RepoContainer repo, User user, CraftItem craftItem, int multiplier, out string message)
