@@ -72,8 +72,7 @@ namespace SharedLib
                         // stream ends.
                         using (GZipStream zipStream = new GZipStream(memStream, CompressionMode.Decompress, CompressionLevel.BestSpeed))
                         {
-                            object res = serializator.Deserialize(zipStream, null, objType);
-                            return res;
+                            return serializator.Deserialize(zipStream, null, objType);
                         }
                     }
                     // Uncompressed input is bounded by the array length.
@@ -102,8 +101,7 @@ namespace SharedLib
                             serializator.Serialize(zipStream, obj);
                         }
                         // Get it as a array of bytes
-                        var res = memStream.ToArray();
-                        return res;
+                        return memStream.ToArray();
                     }
                     serializator.Serialize(memStream, obj);
                     return memStream.ToArray();
@@ -120,17 +118,17 @@ namespace SharedLib
             {
                 // FileMode.Create overwrites an existing file. A null obj throws before the file
                 // is touched.
-                using (var memStream = new FileStream(filename, FileMode.Create, FileAccess.Write, FileShare.None))
+                using (var fileStream = new FileStream(filename, FileMode.Create, FileAccess.Write, FileShare.None))
                 {
                     if (isCompressed)
                     {
-                        using (GZipStream zipStream = new GZipStream(memStream, CompressionMode.Compress, CompressionLevel.BestSpeed))
+                        using (GZipStream zipStream = new GZipStream(fileStream, CompressionMode.Compress, CompressionLevel.BestSpeed))
                         {
                             serializator.Serialize(zipStream, obj);
                         }
                         return;
                     }
-                    serializator.Serialize(memStream, obj);
+                    serializator.Serialize(fileStream, obj);
                 }
             }
             else

@@ -104,7 +104,7 @@ namespace SharedLib
             // many entries as elements, or this throws IndexOutOfRangeException.
             for (int i = 0; i < elements.Count(); i++)
             {
-                double probabilityTemp = Convert.ToDouble(probability[i]);
+                double probabilityTemp = probability[i];
                 if (probabilityTemp > maxProbability)
                     maxProbability = probabilityTemp;
             }
@@ -116,7 +116,7 @@ namespace SharedLib
             List<T> itemsThatPassed = new List<T>();
             for (int i = 0; i < elements.Count(); i++)
             {
-                double probabilityTemp = Convert.ToDouble(probability[i]);
+                double probabilityTemp = probability[i];
                 // An item passes when its weight is at least the draw. With weights 10, 20, 30, 40
                 // and a draw of 25, only the last two pass and one of them is picked evenly.
                 if (probabilityTemp >= randomResult)

@@ -30,9 +30,9 @@ namespace SharedLib.Repositories
 	    /// <summary>
 	    /// Case-insensitive match on the service id; a null on either side throws.
 	    /// </summary>
-	    public ShopItem GetByServiceShopItemId(string serviceShipItemId)
+	    public ShopItem GetByServiceShopItemId(string serviceShopItemId)
 	    {
-	        return GetAll().ToList().FirstOrDefaultExt(x => x.ServiceShopItemId.ToUpper() == serviceShipItemId.ToUpper());
+	        return GetAll().ToList().FirstOrDefaultExt(x => x.ServiceShopItemId.ToUpper() == serviceShopItemId.ToUpper());
 	    }
 	}
 }
