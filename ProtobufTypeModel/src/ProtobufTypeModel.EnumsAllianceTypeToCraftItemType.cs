@@ -8,7 +8,7 @@ using ProtoBuf.Meta;
 		/// non-null instance is passed in, incoming fields are merged onto it instead of replacing
 		/// it. The result is never null, even for an empty message.
 		/// </summary>
-		private static Entities.UserPoll Read(Entities.UserPoll _, ProtoBuf.ProtoReader reader)
+		private static Entities.UserPoll Read(Entities.UserPoll obj, ProtoBuf.ProtoReader reader)
 		{
 			int fieldNumber;
 			// ReadFieldHeader returns zero at the end of the message or sub-message, which ends
@@ -20,34 +20,34 @@ using ProtoBuf.Meta;
 					// that a caller-supplied instance is reused. NoteObject registers the new
 					// object with the reader so that reference tracking can resolve later
 					// references to it.
-					if(_ == null) { _ = new Entities.UserPoll(); ProtoBuf.ProtoReader.NoteObject(_, reader); }
+					if(obj == null) { obj = new Entities.UserPoll(); ProtoBuf.ProtoReader.NoteObject(obj, reader); }
 					// TryReadFieldHeader consumes further headers with the same number, so
 					// repeated occurrences are read in one pass. Each one overwrites the last, so
 					// for two PollId fields 5 then 7, PollId ends as 7.
-					do { _.PollId = reader.ReadInt32(); } while(reader.TryReadFieldHeader(291));
+					do { obj.PollId = reader.ReadInt32(); } while(reader.TryReadFieldHeader(291));
 					break;
 				case 292:
-					if(_ == null) { _ = new Entities.UserPoll(); ProtoBuf.ProtoReader.NoteObject(_, reader); }
-					do { _.UserId = reader.ReadInt32(); } while(reader.TryReadFieldHeader(292));
+					if(obj == null) { obj = new Entities.UserPoll(); ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+					do { obj.UserId = reader.ReadInt32(); } while(reader.TryReadFieldHeader(292));
 					break;
 				default:
 					// An unknown field still forces an instance into existence before it is
 					// skipped. A message holding only unrecognised fields therefore yields a
 					// UserPoll with default PollId and UserId rather than null.
-					if(_ == null) { _ = new Entities.UserPoll(); ProtoBuf.ProtoReader.NoteObject(_, reader); }
+					if(obj == null) { obj = new Entities.UserPoll(); ProtoBuf.ProtoReader.NoteObject(obj, reader); }
 					reader.SkipField();
 					break;
 			}
 			// This covers a message with no fields at all, so callers always receive an instance.
-			if(_ == null) { _ = new Entities.UserPoll(); ProtoBuf.ProtoReader.NoteObject(_, reader); }
-			return _;
+			if(obj == null) { obj = new Entities.UserPoll(); ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+			return obj;
 		}
 
 		/// <summary>
 		/// EntityHelper has no serialized members, so writing it emits nothing. Its serialized form
 		/// is always empty.
 		/// </summary>
-		private static void Write(Entities.EntityHelper _, ProtoBuf.ProtoWriter writer)
+		private static void Write(Entities.EntityHelper obj, ProtoBuf.ProtoWriter writer)
 		{
 		}
 
@@ -55,7 +55,7 @@ using ProtoBuf.Meta;
 		/// EntityHelper cannot be constructed here. Reading only succeeds when the caller supplies
 		/// an existing instance.
 		/// </summary>
-		private static Entities.EntityHelper Read(Entities.EntityHelper _, ProtoBuf.ProtoReader reader)
+		private static Entities.EntityHelper Read(Entities.EntityHelper obj, ProtoBuf.ProtoReader reader)
 		{
 			int fieldNumber;
 			while((fieldNumber = reader.ReadFieldHeader()) > 0) switch(fieldNumber)
@@ -63,14 +63,14 @@ using ProtoBuf.Meta;
 				default:
 					// When no instance was supplied, the read fails as soon as any field appears,
 					// before the field is skipped.
-					if(_ == null) ThrowCannotCreateInstance(typeof(Entities.EntityHelper));
+					if(obj == null) ThrowCannotCreateInstance(typeof(Entities.EntityHelper));
 					reader.SkipField();
 					break;
 			}
 			// An empty message with no supplied instance also fails here. The method therefore
 			// never returns null.
-			if(_ == null) ThrowCannotCreateInstance(typeof(Entities.EntityHelper));
-			return _;
+			if(obj == null) ThrowCannotCreateInstance(typeof(Entities.EntityHelper));
+			return obj;
 		}
 
 		/// <summary>
@@ -78,12 +78,12 @@ using ProtoBuf.Meta;
 		/// of the stored format. Renumbering or reordering them changes how existing data decodes,
 		/// so new members must take new numbers.
 		/// </summary>
-		private static void Write(Entities.AllianceType _, ProtoBuf.ProtoWriter writer)
+		private static void Write(Entities.AllianceType obj, ProtoBuf.ProtoWriter writer)
 		{
 			// The header is written before the value is checked. An out-of-range value therefore
 			// raises after the header has already gone to the writer.
 			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
-			switch(_)
+			switch(obj)
 			{
 				case Entities.AllianceType.Anarchy:
 					ProtoBuf.ProtoWriter.WriteInt32(0, writer);
@@ -100,7 +100,7 @@ using ProtoBuf.Meta;
 				// A value outside the four declared members, for example one produced by casting
 				// an integer, is refused instead of being written as a raw number.
 				default:
-					ProtoBuf.ProtoWriter.ThrowEnumException(writer, _);
+					ProtoBuf.ProtoWriter.ThrowEnumException(writer, obj);
 					break;
 			}
 		}
@@ -109,7 +109,7 @@ using ProtoBuf.Meta;
 		/// Only the varint value is read here; the field header is consumed by the caller. The
 		/// incoming value parameter is ignored because an enum has nothing to merge.
 		/// </summary>
-		private static Entities.AllianceType Read(Entities.AllianceType _, ProtoBuf.ProtoReader reader)
+		private static Entities.AllianceType Read(Entities.AllianceType obj, ProtoBuf.ProtoReader reader)
 		{
 			Entities.AllianceType result = default(Entities.AllianceType);
 			// Negative numbers and numbers above 3 have no member and fall through to the
@@ -142,10 +142,10 @@ using ProtoBuf.Meta;
 		/// ArmamentType follows the same layout as AllianceType: field 1, varint, wire numbers 0 to
 		/// 3, and an exception for any other value.
 		/// </summary>
-		private static void Write(Entities.ArmamentType _, ProtoBuf.ProtoWriter writer)
+		private static void Write(Entities.ArmamentType obj, ProtoBuf.ProtoWriter writer)
 		{
 			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
-			switch(_)
+			switch(obj)
 			{
 				case Entities.ArmamentType.Laser:
 					ProtoBuf.ProtoWriter.WriteInt32(0, writer);
@@ -160,7 +160,7 @@ using ProtoBuf.Meta;
 					ProtoBuf.ProtoWriter.WriteInt32(3, writer);
 					break;
 				default:
-					ProtoBuf.ProtoWriter.ThrowEnumException(writer, _);
+					ProtoBuf.ProtoWriter.ThrowEnumException(writer, obj);
 					break;
 			}
 		}
@@ -169,7 +169,7 @@ using ProtoBuf.Meta;
 		/// Wire number 0 decodes to Laser. A zero value on the wire is therefore a real member,
 		/// not "no armament".
 		/// </summary>
-		private static Entities.ArmamentType Read(Entities.ArmamentType _, ProtoBuf.ProtoReader reader)
+		private static Entities.ArmamentType Read(Entities.ArmamentType obj, ProtoBuf.ProtoReader reader)
 		{
 			Entities.ArmamentType result = default(Entities.ArmamentType);
 			int value = reader.ReadInt32();
@@ -198,10 +198,10 @@ using ProtoBuf.Meta;
 		/// ArmourType uses field 1, varint, wire numbers 0 to 3. EnergyShield is 0, so zero on the wire
 		/// decodes to EnergyShield.
 		/// </summary>
-		private static void Write(Entities.ArmourType _, ProtoBuf.ProtoWriter writer)
+		private static void Write(Entities.ArmourType obj, ProtoBuf.ProtoWriter writer)
 		{
 			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
-			switch(_)
+			switch(obj)
 			{
 				case Entities.ArmourType.EnergyShield:
 					ProtoBuf.ProtoWriter.WriteInt32(0, writer);
@@ -216,12 +216,12 @@ using ProtoBuf.Meta;
 					ProtoBuf.ProtoWriter.WriteInt32(3, writer);
 					break;
 				default:
-					ProtoBuf.ProtoWriter.ThrowEnumException(writer, _);
+					ProtoBuf.ProtoWriter.ThrowEnumException(writer, obj);
 					break;
 			}
 		}
 
-		private static Entities.ArmourType Read(Entities.ArmourType _, ProtoBuf.ProtoReader reader)
+		private static Entities.ArmourType Read(Entities.ArmourType obj, ProtoBuf.ProtoReader reader)
 		{
 			Entities.ArmourType result = default(Entities.ArmourType);
 			int value = reader.ReadInt32();
@@ -251,10 +251,10 @@ using ProtoBuf.Meta;
 		/// value on the wire means no bonus. New members must be appended as 40 and above so that
 		/// stored numbers keep their meaning.
 		/// </summary>
-		private static void Write(Entities.BonusType _, ProtoBuf.ProtoWriter writer)
+		private static void Write(Entities.BonusType obj, ProtoBuf.ProtoWriter writer)
 		{
 			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
-			switch(_)
+			switch(obj)
 			{
 				case Entities.BonusType.DecreaseTechsResearchTime:
 					ProtoBuf.ProtoWriter.WriteInt32(0, writer);
@@ -377,7 +377,7 @@ using ProtoBuf.Meta;
 					ProtoBuf.ProtoWriter.WriteInt32(39, writer);
 					break;
 				default:
-					ProtoBuf.ProtoWriter.ThrowEnumException(writer, _);
+					ProtoBuf.ProtoWriter.ThrowEnumException(writer, obj);
 					break;
 			}
 		}
@@ -386,7 +386,7 @@ using ProtoBuf.Meta;
 		/// This must stay the exact inverse of the BonusType writer. Any number written there must
 		/// decode here to the same member, and 40 or above raises.
 		/// </summary>
-		private static Entities.BonusType Read(Entities.BonusType _, ProtoBuf.ProtoReader reader)
+		private static Entities.BonusType Read(Entities.BonusType obj, ProtoBuf.ProtoReader reader)
 		{
 			Entities.BonusType result = default(Entities.BonusType);
 			int value = reader.ReadInt32();
@@ -523,10 +523,10 @@ using ProtoBuf.Meta;
 		/// BanType maps 41 members to wire numbers 0 to 40. None is 0, so a zero value on the wire
 		/// decodes to a login ban, not to "no ban".
 		/// </summary>
-		private static void Write(Entities.BanType _, ProtoBuf.ProtoWriter writer)
+		private static void Write(Entities.BanType obj, ProtoBuf.ProtoWriter writer)
 		{
 			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
-			switch(_)
+			switch(obj)
 			{
 				case Entities.BanType.None:
 					ProtoBuf.ProtoWriter.WriteInt32(0, writer);
@@ -652,7 +652,7 @@ using ProtoBuf.Meta;
 					ProtoBuf.ProtoWriter.WriteInt32(40, writer);
 					break;
 				default:
-					ProtoBuf.ProtoWriter.ThrowEnumException(writer, _);
+					ProtoBuf.ProtoWriter.ThrowEnumException(writer, obj);
 					break;
 			}
 		}
@@ -661,7 +661,7 @@ using ProtoBuf.Meta;
 		/// This is the inverse of the BanType writer. A number outside 0 to 40 raises instead of
 		/// producing an undefined BanType.
 		/// </summary>
-		private static Entities.BanType Read(Entities.BanType _, ProtoBuf.ProtoReader reader)
+		private static Entities.BanType Read(Entities.BanType obj, ProtoBuf.ProtoReader reader)
 		{
 			Entities.BanType result = default(Entities.BanType);
 			int value = reader.ReadInt32();
@@ -801,10 +801,10 @@ using ProtoBuf.Meta;
 		/// CategoryType has only two wire numbers: None is 0 and CraftItems is 1. Any other value
 		/// raises on write.
 		/// </summary>
-		private static void Write(Entities.CategoryType _, ProtoBuf.ProtoWriter writer)
+		private static void Write(Entities.CategoryType obj, ProtoBuf.ProtoWriter writer)
 		{
 			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
-			switch(_)
+			switch(obj)
 			{
 				case Entities.CategoryType.None:
 					ProtoBuf.ProtoWriter.WriteInt32(0, writer);
@@ -813,7 +813,7 @@ using ProtoBuf.Meta;
 					ProtoBuf.ProtoWriter.WriteInt32(1, writer);
 					break;
 				default:
-					ProtoBuf.ProtoWriter.ThrowEnumException(writer, _);
+					ProtoBuf.ProtoWriter.ThrowEnumException(writer, obj);
 					break;
 			}
 		}
@@ -821,7 +821,7 @@ using ProtoBuf.Meta;
 		/// <summary>
 		/// A zero value on the wire decodes to None. Any number other than 0 or 1 raises.
 		/// </summary>
-		private static Entities.CategoryType Read(Entities.CategoryType _, ProtoBuf.ProtoReader reader)
+		private static Entities.CategoryType Read(Entities.CategoryType obj, ProtoBuf.ProtoReader reader)
 		{
 			Entities.CategoryType result = default(Entities.CategoryType);
 			int value = reader.ReadInt32();
@@ -844,10 +844,10 @@ using ProtoBuf.Meta;
 		/// CraftItemType maps 12 members to wire numbers 0 to 11 in this order, starting with
 		/// None at 0. Any other value raises after the field header has been written.
 		/// </summary>
-		private static void Write(Entities.CraftItemType _, ProtoBuf.ProtoWriter writer)
+		private static void Write(Entities.CraftItemType obj, ProtoBuf.ProtoWriter writer)
 		{
 			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
-			switch(_)
+			switch(obj)
 			{
 				case Entities.CraftItemType.None:
 					ProtoBuf.ProtoWriter.WriteInt32(0, writer);
@@ -886,7 +886,7 @@ using ProtoBuf.Meta;
 					ProtoBuf.ProtoWriter.WriteInt32(11, writer);
 					break;
 				default:
-					ProtoBuf.ProtoWriter.ThrowEnumException(writer, _);
+					ProtoBuf.ProtoWriter.ThrowEnumException(writer, obj);
 					break;
 			}
 		}

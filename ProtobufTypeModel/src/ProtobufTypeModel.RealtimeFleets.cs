@@ -9,27 +9,26 @@ public sealed partial class ProtobufTypeModel : ProtoBuf.Meta.TypeModel {
     /// bytes: field 378 as a varint gives the tag 378 × 8 + 0 = 3024, encoded as 0xD0 0x17.
     /// </summary>
     private static void Write(SharedLib.RealtimeShipInFleet obj, ProtoBuf.ProtoWriter dest) {
-        var press = obj;
         // Only the exact type is accepted; a derived instance throws before any field is written.
         if (obj.GetType() != typeof(SharedLib.RealtimeShipInFleet)) ThrowUnexpectedSubtype(typeof(SharedLib.RealtimeShipInFleet), obj.GetType());
-        if (((press.AimedModule) != null)) {
-            var fieldValue = (System.Int32)(press.AimedModule);
+        if (((obj.AimedModule) != null)) {
+            var fieldValue = (System.Int32)(obj.AimedModule);
             ProtoBuf.ProtoWriter.WriteFieldHeader(378, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteInt32((System.Int32)(fieldValue), dest);
         }
-        if (((press.AimedShip) != null)) {
-            var fieldValue = (Entities.ShipTacticsPosition)(press.AimedShip);
+        if (((obj.AimedShip) != null)) {
+            var fieldValue = (Entities.ShipTacticsPosition)(obj.AimedShip);
             ProtoBuf.ProtoWriter.WriteFieldHeader(379, ProtoBuf.WireType.String, dest);
             // Reference-type sub-items pass the instance to StartSubItem so the writer can spot an
             // object nested inside itself. Vector and quaternion values pass null instead.
             var token = ProtoBuf.ProtoWriter.StartSubItem((object)fieldValue, dest);
-            Write((Entities.ShipTacticsPosition)(press.AimedShip), dest);
+            Write((Entities.ShipTacticsPosition)(obj.AimedShip), dest);
             ProtoBuf.ProtoWriter.EndSubItem(token, dest);
         }
         // Each point is written as its own field 380, in list order, with no count. A null list
         // and an empty list both produce no bytes, so the reader cannot tell them apart and leaves
         // its property as it was.
-        if (((System.Collections.Generic.List<OpenTK.SVector3>)(press.DestinationPath)) != null) for (System.Collections.Generic.List<OpenTK.SVector3>.Enumerator enumerator = ((System.Collections.Generic.List<OpenTK.SVector3>)(press.DestinationPath)).GetEnumerator(); enumerator.MoveNext();) {
+        if (((System.Collections.Generic.List<OpenTK.SVector3>)(obj.DestinationPath)) != null) for (System.Collections.Generic.List<OpenTK.SVector3>.Enumerator enumerator = ((System.Collections.Generic.List<OpenTK.SVector3>)(obj.DestinationPath)).GetEnumerator(); enumerator.MoveNext();) {
             var fieldValue = default(global::OpenTK.SVector3);
             fieldValue = (OpenTK.SVector3)(((OpenTK.SVector3)(enumerator.Current)));
             ProtoBuf.ProtoWriter.WriteFieldHeader(380, ProtoBuf.WireType.String, dest);
@@ -39,110 +38,110 @@ public sealed partial class ProtobufTypeModel : ProtoBuf.Meta.TypeModel {
         }
         // The point is written only when it has a value; a missing field leaves the reader's point
         // unchanged.
-        if ((((System.Nullable<global::OpenTK.SVector3>)(press.DestinationPoint)) != null)) {
+        if ((((System.Nullable<global::OpenTK.SVector3>)(obj.DestinationPoint)) != null)) {
             var fieldValue = default(global::OpenTK.SVector3);
-            fieldValue = ((System.Nullable<global::OpenTK.SVector3>)(((System.Nullable<global::OpenTK.SVector3>)(press.DestinationPoint)))).GetValueOrDefault();
+            fieldValue = ((System.Nullable<global::OpenTK.SVector3>)(((System.Nullable<global::OpenTK.SVector3>)(obj.DestinationPoint)))).GetValueOrDefault();
             ProtoBuf.ProtoWriter.WriteFieldHeader(381, ProtoBuf.WireType.String, dest);
             var token = ProtoBuf.ProtoWriter.StartSubItem(null, dest);
             Write((OpenTK.SVector3)(((OpenTK.SVector3)(fieldValue))), dest);
             ProtoBuf.ProtoWriter.EndSubItem(token, dest);
         }
-        if (((press.extraShootModule) != null)) {
-            var fieldValue = (System.Int32)(press.extraShootModule);
+        if (((obj.extraShootModule) != null)) {
+            var fieldValue = (System.Int32)(obj.extraShootModule);
             ProtoBuf.ProtoWriter.WriteFieldHeader(382, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteInt32((System.Int32)(fieldValue), dest);
         }
-        if (((press.extraShootShip) != null)) {
-            var fieldValue = (Entities.ShipTacticsPosition)(press.extraShootShip);
+        if (((obj.extraShootShip) != null)) {
+            var fieldValue = (Entities.ShipTacticsPosition)(obj.extraShootShip);
             ProtoBuf.ProtoWriter.WriteFieldHeader(383, ProtoBuf.WireType.String, dest);
             var token = ProtoBuf.ProtoWriter.StartSubItem((object)fieldValue, dest);
-            Write((Entities.ShipTacticsPosition)(press.extraShootShip), dest);
+            Write((Entities.ShipTacticsPosition)(obj.extraShootShip), dest);
             ProtoBuf.ProtoWriter.EndSubItem(token, dest);
         }
         {
             // Int64 varint: a negative power takes the full ten bytes, while a small positive one
             // takes as few as one.
-            var fieldValue = (System.Int64)(press.ExtraWeaponPower);
+            var fieldValue = (System.Int64)(obj.ExtraWeaponPower);
             ProtoBuf.ProtoWriter.WriteFieldHeader(384, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteInt64((System.Int64)(fieldValue), dest);
         }
         {
-            var fieldValue = (System.Single)(press.FinalSpeed);
+            var fieldValue = (System.Single)(obj.FinalSpeed);
             // Fixed32 always costs four bytes after the header, whatever the speed.
             ProtoBuf.ProtoWriter.WriteFieldHeader(385, ProtoBuf.WireType.Fixed32, dest);
             ProtoBuf.ProtoWriter.WriteSingle((System.Single)(fieldValue), dest);
         }
         {
-            var fieldValue = (System.Int64)(press.HitPoints);
+            var fieldValue = (System.Int64)(obj.HitPoints);
             ProtoBuf.ProtoWriter.WriteFieldHeader(386, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteInt64((System.Int64)(fieldValue), dest);
         }
         {
             var fieldValue = default(global::OpenTK.SVector3);
-            fieldValue = (OpenTK.SVector3)(press.Position);
+            fieldValue = (OpenTK.SVector3)(obj.Position);
             ProtoBuf.ProtoWriter.WriteFieldHeader(387, ProtoBuf.WireType.String, dest);
             var token = ProtoBuf.ProtoWriter.StartSubItem(null, dest);
             Write((OpenTK.SVector3)(((OpenTK.SVector3)(fieldValue))), dest);
             ProtoBuf.ProtoWriter.EndSubItem(token, dest);
         }
-        if (((press.primaryShootModule) != null)) {
-            var fieldValue = (System.Int32)(press.primaryShootModule);
+        if (((obj.primaryShootModule) != null)) {
+            var fieldValue = (System.Int32)(obj.primaryShootModule);
             ProtoBuf.ProtoWriter.WriteFieldHeader(388, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteInt32((System.Int32)(fieldValue), dest);
         }
-        if (((press.primaryShootShip) != null)) {
-            var fieldValue = (Entities.ShipTacticsPosition)(press.primaryShootShip);
+        if (((obj.primaryShootShip) != null)) {
+            var fieldValue = (Entities.ShipTacticsPosition)(obj.primaryShootShip);
             ProtoBuf.ProtoWriter.WriteFieldHeader(389, ProtoBuf.WireType.String, dest);
             var token = ProtoBuf.ProtoWriter.StartSubItem((object)fieldValue, dest);
-            Write((Entities.ShipTacticsPosition)(press.primaryShootShip), dest);
+            Write((Entities.ShipTacticsPosition)(obj.primaryShootShip), dest);
             ProtoBuf.ProtoWriter.EndSubItem(token, dest);
         }
         {
-            var fieldValue = (System.Int64)(press.PrimaryWeaponPower);
+            var fieldValue = (System.Int64)(obj.PrimaryWeaponPower);
             ProtoBuf.ProtoWriter.WriteFieldHeader(390, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteInt64((System.Int64)(fieldValue), dest);
         }
         {
             // Quantity, StartQuantity and TotalDamage are doubles written as Fixed64, eight bytes
             // each.
-            var fieldValue = (System.Double)(press.Quantity);
+            var fieldValue = (System.Double)(obj.Quantity);
             ProtoBuf.ProtoWriter.WriteFieldHeader(391, ProtoBuf.WireType.Fixed64, dest);
             ProtoBuf.ProtoWriter.WriteDouble((System.Double)(fieldValue), dest);
         }
         {
             var fieldValue = default(global::OpenTK.SQuaternion);
-            fieldValue = (OpenTK.SQuaternion)(press.Rotation);
+            fieldValue = (OpenTK.SQuaternion)(obj.Rotation);
             ProtoBuf.ProtoWriter.WriteFieldHeader(392, ProtoBuf.WireType.String, dest);
             var token = ProtoBuf.ProtoWriter.StartSubItem(null, dest);
             Write((OpenTK.SQuaternion)(((OpenTK.SQuaternion)(fieldValue))), dest);
             ProtoBuf.ProtoWriter.EndSubItem(token, dest);
         }
-        if (((press.secondaryShootModule) != null)) {
-            var fieldValue = (System.Int32)(press.secondaryShootModule);
+        if (((obj.secondaryShootModule) != null)) {
+            var fieldValue = (System.Int32)(obj.secondaryShootModule);
             ProtoBuf.ProtoWriter.WriteFieldHeader(393, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteInt32((System.Int32)(fieldValue), dest);
         }
-        if (((press.secondaryShootShip) != null)) {
-            var fieldValue = (Entities.ShipTacticsPosition)(press.secondaryShootShip);
+        if (((obj.secondaryShootShip) != null)) {
+            var fieldValue = (Entities.ShipTacticsPosition)(obj.secondaryShootShip);
             ProtoBuf.ProtoWriter.WriteFieldHeader(394, ProtoBuf.WireType.String, dest);
             var token = ProtoBuf.ProtoWriter.StartSubItem((object)fieldValue, dest);
-            Write((Entities.ShipTacticsPosition)(press.secondaryShootShip), dest);
+            Write((Entities.ShipTacticsPosition)(obj.secondaryShootShip), dest);
             ProtoBuf.ProtoWriter.EndSubItem(token, dest);
         }
         {
-            var fieldValue = (System.Int64)(press.SecondaryWeaponPower);
+            var fieldValue = (System.Int64)(obj.SecondaryWeaponPower);
             ProtoBuf.ProtoWriter.WriteFieldHeader(395, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteInt64((System.Int64)(fieldValue), dest);
         }
-        if (((press.ShipInFleet) != null)) {
-            var fieldValue = (Entities.ShipTacticsPosition)(press.ShipInFleet);
+        if (((obj.ShipInFleet) != null)) {
+            var fieldValue = (Entities.ShipTacticsPosition)(obj.ShipInFleet);
             ProtoBuf.ProtoWriter.WriteFieldHeader(396, ProtoBuf.WireType.String, dest);
             var token = ProtoBuf.ProtoWriter.StartSubItem((object)fieldValue, dest);
-            Write((Entities.ShipTacticsPosition)(press.ShipInFleet), dest);
+            Write((Entities.ShipTacticsPosition)(obj.ShipInFleet), dest);
             ProtoBuf.ProtoWriter.EndSubItem(token, dest);
         }
         {
-            var fieldValue = (Entities.ShipType)(press.ShipType);
+            var fieldValue = (Entities.ShipType)(obj.ShipType);
             ProtoBuf.ProtoWriter.WriteFieldHeader(397, ProtoBuf.WireType.Variant, dest);
             // Wire numbers are given per member rather than taken from the enum's own values, so
             // this table and the one in Read must list the same pairs. A member with no case here
@@ -179,12 +178,12 @@ public sealed partial class ProtobufTypeModel : ProtoBuf.Meta.TypeModel {
             }
         }
         {
-            var fieldValue = (System.Double)(press.StartQuantity);
+            var fieldValue = (System.Double)(obj.StartQuantity);
             ProtoBuf.ProtoWriter.WriteFieldHeader(398, ProtoBuf.WireType.Fixed64, dest);
             ProtoBuf.ProtoWriter.WriteDouble((System.Double)(fieldValue), dest);
         }
         {
-            var fieldValue = (System.Double)(press.TotalDamage);
+            var fieldValue = (System.Double)(obj.TotalDamage);
             ProtoBuf.ProtoWriter.WriteFieldHeader(399, ProtoBuf.WireType.Fixed64, dest);
             ProtoBuf.ProtoWriter.WriteDouble((System.Double)(fieldValue), dest);
         }
@@ -195,30 +194,29 @@ public sealed partial class ProtobufTypeModel : ProtoBuf.Meta.TypeModel {
     /// loop creates one for an empty message, so null is never returned.
     /// </summary>
     private static SharedLib.RealtimeShipInFleet Read(SharedLib.RealtimeShipInFleet value, ProtoBuf.ProtoReader source) {
-        var snat = value;
         int fieldNumber;
         // ReadFieldHeader returns 0 at the end of the message or of the enclosing sub-item, which
         // ends the loop.
         while ((fieldNumber = source.ReadFieldHeader()) > 0) {
             switch (fieldNumber) {
                 case 378:
-                if (((snat) == null)) {
-                    snat = new SharedLib.RealtimeShipInFleet();
+                if (((value) == null)) {
+                    value = new SharedLib.RealtimeShipInFleet();
                     // The new instance is registered with the reader before any of its fields are
                     // filled, as at every creation point in this method.
-                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                    ProtoBuf.ProtoReader.NoteObject((object)value, source);
                 }
                 // A present field always yields a value and an absent one leaves the current
                 // value, so merging never turns a set module id back to null.
-                snat.AimedModule = ((System.Nullable<System.Int32>)(source.ReadInt32()));
+                value.AimedModule = ((System.Nullable<System.Int32>)(source.ReadInt32()));
                 break;
                 case 379:
-                if (((snat) == null)) {
-                    snat = new SharedLib.RealtimeShipInFleet();
-                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                if (((value) == null)) {
+                    value = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)value, source);
                 }
                 {
-                    var oldVal = (Entities.ShipTacticsPosition)(snat.AimedShip);
+                    var oldVal = (Entities.ShipTacticsPosition)(value.AimedShip);
                     // StartSubItem reads the length prefix and limits the nested Read to it;
                     // EndSubItem restores the outer limit.
                     var token = ProtoBuf.ProtoReader.StartSubItem(source);
@@ -227,19 +225,19 @@ public sealed partial class ProtobufTypeModel : ProtoBuf.Meta.TypeModel {
                     // The nested Read merges into the current object. The property is replaced
                     // only when a non-null result comes back, so a null read keeps the current
                     // object.
-                    if (((object)newVal != null)) snat.AimedShip = (Entities.ShipTacticsPosition)(newVal);
+                    if (((object)newVal != null)) value.AimedShip = (Entities.ShipTacticsPosition)(newVal);
                 }
                 break;
                 case 380:
-                if (((snat) == null)) {
-                    snat = new SharedLib.RealtimeShipInFleet();
-                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                if (((value) == null)) {
+                    value = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)value, source);
                 }
                 {
                     // Decoded points are appended to whatever list the target already holds.
                     // Nothing clears it first, so reading into an object that already has a path
                     // gives the old points followed by the new ones.
-                    var oldVal = (System.Collections.Generic.List<global::OpenTK.SVector3>)(snat.DestinationPath);
+                    var oldVal = (System.Collections.Generic.List<global::OpenTK.SVector3>)(value.DestinationPath);
                     var tmp = oldVal;
                     if (((oldVal) == null)) oldVal = new System.Collections.Generic.List<global::OpenTK.SVector3>();
                     var __pos__ = source.FieldNumber;
@@ -257,172 +255,172 @@ public sealed partial class ProtobufTypeModel : ProtoBuf.Meta.TypeModel {
                     } while (source.TryReadFieldHeader(__pos__));
                     // The property is set only when a new list had to be created; an existing list
                     // was filled in place.
-                    if (((object)(tmp) != (object)(oldVal))) snat.DestinationPath = (System.Collections.Generic.List<global::OpenTK.SVector3>)(oldVal);
+                    if (((object)(tmp) != (object)(oldVal))) value.DestinationPath = (System.Collections.Generic.List<global::OpenTK.SVector3>)(oldVal);
                 }
                 break;
                 case 381:
-                if (((snat) == null)) {
-                    snat = new SharedLib.RealtimeShipInFleet();
-                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                if (((value) == null)) {
+                    value = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)value, source);
                 }
                 {
                     var oldVal = default(global::OpenTK.SVector3);
                     // Merges into the current point, or into the default vector when none is set.
                     // After this the property always has a value.
-                    oldVal = ((System.Nullable<global::OpenTK.SVector3>)(snat.DestinationPoint)).GetValueOrDefault();
+                    oldVal = ((System.Nullable<global::OpenTK.SVector3>)(value.DestinationPoint)).GetValueOrDefault();
                     var token = ProtoBuf.ProtoReader.StartSubItem(source);
                     var newVal = Read(oldVal, source);
                     ProtoBuf.ProtoReader.EndSubItem(token, source);
-                    snat.DestinationPoint = ((System.Nullable<global::OpenTK.SVector3>)(newVal));
+                    value.DestinationPoint = ((System.Nullable<global::OpenTK.SVector3>)(newVal));
                 }
                 break;
                 case 382:
-                if (((snat) == null)) {
-                    snat = new SharedLib.RealtimeShipInFleet();
-                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                if (((value) == null)) {
+                    value = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)value, source);
                 }
-                snat.extraShootModule = ((System.Nullable<System.Int32>)(source.ReadInt32()));
+                value.extraShootModule = ((System.Nullable<System.Int32>)(source.ReadInt32()));
                 break;
                 case 383:
-                if (((snat) == null)) {
-                    snat = new SharedLib.RealtimeShipInFleet();
-                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                if (((value) == null)) {
+                    value = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)value, source);
                 }
                 {
-                    var oldVal = (Entities.ShipTacticsPosition)(snat.extraShootShip);
+                    var oldVal = (Entities.ShipTacticsPosition)(value.extraShootShip);
                     var token = ProtoBuf.ProtoReader.StartSubItem(source);
                     var newVal = Read(oldVal, source);
                     ProtoBuf.ProtoReader.EndSubItem(token, source);
-                    if (((object)newVal != null)) snat.extraShootShip = (Entities.ShipTacticsPosition)(newVal);
+                    if (((object)newVal != null)) value.extraShootShip = (Entities.ShipTacticsPosition)(newVal);
                 }
                 break;
                 case 384:
-                if (((snat) == null)) {
-                    snat = new SharedLib.RealtimeShipInFleet();
-                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                if (((value) == null)) {
+                    value = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)value, source);
                 }
-                snat.ExtraWeaponPower = source.ReadInt64();
+                value.ExtraWeaponPower = source.ReadInt64();
                 break;
                 case 385:
-                if (((snat) == null)) {
-                    snat = new SharedLib.RealtimeShipInFleet();
-                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                if (((value) == null)) {
+                    value = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)value, source);
                 }
-                snat.FinalSpeed = source.ReadSingle();
+                value.FinalSpeed = source.ReadSingle();
                 break;
                 case 386:
-                if (((snat) == null)) {
-                    snat = new SharedLib.RealtimeShipInFleet();
-                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                if (((value) == null)) {
+                    value = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)value, source);
                 }
-                snat.HitPoints = source.ReadInt64();
+                value.HitPoints = source.ReadInt64();
                 break;
                 case 387:
-                if (((snat) == null)) {
-                    snat = new SharedLib.RealtimeShipInFleet();
-                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                if (((value) == null)) {
+                    value = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)value, source);
                 }
                 {
                     // Position is read through a copy and assigned back, since changes made only
                     // to the copied value would be lost.
-                    var oldVal = (OpenTK.SVector3)(snat.Position);
+                    var oldVal = (OpenTK.SVector3)(value.Position);
                     var token = ProtoBuf.ProtoReader.StartSubItem(source);
                     var newVal = Read(oldVal, source);
                     ProtoBuf.ProtoReader.EndSubItem(token, source);
-                    snat.Position = (OpenTK.SVector3)(newVal);
+                    value.Position = (OpenTK.SVector3)(newVal);
                 }
                 break;
                 case 388:
-                if (((snat) == null)) {
-                    snat = new SharedLib.RealtimeShipInFleet();
-                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                if (((value) == null)) {
+                    value = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)value, source);
                 }
-                snat.primaryShootModule = ((System.Nullable<System.Int32>)(source.ReadInt32()));
+                value.primaryShootModule = ((System.Nullable<System.Int32>)(source.ReadInt32()));
                 break;
                 case 389:
-                if (((snat) == null)) {
-                    snat = new SharedLib.RealtimeShipInFleet();
-                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                if (((value) == null)) {
+                    value = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)value, source);
                 }
                 {
-                    var oldVal = (Entities.ShipTacticsPosition)(snat.primaryShootShip);
+                    var oldVal = (Entities.ShipTacticsPosition)(value.primaryShootShip);
                     var token = ProtoBuf.ProtoReader.StartSubItem(source);
                     var newVal = Read(oldVal, source);
                     ProtoBuf.ProtoReader.EndSubItem(token, source);
-                    if (((object)newVal != null)) snat.primaryShootShip = (Entities.ShipTacticsPosition)(newVal);
+                    if (((object)newVal != null)) value.primaryShootShip = (Entities.ShipTacticsPosition)(newVal);
                 }
                 break;
                 case 390:
-                if (((snat) == null)) {
-                    snat = new SharedLib.RealtimeShipInFleet();
-                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                if (((value) == null)) {
+                    value = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)value, source);
                 }
-                snat.PrimaryWeaponPower = source.ReadInt64();
+                value.PrimaryWeaponPower = source.ReadInt64();
                 break;
                 case 391:
-                if (((snat) == null)) {
-                    snat = new SharedLib.RealtimeShipInFleet();
-                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                if (((value) == null)) {
+                    value = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)value, source);
                 }
-                snat.Quantity = source.ReadDouble();
+                value.Quantity = source.ReadDouble();
                 break;
                 case 392:
-                if (((snat) == null)) {
-                    snat = new SharedLib.RealtimeShipInFleet();
-                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                if (((value) == null)) {
+                    value = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)value, source);
                 }
                 {
-                    var oldVal = (OpenTK.SQuaternion)(snat.Rotation);
+                    var oldVal = (OpenTK.SQuaternion)(value.Rotation);
                     var token = ProtoBuf.ProtoReader.StartSubItem(source);
                     var newVal = Read(oldVal, source);
                     ProtoBuf.ProtoReader.EndSubItem(token, source);
-                    snat.Rotation = (OpenTK.SQuaternion)(newVal);
+                    value.Rotation = (OpenTK.SQuaternion)(newVal);
                 }
                 break;
                 case 393:
-                if (((snat) == null)) {
-                    snat = new SharedLib.RealtimeShipInFleet();
-                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                if (((value) == null)) {
+                    value = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)value, source);
                 }
-                snat.secondaryShootModule = ((System.Nullable<System.Int32>)(source.ReadInt32()));
+                value.secondaryShootModule = ((System.Nullable<System.Int32>)(source.ReadInt32()));
                 break;
                 case 394:
-                if (((snat) == null)) {
-                    snat = new SharedLib.RealtimeShipInFleet();
-                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                if (((value) == null)) {
+                    value = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)value, source);
                 }
                 {
-                    var oldVal = (Entities.ShipTacticsPosition)(snat.secondaryShootShip);
+                    var oldVal = (Entities.ShipTacticsPosition)(value.secondaryShootShip);
                     var token = ProtoBuf.ProtoReader.StartSubItem(source);
                     var newVal = Read(oldVal, source);
                     ProtoBuf.ProtoReader.EndSubItem(token, source);
-                    if (((object)newVal != null)) snat.secondaryShootShip = (Entities.ShipTacticsPosition)(newVal);
+                    if (((object)newVal != null)) value.secondaryShootShip = (Entities.ShipTacticsPosition)(newVal);
                 }
                 break;
                 case 395:
-                if (((snat) == null)) {
-                    snat = new SharedLib.RealtimeShipInFleet();
-                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                if (((value) == null)) {
+                    value = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)value, source);
                 }
-                snat.SecondaryWeaponPower = source.ReadInt64();
+                value.SecondaryWeaponPower = source.ReadInt64();
                 break;
                 case 396:
-                if (((snat) == null)) {
-                    snat = new SharedLib.RealtimeShipInFleet();
-                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                if (((value) == null)) {
+                    value = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)value, source);
                 }
                 {
-                    var oldVal = (Entities.ShipTacticsPosition)(snat.ShipInFleet);
+                    var oldVal = (Entities.ShipTacticsPosition)(value.ShipInFleet);
                     var token = ProtoBuf.ProtoReader.StartSubItem(source);
                     var newVal = Read(oldVal, source);
                     ProtoBuf.ProtoReader.EndSubItem(token, source);
-                    if (((object)newVal != null)) snat.ShipInFleet = (Entities.ShipTacticsPosition)(newVal);
+                    if (((object)newVal != null)) value.ShipInFleet = (Entities.ShipTacticsPosition)(newVal);
                 }
                 break;
                 case 397:
-                if (((snat) == null)) {
-                    snat = new SharedLib.RealtimeShipInFleet();
-                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                if (((value) == null)) {
+                    value = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)value, source);
                 }
                 {
                     var fieldValue = default(Entities.ShipType);
@@ -459,27 +457,27 @@ public sealed partial class ProtobufTypeModel : ProtoBuf.Meta.TypeModel {
                         // which is skipped below.
                         default: source.ThrowEnumException(typeof(Entities.ShipType), tmpValue); break;
                     }
-                    snat.ShipType = (Entities.ShipType)(fieldValue);
+                    value.ShipType = (Entities.ShipType)(fieldValue);
                 }
                 break;
                 case 398:
-                if (((snat) == null)) {
-                    snat = new SharedLib.RealtimeShipInFleet();
-                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                if (((value) == null)) {
+                    value = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)value, source);
                 }
-                snat.StartQuantity = source.ReadDouble();
+                value.StartQuantity = source.ReadDouble();
                 break;
                 case 399:
-                if (((snat) == null)) {
-                    snat = new SharedLib.RealtimeShipInFleet();
-                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                if (((value) == null)) {
+                    value = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)value, source);
                 }
-                snat.TotalDamage = source.ReadDouble();
+                value.TotalDamage = source.ReadDouble();
                 break;
                 default:
-                if (((snat) == null)) {
-                    snat = new SharedLib.RealtimeShipInFleet();
-                    ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+                if (((value) == null)) {
+                    value = new SharedLib.RealtimeShipInFleet();
+                    ProtoBuf.ProtoReader.NoteObject((object)value, source);
                 }
                 // Unknown field numbers are skipped, so data carrying extra fields still reads.
                 // The instance is created first, so a message made only of unknown fields still
@@ -488,56 +486,55 @@ public sealed partial class ProtobufTypeModel : ProtoBuf.Meta.TypeModel {
                 break;
             }
         }
-        if (((snat) == null)) {
-            snat = new SharedLib.RealtimeShipInFleet();
-            ProtoBuf.ProtoReader.NoteObject((object)snat, source);
+        if (((value) == null)) {
+            value = new SharedLib.RealtimeShipInFleet();
+            ProtoBuf.ProtoReader.NoteObject((object)value, source);
         }
-        return snat;
+        return value;
     }
     /// <summary>
     /// Writes fields 400 to 409 in ascending order. Only FleetId and Loot are left out when null;
     /// the flags, ids and rating points are always written.
     /// </summary>
     private static void Write(SharedLib.RealtimeUserFleet obj, ProtoBuf.ProtoWriter dest) {
-        var press = obj;
         if (obj.GetType() != typeof(SharedLib.RealtimeUserFleet)) ThrowUnexpectedSubtype(typeof(SharedLib.RealtimeUserFleet), obj.GetType());
         {
-            var fieldValue = (System.Double)(press.AdditionalDamagedRatingPts);
+            var fieldValue = (System.Double)(obj.AdditionalDamagedRatingPts);
             ProtoBuf.ProtoWriter.WriteFieldHeader(400, ProtoBuf.WireType.Fixed64, dest);
             ProtoBuf.ProtoWriter.WriteDouble((System.Double)(fieldValue), dest);
         }
-        if (((press.FleetId) != null)) {
-            var fieldValue = (System.Int32)(press.FleetId);
+        if (((obj.FleetId) != null)) {
+            var fieldValue = (System.Int32)(obj.FleetId);
             ProtoBuf.ProtoWriter.WriteFieldHeader(401, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteInt32((System.Int32)(fieldValue), dest);
         }
         {
             // A bool is a varint 0 or 1, so even false costs three bytes: a two-byte header (402 ×
             // 8 = 3216) plus one value byte.
-            var fieldValue = (System.Boolean)(press.IsAutopilot);
+            var fieldValue = (System.Boolean)(obj.IsAutopilot);
             ProtoBuf.ProtoWriter.WriteFieldHeader(402, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteBoolean((System.Boolean)(fieldValue), dest);
         }
         {
-            var fieldValue = (System.Boolean)(press.IsWantData);
+            var fieldValue = (System.Boolean)(obj.IsWantData);
             ProtoBuf.ProtoWriter.WriteFieldHeader(403, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteBoolean((System.Boolean)(fieldValue), dest);
         }
-        if (((press.Loot) != null)) {
-            var fieldValue = (SharedLib.Loot)(press.Loot);
+        if (((obj.Loot) != null)) {
+            var fieldValue = (SharedLib.Loot)(obj.Loot);
             ProtoBuf.ProtoWriter.WriteFieldHeader(404, ProtoBuf.WireType.String, dest);
             var token = ProtoBuf.ProtoWriter.StartSubItem((object)fieldValue, dest);
-            Write((SharedLib.Loot)(press.Loot), dest);
+            Write((SharedLib.Loot)(obj.Loot), dest);
             ProtoBuf.ProtoWriter.EndSubItem(token, dest);
         }
         {
-            var fieldValue = (System.Double)(press.NegativeDamagedRatingPts);
+            var fieldValue = (System.Double)(obj.NegativeDamagedRatingPts);
             ProtoBuf.ProtoWriter.WriteFieldHeader(405, ProtoBuf.WireType.Fixed64, dest);
             ProtoBuf.ProtoWriter.WriteDouble((System.Double)(fieldValue), dest);
         }
         // Each module is written as its own field 406, in list order; a null or empty list writes
         // nothing.
-        if (((System.Collections.Generic.List<SharedLib.RealtimeModule>)(press.RealtimeModules)) != null) for (System.Collections.Generic.List<SharedLib.RealtimeModule>.Enumerator enumerator = ((System.Collections.Generic.List<SharedLib.RealtimeModule>)(press.RealtimeModules)).GetEnumerator(); enumerator.MoveNext();) {
+        if (((System.Collections.Generic.List<SharedLib.RealtimeModule>)(obj.RealtimeModules)) != null) for (System.Collections.Generic.List<SharedLib.RealtimeModule>.Enumerator enumerator = ((System.Collections.Generic.List<SharedLib.RealtimeModule>)(obj.RealtimeModules)).GetEnumerator(); enumerator.MoveNext();) {
             var fieldValue = (SharedLib.RealtimeModule)(((SharedLib.RealtimeModule)(enumerator.Current)));
             ProtoBuf.ProtoWriter.WriteFieldHeader(406, ProtoBuf.WireType.String, dest);
             var token = ProtoBuf.ProtoWriter.StartSubItem((object)fieldValue, dest);
@@ -546,7 +543,7 @@ public sealed partial class ProtobufTypeModel : ProtoBuf.Meta.TypeModel {
         }
         // Ships are nested as field 407 sub-messages through the Write above. A null entry
         // therefore throws at that method's GetType check.
-        if (((System.Collections.Generic.List<SharedLib.RealtimeShipInFleet>)(press.RealtimeShips)) != null) for (System.Collections.Generic.List<SharedLib.RealtimeShipInFleet>.Enumerator enumerator = ((System.Collections.Generic.List<SharedLib.RealtimeShipInFleet>)(press.RealtimeShips)).GetEnumerator(); enumerator.MoveNext();) {
+        if (((System.Collections.Generic.List<SharedLib.RealtimeShipInFleet>)(obj.RealtimeShips)) != null) for (System.Collections.Generic.List<SharedLib.RealtimeShipInFleet>.Enumerator enumerator = ((System.Collections.Generic.List<SharedLib.RealtimeShipInFleet>)(obj.RealtimeShips)).GetEnumerator(); enumerator.MoveNext();) {
             var fieldValue = (SharedLib.RealtimeShipInFleet)(((SharedLib.RealtimeShipInFleet)(enumerator.Current)));
             ProtoBuf.ProtoWriter.WriteFieldHeader(407, ProtoBuf.WireType.String, dest);
             var token = ProtoBuf.ProtoWriter.StartSubItem((object)fieldValue, dest);
@@ -554,12 +551,12 @@ public sealed partial class ProtobufTypeModel : ProtoBuf.Meta.TypeModel {
             ProtoBuf.ProtoWriter.EndSubItem(token, dest);
         }
         {
-            var fieldValue = (System.Int32)(press.TeamId);
+            var fieldValue = (System.Int32)(obj.TeamId);
             ProtoBuf.ProtoWriter.WriteFieldHeader(408, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteInt32((System.Int32)(fieldValue), dest);
         }
         {
-            var fieldValue = (System.Int32)(press.UserId);
+            var fieldValue = (System.Int32)(obj.UserId);
             ProtoBuf.ProtoWriter.WriteFieldHeader(409, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteInt32((System.Int32)(fieldValue), dest);
         }
