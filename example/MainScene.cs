@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// GameObject MainCanvas holds for it, the components the code takes from the prefabs, the panels the
 /// controls sit in, the buttons' click handlers and the label keys set in the editor.
 /// The core is here, one Wire method per window (placement, the buttons' handlers); each area finishes its
-/// windows in a partial file of its own (MainScene.Ships.cs, ...) by implementing the partial Finish method of
+/// windows in a partial file of its own (MainScene.Fleets.cs, ...) by implementing the partial Finish method of
 /// the window (FinishShips(Ships window), ...), which runs at the end of that window's Wire method.
 /// </summary>
 public partial class MainScene : MonoBehaviour

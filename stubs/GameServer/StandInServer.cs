@@ -268,7 +268,7 @@ namespace GameServer
 		/// </summary>
 		void Push<T>(int userId, params T[] rows) where T : class
 		{
-			var list = rows.Select(x => x is User ? (T)(object)PublicCopy((User)(object)x, ((User)(object)x).Id != userId) : x).ToList();
+			var list = rows.Select(x => x is User user ? (T)(object)PublicCopy(user, user.Id != userId) : x).ToList();
 			Send(userId, EventCode.UserObjectChanged, new Dictionary<byte, object> { { 0, typeof(T).Name }, { 1, Utils.Serialize(list) } });
 		}
 

@@ -143,7 +143,7 @@ namespace GameServer
 				// after '_' the armour (ES, TH, HA, AMS); the scouts and the utility ships from Wanderer on
 				// name no armour and take the energy shield as primary (as a ship naming no armament takes laser).
 				var name = type.ToString();
-				var tier = (int)type < (int)ShipType.Wanderer ? 1 + Array.FindIndex(ShipClasses, c => name.StartsWith(c)) : 2;
+				var tier = type < ShipType.Wanderer ? 1 + Array.FindIndex(ShipClasses, c => name.StartsWith(c)) : 2;
 				var armaments = ReadCodes(name.Split('_')[0], ArmamentCodes);
 				var armours = ReadCodes(name.Contains("_") ? name.Substring(name.IndexOf('_')) : string.Empty, ArmourCodes);
 				shipComponents.Add(new ShipComponents

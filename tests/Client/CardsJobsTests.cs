@@ -53,7 +53,7 @@ namespace Tests.Client
             db.Table<Fleet>().Add(new Fleet { Id = 1, UserId = 1, GalaxyId = 1, Speed = 100, CoordX = 0, CoordY = 0, InitCoordX = 0, InitCoordY = 0, DestCoordX = 1000, DestCoordY = 0 });
             db.Table<UserHelp>().Add(new UserHelp { Id = 1, FromUserId = 2, ToUserId = 1, Silver = 10, StartDate = now, ArrivalDate = now.AddHours(2) });
             var alice = db.Table<User>()[0];
-            alice.InitCoordX = alice.DestCoordX = alice.CoordX + 1000;
+            alice.DestCoordX = alice.CoordX + 1000;
             alice.InitCoordY = alice.DestCoordY = alice.CoordY;
             alice.InitCoordX = alice.CoordX;
             db.Table<Mail>().Add(new Mail { Id = 1, SenderType = MailSenderType.SpaceStationOwner, SenderId = 1, SenderName = "Alice", ReceiverId = 2,

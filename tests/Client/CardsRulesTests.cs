@@ -15,7 +15,7 @@ namespace Tests.Client
     [Collection("Client")]
     public class CardsRulesTests : IDisposable
     {
-        readonly Dictionary<Type, IList> fixedBefore = IUMobileApp.FixedEntities, userBefore = IUMobileApp.UserRelatedEntities;
+        readonly Dictionary<Type, IList> fixedBefore = IUMobileApp.FixedEntities, userRelatedBefore = IUMobileApp.UserRelatedEntities;
         readonly User userBeforeTest = IUMobileApp.User;
         readonly User user = new User { Id = 1, Name = "Alice" };
 
@@ -44,7 +44,7 @@ namespace Tests.Client
         public void Dispose()
         {
             IUMobileApp.FixedEntities = fixedBefore;
-            IUMobileApp.UserRelatedEntities = userBefore;
+            IUMobileApp.UserRelatedEntities = userRelatedBefore;
             IUMobileApp.User = userBeforeTest;
         }
 

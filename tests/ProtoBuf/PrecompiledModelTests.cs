@@ -192,11 +192,11 @@ namespace Tests.ProtoBuf
             }
             if (expected is IEnumerable expectedList)
             {
-                var e = expectedList.Cast<object>().ToList();
-                var a = ((IEnumerable)actual).Cast<object>().ToList();
-                Assert.True(e.Count == a.Count, path + ": count " + e.Count + " != " + a.Count);
-                for (int i = 0; i < e.Count; i++)
-                    AssertSame(e[i], a[i], path + "[" + i + "]");
+                var expectedItems = expectedList.Cast<object>().ToList();
+                var actualItems = ((IEnumerable)actual).Cast<object>().ToList();
+                Assert.True(expectedItems.Count == actualItems.Count, path + ": count " + expectedItems.Count + " != " + actualItems.Count);
+                for (int i = 0; i < expectedItems.Count; i++)
+                    AssertSame(expectedItems[i], actualItems[i], path + "[" + i + "]");
                 return;
             }
             foreach (PropertyInfo p in type.GetProperties())
