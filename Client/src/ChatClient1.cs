@@ -309,28 +309,28 @@ public class ChatClient1 : MonoBehaviour
 	{
 		// A leave for an unknown room is ignored; the view is destroyed before the list entry is
 		// removed.
-		int event_id = FindRoomID(channelName);
-		if(event_id == -1)
+		int roomIndex = FindRoomID(channelName);
+		if(roomIndex == -1)
 		{
 			return;
 		}
 		
 		m_ChatPanel.DestroyChannel(channelName);
 		
-		joinedRooms.RemoveAt(event_id);
+		joinedRooms.RemoveAt(roomIndex);
 	}
 	
 	private void DestroyChannel(int privateChannelID)
 	{
-		int event_id = FindRoomID(privateChannelID);
-		if(event_id == -1)
+		int roomIndex = FindRoomID(privateChannelID);
+		if(roomIndex == -1)
 		{
 			return;
 		}
 		
 		m_ChatPanel.DestroyChannel(privateChannelID);
 		
-		joinedRooms.RemoveAt(event_id);
+		joinedRooms.RemoveAt(roomIndex);
 	}
 	
 	private bool CheckIfRoomAlreadyInPull(string channelName)

@@ -142,9 +142,9 @@ public class CraftWindowScript : MonoBehaviour
             inCount.text = "0";
             this.bnCraft.interactable = false;
 
-            var taurus = IUMobileApp.Repo.ModuleRepo.GetUserModulesOfType(IUMobileApp.User.Id, ModuleType.ScienceLab).FirstOrDefault();
+            var scienceLab = IUMobileApp.Repo.ModuleRepo.GetUserModulesOfType(IUMobileApp.User.Id, ModuleType.ScienceLab).FirstOrDefault();
             // Without a ScienceLab module the button explains why crafting is impossible.
-            if (taurus == null)
+            if (scienceLab == null)
                 this.bnCraft.GetComponentsInChildren<Text>()[1].text = "Craft.NoModule".Localize().AddColorToText(UnityConstants.RedIconColor);
             else
                 this.bnCraft.GetComponentsInChildren<Text>()[1].text = UnityUtils.GetTimeLeftString(0);
@@ -278,7 +278,6 @@ public class CraftWindowScript : MonoBehaviour
         var craftItem = IUMobileApp.Repo.CraftItemRepo.GetById(currentCrafting.CraftItemId);
 
         // Integer division drops any partial run, matching the multiplier computed in Fill.
-        var start = currentCrafting.ConstructionEndDate.AddSeconds(-(craftItem.CraftTimeSec * (currentCrafting.UnderConstructionQuantity / craftItem.ResultIterationCount)));
-        return start;
+        return currentCrafting.ConstructionEndDate.AddSeconds(-(craftItem.CraftTimeSec * (currentCrafting.UnderConstructionQuantity / craftItem.ResultIterationCount)));
     }
 }

@@ -44,14 +44,14 @@ public class DragShip : MonoBehaviour, IPointerDownHandler
                         int cellIndex = item.transform.GetSiblingIndex();
                         // Cells form rows of 8. For example, sibling index 19 gives row 2, column
                         // 3.
-                        int w = cellIndex / 8;
-                        int c = cellIndex - w * 8;
+                        int rowIndex = cellIndex / 8;
+                        int colIndex = cellIndex - rowIndex * 8;
 
-                        Debug.Log("rowIndex:" + w);
-                        Debug.Log("colIndex:" + c);
+                        Debug.Log("rowIndex:" + rowIndex);
+                        Debug.Log("colIndex:" + colIndex);
 
                         // A new ship is always added to the cell with quantity 1.
-                        PhotonClient.Instance.SendRequest<bool>(RequestCode.SetShipTacticsPosition, null, shipId, w, c, 1);
+                        PhotonClient.Instance.SendRequest<bool>(RequestCode.SetShipTacticsPosition, null, shipId, rowIndex, colIndex, 1);
                         GetComponentInParent<ShipsTactics>().SelectCell(item.gameObject);
                         break;
                     }

@@ -54,11 +54,11 @@ public class DragTactic : MonoBehaviour, IPointerDownHandler
                         {
                             if (positionTacticShip == null)
                             {
-                                ShipsTactics.GetRowColByCellIndexes(index, out int w, out int c);
+                                ShipsTactics.GetRowColByCellIndexes(index, out int rowIndex, out int colIndex);
                                 // Moving to an empty cell: the old cell is cleared with quantity
                                 // 0, then the full quantity is written to the new one.
                                 PhotonClient.Instance.SendRequest<bool>(RequestCode.SetShipTacticsPosition, null, curTacticShip.ShipId, curTacticShip.WaveRowIndex, curTacticShip.WaveColumnIndex, 0);
-                                PhotonClient.Instance.SendRequest<bool>(RequestCode.SetShipTacticsPosition, null, curTacticShip.ShipId, w, c, curTacticShip.Quantity);
+                                PhotonClient.Instance.SendRequest<bool>(RequestCode.SetShipTacticsPosition, null, curTacticShip.ShipId, rowIndex, colIndex, curTacticShip.Quantity);
                             }
                             else
                                 if (curTacticShip.ShipId == positionTacticShip.ShipId)

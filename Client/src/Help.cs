@@ -54,8 +54,7 @@ public class Help : MonoBehaviour
         // Defaults to 0, so a category never opened is shown when its window opens.
         var isOpen = Convert.ToBoolean(PlayerPrefs.GetInt(savePrefix + category.ToString() + "Opened", 0));
 
-        var result = !isOpen;
-        return result;
+        return !isOpen;
     }
 
     public static bool IsMustHighlightButton(HelpCategory category)

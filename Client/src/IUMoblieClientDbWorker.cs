@@ -41,22 +41,22 @@ public class IUMoblieClientDbWorker : IDbWorker
         {
             // Removes only the first equal element, and the break keeps the loop from going on
             // over a list that has just changed.
-            foreach (var gameObject in IUMobileApp.GetFixedEntityData<T>())
+            foreach (var entity in IUMobileApp.GetFixedEntityData<T>())
             {
-                if (com.Equals(gameObject, obj))
+                if (com.Equals(entity, obj))
                 {
-                    IUMobileApp.GetFixedEntityData<T>().Remove(gameObject);
+                    IUMobileApp.GetFixedEntityData<T>().Remove(entity);
                     break;
                 }
             }
         }
         if (IUMobileApp.GetUserRelatedEntityData<T>().Contains(obj))
         {
-            foreach (var gameObject in IUMobileApp.GetUserRelatedEntityData<T>())
+            foreach (var entity in IUMobileApp.GetUserRelatedEntityData<T>())
             {
-                if (com.Equals(gameObject, obj))
+                if (com.Equals(entity, obj))
                 {
-                    IUMobileApp.GetUserRelatedEntityData<T>().Remove(gameObject);
+                    IUMobileApp.GetUserRelatedEntityData<T>().Remove(entity);
                     break;
                 }
             }

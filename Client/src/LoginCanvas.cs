@@ -366,8 +366,7 @@ public class LoginCanvas : MonoBehaviour {
     }
 
     public static string GetDeviceId() {
-        string deviceId = SystemInfo.deviceUniqueIdentifier;
-        return deviceId;
+        return SystemInfo.deviceUniqueIdentifier;
     }
 
     public void OnCreditsBtnClick() {

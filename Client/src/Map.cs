@@ -247,7 +247,7 @@ public class Map : Singleton<Map>
             // visible off-screen.
             if (fleet.DestCoordX != null)
             {
-                Vector3 destinationCoord = GetWorldCoordsForMap((float)fleet.DestCoordX.Value, (float)fleet.DestCoordY.Value);
+                Vector3 destinationCoord = GetWorldCoordsForMap(fleet.DestCoordX.Value, fleet.DestCoordY.Value);
                 Vector3 startPosWorldCoords = GetWorldCoordsForMap(fleet.InitCoordX ?? 0, fleet.InitCoordY ?? 0);
 
                 // isDestCoordRight means the destination is a star where some active user is
@@ -258,10 +258,10 @@ public class Map : Singleton<Map>
                 if(fleet.FollowFleetId.HasValue)
                 {
                     startPosWorldCoords = GetWorldCoordsForMap(fleet.CoordX, fleet.CoordY);
-                    destinationCoord = GetWorldCoordsForMap((float)fleet.DestCoordX.Value, (float)fleet.DestCoordY.Value);
+                    destinationCoord = GetWorldCoordsForMap(fleet.DestCoordX.Value, fleet.DestCoordY.Value);
                 }
                 else
-                    isDestCoordRight = IsStarInPlaceWithUser((float)fleet.DestCoordX.Value, (float)fleet.DestCoordY.Value);
+                    isDestCoordRight = IsStarInPlaceWithUser(fleet.DestCoordX.Value, fleet.DestCoordY.Value);
 
                 if (!isDestCoordRight)
                 {
@@ -420,7 +420,7 @@ public class Map : Singleton<Map>
             {
                 if (user.IsUserFromOneAlliance(IUMobileApp.User) || user.Id == IUMobileApp.User.Id)
                 {
-                    Vector3 destinationCoord = GetWorldCoordsForMap((float)user.DestCoordX.Value, (float)user.DestCoordY.Value);
+                    Vector3 destinationCoord = GetWorldCoordsForMap(user.DestCoordX.Value, user.DestCoordY.Value);
                     var startPosCoords = GetWorldCoordsForMap(user.InitCoordX ?? 0, user.InitCoordY ?? 0);
 
                     var pathLineCreator = createdPathsCache.CreateOrGetItem(() => DrawPathUI(startPosCoords, destinationCoord, new Color(0, 1, 0, 0.5f)), true);
@@ -622,7 +622,7 @@ public class Map : Singleton<Map>
                 var isDestCoordRight = false;
                 if (fleet.DestCoordX != null && fleet.DestCoordY != null)
                 {
-                    isDestCoordRight = IsStarInPlaceWithUser((float)fleet.DestCoordX.Value, (float)fleet.DestCoordY.Value);
+                    isDestCoordRight = IsStarInPlaceWithUser(fleet.DestCoordX.Value, fleet.DestCoordY.Value);
                 }
 
                 if (fleet.FollowFleetId != null || isDestCoordRight)
@@ -651,7 +651,7 @@ public class Map : Singleton<Map>
                 var newY = fleet.CoordY;
                 // Speed is truncated to long for the shared movement calculation, so fractional
                 // speeds are dropped. A speed of 2.9 moves like 2.
-                SharedLib.Calculator.CalcSpaceObjectNewCoords(deltaTime, (long)fleet.Speed, ref newX, ref newY, fleet.DestCoordX, fleet.DestCoordY);
+                SharedLib.Calculator.CalcSpaceObjectNewCoords(deltaTime, fleet.Speed, ref newX, ref newY, fleet.DestCoordX, fleet.DestCoordY);
                 fleet.CoordX = newX;
                 fleet.CoordY = newY;
             }
@@ -774,7 +774,7 @@ public class Map : Singleton<Map>
         lableText.Append(Calculator.GetModuleTrueLevel(usersSpaceStationLookup[fleet.UserId]));
         lableText.Append("]");
 
-        TimeSpan timeTime = new TimeSpan();
+        TimeSpan timeToDestination = new TimeSpan();
 
         if (fleet.DestCoordX != null)
         {
@@ -784,9 +784,9 @@ public class Map : Singleton<Map>
                 // allied fleets. Pirate fleets show speed without a time.
                 if (fleet.FollowFleetId != null || fleet.UserId == IUMobileApp.User.Id || fleetUser.IsUserFromOneAlliance(IUMobileApp.User))
                 {
-                    timeTime = Calculator.GetDestinationTimeSec(fleet.CoordX, fleet.CoordY, fleet.DestCoordX.Value, fleet.DestCoordY.Value, fleet.Speed);
+                    timeToDestination = Calculator.GetDestinationTimeSec(fleet.CoordX, fleet.CoordY, fleet.DestCoordX.Value, fleet.DestCoordY.Value, fleet.Speed);
                     lableText.Append(" (");
-                    lableText.Append(UnityUtils.GetTimeLeftString(timeTime));
+                    lableText.Append(UnityUtils.GetTimeLeftString(timeToDestination));
                     lableText.Append(") [speed: ");
                     lableText.Append(fleet.Speed);
                     lableText.Append("]");
@@ -803,7 +803,7 @@ public class Map : Singleton<Map>
             fleetBtnOnOverview.text = UnityUtils.Localize("ShipInfo.Fleet") + ": " + fleet.Name;
             if (fleet.DestCoordX != null)
             {
-                fleetBtnOnOverview.text += "\n" + timeTime;
+                fleetBtnOnOverview.text += "\n" + timeToDestination;
             }
 
             if (fleet.IsInBattle)
@@ -1053,10 +1053,10 @@ public class Map : Singleton<Map>
         // The angle is measured clockwise from up, toward the destination. A fleet without a
         // destination points toward the origin (0,0). A zero vector normalizes to zero, which
         // gives an angle of 0.
-        var d向きhat = (target - initial).normalized;
+        var direction = (target - initial).normalized;
 
-        var angle = Vector3.Angle(Vector3.up, d向きhat);
-        if (Vector3.Cross(Vector3.up, d向きhat).z >= 0)
+        var angle = Vector3.Angle(Vector3.up, direction);
+        if (Vector3.Cross(Vector3.up, direction).z >= 0)
             angle = -angle;
         return Quaternion.AngleAxis(angle, Vector3.back);
     }
@@ -1242,7 +1242,7 @@ public class Map : Singleton<Map>
             {
                 if (mapCameraCtrl.transform.position.x == fleetWorldCoords.x && mapCameraCtrl.transform.position.y == fleetWorldCoords.y && isOpenBattle)
                 {
-                    mainCanvas.realtimeBattleScript.Show((int)fleet.Id);
+                    mainCanvas.realtimeBattleScript.Show(fleet.Id);
                 }
             }
         }
@@ -1361,7 +1361,7 @@ public class Map : Singleton<Map>
     {
         var fleet = IUMobileApp.Repo.FleetRepo.GetById(id);
         SelectFleet(fleet, true, true);
-        ships.Show(mapModalWindow, (int)id);
+        ships.Show(mapModalWindow, id);
     }
 
     private void OnUserClick(int userId)

@@ -370,8 +370,8 @@ public class ModuleInfo : MonoBehaviour {
         quantityValueTxt.text = UnityUtils.NumToShortStr(IUMobileApp.Repo.ModuleRepo.GetUserModulesOfType(IUMobileApp.User.Id, moduleComponents.Type).Count());
         // The first SpaceStation-type module supplies the level that limits how many modules of each type
         // the user may own.
-        Module mark = IUMobileApp.Repo.ModuleRepo.GetUserModulesOfType(IUMobileApp.User.Id, ModuleType.SpaceStation).FirstOrDefault(); // to get React level
-        maxQuantityValueTxt.text = Calculator.GetModulesMaxCounts(mark.Level, moduleComponents).ToString();
+        Module spaceStationModule = IUMobileApp.Repo.ModuleRepo.GetUserModulesOfType(IUMobileApp.User.Id, ModuleType.SpaceStation).FirstOrDefault(); // to get React level
+        maxQuantityValueTxt.text = Calculator.GetModulesMaxCounts(spaceStationModule.Level, moduleComponents).ToString();
 
         List<UserBonus> userBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.IncreaseModulesHitpoints).ToList();
         hitpointsValueTxt.text = UnityUtils.NumToShortStr(Calculator.CalcModuleHitPoints(module, moduleComponents, userBonuses));

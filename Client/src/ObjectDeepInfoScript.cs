@@ -264,8 +264,8 @@ public class ObjectDeepInfoScript : MonoBehaviour
             // Armament modules are expected to carry an ArmamentType; Value throws if it is null.
             SetParameter(diModuleWeapType, UnityUtils.Localize(Utils.GetLName(moduleComponents.ArmamentType.Value)));
             SetParameter(diModuleWeapParams, Calculator.GetArmamentRadius(moduleComponents.ArmamentType).ToString() + " " + UnityUtils.Localize("ObjectInfo.sCells") + " / " + Calculator.CalcModuleWeaponPower(module, moduleComponents.WeaponPower, urs, GetUserUserModuleBonusesByWeaponType(IUMobileApp.User.Id, moduleComponents.ArmamentType)).NumToShortStr() + " " + UnityUtils.Localize("ObjectInfo.sHP"));
-            // The weapon time row always shows the fixed number 120 for every armament module.
-            SetParameter(diModuleWeapTime, 120.ToString());
+            // The weapon time row shows the gun modules' shots per minute for every armament module.
+            SetParameter(diModuleWeapTime, SharedConstants.GunModuleShootsPerMin.ToString());
         }
 
         if (Calculator.IsArmourModule(moduleComponents.Type))

@@ -334,10 +334,10 @@ public class ObjectInfoScript : MonoBehaviour
         makeBtnTexts[1].text = (orderedQuantity * Calculator.CalcShipConstructionTimeSec(ship, objComp, userTech, boosters)).GetTimeLeftString();
 
         impBtnTexts[0].text = "ShipInfo.BuyCompleted".Localize();
-        var darkMatCost = Calculator.CalcShipConstructionCostImperials(ship, orderedQuantity, objComp, userTech);
+        var imperialsCost = Calculator.CalcShipConstructionCostImperials(ship, orderedQuantity, objComp, userTech);
         // A zero imperial price is shown as a green "free" button without the currency icon. Clean
         // restores the standard colour and icon before the next fill.
-        if (darkMatCost == 0)
+        if (imperialsCost == 0)
         {
             bnBuyCompleted.SetBtnImageColor(new Color(0, 0.65f, 0.3f));
             impBtnTexts[1].text = "Ships.FreeBoost".Localize();
@@ -346,7 +346,7 @@ public class ObjectInfoScript : MonoBehaviour
         else
         {
             bnBuyCompleted.SetBtnImageColor(UnityConstants.StandardBtnColor);
-            impBtnTexts[1].text = darkMatCost.ToString();
+            impBtnTexts[1].text = imperialsCost.ToString();
             instantMakeBtnImpImage.gameObject.SetActive(true);
         }
 
@@ -448,8 +448,7 @@ public class ObjectInfoScript : MonoBehaviour
 
         lbCaption.text = moduleComponents.Type.GetLName().Localize() + " #" + moduleToShow.Id + string.Format(" ({0}: {1})", "Common.Level".Localize(), moduleToShow.GetModuleTrueLevel());
 
-        var id = moduleComponents.Type.GetDescription();
-        lbDesc.text = id.Localize();
+        lbDesc.text = moduleComponents.Type.GetDescription().Localize();
 
         bnMake.onClick.SetListener(() =>
         {
@@ -736,8 +735,8 @@ public class ObjectInfoScript : MonoBehaviour
             var boosters = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.DecreaseModulesConstructionTime).ToList();
             _makeBtnTexts[1].text = Calculator.CalcModuleConstructionOrUpgradeTimeSec(moduleToShow, moduleComponents, boosters).GetTimeLeftString();
 
-            var darkMatCost = Calculator.CalcModuleCostImperials(moduleToShow, moduleComponents);
-            if (darkMatCost == 0)
+            var imperialsCost = Calculator.CalcModuleCostImperials(moduleToShow, moduleComponents);
+            if (imperialsCost == 0)
             {
                 bnBuyCompleted.SetBtnImageColor(new Color(0, 0.65f, 0.3f));
                 _impBtnTexts[1].text = "Ships.FreeBoost".Localize();
@@ -746,7 +745,7 @@ public class ObjectInfoScript : MonoBehaviour
             else
             {
                 bnBuyCompleted.SetBtnImageColor(UnityConstants.StandardBtnColor);
-                _impBtnTexts[1].text = darkMatCost.NumToShortStr();
+                _impBtnTexts[1].text = imperialsCost.NumToShortStr();
                 instantMakeBtnImpImage.gameObject.SetActive(true);
             }
         }
@@ -763,8 +762,7 @@ public class ObjectInfoScript : MonoBehaviour
 
         lbCaption.text = moduleComponents.Type.GetLName().Localize();
 
-        var id = moduleComponents.Type.GetDescription();
-        lbDesc.text = id.Localize();
+        lbDesc.text = moduleComponents.Type.GetDescription().Localize();
 
         #region Set Image
         ui3DCamera.Clear3DObjects();
@@ -1017,8 +1015,8 @@ public class ObjectInfoScript : MonoBehaviour
             var boosters = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.DecreaseModulesConstructionTime).ToList();
             _makeBtnTexts[1].text = Calculator.CalcModuleConstructionOrUpgradeTimeSec(module, moduleComponents, boosters).GetTimeLeftString();
 
-            var darkMatCost = Calculator.CalcModuleCostImperials(module, moduleComponents);
-            if (darkMatCost == 0)
+            var imperialsCost = Calculator.CalcModuleCostImperials(module, moduleComponents);
+            if (imperialsCost == 0)
             {
                 bnBuyCompleted.SetBtnImageColor(new Color(0, 0.65f, 0.3f));
                 _impBtnTexts[1].text = "Ships.FreeBoost".Localize();
@@ -1027,7 +1025,7 @@ public class ObjectInfoScript : MonoBehaviour
             else
             {
                 bnBuyCompleted.SetBtnImageColor(UnityConstants.StandardBtnColor);
-                _impBtnTexts[1].text = darkMatCost.NumToShortStr();
+                _impBtnTexts[1].text = imperialsCost.NumToShortStr();
                 instantMakeBtnImpImage.gameObject.SetActive(true);
             }
         }
@@ -1189,8 +1187,8 @@ public class ObjectInfoScript : MonoBehaviour
             }
         }
 
-        var darkMatCost = Calculator.CalcTechResearchCostImperials(tech, userTech);
-        if (darkMatCost == 0)
+        var imperialsCost = Calculator.CalcTechResearchCostImperials(tech, userTech);
+        if (imperialsCost == 0)
         {
             bnBuyCompleted.SetBtnImageColor(new Color(0, 0.65f, 0.3f));
             instantMakeImp.text = "Ships.FreeBoost".Localize();
@@ -1199,7 +1197,7 @@ public class ObjectInfoScript : MonoBehaviour
         else
         {
             bnBuyCompleted.SetBtnImageColor(UnityConstants.StandardBtnColor);
-            instantMakeImp.text = darkMatCost.NumToShortStr();
+            instantMakeImp.text = imperialsCost.NumToShortStr();
             instantMakeBtnImpImage.gameObject.SetActive(true);
         }
 

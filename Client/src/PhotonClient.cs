@@ -303,7 +303,7 @@ public class PhotonClient : IPhotonPeerListener {
                     });
                 break;
                 case EventCode.UserObjectChanged:
-                    var updateEntityType = (Type)Utils.GetTypeByName((string)eventData.Parameters[0]);
+                    var updateEntityType = Utils.GetTypeByName((string)eventData.Parameters[0]);
                     var updateEntityResult = Utils.DeserializeList(updateEntityType, (byte[])eventData.Parameters[1]);
 
                     if (IUMobileApp.UserRelatedEntities.ContainsKey(updateEntityType))
@@ -344,9 +344,9 @@ public class PhotonClient : IPhotonPeerListener {
                     break;
                 case EventCode.RealtimeBattleUpdate:
                     var userRealTimeFleetBattleId = (string)eventData.Parameters[0];
-                    var userRealTimeFleetUserId = (int)eventData.Parameters[1];
+                    var timeLeftSec = (int)eventData.Parameters[1];
                     var serverRealtimeUserFleetList = (List<RealtimeUserFleet>)Utils.DeserializeList(typeof(RealtimeUserFleet), (byte[])eventData.Parameters[2]);
-                    IUMobileApp.UpdateRealtimeUserFleets(serverRealtimeUserFleetList, userRealTimeFleetBattleId, userRealTimeFleetUserId);
+                    IUMobileApp.UpdateRealtimeUserFleets(serverRealtimeUserFleetList, userRealTimeFleetBattleId, timeLeftSec);
                     break;
                 case EventCode.PollFinished:
                     Instance.SendRequest<object>(RequestCode.GetUserRelatedEntityData, null, typeof(User).Name);

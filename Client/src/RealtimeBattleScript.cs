@@ -489,8 +489,7 @@ public class RealtimeBattleScript : MonoBehaviour
                 // exist.
                 if (ourUserFleet != null)
                 {
-                    bool tempIssAutopilot = ourUserFleet.IsAutopilot;
-                    isAutopilot = tempIssAutopilot;
+                    isAutopilot = ourUserFleet.IsAutopilot;
                     bnChangeAutopilot.isOn = isAutopilot;
 
                     foreach (RealtimeUserFleet rUser in newUsersFleetsData)
@@ -978,8 +977,8 @@ public class RealtimeBattleScript : MonoBehaviour
         go.transform.localScale = Vector3.one * scale;
         go.transform.localPosition = position.ToVector3() * scale;
         go.transform.localRotation = Quaternion.Euler(0, (int)module.Rotation, 0);
-        var shipScript = go.AddComponent<BattleModule>();
-        shipScript.RealtimeModule = rModule;
+        var moduleScript = go.AddComponent<BattleModule>();
+        moduleScript.RealtimeModule = rModule;
         go.name = module.Id.ToStrCached();
 
         createdModules.Add(rModule.ModuleId, go);
@@ -1384,8 +1383,7 @@ public class RealtimeBattleScript : MonoBehaviour
     public Vector3 GetGameObjectUIWorldPosition(Vector3 goWorldPosition)
     {
         var screenPos = realtimeBattleCamera.thisCamera.WorldToScreenPoint(goWorldPosition);
-        var uiWorldPos = UICamera.ScreenToWorldPoint(screenPos);
-        return uiWorldPos;
+        return UICamera.ScreenToWorldPoint(screenPos);
     }
 
     /// <summary>
@@ -1394,19 +1392,19 @@ public class RealtimeBattleScript : MonoBehaviour
     /// </summary>
     private void Fire(Transform from, Transform to, Entities.ArmamentType weaponType)
     {
-        Transform from2 = null;
-        from2 = from.Find("F3DGun");
-        if (from2 == null)
+        Transform gun = null;
+        gun = from.Find("F3DGun");
+        if (gun == null)
         {
-            from2 = from.gameObject.AddChild(new GameObject("F3DGun")).transform;
-            from2.localScale = Vector3.one;
-            from2.name = "F3DGun";
+            gun = from.gameObject.AddChild(new GameObject("F3DGun")).transform;
+            gun.localScale = Vector3.one;
+            gun.name = "F3DGun";
         }
         var toPosition = to.position;
-        from2.LookAt(toPosition);
+        gun.LookAt(toPosition);
         // All four socket slots use the same transform, so every barrel the effect uses fires from
         // this one point.
-        F3DFXController.instance.TurretSocket = new Transform[] { from2, from2, from2, from2 };
+        F3DFXController.instance.TurretSocket = new Transform[] { gun, gun, gun, gun };
 
         switch (weaponType)
         {

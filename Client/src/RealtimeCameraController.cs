@@ -51,10 +51,10 @@ public class RealtimeCameraController : MonoBehaviour {
                     float touchDeltaMag = (touchZero.position - touchOne.position).magnitude;
                     // Positive only when both fingers move roughly the same way, which is a
                     // two-finger drag rather than a pinch.
-                    float accelerator = Vector2.Dot(touchZero.deltaPosition, touchOne.deltaPosition);
+                    float fingersDot = Vector2.Dot(touchZero.deltaPosition, touchOne.deltaPosition);
                     // dot < 0 : fingers moving towards, dot == 0 : fingers moving alone, dot > 0 : fingers moving in the same way
 
-                    if (accelerator < 1) {
+                    if (fingersDot < 1) {
                         // Positive when the fingers move together, so the camera moves back (zooms
                         // out); the step scales with height so zoom feels even at any altitude.
                         float deltaMagnitudeDiff = prevTouchDeltaMag - touchDeltaMag;

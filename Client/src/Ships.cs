@@ -252,7 +252,7 @@ public class Ships : MonoBehaviour
 			long hold = shipsInFleet.Sum(x => Calculator.GetShipTotalWarehouse(x, shipsComponents, reqURTs));
  
 			// Ship resources in warehouse
-			float shipsInWarehouseCount = 0;
+			float cargoInWarehouse = 0;
 			// The defence fleet has no warehouse, so its cargo stays 0. Its command points are
 			// never shown in red.
 			if(fleetIdToShow == null) // If defence fleet is chosen
@@ -275,7 +275,7 @@ public class Ships : MonoBehaviour
 
 				// The five resources are summed, truncated to a whole number, then stored as a
 				// float.
-				shipsInWarehouseCount = (long)(fleet.DarkMatterInWarehouse +
+				cargoInWarehouse = (long)(fleet.DarkMatterInWarehouse +
 					fleet.AlloysInWarehouse +
 					fleet.ElectronicsInWarehouse +
 					fleet.HeliumInWarehouse +
@@ -284,7 +284,7 @@ public class Ships : MonoBehaviour
 
 			// Shown as "cargo carried (total hold capacity)".
 			holdValTxt.text = string.Format("{0} ({1})",
-				shipsInWarehouseCount.ToString(), 
+				cargoInWarehouse.ToString(), 
 				hold.ToString());
 
 			// Ship hip points
@@ -661,9 +661,9 @@ public class Ships : MonoBehaviour
 		// it.
 		if(maxPossibleQuantityPts <= 0) { return (int)Math.Ceiling(currentShipInFleetQuantity); }
 
-		ShipComponents shipType_ = shipsComponents.Find(x => x.Type == shipType);
+		ShipComponents shipComponents = shipsComponents.Find(x => x.Type == shipType);
 		// Integer division drops any partial ship that the free points can't fully pay for.
-		long maxPossibleQuantity = maxPossibleQuantityPts / shipType_.ReqCommandPoints;
+		long maxPossibleQuantity = maxPossibleQuantityPts / shipComponents.ReqCommandPoints;
 		if(fleet != null)
 		{
 			// For a real fleet, extra ships come from the owner's ships that are not in a fleet

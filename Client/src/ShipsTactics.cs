@@ -213,14 +213,14 @@ public class ShipsTactics : MonoBehaviour
         var ships = IUMobileApp.Repo.ShipRepo.GetUserShips(IUMobileApp.User.Id);
         // Cells are children of waveRows in row order, 8 per row, so index = row * 8 + column; row
         // 1, column 2 is child 10.
-        for (var rowIndex = 0; rowIndex < 3; rowIndex++)
+        for (var rowIndex = 0; rowIndex < SharedConstants.WavesTotal; rowIndex++)
         {
-            for (var colIndex = 0; colIndex < 8; colIndex++)
+            for (var colIndex = 0; colIndex < SharedConstants.AttackLinesTotal; colIndex++)
             {
                 // Passing the loaded tactics list lets the lookup use it for each of the 24 cells
                 // instead of querying anew.
                 var tactic = IUMobileApp.Repo.ShipTacticsPositionRepo.GetShipTacticsInCell(IUMobileApp.User.Id, fleetId, rowIndex, colIndex, tactics);
-                var item = waveRows.transform.GetChild(rowIndex * 8 + colIndex);
+                var item = waveRows.transform.GetChild(rowIndex * SharedConstants.AttackLinesTotal + colIndex);
                 var newShip = item.GetComponent<ShipItem>();
                 if (tactic != null)
                 {

@@ -371,8 +371,8 @@ public class SpaceStation : MonoBehaviour
         {
             for (int x = 0; x < 100; x++)
             {
-                var pModules = modules.Exists(m => m.CoordX == x && m.CoordY == y);
-                if (!pModules)
+                var isOccupied = modules.Exists(m => m.CoordX == x && m.CoordY == y);
+                if (!isOccupied)
                 {
                     return new Vector2(x, y);
                 }

@@ -19,6 +19,6 @@ public class TBuidFleet : TutorialBaseItem
     public override bool IsMustShowNow()
     {
         // Shown only while the user has fewer than five fleets.
-        return Canvas.ships.activeInHierarchy && IUMobileApp.Repo.FleetRepo.GetUserFleets(IUMobileApp.User.Id).Count() < 5;
+        return Canvas.ships.activeInHierarchy && IUMobileApp.Repo.FleetRepo.GetUserFleets(IUMobileApp.User.Id).Count() < SharedConstants.MaxFleets;
     }
 }

@@ -51,7 +51,7 @@ public class TechTypes : MonoBehaviour {
         // Scrolls the tree to the top-left for the new category.
         techTreeScrollRect.normalizedPosition = new Vector2(0.0f, 1.0f);
         // Relies on Show having renamed the button to its enum name.
-        TechnologyType tType = ((GameObject)clickedBtn.gameObject).name.ToEnum<TechnologyType>();
+        TechnologyType tType = clickedBtn.gameObject.name.ToEnum<TechnologyType>();
         IUMobileApp.CurrentTechType = tType;
         Show();
         techTree.ShowCategory(tType);

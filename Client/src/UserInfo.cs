@@ -296,13 +296,13 @@ public class UserInfo : MonoBehaviour
         // Maximum chambers is the sum of the max counts for three component types. All three use
         // the level of the player's own SpaceStation module, not the viewed commander's. First
         // requires the player to own at least one such module.
-        ModuleComponents energyModuleComps = IUMobileApp.Repo.ModuleComponentsRepo.GetByType(ModuleType.ConnectionChamberCross);
-        ModuleComponents armorModuleComps = IUMobileApp.Repo.ModuleComponentsRepo.GetByType(ModuleType.ConnectionChamberTShape);
-        ModuleComponents densityModuleComps = IUMobileApp.Repo.ModuleComponentsRepo.GetByType(ModuleType.ConnectionChamberTube);
+        ModuleComponents crossChamberComps = IUMobileApp.Repo.ModuleComponentsRepo.GetByType(ModuleType.ConnectionChamberCross);
+        ModuleComponents tShapeChamberComps = IUMobileApp.Repo.ModuleComponentsRepo.GetByType(ModuleType.ConnectionChamberTShape);
+        ModuleComponents tubeChamberComps = IUMobileApp.Repo.ModuleComponentsRepo.GetByType(ModuleType.ConnectionChamberTube);
 
-        int maxChambers = Calculator.GetModulesMaxCounts(Calculator.GetModuleTrueLevel(module), energyModuleComps);
-        maxChambers += Calculator.GetModulesMaxCounts(Calculator.GetModuleTrueLevel(module), armorModuleComps);
-        maxChambers += Calculator.GetModulesMaxCounts(Calculator.GetModuleTrueLevel(module), densityModuleComps);
+        int maxChambers = Calculator.GetModulesMaxCounts(Calculator.GetModuleTrueLevel(module), crossChamberComps);
+        maxChambers += Calculator.GetModulesMaxCounts(Calculator.GetModuleTrueLevel(module), tShapeChamberComps);
+        maxChambers += Calculator.GetModulesMaxCounts(Calculator.GetModuleTrueLevel(module), tubeChamberComps);
         maxChambersValTxt.text = maxChambers.ToString();
 
         // Quantities are summed as numbers that may be fractional and rounded up. For example, 2.5
