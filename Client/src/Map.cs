@@ -649,8 +649,6 @@ public class Map : Singleton<Map>
 
                 var newX = fleet.CoordX;
                 var newY = fleet.CoordY;
-                // Speed is truncated to long for the shared movement calculation, so fractional
-                // speeds are dropped. A speed of 2.9 moves like 2.
                 SharedLib.Calculator.CalcSpaceObjectNewCoords(deltaTime, fleet.Speed, ref newX, ref newY, fleet.DestCoordX, fleet.DestCoordY);
                 fleet.CoordX = newX;
                 fleet.CoordY = newY;
@@ -700,7 +698,8 @@ public class Map : Singleton<Map>
             var hitCoord = GetWorldCoordsFromMap(hit.point.x, hit.point.y);
             var star = stars.FirstOrDefault(x =>
             {
-                // The particle is GetStarRadius wide in map units: its radius in game units is this.
+                // The star is drawn GetStarRadius wide in map units, so its radius in game units is
+                // half that times starsDistanceShrinkCoef.
                 var osize = GetStarRadius(x.Type) * starsDistanceShrinkCoef / 2;
                 // A star is hit when the point lies within its drawn disc, in game units. The first
                 // match in list order wins when stars overlap.

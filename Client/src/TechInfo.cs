@@ -115,11 +115,7 @@ public class TechInfo : MonoBehaviour
 			userUserBonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.DecreaseTechsResearchTime).ToList();
 			urt = IUMobileApp.Repo.UserResearchedTechnologyRepo.GetByUserAndTechId(IUMobileApp.User.Id, tech.Id);
 			currentUrt = IUMobileApp.Repo.UserResearchedTechnologyRepo.GetUserResearchingTechnology(IUMobileApp.User.Id);
-			if (currentUrt != null) {
-				currentResearchingTech = IUMobileApp.Repo.TechnologyRepo.GetById(currentUrt.TechnologyId);
-			} else {
-				currentResearchingTech = null;
-			}
+			currentResearchingTech = currentUrt != null ? IUMobileApp.Repo.TechnologyRepo.GetById(currentUrt.TechnologyId) : null;
 			InitUI();
 			PrintInfo();
        	}
