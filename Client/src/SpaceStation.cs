@@ -153,6 +153,13 @@ public class SpaceStation : MonoBehaviour
 
     void OnDisable()
     {
+        // Leaving the station cancels a move: the module goes back to where the server has it.
+        if (ModuleForBuild != null && ModuleForBuild.Id != 0)
+        {
+            ModuleForBuild.CoordX = beginingModulePositionX;
+            ModuleForBuild.CoordY = beginingModulePositionY;
+            ModuleForBuild.Rotation = beginingModuleRotation;
+        }
         ModuleForBuild = null;
 
         if (IUMobileApp.User != null)
@@ -567,7 +574,7 @@ public class SpaceStation : MonoBehaviour
 
                     moduleUI.Add(uiObject, moduleObject.transform);
                 }
-                else if (module.Type == ModuleType.Spaceshipyard && IUMobileApp.Repo.ShipRepo.GetUserShipUnderConstruction(user.Id) != null)
+                else if (module.Type == ModuleType.Spaceshipyard && !module.IsUnderConstruction && IUMobileApp.Repo.ShipRepo.GetUserShipUnderConstruction(user.Id) != null)
                 {
                     var progressBar = BuildingsUIPlace.AddChild(ProgressBarPrefab);
                     moduleUI.Add(progressBar, moduleObject.transform);
@@ -719,9 +726,9 @@ public class SpaceStation : MonoBehaviour
         }
 
         // Rounds to the nearest quarter turn to remove float drift, e.g. 269.99 truncates to 269,
-        // 269 / 90 rounds to 3, giving 270.
+        // 269 / 90 rounds to 3, giving 270. 359 rounds to 4, a full turn, which is 0.
         var rotNum = (int)Math.Round(((int)rot / 90f), 0);
-        rot = (ModuleRotation)(rotNum * 90);
+        rot = (ModuleRotation)(rotNum % 4 * 90);
 
         module.Rotation = rot;
 

@@ -188,6 +188,15 @@ namespace Tests.Client
             Answered("RelocateModule");
             Assert.Equal(1, run.Logged("1: " + yard.Id + ", 2: 0, 3: -1, 4: 180}"));
             Assert.Equal(-1, Module(yard.Id).CoordY);
+
+            // A move left for the map, not cancelled, is not kept.
+            GameServerRun.Do("press SpaceStation/modulesPlace/" + yard.Id);
+            GameServerRun.Do("wait 0.7");
+            GameServerRun.Do("release SpaceStation/modulesPlace/" + yard.Id);
+            Turn();
+            GameServerRun.Do("click MainCanvas/menu/MapBtn");
+            run.Settle();
+            Assert.Equal(ModuleRotation.Deg180, Module(yard.Id).Rotation);
         }
 
         [Fact]
@@ -239,6 +248,7 @@ namespace Tests.Client
         {
             Register();
             ResearchAtOnce(TechnologyType.Modules);
+            ResearchAtOnce(TechnologyType.Modules);
             ResearchAtOnce(TechnologyType.Ships);
             var yard = BuyShipyard();
             GameServerRun.Do("tap SpaceStation/modulesPlace/" + yard.Id);
@@ -267,6 +277,17 @@ namespace Tests.Client
             GameServerRun.RunUntil(() => run.Logged("1: 0, 2: 10, 3: False}") > 0);
             run.Settle();
             Assert.True(IUMobileApp.Repo.ShipRepo.GetUserShipUnderConstruction(IUMobileApp.User.Id) != null);
+
+            // The shipyard upgraded while its ship is built: the station is drawn again, one bar for the yard.
+            GameServerRun.Do("click MainCanvas/menu/ModulesBtn");
+            GameServerRun.Do("click MainCanvas/Modules/modulesContent/moduleItemPrefab(Clone)#1/btn");
+            GameServerRun.RunUntil(() => canvas.objectInfo.objectToShow is Module);
+            GameServerRun.Do("click " + Panel + "bnUpgrade");
+            Answered("UpgradeModule");
+            GameServerRun.Do("click " + Panel + "bnBack");
+            GameServerRun.Do("click MainCanvas/menu/ModulesBtn");
+            run.Settle();
+            Assert.Single(GameObject.Find("SpaceStation/SpaceStationUI/BuildingsUIPlace").GetComponentsInChildren<Transform>(true), x => x.name == "ProgressBarPrefab(Clone)");
         }
     }
 }
