@@ -267,7 +267,6 @@ public class ShipsTactics : MonoBehaviour
 
             bonuses = IUMobileApp.Repo.UserBonusRepo.GetUserUserBonusesByType(IUMobileApp.User.Id, BonusType.IncreaseShipsArmourPower).ToList();
             ArmamentValueTxt.text = "??";
-            bonuses = new List<UserBonus>();
             ArmourValueTxt.text = UnityUtils.NumToShortStr(cellShipsQuantity * Calculator.CalcShipHitPoints(ship, shipConfig, userTech, bonuses));
             DmgRadiusValueTxt.text = "??";
         }

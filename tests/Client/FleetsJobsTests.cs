@@ -53,6 +53,7 @@ namespace Tests.Client
             db.Table<Ship>().Add(new Ship { Id = 1, UserId = 1, Type = ShipType.ScoutLS, Quantity = 10 });
             db.Table<UserBonus>().Add(new UserBonus { Id = 1, UserId = 1, BonusId = db.Table<Bonus>().First(x => x.Type == BonusType.AbilityToCreateCompanyFleetType).Id, CurrentBonusValue = 1 });
             db.Table<UserBonus>().Add(new UserBonus { Id = 2, UserId = 1, BonusId = db.Table<Bonus>().First(x => x.Type == BonusType.IncreaseShipsSpeed).Id, CurrentBonusValue = 9900 });
+            db.Table<UserBonus>().Add(new UserBonus { Id = 3, UserId = 1, BonusId = 11, CurrentBonusValue = 100 });
             db.Table<Fleet>().Add(new Fleet { Id = 1, UserId = 2, Name = "Raiders", FleetType = FleetType.Company, GalaxyId = star.GalaxyId, StarId = star.Id, CoordX = star.CoordX, CoordY = star.CoordY, Speed = 100 });
             db.Table<Ship>().Add(new Ship { Id = 2, UserId = 2, FleetId = 1, Type = ShipType.ScoutBL, Quantity = 2 });
         }
@@ -100,6 +101,8 @@ namespace Tests.Client
         [Fact]
         public void TacticsArePlacedAutomatically_ThenMovedAndCut()
         {
+            // The world has no armour bonus: the player's (seeded) is of a kind the client is told of here.
+            IUMobileApp.Repo.BonusRepo.AddOrUpdate(new Bonus { Id = 11, Type = BonusType.IncreaseShipsArmourPower, Value = 100 });
             FormAlphaWithSixScouts();
             GameServerRun.Do("click MainCanvas/Ships/changeFleetTacticsBtn");
             GameServerRun.Do("click MainCanvas/shipsTactics/autoTacticsBtn");
@@ -118,6 +121,8 @@ namespace Tests.Client
             Assert.Equal(new[] { 1, 2, 4 }, new[] { position.WaveRowIndex, position.WaveColumnIndex, (int)position.Quantity });
             Assert.Null(GameObject.Find("MainCanvas/shipsTactics/WavesRows/Cell4/img"));
             Assert.Equal("2", Label("MainCanvas/shipsTactics/shipsInFleetPanel/" + position.ShipId + "/quantityTxt"));
+            // The cell's armour is its hit points under the armour bonus of 100 %.
+            Assert.Equal(UnityUtils.NumToShortStr(4 * 2 * IUMobileApp.Repo.ShipComponentsRepo.GetByType(ShipType.ScoutLS).HitPoints), Label("MainCanvas/shipsTactics/ArmourValueTxt"));
         }
 
         [Fact]
