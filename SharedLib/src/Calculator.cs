@@ -1162,7 +1162,7 @@ namespace SharedLib
 			float xd = targetPos1.X - pos2.X;
 			float yd = targetPos1.Y - pos2.Y;
 			float v2 = speed2;
-			var n = xd * targetSpeedAndDir1.X - yd * targetSpeedAndDir1.X;
+			var n = xd * targetSpeedAndDir1.Y - yd * targetSpeedAndDir1.X;
 
 			var e = -2 * xd * n * (-2 * xd * n) - 4 * (xd * xd + yd * yd) * (n * n - yd * yd * (v2 * v2));
 

@@ -134,6 +134,10 @@ namespace SharedLibTests
 			Assert.Equal(new[] { 3f, 4f }, new[] { x, y });
 			Assert.False(Calculator.CalcSpaceObjectNewCoords(10, 1000, ref x, ref y, null, null));
 			Assert.Equal(new[] { 3f, 4f }, new[] { x, y });
+			// A target at (10, 10) going up at 1 is met, at a speed of 2 from (0, 0), on its course where both arrive together.
+			Assert.True(Calculator.GetInterceptPos(new OpenTK.Vector3d(10, 10, 0), new OpenTK.Vector3d(0, 1, 0), new OpenTK.Vector3d(), 2, out var meet));
+			Assert.Equal(10f, meet.X, 2);
+			Assert.Equal(2 * (meet.Y - 10), OpenTK.Vector3d.Distance(meet, new OpenTK.Vector3d()), 2);
 
 			Assert.Equal(TimeSpan.FromSeconds(5), Calculator.GetDestinationTimeSec(0, 0, 3, 4, 1000));
 			var galaxies = new List<Galaxy> { new Galaxy { Id = 1 }, new Galaxy { Id = 2, OffsetX = 5000 } };
