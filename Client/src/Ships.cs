@@ -132,6 +132,8 @@ public class Ships : MonoBehaviour
 			.GetUserFleets(IUMobileApp.User.Id)
 			.OrderBy(x => x.Id)
 			.ToList();
+		// The player's own fleet shown again is the selected one, which the map may have changed.
+		if(userFleets.Exists(x => x.Id == fleetId)) { IUMobileApp.CurrentFleetId = fleetId; }
 
 		fleet = IUMobileApp.Repo.FleetRepo.GetById(fleetId);
 		if(fleet == null)

@@ -88,6 +88,11 @@ namespace Tests.Client
             Assert.False(GameObject.Find("MainCanvas/Ships/disbandFleedBtn").GetComponent<Button>().interactable);
             Assert.Equal(UnityUtils.Localize("Verification.CantDisbandFleetWithShips"), Label("MainCanvas/Ships/disbandFleedBtn"));
 
+            // Back from the map, where the station was picked, the sliders and the button still act on Alpha.
+            GameServerRun.Do("click MainCanvas/menu/MapBtn");
+            run.Settle();
+            GameServerRun.Do("click Map/spaceObjects/spaceObjectItemPrefab(Clone)#0");
+            GameServerRun.Do("click MainCanvas/menu/ShipsBtn");
             GameServerRun.Do("set MainCanvas/Ships/fleetShipsContent/ShipInFleetItem/quantitySlider 0");
             GameServerRun.Do("tap MainCanvas/Ships/fleetShipsContent/ShipInFleetItem/quantitySlider");
             run.Settle();
