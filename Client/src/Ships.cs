@@ -132,7 +132,7 @@ public class Ships : MonoBehaviour
 			.GetUserFleets(IUMobileApp.User.Id)
 			.OrderBy(x => x.Id)
 			.ToList();
-		// The player's own fleet shown again is the selected one, which the map may have changed.
+		// Reopened on one of the player's fleets, that fleet is selected again: the map may have picked another.
 		if(userFleets.Exists(x => x.Id == fleetId)) { IUMobileApp.CurrentFleetId = fleetId; }
 
 		fleet = IUMobileApp.Repo.FleetRepo.GetById(fleetId);

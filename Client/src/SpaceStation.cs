@@ -359,8 +359,8 @@ public class SpaceStation : MonoBehaviour
         mainCanvas.OpenWindow(spaceStationModal);
         Module module = IUMobileApp.Repo.ModuleRepo.GetById(_moduleId);
 
-        // Kept so Cancel can restore the module, which FillModules draws from this same instance
-        // while it is being moved.
+        // Kept so Cancel, or leaving the station, can restore the module, which FillModules draws
+        // from this same instance while it is being moved.
         beginingModulePositionX = module.CoordX;
         beginingModulePositionY = module.CoordY;
         beginingModuleRotation = module.Rotation;

@@ -106,7 +106,7 @@ namespace Tests.Client
         [Fact]
         public void TacticsArePlacedAutomatically_ThenMovedAndCut()
         {
-            // The world has no armour bonus: the player's (seeded) is of a kind the client is told of here.
+            // The world has no armour bonus: the client is given one for the player's seeded bonus 11.
             IUMobileApp.Repo.BonusRepo.AddOrUpdate(new Bonus { Id = 11, Type = BonusType.IncreaseShipsArmourPower, Value = 100 });
             FormAlphaWithSixScouts();
             GameServerRun.Do("click MainCanvas/Ships/changeFleetTacticsBtn");
